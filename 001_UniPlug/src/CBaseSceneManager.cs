@@ -170,6 +170,22 @@ namespace UniPlug
 			return true;
 		}
 
+		public bool DoNextScreen(string screenname){
+			return NextScreen(screenname);
+		}
+
+		// Goes back to the screen shown before the current one.
+		public bool DoPrevScreen(){
+			foreach( KeyValuePair<string, CBaseScreen> screen in m_dic)
+			{
+				if(screen.Value == m_prevScreen)
+				{
+					return NextScreen(screen.Key);
+				}
+			}
+			return false;
+		}
+
 		public void RemoveScreen(string screenname){
 			CBaseScreen screen = null;
 			if( m_dic.TryGetValue(screenname,out screen) ){

@@ -138,7 +138,7 @@ namespace UniPlug
 
         public static void remove(string filename)
         {
-            if (CSaveData.data["cached"] != null && CSaveData.data["cached"][filename] != null)
+            if (CSaveData.data["cached"] != null)
             {
                 foreach (JSONNode j in CSaveData.data["cached"].AsArray)
                 {
