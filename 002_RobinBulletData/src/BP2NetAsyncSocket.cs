@@ -738,9 +738,9 @@ public class BP2NetAsyncSocket
                 this.ServerIP = ServerIP;
                 this.port = port;
                 m_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                m_Socket.Bind(new IPEndPoint(IPAddress.Any, 0));
 
-                // The receive is posted before anything is sent. Because the socket is not bound,
-                // the first receive binds it to an ephemeral port.
+                // The receive is posted before anything is sent, on the ephemeral port bound above.
                 ReceiveFrom();
             }
             catch (SocketException e)

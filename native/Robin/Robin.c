@@ -22,6 +22,7 @@ static void make_dirs(char *path)
 void Unzip(const char *src, const char *dst)
 {
 	char name[1024], out[2048], buf[16384];
+	unz_file_info info;
 	unzFile zip = unzOpen(src);
 	if (zip == NULL)
 	{
@@ -29,7 +30,7 @@ void Unzip(const char *src, const char *dst)
 	}
 	for (int r = unzGoToFirstFile(zip); r == UNZ_OK; r = unzGoToNextFile(zip))
 	{
-		if (unzGetCurrentFileInfo(zip, NULL, name, sizeof(name), NULL, 0, NULL, 0) != UNZ_OK)
+		if (unzGetCurrentFileInfo(zip, &info, name, sizeof(name), NULL, 0, NULL, 0) != UNZ_OK)
 		{
 			break;
 		}

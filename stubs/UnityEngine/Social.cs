@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (Unity engine), for running the game's scripts outside Unity.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+	/// <summary>Forwards to the active social platform; by default a local one that signs in as a guest.</summary>
+	public static class Social
+	{
+		private static ISocialPlatform s_active;
+
+		public static ISocialPlatform Active
+		{
+			get { return s_active ?? (s_active = new Local()); }
+			set { s_active = value; }
+		}
+
+		public static ILocalUser localUser { get { return Active.localUser; } }
+
+		public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
+
+		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface IUserProfile
+	{
+		string userName { get; }
+		string id { get; }
+	}
+
+	public interface ILocalUser : IUserProfile
+	{
+		void Authenticate(Action<bool> callback);
+		bool authenticated { get; }
+	}
+
+	public interface ISocialPlatform
+	{
+		ILocalUser localUser { get; }
+		void ShowAchievementsUI();
+		void ShowLeaderboardUI();
+	}
+
+	/// <summary>The platform with no online service: its user signs in as a guest.</summary>
+	public class Local : ISocialPlatform
+	{
+		private readonly LocalUser m_localUser = new LocalUser();
+
+		public ILocalUser localUser { get { return m_localUser; } }
+
+		public void ShowAchievementsUI() { Debug.Log("Social.ShowAchievementsUI"); }
+
+		public void ShowLeaderboardUI() { Debug.Log("Social.ShowLeaderboardUI"); }
+
+		private class LocalUser : ILocalUser
+		{
+			public string userName { get { return "Guest"; } }
+			public string id { get { return "guest"; } }
+			public bool authenticated { get; private set; }
+
+			public void Authenticate(Action<bool> callback)
+			{
+				authenticated = true;
+				if (callback != null)
+				{
+					callback(true);
+				}
+			}
+		}
+	}
+}
