@@ -1,0 +1,132 @@
+// Stand-in for HSPCore (the HSP SDK, hangame Smart Platform: sign-in and account mapping), for running the game's scripts outside Unity.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Signed in as a guest: a member number for this run, no linked account. Mapping the account to an
+/// identity provider links that provider's account to the member in this run; Logout ends the session
+/// and signs in again as a new guest. Every callback arrives on the next frame, as the native SDK's do.
+/// </summary>
+public class HSPCore
+{
+	public enum HSPLoginType
+	{
+		Guest,
+		Google,
+		Facebook,
+		HSP_LOGIN_TYPE_HEYSTAR,
+		GUEST = Guest,
+		HSP_LOGIN_GUEST = Guest,
+		TYPE_LOCAL = Guest,
+		HSP_LOGIN_IDP_GOOGLEPLUS = Google,
+		HSP_LOGIN_IDP_FACEBOOK = Facebook,
+	}
+
+	public enum HSPMappingType
+	{
+		MAPPING_GOOGLE = 1,
+		MAPPING_FB = 2,
+		HSP_IDP_GOOGLEPLUS = MAPPING_GOOGLE,
+		HSP_IDP_FACEBOOK = MAPPING_FB,
+	}
+
+	public interface HSPReMappingAndMemberNoCB
+	{
+		/// <summary>prevMemberNo: the member the provider's account was linked to before, 0 if none.</summary>
+		void OnIdpIDMap(HSPResult result, long prevMemberNo);
+	}
+
+	public interface HSPLogoutCB
+	{
+		void OnLogout(HSPResult result);
+	}
+
+	private const int GameNo = 1;
+	private static long s_lastMemberNo = new System.Random().Next(1, int.MaxValue) * 1000L;
+	private static HSPCore s_instance;
+
+	private readonly Dictionary<HSPMappingType, long> m_linkedMembers = new Dictionary<HSPMappingType, long>();
+	private long m_memberNo;
+	private HSPLoginType m_loginType;
+
+	private HSPCore()
+	{
+		SignInAsGuest();
+	}
+
+	public static HSPCore GetInstance()
+	{
+		return s_instance ?? (s_instance = new HSPCore());
+	}
+
+	/// <summary>Not HSP API: for tests, a fresh run: a new guest, no linked accounts, no scores, no products.</summary>
+	public static void Reset()
+	{
+		s_instance = new HSPCore();
+		HSPRanking.ClearScores();
+		HSPPayment.ClearProducts();
+	}
+
+	public HSPLoginType GetLoginType()
+	{
+		return m_loginType;
+	}
+
+	public int GetGameNo()
+	{
+		return GameNo;
+	}
+
+	/// <summary>The signed-in member; the game server knows the player by this number.</summary>
+	public long GetMemberNo()
+	{
+		return m_memberNo;
+	}
+
+	/// <summary>
+	/// Links the provider's account to this member and signs in with it. It fails with
+	/// HSP_RESULT_AUTH_REMAP_ALREADY_EXISTED_ACCOUNT when that account is linked to another member,
+	/// unless overwrite moves it here.
+	/// </summary>
+	public void RequestMappingToAccount(HSPMappingType mappingType, bool overwrite, HSPReMappingAndMemberNoCB callback)
+	{
+		HSPResult result;
+		long prevMemberNo;
+		m_linkedMembers.TryGetValue(mappingType, out prevMemberNo);
+		if (!Enum.IsDefined(typeof(HSPMappingType), mappingType))
+		{
+			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_INVALID_PARAMETER, "unknown mapping type " + (int)mappingType);
+		}
+		else if (prevMemberNo != 0 && prevMemberNo != m_memberNo && !overwrite)
+		{
+			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_AUTH_REMAP_ALREADY_EXISTED_ACCOUNT, mappingType + " account is linked to member " + prevMemberNo);
+		}
+		else
+		{
+			m_linkedMembers[mappingType] = m_memberNo;
+			m_loginType = mappingType == HSPMappingType.MAPPING_GOOGLE ? HSPLoginType.Google : HSPLoginType.Facebook;
+			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_SUCCESS, mappingType + " account linked to member " + m_memberNo);
+		}
+		Answer(() => callback.OnIdpIDMap(result, prevMemberNo));
+	}
+
+	public void Logout(HSPLogoutCB callback)
+	{
+		HSPResult result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_SUCCESS, "member " + m_memberNo + " logged out");
+		SignInAsGuest();
+		Answer(() => callback.OnLogout(result));
+	}
+
+	/// <summary>Calls back on the next frame, as the native SDK's answers reach Unity.</summary>
+	internal static void Answer(Action callback)
+	{
+		EngineHost.QueueDeviceMessage(callback);
+	}
+
+	private void SignInAsGuest()
+	{
+		m_memberNo = ++s_lastMemberNo;
+		m_loginType = HSPLoginType.Guest;
+	}
+}
