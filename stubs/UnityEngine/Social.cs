@@ -20,6 +20,8 @@ namespace UnityEngine
 		public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
 
 		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
+
+		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 	}
 }
 
@@ -42,6 +44,7 @@ namespace UnityEngine.SocialPlatforms
 		ILocalUser localUser { get; }
 		void ShowAchievementsUI();
 		void ShowLeaderboardUI();
+		void ReportScore(long score, string board, Action<bool> callback);
 	}
 
 	/// <summary>The platform with no online service: its user signs in as a guest.</summary>
@@ -54,6 +57,22 @@ namespace UnityEngine.SocialPlatforms
 		public void ShowAchievementsUI() { Debug.Log("Social.ShowAchievementsUI"); }
 
 		public void ShowLeaderboardUI() { Debug.Log("Social.ShowLeaderboardUI"); }
+
+		/// <summary>Each board's best score reported in this run.</summary>
+		public readonly System.Collections.Generic.Dictionary<string, long> bestScores = new System.Collections.Generic.Dictionary<string, long>();
+
+		public void ReportScore(long score, string board, Action<bool> callback)
+		{
+			long best;
+			if (!bestScores.TryGetValue(board, out best) || score > best)
+			{
+				bestScores[board] = score;
+			}
+			if (callback != null)
+			{
+				callback(true);
+			}
+		}
 
 		private class LocalUser : ILocalUser
 		{
