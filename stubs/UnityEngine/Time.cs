@@ -9,6 +9,7 @@ namespace UnityEngine
 		private static Stopwatch s_clock = Stopwatch.StartNew();
 
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
@@ -19,6 +20,7 @@ namespace UnityEngine
 		internal static void BeginFrame(float unscaledDeltaTime)
 		{
 			frameCount++;
+			Time.unscaledDeltaTime = unscaledDeltaTime;
 			deltaTime = unscaledDeltaTime * timeScale;
 			time += deltaTime;
 		}
@@ -26,6 +28,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			deltaTime = 0f;
+			unscaledDeltaTime = 0f;
 			time = 0f;
 			frameCount = 0;
 			timeScale = 1f;
