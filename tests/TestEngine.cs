@@ -44,4 +44,35 @@ static class TestEngine
         }
         return done();
     }
+
+    /// <summary>
+    /// Builds a layout (an engine asset that is not here) as the scene's prefab would hold it: under the blank
+    /// prefab that Resources.Load gives for path, the objects at each "a/b" path, each with the component
+    /// types that follow its path ("" is the prefab itself).
+    /// </summary>
+    public static GameObject Layout(string path, params object[] parts)
+    {
+        GameObject root = (GameObject)Resources.Load(path);
+        GameObject current = root;
+        foreach (object part in parts)
+        {
+            if (part is Type)
+            {
+                current.AddComponent((Type)part);
+                continue;
+            }
+            current = root;
+            foreach (string name in ((string)part).Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                Transform child = current.transform.Find(name);
+                if (child == null)
+                {
+                    child = new GameObject(name).transform;
+                    child.parent = current.transform;
+                }
+                current = child.gameObject;
+            }
+        }
+        return root;
+    }
 }

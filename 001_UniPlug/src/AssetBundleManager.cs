@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace UniPlug
+namespace UniPlug.Asset
 {
     /// <summary>
     /// Loads assets from the cached content packages. A path is "bundle:asset"; the bundle is the

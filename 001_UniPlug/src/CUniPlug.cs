@@ -10,6 +10,7 @@ using System.Security.Cryptography;
 using UnityEngine;
 
 using SimpleJSON;
+using UniPlug.Asset;
 
 using ICSharpCode.SharpZipLib.Zip;
 

@@ -1,4 +1,3 @@
-using BP2Net;
 using SimpleJSON;
 using UnityEngine;
 using UniPlug;

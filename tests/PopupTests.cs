@@ -1,0 +1,211 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class PopupTests
+{
+    private class TestPopup : CPopupManager.CPopupBase
+    {
+        public int updates;
+        public List<string> calls = new List<string>();
+
+        public TestPopup(bool back)
+        {
+            Init("Test/Popup");
+            backToClose = back;
+            OnShow += p => calls.Add("OnShow");
+            OnHide += p => calls.Add("OnHide");
+        }
+
+        protected override void onShow() { calls.Add("onShow"); }
+        protected override void onHide() { calls.Add("onHide"); }
+        public override void OnUpdate() { updates++; }
+    }
+
+    private static void AlertLayout()
+    {
+        TestEngine.Layout("BP2UI/Prefabs/Alert",
+            "BGPanel/Title/Label", typeof(UILabel), "BGPanel/Title/BtnClose", typeof(UIButton), typeof(BoxCollider),
+            "LblMessage", typeof(UILabel), "BtnOK", typeof(UIButton), "BtnCancel", typeof(UIButton),
+            "BtnOKIcon", typeof(UIButton), "BtnOKIcon/Icon", typeof(UISprite), "BtnOKIcon/Price", typeof(UILabel));
+    }
+
+    private static void Click(CPopupManager.CPopupBase popup, string path)
+    {
+        popup.m_goWindow.transform.Find(path).GetComponent<UIButton>().OnClick();
+    }
+
+    [Fact]
+    public void ManagerKeepsOpenPopupsTopmostLastAndBackClosesOnlyATopThatAllowsIt()
+    {
+        TestEngine.Start();
+        Assert.False(CPopupManager.Instance.HideTop());
+
+        TestPopup below = new TestPopup(true);
+        TestPopup top = new TestPopup(false);
+        Assert.False(below.m_goWindow.activeSelf);
+        below.Show();
+        top.Show();
+        Assert.Equal(2, CPopupManager.Instance.popupCount());
+        Assert.Equal(new[] { "onShow", "OnShow" }, top.calls);
+
+        Assert.False(CPopupManager.Instance.HideTop());
+        Assert.True(top.m_goWindow.activeSelf);
+
+        top.Hide();
+        top.Hide();
+        Assert.Equal(new[] { "onShow", "OnShow", "onHide", "OnHide" }, top.calls);
+        Assert.True(CPopupManager.Instance.HideTop());
+        Assert.False(below.m_goWindow.activeSelf);
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+
+        // A hidden popup can be shown again, on top of the others.
+        top.Show();
+        below.Show();
+        Assert.True(CPopupManager.Instance.HideTop());
+        Assert.Equal(1, CPopupManager.Instance.popupCount());
+        Assert.True(top.m_goWindow.activeSelf);
+    }
+
+    [Fact]
+    public void ManagerUpdatesOpenPopupsRunsTheirCoroutinesAndRemovesAll()
+    {
+        TestEngine.Start();
+        TestPopup open = new TestPopup(true);
+        TestPopup hidden = new TestPopup(true);
+        open.Show();
+        EngineHost.RunFrame();
+        EngineHost.RunFrame();
+        Assert.Equal(2, open.updates);
+        Assert.Equal(0, hidden.updates);
+
+        bool[] done = new bool[1];
+        CPopupManager.Instance.StartCoroutine(After(0.5f, done));
+        TestEngine.RunUntil(() => done[0], 20);
+        Assert.False(done[0]);
+        Assert.True(TestEngine.RunUntil(() => done[0], 20));
+
+        CPopupManager.Instance.RemoveAll();
+        EngineHost.RunFrame();
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+        Assert.True(open.m_goWindow == null);
+        Assert.Equal(new[] { "onShow", "OnShow" }, open.calls);
+    }
+
+    private static IEnumerator After(float seconds, bool[] done)
+    {
+        yield return new WaitForSeconds(seconds);
+        done[0] = true;
+    }
+
+    [Fact]
+    public void AlertOkRunsOnSuccessAndTellsTheHideHandlersHowItClosed()
+    {
+        TestEngine.Start();
+        AlertLayout();
+        List<string> seen = new List<string>();
+
+        CAlert alert = CPopupManager.Instance.CreateAlert();
+        alert.SetButtonType(CAlert.BTN_TYPE.BTN_TYPE_YESNO);
+        alert.OnSuccess += a => seen.Add("success");
+        alert.OnHide += p => seen.Add("hide " + CAlert.current.closeReason);
+        alert.Show("title", "message");
+        Assert.True(alert.m_goWindow.transform.Find("BtnOK").gameObject.activeSelf);
+        Assert.True(alert.m_goWindow.transform.Find("BtnCancel").gameObject.activeSelf);
+        Assert.Equal("message", alert.m_goWindow.transform.Find("LblMessage").GetComponent<UILabel>().text);
+        Click(alert, "BtnOK");
+        Assert.Equal(new[] { "success", "hide " + CAlert.CLOSE_REASON.CLOSE_REASON_OK }, seen);
+        Assert.Null(CAlert.current);
+
+        seen.Clear();
+        alert.Show("title", "again");
+        Click(alert, "BtnCancel");
+        Assert.Equal(new[] { "hide " + CAlert.CLOSE_REASON.CLOSE_REASON_CANCEL }, seen);
+
+        // A plain alert has OK only; ShowAlert shows one.
+        CAlert plain = CPopupManager.Instance.ShowAlert("title", "message");
+        Assert.True(plain.m_goWindow.transform.Find("BtnOK").gameObject.activeSelf);
+        Assert.False(plain.m_goWindow.transform.Find("BtnCancel").gameObject.activeSelf);
+        Assert.Equal(1, CPopupManager.Instance.popupCount());
+    }
+
+    [Fact]
+    public void PricedAlertShowsIconAndPriceAndCanStayOpenForItsHandler()
+    {
+        TestEngine.Start();
+        AlertLayout();
+        CAlert alert = new CAlert();
+        alert.SetButtonType(CAlert.BTN_TYPE.BTN_TYPE_LOTTERY, "icon_key_002", 1500);
+        alert.setHandlerNotDestroy(true);
+        alert.setExtra("amount", 1500);
+        int successes = 0;
+        alert.OnSuccess += a => successes += (int)a.getExtra("amount") == 1500 && a.getExtra("type") == null ? 1 : 0;
+        alert.Show("title", "message");
+
+        Assert.False(alert.m_goWindow.transform.Find("BtnOK").gameObject.activeSelf);
+        Assert.Equal("icon_key_002", alert.m_goBtnOkIcon.transform.Find("Icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1,500", alert.m_goBtnOkIcon.transform.Find("Price").GetComponent<UILabel>().text);
+        Click(alert, "BtnOKIcon");
+        Assert.Equal(1, successes);
+        Assert.Equal(1, CPopupManager.Instance.popupCount());
+        alert.Hide();
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+    }
+
+    [Fact]
+    public void AutoCloseAlertWithoutButtonsClosesAfterItsDelayOnly()
+    {
+        TestEngine.Start();
+        AlertLayout();
+        CAlert alert = new CAlert { autoclose = true, delayTime = 0.5f };
+        alert.Show("title", "message", true);
+        Assert.False(alert.m_goWindow.transform.Find("BtnOK").gameObject.activeSelf);
+        Assert.False(alert.btnClose.activeSelf);
+        Assert.False(CPopupManager.Instance.HideTop());
+
+        for (int i = 0; i < 20; i++)
+        {
+            EngineHost.RunFrame(0.02f);
+        }
+        Assert.Equal(1, CPopupManager.Instance.popupCount());
+        Assert.True(TestEngine.RunUntil(() => CPopupManager.Instance.popupCount() == 0, 10));
+        Assert.Equal(CAlert.CLOSE_REASON.CLOSE_REASON_NONE, alert.closeReason);
+    }
+
+    [Fact]
+    public void OneShotClickAndTweenHandlersRunOnce()
+    {
+        TestEngine.Start();
+        GameObject go = new GameObject("Button");
+        UIButton button = go.AddComponent<UIButton>();
+        int every = 0;
+        int once = 0;
+        button.AddOnClick(() => every++);
+        button.AddOnClickOneshot(() => once++);
+        button.OnClick();
+        button.OnClick();
+        Assert.Equal(2, every);
+        Assert.Equal(1, once);
+        button.isEnabled = false;
+        button.OnClick();
+        Assert.Equal(2, every);
+
+        UITweener tweener = go.AddComponent<UITweener>();
+        tweener.enabled = false;
+        tweener.duration = 0.5f;
+        List<string> ends = new List<string>();
+        tweener.AddOnFinished(() => ends.Add("end " + tweener.tweenFactor));
+        tweener.AddOnFinishedOneshot(() => ends.Add("once"));
+        tweener.PlayForward();
+        for (int i = 0; i < 20; i++)
+        {
+            EngineHost.RunFrame(0.02f);
+        }
+        Assert.Empty(ends);
+        Assert.True(TestEngine.RunUntil(() => !tweener.enabled, 10, 0));
+        tweener.PlayReverse();
+        Assert.True(TestEngine.RunUntil(() => !tweener.enabled, 40));
+        Assert.Equal(new[] { "end 1", "once", "end 0" }, ends);
+    }
+}
