@@ -1,4 +1,5 @@
 using UnityEngine;
+using UniPlug;
 using System;
 
 public class C1P_ResultPop : CBaseScreen

@@ -433,7 +433,7 @@ public class C2P_ResultLose : CBaseScreen
         // types.
         if (nextscreen.name.StartsWith("Level_Up"))
         {
-            ((CLevelUp)nextscreen).SetBackToMountItem(backToMountItem);
+            ((CLevelUp)nextscreen).SetBackToMountItem(backToMountItem, false);
         }
         else if (nextscreen.name.StartsWith("Mount_Item"))
         {

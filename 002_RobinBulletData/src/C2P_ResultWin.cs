@@ -488,7 +488,7 @@ public class C2P_ResultWin : CBaseScreen
 		if (nextscreen.name.StartsWith("Level_Up"))
 		{
 			CLevelUp levelUp = (CLevelUp)nextscreen;
-			levelUp.SetBackToMountItem(backtoMountItem);
+			levelUp.SetBackToMountItem(backtoMountItem, false);
 		}
 		else if(nextscreen.name.StartsWith("Mount_Item"))
 		{

@@ -89,6 +89,8 @@ public class CMainMenu : CBaseScreen
 		TUTORIAL,
 	};
 	
+	public static CMainMenu instance;
+
 	bool m_bInitializeUI = false;
 	AudioSource BGM;
 	List<MiniPetSlot> minipetSlots = new List<MiniPetSlot>();
@@ -148,6 +150,7 @@ public class CMainMenu : CBaseScreen
 	
 	void Awake()
 	{
+		instance = this;
 		m_bInitializeUI = false;
 		
 		//공용 스프라이트(아이콘, 미니펫, 생성 버튼)
@@ -284,9 +287,9 @@ public class CMainMenu : CBaseScreen
 		// 메인화면 reset
 		UpdateMainImage();
 		
-		// Notices load only on the first show after the carrier state becomes valid. Returning to
-		// the menu does not replay the chain.
-		if (CCarrier.Instance.State() == CCarrier.STATE.INVALID)
+		// Notices load only on the first show after the app starts, while the carrier is still in
+		// START. Returning to the menu does not replay the chain.
+		if (CCarrier.Instance.State() == CCarrier.STATE.START)
 		{
 			CCarrier.Instance.SetState(CCarrier.STATE.DEFAULT);
 			LoadNotice();
@@ -1048,6 +1051,7 @@ public class CMainMenu : CBaseScreen
 
 	private void OnDestroy ()
 	{
+		instance = null;
 		minipetSlots.Clear();
 		minipetSlots = null;
 	}

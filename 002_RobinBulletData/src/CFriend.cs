@@ -1,0 +1,8 @@
+using UniPlug;
+
+/// <summary>
+/// The friends screen, opened from the main menu by players signed in to an account.
+/// </summary>
+public class CFriend : CBaseScreen
+{
+}
