@@ -62,12 +62,15 @@ static class TestEngine
                 continue;
             }
             current = root;
+            string subPath = path;
             foreach (string name in ((string)part).Split('/', StringSplitOptions.RemoveEmptyEntries))
             {
+                subPath += "/" + name;
                 Transform child = current.transform.Find(name);
                 if (child == null)
                 {
-                    child = new GameObject(name).transform;
+                    // Another blank asset, so that the layout's scripts do not run before it is instantiated.
+                    child = ((GameObject)Resources.Load(subPath)).transform;
                     child.parent = current.transform;
                 }
                 current = child.gameObject;

@@ -48,27 +48,81 @@ public class UIButton : UIButtonColor
 	}
 }
 
+/// <summary>
+/// A check box. A value set before the toggle starts is only kept; on start it is applied and onChange runs.
+/// Turning on a toggle of a group (group != 0) turns the others of the group off; one of them stays on.
+/// </summary>
 public class UIToggle : MonoBehaviour
 {
 	/// <summary>The toggle whose onChange is running.</summary>
 	public static UIToggle current;
 
+	private static readonly List<UIToggle> s_enabled = new List<UIToggle>();
+
+	public int group;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	private bool m_value;
+	private bool m_startsActive;
+	private bool m_started;
 
-	/// <summary>Setting a new value runs onChange.</summary>
 	public bool value
 	{
-		get { return m_value; }
+		get { return m_started ? m_value : m_startsActive; }
 		set
 		{
-			if (m_value == value)
+			if (group == 0 || value || !m_started)
 			{
-				return;
+				Set(value);
 			}
-			m_value = value;
-			UIToggle previous = current;
+		}
+	}
+
+	private void OnEnable()
+	{
+		s_enabled.Add(this);
+	}
+
+	private void OnDisable()
+	{
+		s_enabled.Remove(this);
+	}
+
+	private void Start()
+	{
+		if (!m_started)
+		{
+			m_value = !m_startsActive;
+			m_started = true;
+			Set(m_startsActive);
+		}
+	}
+
+	private void Set(bool state)
+	{
+		if (!m_started)
+		{
+			m_value = state;
+			m_startsActive = state;
+			return;
+		}
+		if (m_value == state)
+		{
+			return;
+		}
+		if (state && group != 0)
+		{
+			foreach (UIToggle other in s_enabled.ToArray())
+			{
+				if (other != this && other.group == group)
+				{
+					other.Set(false);
+				}
+			}
+		}
+		m_value = state;
+		if (current == null)
+		{
 			current = this;
 			try
 			{
@@ -76,7 +130,7 @@ public class UIToggle : MonoBehaviour
 			}
 			finally
 			{
-				current = previous;
+				current = null;
 			}
 		}
 	}
