@@ -193,4 +193,24 @@ public class CPopupManager : MonoBehaviour
 		alert.Show(title, message);
 		return alert;
 	}
+
+	/// <summary>The notification alert for a server result code; the code's name is its localisation key.</summary>
+	public CAlert ShowAlert(BP2Net.ERRORCODE code)
+	{
+		return ShowAlert(Localization.Get("TITLE_NOTIFICATION"), Localization.Get(BP2Net.Instance.getErrorString((int)code)));
+	}
+
+	/// <summary>An alert that restarts the game from the intro when it is closed, whichever way.</summary>
+	public void ShowAlertAndRestartApp(string title, string message)
+	{
+		CAlert alert = new CAlert();
+		alert.OnHide += OnHideRestartApp;
+		alert.Show(title, message);
+	}
+
+	private void OnHideRestartApp(CPopupBase alert)
+	{
+		alert.OnHide -= OnHideRestartApp;
+		BP2Net.Instance.SendMessage("RestartGame", SendMessageOptions.DontRequireReceiver);
+	}
 }
