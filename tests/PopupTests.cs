@@ -208,4 +208,96 @@ public class PopupTests
         Assert.True(TestEngine.RunUntil(() => !tweener.enabled, 40));
         Assert.Equal(new[] { "end 1", "once", "end 0" }, ends);
     }
+
+    [Fact]
+    public void PopupsShowTheirDataAndCloseByTheirButtonAndTheBackKeyWhenTheyAllowIt()
+    {
+        TestEngine.Start();
+        BP2NetUser.Instance.win = 3;
+        BP2NetUser.Instance.lose = 1;
+        TestEngine.Layout("BP2UI/Prefabs/LevelupPop", "Btn_Confirm", typeof(UIButton), "Title", typeof(UILabel));
+        TestEngine.Layout("BP2UI/Prefabs/GoldPoint", "BtnConfirm", typeof(UIButton), "GoldTable/Progress", typeof(UIProgressBar), "GoldTable/PoketBox/Num", typeof(UILabel));
+        TestEngine.Layout("BP2UI/Prefabs/Abusing", "BtnConfirm", typeof(UIButton));
+        TestEngine.Layout("BP2UI/Prefabs/BestScore", "BtnConfirm", typeof(UIButton), "LblScore", typeof(UILabel));
+        TestEngine.Layout("BP2UI/Prefabs/PopVSRecord", "BGPanel/Title/BtnClose", typeof(UIButton), "LblWin", typeof(UILabel), "LblLose", typeof(UILabel), "LblRate", typeof(UILabel));
+        TestEngine.Layout("BP2UI/Prefabs/PopWorldReward", "BGPanel/Title/BtnClose", typeof(UIButton), "MyRank/Label", typeof(UILabel), "RemainTime/Label", typeof(UILabel));
+
+        CLevelUpPop levelUp = new CLevelUpPop();
+        levelUp.Show("LBL_UNLOCK_VERSUS");
+        CGoldPoint goldPoint = new CGoldPoint();
+        goldPoint.Show(50, 7);
+        CAbusing abusing = new CAbusing();
+        abusing.Show();
+        CBestScore bestScore = new CBestScore();
+        bestScore.Show(12345u);
+        CPopVSRecord record = new CPopVSRecord();
+        record.Show();
+        CPopWorldReward reward = new CPopWorldReward();
+        reward.Show(System.DateTime.UtcNow.AddDays(2).AddHours(5).AddMinutes(7.5));
+
+        Assert.Equal("LBL_UNLOCK_VERSUS", levelUp.m_goWindow.transform.Find("Title").GetComponent<UILabel>().text);
+        Assert.Equal(0.5f, goldPoint.m_goWindow.transform.Find("GoldTable/Progress").GetComponent<UIProgressBar>().value, 3);
+        Assert.Equal("12,345", bestScore.m_goWindow.transform.Find("LblScore").GetComponent<UILabel>().text);
+        Assert.Equal("75", record.m_goWindow.transform.Find("LblRate").GetComponent<UILabel>().text);
+        Assert.Equal("-", reward.m_goWindow.transform.Find("MyRank/Label").GetComponent<UILabel>().text);
+        Assert.Equal("02 Day 05:07", reward.m_goWindow.transform.Find("RemainTime/Label").GetComponent<UILabel>().text);
+
+        // Closed by the back key from the top down, except the abuse notice, which only its button closes.
+        CPopupManager.CPopupBase[] byBack = { reward, record, bestScore };
+        foreach (CPopupManager.CPopupBase popup in byBack)
+        {
+            Assert.True(CPopupManager.Instance.HideTop());
+            Assert.False(popup.m_goWindow.activeSelf);
+        }
+        Assert.False(CPopupManager.Instance.HideTop());
+        Click(abusing, "BtnConfirm");
+        Click(goldPoint, "BtnConfirm");
+        Click(levelUp, "Btn_Confirm");
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+    }
+
+    [Fact]
+    public void ButtonLayoutPopupStartsOnTheSavedLayoutAndReturnsTheChosenOne()
+    {
+        TestEngine.Start();
+        BP2NetUser.Instance.btnLayoutType = 2;
+        GameObject layout = TestEngine.Layout("BP2UI/Prefabs/PopBtnLayout", "BtnOK", typeof(UIButton));
+        foreach (string name in new[] { "A", "B", "C", "D" })
+        {
+            TestEngine.Layout("BP2UI/Prefabs/PopBtnLayout", "BtnPanel/BtnType" + name, typeof(UIToggle), "BtnPanel/BtnType" + name + "/Enabled");
+            layout.transform.Find("BtnPanel/BtnType" + name).GetComponent<UIToggle>().group = 1;
+        }
+        CPopBtnLayout popup = new CPopBtnLayout();
+        List<int> chosen = new List<int>();
+        popup.cb = n => chosen.Add(n);
+        popup.Show();
+        EngineHost.RunFrame();
+        Transform panel = popup.m_goWindow.transform.Find("BtnPanel");
+        Assert.True(panel.Find("BtnTypeC/Enabled").gameObject.activeSelf);
+
+        panel.Find("BtnTypeA").GetComponent<UIToggle>().OnClick();
+        Assert.False(panel.Find("BtnTypeC").GetComponent<UIToggle>().value);
+        Assert.False(panel.Find("BtnTypeC/Enabled").gameObject.activeSelf);
+        Assert.True(panel.Find("BtnTypeA/Enabled").gameObject.activeSelf);
+        Click(popup, "BtnOK");
+        Click(popup, "BtnOK");
+        Assert.Equal(new[] { 0 }, chosen);
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+    }
+
+    [Fact]
+    public void NoticeHiddenForTodayIsSavedWhenItsBoxIsChecked()
+    {
+        TestEngine.Start();
+        UniPlug.CSaveData.load();
+        TestEngine.Layout("BP2UI/Prefabs/Notice", "Toggle", typeof(UIToggle), "BGPanel/Title/BtnClose", typeof(UIButton));
+        CNotice notice = new CNotice();
+        notice.Show(3, new GameObject("WebView").AddComponent<WebViewObject>());
+        EngineHost.RunFrame();
+        Assert.Equal(1, CPopupManager.Instance.popupCount());
+
+        notice.m_goWindow.transform.Find("Toggle").GetComponent<UIToggle>().OnClick();
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+        Assert.Equal("3", (string)UniPlug.CSaveData.data["hiddenNotice"]["idx"][0]);
+    }
 }
