@@ -40,6 +40,12 @@ public class CPopupManager : MonoBehaviour
 			get { return m_goWindow; }
 		}
 
+		/// <summary>The network client, for the data the popups show.</summary>
+		protected BP2Net mNetworkUtil
+		{
+			get { return BP2Net.Instance; }
+		}
+
 		/// <summary>
 		/// Creates the hidden window from the prefab at prefabPath under Resources, then runs onInit.
 		/// </summary>
