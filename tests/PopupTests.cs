@@ -251,6 +251,12 @@ public class PopupTests
         }
         Assert.False(CPopupManager.Instance.HideTop());
         Click(abusing, "BtnConfirm");
+
+        // The mini pet slot notice finds nothing in its layout and has no way to close but its code.
+        CInfo_mPet_Slot info = new CInfo_mPet_Slot();
+        info.Show();
+        Assert.False(CPopupManager.Instance.HideTop());
+        info.Hide();
         Click(goldPoint, "BtnConfirm");
         Click(levelUp, "Btn_Confirm");
         Assert.Equal(0, CPopupManager.Instance.popupCount());
