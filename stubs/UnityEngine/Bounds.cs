@@ -9,6 +9,9 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { m_center = center; m_extents = size * 0.5f; }
 
+		public Vector3 center { get { return m_center; } }
+		public Vector3 size { get { return m_extents * 2f; } }
+		public Vector3 extents { get { return m_extents; } }
 		public Vector3 min { get { return m_center - m_extents; } }
 		public Vector3 max { get { return m_center + m_extents; } }
 	}
