@@ -148,6 +148,7 @@ namespace UnityEngine
 		}
 
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public void SendMessage(string methodName)
 		{
@@ -192,6 +193,11 @@ namespace UnityEngine
 				}
 			}
 			return null;
+		}
+
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return EngineHost.SceneObjects().FindAll(gameObject => gameObject.activeInHierarchy && gameObject.tag == tag).ToArray();
 		}
 	}
 }

@@ -73,14 +73,20 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public AudioClip clip { get; set; }
 
+		public bool loop { get; set; }
+
 		public void Play() { }
 		public void Pause() { }
+		public void Stop() { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class AnimationState
 	{
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
+		/// <summary>Seconds the clip runs at speed 1; clips are engine assets, so 0 unless a host sets it.</summary>
+		public float length { get; set; }
 	}
 
 	/// <summary>Playing a clip only marks it playing (there are no clips to run) until Stop.</summary>
@@ -147,6 +153,19 @@ namespace UnityEngine
 		public static int width { get; set; } = 720;
 		public static int height { get; set; } = 1280;
 		public static int sleepTimeout { get; set; } = -2;
+	}
+
+	public static class SystemInfo
+	{
+		/// <summary>UNITY_DEVICE_ID, else this machine's name.</summary>
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
+				string id = System.Environment.GetEnvironmentVariable("UNITY_DEVICE_ID");
+				return string.IsNullOrEmpty(id) ? System.Environment.MachineName : id;
+			}
+		}
 	}
 
 	public static class SleepTimeout
