@@ -556,6 +556,36 @@ public class BP2Net : MonoBehaviour
         });
     }
 
+    /// <summary>
+    /// Reports a finished play (score, the rounds reached, kills and the amber gathered by kind); the
+    /// reply gives the experience earned and the user's data with the new gold and jewel totals.
+    /// </summary>
+    public void EndPlay(uint score, uint round, int killCount, int[] amber, BP2NetResponseHandler.delegateEndPlayComplete callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("score", score.ToString());
+        form.AddField("round", round.ToString());
+        form.AddField("killCount", killCount);
+        form.AddField("amber", Join(amber));
+        Request("endPlay", form, (retCode, reply) =>
+        {
+            ulong obtainExp = 0;
+            if (retCode == 1)
+            {
+                obtainExp = reply["obtainExp"].AsUInt64;
+                BP2NetUser.Instance.Parse(reply["user"]);
+            }
+            if (handler.endPlayComplete != null)
+            {
+                handler.endPlayComplete(retCode, obtainExp, BP2NetUser.Instance.gold, BP2NetUser.Instance.jewel, 0);
+            }
+            if (callback != null)
+            {
+                callback(retCode, obtainExp, BP2NetUser.Instance.gold, BP2NetUser.Instance.jewel, 0);
+            }
+        });
+    }
+
     public void SpecialMatchList(BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
     {
         specialMatchInfo["loading"].AsBool = true;

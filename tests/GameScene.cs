@@ -1,0 +1,193 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The host's part for the game scene: its objects as the scene asset lays them out (the start object
+/// CGameSystem with the camera, the ground, the HUD and the prefabs it instantiates). Sprites, clips and
+/// sounds are blank placeholders; the character prefab is one for every character index.
+/// </summary>
+static class GameScene
+{
+    public static CGameSystem Create()
+    {
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+
+        GameObject camera = new GameObject("Main Camera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<tk2dCamera>();
+        camera.AddComponent<CSetupCamera>();
+        camera.AddComponent<CCameraMove>();
+
+        GameObject system = new GameObject("GameSystem");
+        system.SetActive(false);
+        CGameSystem game = system.AddComponent<CGameSystem>();
+        game.m_MainCamera = camera.GetComponent<Camera>();
+        game.m_CameraShake = camera.AddComponent<CCameraShake>();
+        game.m_Damaged = Child(system, "Damaged", false);
+        game.m_AmberManager = system.AddComponent<CAmberManager>();
+        game.m_TutorialSystem = system.AddComponent<CTutorialSystem>();
+        game.m_AudioBGM = new AudioClip[] { Clip("stage1"), Clip("stage2"), Clip("stage3"), Clip("stage4"), Clip("stage5") };
+        game.m_AudioStageClear = Clip("stageclear");
+        game.m_Ground = Ground(system);
+        game.m_FighterPrefab = Fighter(prefabs);
+        CPlayerCharacter character = Character(prefabs);
+        game.m_CharacterPrefab = new CPlayerCharacter[] { character, character, character, character, character, character, character, character, character, character };
+        Hud(system);
+        system.SetActive(true);
+        return game;
+    }
+
+    private static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.SetActive(active);
+        return child;
+    }
+
+    private static T Child<T>(GameObject parent, string name, bool active = true) where T : Component
+    {
+        return Child(parent, name, active).AddComponent<T>();
+    }
+
+    private static AudioClip Clip(string name)
+    {
+        return new AudioClip { name = name };
+    }
+
+    private static CGround Ground(GameObject system)
+    {
+        CGround ground = Child<CGround>(system, "Ground");
+        ground.m_CurrentGroundData = new CGroundData[3];
+        for (int i = 0; i < ground.m_CurrentGroundData.Length; i++)
+        {
+            CGroundLayer layer = Child<CGroundLayer>(ground.gameObject, "Layer" + i);
+            layer.m_fSpeed = i + 1;
+            ground.m_CurrentGroundData[i] = new CGroundData { m_Layer = layer };
+        }
+        CGameUIStageClear stageClear = Child<CGameUIStageClear>(ground.gameObject, "StageClear", false);
+        stageClear.m_LoadingEffect = Child<tk2dSprite>(stageClear.gameObject, "LoadingEffect");
+        ground.m_StageClear = stageClear.gameObject;
+        return ground;
+    }
+
+    private static CFighter Fighter(GameObject prefabs)
+    {
+        GameObject fighter = Child(prefabs, "Fighter");
+        fighter.tag = "Player";
+        fighter.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+        CFighter result = fighter.AddComponent<CFighter>();
+        result.m_AudioClipSkill = new AudioClip[] { Clip("skill_ready"), Clip("skill") };
+        result.m_AudioClipDamaged = new AudioClip[] { Clip("hit") };
+        return result;
+    }
+
+    private static CPlayerCharacter Character(GameObject prefabs)
+    {
+        GameObject bomb = Child(prefabs, "Bomb");
+        BoxCollider2D area = bomb.AddComponent<BoxCollider2D>();
+        area.isTrigger = true;
+        area.size = new Vector2(7f, 10f);
+        CCharacterBomb characterBomb = bomb.AddComponent<CCharacterBomb>();
+        characterBomb.m_nDamage = 100;
+        characterBomb.m_Ani = bomb.AddComponent<tk2dSprite>();
+
+        GameObject root = Child(prefabs, "Character");
+        root.AddComponent<Animation>();
+        CPlayerCharacter character = root.AddComponent<CPlayerCharacter>();
+        character.m_Bomb = bomb;
+        character.m_AudioClipDie = new AudioClip[] { Clip("die0"), Clip("die1") };
+        character.m_AudioClipBomb = new AudioClip[] { Clip("bomb0"), Clip("bomb1"), Clip("bomb2") };
+        character.m_AudioClipAppear = Clip("appear");
+        character.m_fSkillWaitTime = 1f;
+        character.m_fSkillTime = 1f;
+
+        CMaiSkillEffect shield = Child<CMaiSkillEffect>(root, "Shield", false);
+        shield.gameObject.AddComponent<tk2dSpriteAnimator>();
+        character.m_ShieldEffect = shield;
+
+        GameObject shotCollision = Child(prefabs, "ShotCollision");
+        character.m_ShotCollisionPrefab = shotCollision.AddComponent<CYuriCollisionEffectObject>();
+        character.m_ShotCollisionPrefab.m_Animator = shotCollision.AddComponent<tk2dSpriteAnimator>();
+        GameObject shot = Child(prefabs, "Shot");
+        shot.AddComponent<BoxCollider2D>().isTrigger = true;
+        Child<tk2dSpriteAnimator>(shot, "Sprite");
+        character.m_ShotPrefab = shot.AddComponent<CYuriBulletObject>();
+        character.m_fShotSpeed = 6f;
+        return character;
+    }
+
+    private static tk2dSprite[] Sprites(GameObject parent, string name, int count)
+    {
+        tk2dSprite[] sprites = new tk2dSprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = Child<tk2dSprite>(parent, name + i);
+        }
+        return sprites;
+    }
+
+    private static void Hud(GameObject system)
+    {
+        CGameUI ui = Child<CGameUI>(system, "GameUI");
+        ui.m_HUD = Child(ui.gameObject, "HUD");
+        ui.m_DoubleTab = Child(ui.gameObject, "DoubleTab", false);
+        ui.m_SkillActivate = Child(ui.gameObject, "SkillActivate", false);
+        ui.m_LaserButton = Child(ui.gameObject, "LaserButton");
+        ui.m_LaserButton.AddComponent<BoxCollider>();
+        GameObject bombButton = Child(ui.gameObject, "BombButton");
+        bombButton.AddComponent<BoxCollider>();
+        ui.m_Button = new GameObject[] { ui.m_LaserButton, bombButton };
+
+        CGameUIScore score = Child<CGameUIScore>(ui.m_HUD, "Score");
+        score.m_SocreSprite = Sprites(score.gameObject, "Digit", 9);
+        CSkillGauge skill = Child<CSkillGauge>(ui.m_HUD, "SkillGauge");
+        skill.m_Character = Child(skill.gameObject, "Character");
+        skill.m_SkillEffect = Child(skill.gameObject, "SkillEffect");
+        skill.m_SkillWaitEffect = Child(skill.gameObject, "SkillWaitEffect", false);
+        skill.m_Gauge = Child<tk2dSprite>(skill.gameObject, "Gauge");
+        ui.m_PlayerUIData = new CGameUI.CPlayerUIData[] { new CGameUI.CPlayerUIData { m_Score = score, m_Skill = skill } };
+
+        ui.m_ControlBox = Child<CGameUIControlBox>(ui.m_HUD, "ControlBox");
+        tk2dSprite[] box = Sprites(ui.m_ControlBox.gameObject, "Box", 3);
+        ui.m_ControlBox.m_SpriteDefault = box[0];
+        ui.m_ControlBox.m_SpriteState = box[1];
+        ui.m_ControlBox.m_SpriteText = box[2];
+
+        ui.m_Round = Child<CGameUIRound>(ui.gameObject, "Round", false);
+        ui.m_Round.m_RoundSprite = Child<tk2dSprite>(ui.m_Round.gameObject, "Banner");
+        ui.m_Round.m_Round = ui.m_Round.m_RoundSprite.transform;
+        ui.m_Round.m_Num = Child<tk2dTextMesh>(ui.m_Round.gameObject, "Number");
+        ui.m_Round.m_NumTransform = ui.m_Round.m_Num.transform;
+
+        ui.m_GameOver = Child<CGameUIGameOver>(ui.gameObject, "GameOver", false);
+        ui.m_GameOver.gameObject.AddComponent<tk2dSprite>();
+
+        ui.m_BossAttack = Child<CInGameBossAttack>(ui.gameObject, "BossAttack", false);
+        tk2dSprite[] banner = Sprites(ui.m_BossAttack.gameObject, "Banner", 3);
+        ui.m_BossAttack.m_BG = banner[0];
+        ui.m_BossAttack.m_Top = banner[1];
+        ui.m_BossAttack.m_Bottom = banner[2];
+        ui.m_BossHPBar = Child(ui.gameObject, "BossHPBar", false);
+        ui.m_BossHP = Child<tk2dSlicedSprite>(ui.m_BossHPBar, "HP");
+        CProgressbarDamagedHP damagedHP = Child<CProgressbarDamagedHP>(ui.m_BossHPBar, "DamagedHP");
+        damagedHP.m_SliceTargetSprite = ui.m_BossHP;
+        damagedHP.m_SliceSprite = damagedHP.gameObject.AddComponent<tk2dSlicedSprite>();
+        ui.m_BossHPCheck = new Transform[] { Child(ui.m_BossHPBar, "Check1").transform, Child(ui.m_BossHPBar, "Check2").transform };
+
+        ui.m_PopupWaitResume = Child<CInGamePopupWaitResume>(ui.gameObject, "WaitResume", false);
+        ui.m_PopupWaitResume.m_CountTexture = Child<tk2dSprite>(ui.m_PopupWaitResume.gameObject, "Count");
+
+        CInGameTutorialTextControl text = Child<CInGameTutorialTextControl>(ui.gameObject, "TutorialText", false);
+        text.m_Arrow = new Transform[] { Child(text.gameObject, "Arrow0", false).transform, Child(text.gameObject, "Arrow1", false).transform, Child(text.gameObject, "Arrow2", false).transform };
+        text.m_Text = Child<TextMesh>(text.gameObject, "Text");
+        text.m_Touch = Child<tk2dSpriteAnimator>(text.gameObject, "Touch");
+        text.m_TouchText = Child(text.gameObject, "TouchText");
+        text.m_Reco = Child(text.gameObject, "Reco").transform;
+        text.m_Rasa = Child(text.gameObject, "Rasa").transform;
+        text.m_TextBoxTop = Child(text.gameObject, "TextBoxTop").transform;
+        text.m_TextBoxBottom = Child(text.gameObject, "TextBoxBottom").transform;
+        ui.m_TutorialText = text;
+    }
+}

@@ -1,0 +1,199 @@
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+    private static CObjectPool Pool(int count)
+    {
+        GameObject prefab = new GameObject("Pooled");
+        prefab.SetActive(false);
+        CObjectPool pool = new CObjectPool();
+        pool.m_ObjectPrefab = prefab.AddComponent<CObject>();
+        pool.CreatePool(null, count, false);
+        return pool;
+    }
+
+    [Fact]
+    public void PoolHandsOutEachObjectOnceUntilItComesBack()
+    {
+        TestEngine.Start();
+        CObjectPool pool = Pool(2);
+        CObject first = pool.Pop();
+        CObject second = pool.Pop();
+        Assert.NotSame(first, second);
+        Assert.Same(pool, first.m_ObjectPool);
+        Assert.Null(pool.Pop());
+
+        first.m_This.SetActive(true);
+        pool.Push(first);
+        pool.Push(first);
+        Assert.False(first.m_This.activeSelf);
+        Assert.Same(first, pool.Pop());
+        Assert.Null(pool.Pop());
+
+        pool.Release();
+        Assert.NotNull(pool.Pop());
+        Assert.NotNull(pool.Pop());
+        Assert.Null(pool.Pop());
+    }
+
+    [Fact]
+    public void AnglesRunClockwiseFromUpAndMatchTheTables()
+    {
+        Assert.Equal(0f, CUtil.Angle(new Vector2(0f, 1f)), 3);
+        Assert.Equal(90f, CUtil.Angle(new Vector2(1f, 0f)), 3);
+        Assert.Equal(270f, CUtil.Angle(new Vector3(-2f, 0f, 0f)), 3);
+        Assert.Equal(25f, CUtil.DistanceNoSqrt(1f, 1f, 4f, 5f), 3);
+
+        Vector3 direction = CUtil.m_EulerTable[90] * Vector3.up;
+        Assert.Equal(CUtil.m_SinTable[90] * 0.001f, direction.x, 3);
+        Assert.Equal(CUtil.m_CosTable[90] * 0.001f, direction.y, 3);
+    }
+
+    [Fact]
+    public void HomingTurnsAtMostItsAngleThenMoves()
+    {
+        Vector3 pos = Vector3.zero;
+        Vector2 dir = new Vector2(0f, 1f);
+        CUtil.MoveHoming(ref pos, ref dir, new Vector3(10f, 0f, 0f), 2f, -10f, false);
+        Assert.Equal(10f, CUtil.Angle(dir), 3);
+        Assert.Equal(2f * Mathf.Sin(10f * Mathf.Deg2Rad), pos.x, 3);
+
+        CUtil.MoveHoming(ref pos, ref dir, new Vector3(10f, 0f, 0f), 1f, 180f, true);
+        Assert.Equal(10f, CUtil.Angle(dir), 3);
+    }
+
+    [Fact]
+    public void ScoreShowsNineDigitsOnesFirstAndIsCapped()
+    {
+        TestEngine.Start();
+        CGameUIScore score = new GameObject("Score").AddComponent<CGameUIScore>();
+        score.m_SocreSprite = new tk2dSprite[11];
+        for (int i = 0; i < score.m_SocreSprite.Length; i++)
+        {
+            score.m_SocreSprite[i] = new GameObject("Digit" + i).AddComponent<tk2dSprite>();
+        }
+        score.SetScore(42);
+        Assert.Equal("num_b_2", score.m_SocreSprite[0].CurrentSprite.name);
+        Assert.Equal("num_b_4", score.m_SocreSprite[1].CurrentSprite.name);
+        Assert.Equal("num_b_0", score.m_SocreSprite[8].CurrentSprite.name);
+
+        score.SetScore(1234567890);
+        Assert.Equal(999999999, score.GetScore());
+        Assert.Equal("num_b_9", score.m_SocreSprite[8].CurrentSprite.name);
+
+        score.SetScore2(1234);
+        Assert.False(score.m_SocreSprite[4].gameObject.activeSelf);
+        Assert.True(score.m_SocreSprite[3].gameObject.activeSelf);
+        Assert.True(score.m_SocreSprite[9].gameObject.activeSelf);
+        Assert.False(score.m_SocreSprite[10].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SkillGaugeStepsByTenthsAndBlinksInTheUpperHalf()
+    {
+        TestEngine.Start();
+        CSkillGauge gauge = new GameObject("Gauge").AddComponent<CSkillGauge>();
+        gauge.m_Gauge = gauge.gameObject.AddComponent<tk2dSprite>();
+        gauge.SetGauge(0.32f);
+        Assert.Equal("gauge_a03", gauge.m_Gauge.CurrentSprite.name);
+        gauge.SetGauge(0.57f);
+        Assert.Equal("gauge_a05", gauge.m_Gauge.CurrentSprite.name);
+        gauge.SetGauge(0.57f);
+        Assert.Equal("gauge_b06", gauge.m_Gauge.CurrentSprite.name);
+        gauge.SetGauge(1.5f);
+        Assert.Equal("gauge_a10", gauge.m_Gauge.CurrentSprite.name);
+    }
+
+    [Fact]
+    public void FighterSkillFillsRunsAndEnds()
+    {
+        TestEngine.Start();
+        CGameSystem game = GameScene.Create();
+        EngineHost.RunFrame();
+        CFighter fighter = game.m_Fighter1P;
+        CSkillGauge gauge = fighter.m_PlayerUIData.m_Skill;
+        Assert.True(fighter.m_bAlive);
+        Assert.False(fighter.Skill());
+
+        Assert.True(TestEngine.RunUntil(() => fighter.m_Character.IsAvailableSkill(), 120));
+        Assert.Equal("gauge_a10", gauge.m_Gauge.CurrentSprite.name);
+        Assert.True(gauge.m_SkillWaitEffect.activeSelf);
+        Assert.True(CGameUI.Instance.m_DoubleTab.activeSelf);
+
+        Assert.True(fighter.Skill());
+        Assert.True(fighter.m_Character.m_bSkillRun);
+        Assert.True(gauge.m_SkillEffect.activeSelf);
+        Assert.False(CGameUI.Instance.m_DoubleTab.activeSelf);
+        Assert.True(TestEngine.RunUntil(() => !fighter.m_Character.m_bSkillRun, 120));
+        Assert.False(gauge.m_SkillEffect.activeSelf);
+        Assert.False(fighter.m_Character.IsAvailableSkill());
+    }
+
+    [Fact]
+    public void BombHurtsAnEnemyInRangeAndClearsEnemyBullets()
+    {
+        TestEngine.Start();
+        Singleton<CGameData>.Instance.m_bDevelopmentMode = true;
+        CGameSystem game = GameScene.Create();
+        EngineHost.RunFrame();
+
+        GameObject enemyObject = new GameObject("enemy");
+        enemyObject.tag = "enemy";
+        enemyObject.transform.position = new Vector3(1f, 2f, 0f);
+        enemyObject.AddComponent<BoxCollider2D>();
+        CEnemyBase enemy = enemyObject.AddComponent<CEnemyBase>();
+        enemy.m_nHealth = 100000;
+
+        CBullet bullet = EnemyBullet();
+        Assert.True(bullet.m_This.activeSelf);
+
+        game.m_Fighter1P.m_nBombCount = 1;
+        Assert.True(game.m_Fighter1P.Bomb());
+        Assert.False(game.m_Fighter1P.Bomb());
+        Assert.True(TestEngine.RunUntil(() => enemy.m_nHealth < 100000, 10));
+        Assert.True(TestEngine.RunUntil(() => !bullet.m_This.activeSelf, 10));
+    }
+
+    private static CBullet EnemyBullet()
+    {
+        GameObject prefab = new GameObject("Bullet");
+        prefab.SetActive(false);
+        prefab.AddComponent<Rigidbody2D>();
+        CBullet bulletPrefab = prefab.AddComponent<CBullet>();
+        bulletPrefab.m_Animator = prefab.AddComponent<tk2dSpriteAnimator>();
+        bulletPrefab.m_AniTransform = prefab.transform;
+        GameObject collision = new GameObject("Collision");
+        collision.transform.parent = prefab.transform;
+        collision.tag = "enemyBullet";
+        collision.AddComponent<BoxCollider2D>().isTrigger = true;
+        collision.AddComponent<CBulletCollision>().m_Parent = bulletPrefab;
+
+        CObjectPool pool = new CObjectPool();
+        pool.m_ObjectPrefab = bulletPrefab;
+        pool.CreatePool(null, 1, false);
+        CBullet bullet = (CBullet)pool.Pop();
+        bullet.m_Transform.position = new Vector3(-1f, 3f, 0f);
+        bullet.Set(null, 0, 1, 180, 1f, 0f);
+        bullet.m_This.SetActive(true);
+        return bullet;
+    }
+
+    [Fact]
+    public void RoundBannerShowsTheNextRoundThenHidesItself()
+    {
+        TestEngine.Start();
+        CGameSystem game = GameScene.Create();
+        EngineHost.RunFrame();
+        CGameUIRound round = CGameUI.Instance.m_Round;
+        Assert.True(round.gameObject.activeSelf);
+        Assert.Equal("1", round.m_Num.text);
+        Assert.True(round.m_Round.position.x < 0f);
+
+        Assert.True(TestEngine.RunUntil(() => !round.gameObject.activeSelf, 200));
+        game.m_Ground.Next(false);
+        Assert.Equal("2", round.m_Num.text);
+        Assert.Equal(5f, round.m_Round.position.x, 3);
+        Assert.Equal(1, game.m_Ground.m_nStage);
+    }
+}
