@@ -40,6 +40,12 @@ public class CPopupManager : MonoBehaviour
 			get { return m_goWindow; }
 		}
 
+		/// <summary>The network client, for the data the popups show.</summary>
+		protected BP2Net mNetworkUtil
+		{
+			get { return BP2Net.Instance; }
+		}
+
 		/// <summary>
 		/// Creates the hidden window from the prefab at prefabPath under Resources, then runs onInit.
 		/// </summary>
@@ -192,5 +198,25 @@ public class CPopupManager : MonoBehaviour
 		CAlert alert = new CAlert();
 		alert.Show(title, message);
 		return alert;
+	}
+
+	/// <summary>The notification alert for a server result code; the code's name is its localisation key.</summary>
+	public CAlert ShowAlert(BP2Net.ERRORCODE code)
+	{
+		return ShowAlert(Localization.Get("TITLE_NOTIFICATION"), Localization.Get(BP2Net.Instance.getErrorString((int)code)));
+	}
+
+	/// <summary>An alert that restarts the game from the intro when it is closed, whichever way.</summary>
+	public void ShowAlertAndRestartApp(string title, string message)
+	{
+		CAlert alert = new CAlert();
+		alert.OnHide += OnHideRestartApp;
+		alert.Show(title, message);
+	}
+
+	private void OnHideRestartApp(CPopupBase alert)
+	{
+		alert.OnHide -= OnHideRestartApp;
+		BP2Net.Instance.SendMessage("RestartGame", SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -15,6 +15,13 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
 		internal static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
+		/// <summary>The shortest turn from current to target, in -180 to 180 degrees.</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = (target - current) % 360f;
+			return delta > 180f ? delta - 360f : (delta < -180f ? delta + 360f : delta);
+		}
+
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
