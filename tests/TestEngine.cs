@@ -52,7 +52,27 @@ static class TestEngine
     /// </summary>
     public static GameObject Layout(string path, params object[] parts)
     {
-        GameObject root = (GameObject)Resources.Load(path);
+        return Layout(subPath => (GameObject)Resources.Load(subPath), path, parts);
+    }
+
+    /// <summary>
+    /// The same for an asset of a content package kept in the cache, as the login's download leaves it: the
+    /// screen "UI:Screen/Ranking" is PackageLayout("UI", "Screen/Ranking", ...).
+    /// </summary>
+    public static GameObject PackageLayout(string package, string path, params object[] parts)
+    {
+        string file = Path.Combine(CCache.cachedPath(), package + ".assetBundle");
+        if (!File.Exists(file))
+        {
+            File.WriteAllBytes(file, new byte[0]);
+        }
+        AssetBundle bundle = CCache.bundle(package);
+        return Layout(subPath => (GameObject)bundle.Load(subPath), path, parts);
+    }
+
+    private static GameObject Layout(Func<string, GameObject> load, string path, object[] parts)
+    {
+        GameObject root = load(path);
         GameObject current = root;
         foreach (object part in parts)
         {
@@ -70,7 +90,7 @@ static class TestEngine
                 if (child == null)
                 {
                     // Another blank asset, so that the layout's scripts do not run before it is instantiated.
-                    child = ((GameObject)Resources.Load(subPath)).transform;
+                    child = load(subPath).transform;
                     child.parent = current.transform;
                 }
                 current = child.gameObject;

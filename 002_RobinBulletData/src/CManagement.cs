@@ -43,7 +43,10 @@ public class CManagement : CBaseScreen
 	public void Show(TAB tab)
 	{
 		GameObject[] tabs = { CharacterTab, PetTab, MPetTab };
-		tabs[(int)tab].GetComponent<UIToggle>().value = true;
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i].GetComponent<UIToggle>().value = (i == (int)tab);
+		}
 	}
 
 	public void HideFighter()
