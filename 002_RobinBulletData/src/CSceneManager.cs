@@ -14,7 +14,7 @@ public class CSceneManager : CBaseSceneManager
     public string m_cryptionKey;
 
     /// <summary>
-    /// The screen this scene opened with.
+    /// The screen this scene opens with (in Start).
     /// </summary>
     public string m_firstScreen;
 
@@ -22,11 +22,11 @@ public class CSceneManager : CBaseSceneManager
     {
         m_screenPackageName = SCREEN_PACKAGE;
         onAwake(m_cryptionKey);
+        m_firstScreen = FirstScreen();
     }
 
     private void Start()
     {
-        m_firstScreen = FirstScreen();
         DoNextScreen(m_firstScreen);
     }
 

@@ -1,0 +1,283 @@
+// Stand-in for the game server's database: what it keeps for each player, in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace RobinGameServer
+{
+    public class MiniPet
+    {
+        public ulong Idx;
+        public int Type;
+        public int Level = 1;
+        public int Point;
+    }
+
+    /// <summary>
+    /// A reward waiting in the player's gift box: item types, indexes and amounts, one per item.
+    /// </summary>
+    public class Present
+    {
+        public ulong Idx;
+        public ulong FromIdx;
+        public int GoodIdx;
+        public int ActionType;
+        public int[] ItemTypes;
+        public int[] ItemIdxs;
+        public int[] Amounts;
+        public int Attendance;
+        public DateTime Time = DateTime.UtcNow;
+    }
+
+    public class User
+    {
+        public const int MINIPET_SLOTS = 4;
+
+        public ulong Idx;
+        public string HanoId;
+        public string Device;
+        public int LoginType;
+        public string Token;
+        public string NickName = string.Empty;
+        public int NickNameChangeCount;
+        public string Recommender;
+        public int Level = 1;
+        public ulong Exp;
+        public int Gold;
+        public int Jewel;
+        public int Larva;
+        public DateTime LarvaTime = DateTime.UtcNow;
+        public int GoldKey;
+        public int SilverKey;
+        public int SpecialMatchTicket;
+        public int Win;
+        public int Lose;
+        public int[] Medals = new int[3];
+        public int BestScore;
+        public int SingleMaxRound;
+        public int CurrentBestScore;
+        public int PlayCount;
+        public int AttendanceCnt;
+        public DateTime AttendanceDay;
+        public int RewardedWeek = -1;
+        public bool SocialRewarded;
+        public int ChSlot;
+        public int PetSlot;
+        public Dictionary<int, int> Characters = new Dictionary<int, int>();
+        public Dictionary<int, int[]> Pets = new Dictionary<int, int[]>();
+        public List<MiniPet> MiniPets = new List<MiniPet>();
+        public int MiniPetMax;
+        public ulong[] MiniPetSlot = Enumerable.Repeat(ulong.MaxValue, MINIPET_SLOTS).ToArray();
+        public bool[] MiniPetSlotUnlock = new bool[MINIPET_SLOTS];
+        public Dictionary<int, int> Items = new Dictionary<int, int>();
+        public List<int> ItemSlot = new List<int>();
+        public bool SendLarva = true;
+        public bool MultiPlayInvite = true;
+        public bool OtherPush = true;
+        public string CountryCode = "KR";
+        public HashSet<ulong> Asked = new HashSet<ulong>();
+        public HashSet<ulong> Friends = new HashSet<ulong>();
+        public List<Present> Presents = new List<Present>();
+        public HashSet<string> UsedCoupons = new HashSet<string>();
+
+        public int ItemCount(int idx)
+        {
+            int count;
+            return Items.TryGetValue(idx, out count) ? count : 0;
+        }
+
+        /// <summary>
+        /// The profile other players see (the userBase of a lookup, a friend, a ranking row).
+        /// </summary>
+        public JsonObject Profile()
+        {
+            return new JsonObject
+            {
+                ["userIdx"] = Idx,
+                ["hanoId"] = HanoId,
+                ["nickName"] = NickName,
+                ["level"] = Level,
+                ["exp"] = Exp,
+                ["chSlot"] = ChSlot,
+                ["chLevel"] = Characters.GetValueOrDefault(ChSlot),
+                ["petSlot"] = PetSlot,
+                ["petLevel"] = Pets.ContainsKey(PetSlot) ? Pets[PetSlot][0] : 0,
+                ["singleMaxRound"] = SingleMaxRound,
+                ["bestScore"] = BestScore,
+                ["currentBestScore"] = CurrentBestScore,
+                ["win"] = Win,
+                ["lose"] = Lose,
+                ["countryCode"] = CountryCode,
+                ["denyMultiPlayInvite"] = !MultiPlayInvite
+            };
+        }
+
+        /// <summary>
+        /// Everything the player's own client keeps (BP2NetUser.Parse).
+        /// </summary>
+        public JsonObject ToJson()
+        {
+            JsonObject user = Profile();
+            user["nickNameChangeCount"] = NickNameChangeCount;
+            user["gold"] = Gold;
+            user["jewel"] = Jewel;
+            user["larva"] = Larva;
+            user["goldKey"] = GoldKey;
+            user["silverKey"] = SilverKey;
+            user["specialMatchTicket"] = SpecialMatchTicket;
+            user["medals"] = new JsonArray(Medals.Select(m => (JsonNode)m).ToArray());
+            user["specialMatchMedals"] = new JsonArray(0, 0, 0);
+            user["specialMatchHigherRanks"] = new JsonArray(0, 0, 0);
+            user["attendanceCnt"] = AttendanceCnt;
+            user["playCount"] = PlayCount;
+            user["billingCount"] = 0;
+            user["sendLarva"] = SendLarva;
+            user["multiPlayInvite"] = MultiPlayInvite;
+            user["otherPush"] = OtherPush;
+            user["characters"] = new JsonArray(Characters.Select(c => (JsonNode)new JsonObject { ["chIdx"] = c.Key, ["level"] = c.Value }).ToArray());
+            user["pets"] = new JsonArray(Pets.Select(p => (JsonNode)new JsonObject { ["petIdx"] = p.Key, ["level"] = p.Value[0], ["shotLevel"] = p.Value[1], ["laserLevel"] = p.Value[2] }).ToArray());
+            user["minipets"] = new JsonArray(MiniPets.Select(m => (JsonNode)new JsonObject { ["idx"] = m.Idx, ["type"] = m.Type, ["level"] = m.Level, ["point"] = m.Point }).ToArray());
+            user["minipetMax"] = MiniPetMax;
+            user["minipetSlot"] = new JsonArray(MiniPetSlot.Select(s => (JsonNode)s).ToArray());
+            user["minipetSlotUnlock"] = new JsonArray(MiniPetSlotUnlock.Select(s => (JsonNode)s).ToArray());
+            user["items"] = new JsonArray(Items.Select(i => (JsonNode)new JsonObject { ["idx"] = i.Key, ["count"] = i.Value }).ToArray());
+            user["itemSlot"] = new JsonArray(ItemSlot.Select(i => (JsonNode)i).ToArray());
+            return user;
+        }
+    }
+
+    /// <summary>
+    /// All players, found by index, member number or device, and the static data the rules read.
+    /// </summary>
+    public class Store
+    {
+        public const int LARVA_MAX = 5;
+        public const int LARVA_SECONDS = 480;
+
+        public readonly Dictionary<ulong, User> Users = new Dictionary<ulong, User>();
+        public readonly HashSet<string> TermsAgreed = new HashSet<string>();
+        public readonly JsonObject BaseData;
+        private ulong m_nextUserIdx = 1;
+        private ulong m_nextIdx = 1;
+
+        public Store(JsonObject baseData)
+        {
+            BaseData = baseData;
+        }
+
+        public ulong NextIdx()
+        {
+            return m_nextIdx++;
+        }
+
+        public User Find(ulong idx)
+        {
+            User user;
+            return Users.TryGetValue(idx, out user) ? user : null;
+        }
+
+        public User FindByHanoId(string hanoId)
+        {
+            return Users.Values.FirstOrDefault(user => user.HanoId == hanoId);
+        }
+
+        /// <summary>
+        /// A new player owns the first character and pet, a full larva count, the mini-pet
+        /// inventory of the first store row and the first mini-pet slot.
+        /// </summary>
+        public User Create(string device, int loginType)
+        {
+            User user = new User { Idx = m_nextUserIdx++, Device = device, LoginType = loginType, Larva = LARVA_MAX };
+            user.HanoId = (100000 + user.Idx).ToString();
+            user.Characters[0] = 1;
+            user.Pets[0] = new[] { 1, 1, 1 };
+            user.MiniPetMax = (int)BaseData["static_tbl_minipetstore"][0]["amount"];
+            user.MiniPetSlotUnlock[0] = true;
+            Users[user.Idx] = user;
+            return user;
+        }
+
+        /// <summary>
+        /// Adds the larva regained since the last count: one per LARVA_SECONDS up to LARVA_MAX.
+        /// </summary>
+        public void RegainLarva(User user)
+        {
+            DateTime now = DateTime.UtcNow;
+            if (user.Larva >= LARVA_MAX)
+            {
+                user.LarvaTime = now;
+                return;
+            }
+            int regained = (int)((now - user.LarvaTime).TotalSeconds / LARVA_SECONDS);
+            user.Larva = Math.Min(LARVA_MAX, user.Larva + regained);
+            user.LarvaTime = user.LarvaTime.AddSeconds(regained * LARVA_SECONDS);
+        }
+
+        /// <summary>
+        /// Gives one item: currencies, keys and tickets add the amount, a character or pet is
+        /// owned (or levels up), a mini-pet joins the inventory, a boost item adds to its count,
+        /// an item set gives its items.
+        /// </summary>
+        public void Give(User user, int type, int idx, int amount)
+        {
+            switch (type)
+            {
+                case 1: user.Gold += amount; break;
+                case 2: user.Jewel += amount; break;
+                case 3: user.Larva += amount; break;
+                case 4:
+                case 11: user.Characters[idx] = user.Characters.GetValueOrDefault(idx) + Math.Max(1, amount); break;
+                case 5:
+                case 12:
+                    int[] pet = user.Pets.GetValueOrDefault(idx) ?? new[] { 0, 1, 1 };
+                    pet[0] += Math.Max(1, amount);
+                    user.Pets[idx] = pet;
+                    break;
+                case 6: user.MiniPets.Add(new MiniPet { Idx = NextIdx(), Type = idx }); break;
+                case 8: user.Items[idx] = user.ItemCount(idx) + amount; break;
+                case 13: user.GoldKey += amount; break;
+                case 14: user.SilverKey += amount; break;
+                case 15: user.SpecialMatchTicket += amount; break;
+                case 99:
+                    foreach (JsonNode set in BaseData["static_tbl_settable"].AsArray())
+                    {
+                        if ((int)set["idx"] == idx)
+                        {
+                            GiveAll(user, (string)set["itemTypeList"], (string)set["itemIdxList"], (string)set["itemListAmount"]);
+                        }
+                    }
+                    break;
+            }
+        }
+
+        public void GiveAll(User user, string types, string idxs, string amounts)
+        {
+            int[] t = Ints(types), i = Ints(idxs), a = Ints(amounts);
+            for (int n = 0; n < t.Length; n++)
+            {
+                Give(user, t[n], i[n], a[n]);
+            }
+        }
+
+        public static int[] Ints(string list)
+        {
+            return string.IsNullOrEmpty(list) ? new int[0] : list.Split(',').Select(int.Parse).ToArray();
+        }
+
+        /// <summary>
+        /// The goods row idx of the reward group of this type (static_tbl_goods).
+        /// </summary>
+        public JsonNode Goods(int groupType, int idx)
+        {
+            foreach (JsonNode group in BaseData["static_tbl_goods"]["reward"].AsArray())
+            {
+                if ((int)group["type"] == groupType)
+                {
+                    return group["data"].AsArray().FirstOrDefault(row => (int)row["idx"] == idx);
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,449 @@
+// Stand-in for the game server's web interface: the answer to each request of the client's BP2Net.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace RobinGameServer
+{
+    /// <summary>
+    /// Each answer is a JSON object with "retCode" (1 success, negative an error, as the client's
+    /// BP2Net.ERRORCODE), computed from the request and the store.
+    /// </summary>
+    public class WebApi
+    {
+        private const int FAIL = -1, NOT_ENOUGH_GOLD = -2, NOT_ENOUGH_JEWEL = -3, NOT_ENOUGH_LARVA = -4, INVALID_USER = -5;
+        private const int LOCKED_MINIPET_SLOT = -13, NOT_OWNED_MINIPET = -21, MOUNTED_MINIPET = -48;
+        private const int FRIEND_REQUEST_RECEIVED = -51, NICKNAME_EXISTS = -64, COUPON_USED = -80, COUPON_INVALID = -81;
+        private const int SPECIAL_RANKING_NO_JOIN = -90;
+
+        private readonly Store m_store;
+        private readonly LiveServer m_live;
+        /// <summary>The notices to show, newest last; none unless one is added.</summary>
+        public readonly List<JsonObject> notices = new List<JsonObject>();
+
+        public WebApi(Store store, LiveServer live)
+        {
+            m_store = store;
+            m_live = live;
+        }
+
+        private static JsonObject Ret(int retCode)
+        {
+            return new JsonObject { ["retCode"] = retCode };
+        }
+
+        private static JsonObject WithUser(User user)
+        {
+            return new JsonObject { ["retCode"] = 1, ["user"] = user.ToJson() };
+        }
+
+        private static int Int(NameValueCollection form, string key)
+        {
+            return int.Parse(form[key] ?? "0", CultureInfo.InvariantCulture);
+        }
+
+        private static ulong[] ULongs(string list)
+        {
+            return string.IsNullOrEmpty(list) ? new ulong[0] : list.Split(',').Select(ulong.Parse).ToArray();
+        }
+
+        public JsonObject Answer(NameValueCollection form)
+        {
+            string device = form["device"];
+            switch (form["cmd"])
+            {
+                case "terms":
+                    m_store.TermsAgreed.Add(device);
+                    return Ret(1);
+                case "resourceList":
+                    return new JsonObject { ["retCode"] = 1, ["resources"] = new JsonArray() };
+                case "snsLogin":
+                    if (!m_store.TermsAgreed.Contains(device))
+                    {
+                        return Ret(FAIL);
+                    }
+                    User known = m_store.Users.Values.FirstOrDefault(u => u.Device == device) ?? m_store.Create(device, Int(form, "loginType"));
+                    return new JsonObject { ["retCode"] = 1, ["hanoId"] = known.HanoId };
+                case "login":
+                    User player = m_store.FindByHanoId(form["hanoId"]);
+                    if (player == null)
+                    {
+                        return Ret(INVALID_USER);
+                    }
+                    player.Token = Guid.NewGuid().ToString("N");
+                    m_store.RegainLarva(player);
+                    JsonObject login = WithUser(player);
+                    login["token"] = player.Token;
+                    return login;
+                case "serverList":
+                    return new JsonObject { ["retCode"] = 1, ["servers"] = new JsonArray(new JsonObject { ["ip"] = "127.0.0.1", ["port"] = m_live.Port }) };
+                case "baseData":
+                    return new JsonObject { ["retCode"] = 1, ["baseData"] = m_store.BaseData.DeepClone() };
+            }
+            User user = m_store.Find(ulong.Parse(form["userIdx"] ?? "0"));
+            if (user == null || user.Token == null || user.Token != form["token"])
+            {
+                return Ret(INVALID_USER);
+            }
+            return Answer(form, user);
+        }
+
+        private JsonObject Answer(NameValueCollection form, User user)
+        {
+            switch (form["cmd"])
+            {
+                case "userData":
+                    m_store.RegainLarva(user);
+                    return WithUser(user);
+                case "larva":
+                    m_store.RegainLarva(user);
+                    return new JsonObject { ["retCode"] = 1, ["larva"] = user.Larva };
+                case "changeOption":
+                    user.SendLarva = Int(form, "sendLarva") == 1;
+                    user.MultiPlayInvite = Int(form, "multiPlayInvite") == 1;
+                    user.OtherPush = Int(form, "otherPush") == 1;
+                    return Ret(1);
+                case "changeNick":
+                    return ChangeNick(user, form["nickName"], form["recommend"]);
+                case "changeLoginType":
+                    user.LoginType = Int(form, "loginType");
+                    bool isReward = user.LoginType != 0 && !user.SocialRewarded;
+                    if (isReward)
+                    {
+                        user.SocialRewarded = true;
+                        user.Jewel += (int)m_store.BaseData["static_social_login"][0]["rewardSocialLogin"];
+                    }
+                    return new JsonObject { ["retCode"] = 1, ["isReward"] = isReward, ["jewel"] = user.Jewel };
+                case "dropOut":
+                    User dropped = m_store.Find(ulong.Parse(form["dropUserIdx"]));
+                    if (dropped == null || dropped == user)
+                    {
+                        return Ret(FAIL);
+                    }
+                    m_store.Users.Remove(dropped.Idx);
+                    foreach (User other in m_store.Users.Values)
+                    {
+                        other.Friends.Remove(dropped.Idx);
+                        other.Asked.Remove(dropped.Idx);
+                    }
+                    return Ret(1);
+                case "otherUser":
+                    long otherIdx = long.Parse(form["otherIdx"]);
+                    User found = otherIdx >= 0 ? m_store.Find((ulong)otherIdx)
+                        : Int(form, "findType") == 1 ? m_store.Find(ulong.Parse(form["memberNo"])) : m_store.FindByHanoId(form["memberNo"]);
+                    return found == null ? Ret(FAIL) : new JsonObject { ["retCode"] = 1, ["userBase"] = new JsonArray(found.Profile()) };
+                case "otherUsers":
+                    string[] memberNos = (form["memberNos"] ?? string.Empty).Split(',');
+                    JsonNode[] profiles = m_store.Users.Values.Where(u => memberNos.Contains(u.HanoId)).Select(u => (JsonNode)u.Profile()).ToArray();
+                    return new JsonObject { ["retCode"] = 1, ["profiles"] = new JsonArray(profiles) };
+                case "useCoupon":
+                    return UseCoupon(user, form["couponCode"]);
+                case "changeItemSlot":
+                    int[] items = Store.Ints(form["items"]);
+                    if (items.Any(item => user.ItemCount(item) <= 0))
+                    {
+                        return Ret(FAIL);
+                    }
+                    user.ItemSlot = items.ToList();
+                    return Ret(1);
+                case "changeMiniPetSlot":
+                    return ChangeMiniPetSlot(user, ULongs(form["slots"]));
+                case "startPlay":
+                    return StartPlay(user, Int(form, "mode"));
+                case "specialMatchList":
+                    JsonObject info = new JsonObject { ["openState"] = 0, ["latestListIdx"] = 0, ["history"] = new JsonArray() };
+                    return new JsonObject { ["retCode"] = 1, ["specialMatch"] = info };
+                case "specialMatchRanking":
+                    return Ret(SPECIAL_RANKING_NO_JOIN);
+                case "rewardPrize":
+                    return RewardPrize(user, Int(form, "rank"));
+                case "rewardEvent":
+                    return new JsonObject { ["retCode"] = 1, ["events"] = new JsonArray() };
+                case "friends":
+                    return Friends(user);
+                case "registerFriend":
+                    User asked = m_store.Find(ulong.Parse(form["friendIdx"]));
+                    if (asked == null || asked == user || user.Friends.Contains(asked.Idx))
+                    {
+                        return Ret(FAIL);
+                    }
+                    if (asked.Asked.Contains(user.Idx))
+                    {
+                        return Ret(FRIEND_REQUEST_RECEIVED);
+                    }
+                    user.Asked.Add(asked.Idx);
+                    return Ret(1);
+                case "acceptFriend":
+                    User asking = m_store.Find(ulong.Parse(form["friendIdx"]));
+                    if (asking == null || !asking.Asked.Remove(user.Idx))
+                    {
+                        return Ret(FAIL);
+                    }
+                    user.Asked.Remove(asking.Idx);
+                    user.Friends.Add(asking.Idx);
+                    asking.Friends.Add(user.Idx);
+                    return Ret(1);
+                case "presentList":
+                    return new JsonObject { ["retCode"] = 1, ["presents"] = new JsonArray(user.Presents.Select(p => (JsonNode)PresentJson(p)).ToArray()) };
+                case "openPresent":
+                    return OpenPresents(user, ULongs(form["presentIdx"]));
+                case "noticeList":
+                    JsonNode[] list = notices.Count == 0 ? new JsonNode[] { Ret(-1) } : notices.Select(n => n.DeepClone()).ToArray();
+                    return new JsonObject { ["retCode"] = 1, ["notices"] = new JsonArray(list) };
+                case "attendance":
+                    return Attendance(user);
+            }
+            return Ret(FAIL);
+        }
+
+        /// <summary>
+        /// The first name and one change are free; after that a change costs
+        /// static_Change_NickName's changeValue of the currency changeType (1 gold, 2 jewel).
+        /// </summary>
+        private JsonObject ChangeNick(User user, string nickName, string recommend)
+        {
+            if (string.IsNullOrEmpty(nickName))
+            {
+                return Ret(FAIL);
+            }
+            Func<string, bool> taken = name => m_store.Users.Values.Any(u => u != user && u.NickName == name);
+            if (taken(nickName))
+            {
+                int n = 1;
+                while (taken(nickName + n))
+                {
+                    n++;
+                }
+                return new JsonObject { ["retCode"] = NICKNAME_EXISTS, ["recommendNickName"] = nickName + n };
+            }
+            if (user.NickNameChangeCount > 1)
+            {
+                JsonNode change = m_store.BaseData["static_Change_NickName"][0];
+                int type = (int)change["changeType"], cost = (int)change["changeValue"];
+                if (type == 2 && user.Jewel < cost)
+                {
+                    return Ret(NOT_ENOUGH_JEWEL);
+                }
+                if (type == 1 && user.Gold < cost)
+                {
+                    return Ret(NOT_ENOUGH_GOLD);
+                }
+                if (type == 2)
+                {
+                    user.Jewel -= cost;
+                }
+                else
+                {
+                    user.Gold -= cost;
+                }
+            }
+            if (!string.IsNullOrEmpty(recommend) && user.Recommender == null && taken(recommend))
+            {
+                user.Recommender = recommend;
+            }
+            user.NickName = nickName;
+            user.NickNameChangeCount++;
+            return WithUser(user);
+        }
+
+        /// <summary>
+        /// A code of static_tbl_coupon gives its item once to each player.
+        /// </summary>
+        private JsonObject UseCoupon(User user, string code)
+        {
+            JsonNode coupon = m_store.BaseData["static_tbl_coupon"].AsArray().FirstOrDefault(c => (string)c["couponCode"] == code);
+            if (coupon == null)
+            {
+                return Ret(COUPON_INVALID);
+            }
+            if (!user.UsedCoupons.Add(code))
+            {
+                return Ret(COUPON_USED);
+            }
+            int type = (int)coupon["itemType"], idx = (int)coupon["itemIdx"], amount = (int)coupon["amount"];
+            m_store.Give(user, type, idx, amount);
+            JsonObject reply = WithUser(user);
+            reply["itemType"] = type;
+            reply["itemIdx"] = idx;
+            reply["amount"] = amount;
+            return reply;
+        }
+
+        /// <summary>
+        /// slots holds one mini-pet index per slot, ulong.MaxValue for an empty one: a mini-pet
+        /// needs an unlocked slot, must be owned and may sit in one slot only.
+        /// </summary>
+        private JsonObject ChangeMiniPetSlot(User user, ulong[] slots)
+        {
+            if (slots.Length > User.MINIPET_SLOTS)
+            {
+                return Ret(FAIL);
+            }
+            for (int i = 0; i < slots.Length; i++)
+            {
+                if (slots[i] == ulong.MaxValue)
+                {
+                    continue;
+                }
+                if (!user.MiniPetSlotUnlock[i])
+                {
+                    return Ret(LOCKED_MINIPET_SLOT);
+                }
+                if (!user.MiniPets.Any(m => m.Idx == slots[i]))
+                {
+                    return Ret(NOT_OWNED_MINIPET);
+                }
+                if (Array.IndexOf(slots, slots[i]) != i)
+                {
+                    return Ret(MOUNTED_MINIPET);
+                }
+            }
+            for (int i = 0; i < User.MINIPET_SLOTS; i++)
+            {
+                user.MiniPetSlot[i] = i < slots.Length ? slots[i] : ulong.MaxValue;
+            }
+            return Ret(1);
+        }
+
+        /// <summary>
+        /// mode > 0 is a special match, else the single play difficulty -mode - 1 (0 original, 1
+        /// maniac, 2 god); each costs its static_larva larva. The boost items in the slots are used.
+        /// </summary>
+        private JsonObject StartPlay(User user, int mode)
+        {
+            m_store.RegainLarva(user);
+            string[] difficulties = { "original", "maniac", "god" };
+            string column = mode > 0 ? "special" : difficulties[Math.Min(2, Math.Max(0, -mode - 1))];
+            int cost = (int)m_store.BaseData["static_larva"][0][column];
+            if (user.Larva < cost)
+            {
+                return Ret(NOT_ENOUGH_LARVA);
+            }
+            if (user.ItemSlot.Any(item => user.ItemCount(item) <= 0))
+            {
+                return Ret(FAIL);
+            }
+            foreach (int item in user.ItemSlot)
+            {
+                user.Items[item]--;
+            }
+            if (user.Larva >= Store.LARVA_MAX)
+            {
+                user.LarvaTime = DateTime.UtcNow;
+            }
+            user.Larva -= cost;
+            user.PlayCount++;
+            return WithUser(user);
+        }
+
+        /// <summary>
+        /// Last week's grade 1, 2 or 3 gives a gold, silver or bronze medal, once a week.
+        /// </summary>
+        private static JsonObject RewardPrize(User user, int rank)
+        {
+            DateTime now = DateTime.UtcNow;
+            int week = now.Year * 100 + ISOWeek.GetWeekOfYear(now);
+            if (rank < 1 || rank > 3 || user.RewardedWeek == week)
+            {
+                return Ret(FAIL);
+            }
+            user.RewardedWeek = week;
+            user.Medals[rank - 1]++;
+            JsonObject reply = Ret(1);
+            reply[new[] { "goldMedal", "silverMedal", "bronzeMedal" }[rank - 1]] = user.Medals[rank - 1];
+            return reply;
+        }
+
+        private JsonObject Friends(User user)
+        {
+            Func<IEnumerable<User>, JsonArray> list = users => new JsonArray(users.Select(u =>
+            {
+                JsonObject friend = u.Profile();
+                friend["languagePostfix"] = string.Empty;
+                friend["playCountWithMe"] = 0;
+                return (JsonNode)friend;
+            }).ToArray());
+            return new JsonObject
+            {
+                ["retCode"] = 1,
+                ["mutual"] = list(user.Friends.Select(m_store.Find).Where(u => u != null)),
+                ["following"] = list(user.Asked.Select(m_store.Find).Where(u => u != null)),
+                ["followers"] = list(m_store.Users.Values.Where(u => u.Asked.Contains(user.Idx)))
+            };
+        }
+
+        private static JsonObject PresentJson(Present present)
+        {
+            return new JsonObject
+            {
+                ["retCode"] = 1,
+                ["presentIdx"] = present.Idx,
+                ["friendIdx"] = present.FromIdx.ToString(),
+                ["goodIdx"] = present.GoodIdx,
+                ["actionType"] = present.ActionType,
+                ["itemTypeList"] = string.Join(",", present.ItemTypes),
+                ["itemIdxList"] = string.Join(",", present.ItemIdxs),
+                ["itemListAmount"] = string.Join(",", present.Amounts),
+                ["passTime"] = (int)(DateTime.UtcNow - present.Time).TotalSeconds,
+                ["attendance"] = present.Attendance
+            };
+        }
+
+        /// <summary>
+        /// Gives each present's items and removes it; a present with a mini-pet stays while the
+        /// mini-pet inventory is full.
+        /// </summary>
+        private JsonObject OpenPresents(User user, ulong[] presentIdxs)
+        {
+            JsonArray results = new JsonArray();
+            foreach (ulong idx in presentIdxs)
+            {
+                Present present = user.Presents.FirstOrDefault(p => p.Idx == idx);
+                bool full = present != null && present.ItemTypes.Contains(6) && user.MiniPets.Count >= user.MiniPetMax;
+                if (present != null && !full)
+                {
+                    user.Presents.Remove(present);
+                    for (int i = 0; i < present.ItemTypes.Length; i++)
+                    {
+                        m_store.Give(user, present.ItemTypes[i], present.ItemIdxs[i], present.Amounts[i]);
+                    }
+                }
+                results.Add(new JsonObject { ["retCode"] = present != null && !full ? 1 : FAIL, ["presentIdx"] = idx });
+            }
+            return new JsonObject { ["retCode"] = 1, ["result"] = new JsonArray(new JsonObject { ["presentIdx"] = results }) };
+        }
+
+        /// <summary>
+        /// The first request of a day counts the attendance and sends the goods of that day of the
+        /// week-long cycle (static_tbl_attendance_reward, goods of group 2) as presents.
+        /// </summary>
+        private JsonObject Attendance(User user)
+        {
+            DateTime today = DateTime.UtcNow.Date;
+            bool show = user.AttendanceDay != today;
+            if (show)
+            {
+                user.AttendanceDay = today;
+                user.AttendanceCnt++;
+                JsonArray days = m_store.BaseData["static_tbl_attendance_reward"].AsArray();
+                foreach (int goodIdx in Store.Ints((string)days[(user.AttendanceCnt - 1) % days.Count]["goodIdx"]))
+                {
+                    JsonNode good = m_store.Goods(2, goodIdx);
+                    user.Presents.Add(new Present
+                    {
+                        Idx = m_store.NextIdx(),
+                        GoodIdx = goodIdx,
+                        ItemTypes = new[] { (int)good["itemTypeList"] },
+                        ItemIdxs = new[] { (int)good["itemIdxList"] },
+                        Amounts = new[] { (int)good["itemListAmount"] },
+                        Attendance = user.AttendanceCnt
+                    });
+                }
+            }
+            return new JsonObject { ["retCode"] = 1, ["show"] = show, ["attendanceCnt"] = user.AttendanceCnt };
+        }
+    }
+}

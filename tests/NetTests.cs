@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using RobinGameServer;
+using SimpleJSON;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The network client against the game server stand-in, started in-process on free ports.
+/// </summary>
+public class NetTests : IDisposable
+{
+    private readonly GameServer m_server = new GameServer();
+    private CSceneManager m_scene;
+
+    public NetTests()
+    {
+        TestEngine.Start();
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        m_server.Start(port, 0);
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        EngineHost.levelLoader = level =>
+        {
+            GameObject root = new GameObject("SceneManager");
+            root.SetActive(false);
+            m_scene = root.AddComponent<CSceneManager>();
+            m_scene.m_cryptionKey = "test key";
+            root.SetActive(true);
+        };
+    }
+
+    public void Dispose()
+    {
+        EngineHost.levelLoader = null;
+        m_server.Stop();
+    }
+
+    /// <summary>
+    /// The intro scene's start objects as the scene holds them; returns the touch screen.
+    /// </summary>
+    private static CIntroScreen Intro()
+    {
+        GameObject root = new GameObject("IntroSceneManager");
+        root.SetActive(false);
+        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
+        GameObject screen = new GameObject("IntroScreen");
+        screen.transform.parent = root.transform;
+        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
+        intro.m_TouchScreen = new GameObject("TouchScreen");
+        intro.m_TouchScreen.transform.parent = screen.transform;
+        root.SetActive(true);
+        return intro;
+    }
+
+    private void Login()
+    {
+        Intro().OnTouchScreen();
+        Assert.True(TestEngine.RunUntil(() => m_scene != null, 3000, 1));
+    }
+
+    /// <summary>
+    /// Sends a request and runs frames until its callback has the answer.
+    /// </summary>
+    private static T Call<T>(Action<Action<T>> request)
+    {
+        bool called = false;
+        T result = default(T);
+        request(answer =>
+        {
+            result = answer;
+            called = true;
+        });
+        Assert.True(TestEngine.RunUntil(() => called, 3000, 1));
+        return result;
+    }
+
+    private User Me
+    {
+        get { return m_server.store.Find(BP2NetUser.Instance.userIdx); }
+    }
+
+    private User OtherPlayer(string nickName)
+    {
+        lock (m_server.store)
+        {
+            User other = m_server.store.Create("other " + nickName, 0);
+            other.NickName = nickName;
+            other.Token = nickName;
+            return other;
+        }
+    }
+
+    [Fact]
+    public void TouchLogsInAndLoadsTheMainScene()
+    {
+        CIntroScreen intro = Intro();
+        intro.OnTouchScreen();
+        Assert.False(intro.m_TouchScreen.activeSelf);
+        Assert.True(TestEngine.RunUntil(() => m_scene != null, 3000, 1));
+
+        Assert.Equal("main", Application.loadedLevelName);
+        Assert.Equal(Me.HanoId, BP2NetUser.Instance.userId);
+        Assert.Equal(5, BP2NetUser.Instance.larva);
+        Assert.Equal("RECO", BP2NetUser.Instance.FindCharacterInInventory(0).ename);
+        Assert.Equal(1, BP2Net.Instance.baseData["static_larva"][0]["original"].AsInt);
+        Assert.Null(BP2NetResponseHandler.Instance.loadFriendsComplete);
+        Assert.True(TestEngine.RunUntil(() => BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
+        // A new player has no name yet, so the main scene opens with the nickname screen.
+        Assert.Equal("Nickname", m_scene.m_firstScreen);
+    }
+
+    [Fact]
+    public void FailedLoginShowsTheTouchScreenAgain()
+    {
+        m_server.Stop();
+        CIntroScreen intro = Intro();
+        intro.OnTouchScreen();
+        Assert.True(TestEngine.RunUntil(() => intro.m_TouchScreen.activeSelf, 3000, 1));
+        Assert.Null(m_scene);
+    }
+
+    [Fact]
+    public void RefreshUserDataTakesTheServersValues()
+    {
+        Login();
+        Me.Gold = 123;
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, retCode => done(retCode))));
+        Assert.Equal(123, BP2NetUser.Instance.gold);
+    }
+
+    [Fact]
+    public void NickNameChangesAreFreeTwiceThenCostJewels()
+    {
+        Login();
+        OtherPlayer("taken");
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.ChangeNickName("first", null, (retCode, suggested) => done(retCode))));
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.ChangeNickName("second", null, (retCode, suggested) => done(retCode))));
+        Assert.Equal(2, BP2NetUser.Instance.nickNameChangeCount);
+        Assert.Equal((int)BP2Net.ERRORCODE.NOT_ENOUGH_JEWEL, Call<int>(done => BP2Net.Instance.ChangeNickName("third", null, (retCode, suggested) => done(retCode))));
+        Assert.Equal("second", Me.NickName);
+
+        Me.Jewel = 15;
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.ChangeNickName("third", null, (retCode, suggested) => done(retCode))));
+        Assert.Equal(5, BP2NetUser.Instance.jewel);
+        Assert.Equal("taken1", Call<string>(done => BP2Net.Instance.ChangeNickName("taken", null, (retCode, suggested) => done(suggested))));
+    }
+
+    [Fact]
+    public void AttendanceSendsAPresentThatOpeningGives()
+    {
+        Login();
+        Assert.True(Call<bool>(done => BP2Net.Instance.isAttendancePopup(show => done(show))));
+        Assert.False(Call<bool>(done => BP2Net.Instance.isAttendancePopup(show => done(show))));
+        JSONArray presents = Call<JSONArray>(done => BP2Net.Instance.PresentList(list => done(list)));
+        Assert.Equal(1, presents.Count);
+        Assert.Equal("1", (string)presents[0]["itemTypeList"]);
+
+        List<ulong> open = new List<ulong> { presents[0]["presentIdx"].AsUInt64, 999 };
+        JSONArray opened = Call<JSONArray>(done => BP2Net.Instance.OpenPresentList(open, list => done(list)));
+        Assert.Equal(1, opened[0]["presentIdx"][0]["retCode"].AsInt);
+        Assert.Equal(-1, opened[0]["presentIdx"][1]["retCode"].AsInt);
+        Call<int>(done => BP2Net.Instance.RefreshUserData(-1, retCode => done(retCode)));
+        Assert.Equal(100, BP2NetUser.Instance.gold);
+        Assert.Equal(0, Call<JSONArray>(done => BP2Net.Instance.PresentList(list => done(list))).Count);
+    }
+
+    [Fact]
+    public void FriendRequestsBecomeMutualWhenAccepted()
+    {
+        Login();
+        User asked = OtherPlayer("asked");
+        User asking = OtherPlayer("asking");
+        asking.Asked.Add(BP2NetUser.Instance.userIdx);
+
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.requestRegisterFriend(asked.Idx.ToString(), retCode => done(retCode))));
+        // asking already asked this player, so a request to it must be an acceptance instead.
+        Assert.Equal((int)BP2Net.ERRORCODE.FRIEND_REQUEST_RECEIVED, Call<int>(done => BP2Net.Instance.requestRegisterFriend(asking.Idx.ToString(), retCode => done(retCode))));
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.requestAcceptRegisterFriend(asking.Idx.ToString(), retCode => done(retCode))));
+        Assert.Equal(-1, Call<int>(done => BP2Net.Instance.requestAcceptRegisterFriend(asked.Idx.ToString(), retCode => done(retCode))));
+
+        Assert.True(Call<bool>(done => BP2Net.Instance.LoadFriends(success => done(success))));
+        Assert.True(BP2NetFriends.Instance.findInMutual(asking.Idx));
+        Assert.True(BP2NetFriends.Instance.findInFollowing(asked.Idx));
+        Assert.False(BP2NetFriends.Instance.findInMutual(asked.Idx));
+        Assert.Equal("asking", BP2NetFriends.Instance.findFriend(asking.Idx).nickname);
+    }
+
+    [Fact]
+    public void StartPlayTakesTheLarvaItCostsAndNeedsEnough()
+    {
+        Login();
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.StartPlay(-3, retCode => done(retCode))));
+        Assert.Equal(2, BP2NetUser.Instance.larva);
+        Assert.Equal(1, BP2NetUser.Instance.getTotalPlayCount());
+        Assert.Equal((int)BP2Net.ERRORCODE.NOT_ENOUGH_LARVA, Call<int>(done => BP2Net.Instance.StartPlay(-3, retCode => done(retCode))));
+        Assert.Equal(2, Me.Larva);
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.StartPlay(-2, retCode => done(retCode))));
+        Assert.Equal(0, BP2NetUser.Instance.larva);
+    }
+
+    [Fact]
+    public void CouponsGiveTheirItemOnce()
+    {
+        Login();
+        JSONNode reply = Call<JSONNode>(done => BP2Net.Instance.UserCoupon("JEWEL10", 1, (retCode, node) => done(node)));
+        Assert.Equal(1, reply["retCode"].AsInt);
+        Assert.Equal(2, reply["itemType"].AsInt);
+        Assert.Equal(10, BP2NetUser.Instance.jewel);
+        Assert.Equal((int)BP2Net.ERRORCODE.COUPON_USED, Call<int>(done => BP2Net.Instance.UserCoupon("JEWEL10", 1, (retCode, node) => done(retCode))));
+        Assert.Equal((int)BP2Net.ERRORCODE.COUPON_INVALID, Call<int>(done => BP2Net.Instance.UserCoupon("WRONG", 0, (retCode, node) => done(retCode))));
+        Assert.Equal(10, Me.Jewel);
+    }
+
+    [Fact]
+    public void MiniPetsGoOnlyIntoUnlockedSlotsTheyOwn()
+    {
+        Login();
+        Call<int>(done => BP2Net.Instance.UserCoupon("MINIPET0", 1, (retCode, node) => done(retCode)));
+        ulong minipet = BP2NetUser.Instance.miniPetInventory[0].idx;
+        List<ulong> slots = BP2NetUser.Instance.currentMiniPet;
+
+        slots[0] = minipet;
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.ChangeMiniPetSlot(retCode => done(retCode))));
+        Assert.Equal(minipet, Me.MiniPetSlot[0]);
+        slots[1] = minipet;
+        Assert.Equal((int)BP2Net.ERRORCODE.LOCKED_MINIPET_SLOT, Call<int>(done => BP2Net.Instance.ChangeMiniPetSlot(retCode => done(retCode))));
+        slots[1] = ulong.MaxValue;
+        slots[0] = minipet + 100;
+        Assert.Equal((int)BP2Net.ERRORCODE.NOT_OWNED_MINIPET, Call<int>(done => BP2Net.Instance.ChangeMiniPetSlot(retCode => done(retCode))));
+        Assert.Equal(minipet, Me.MiniPetSlot[0]);
+    }
+
+    /// <summary>
+    /// A second live client, logged in as another player.
+    /// </summary>
+    private BP2NetClient SecondClient(User player)
+    {
+        BP2NetClient client = new GameObject("SecondClient").AddComponent<BP2NetClient>();
+        client.Connect("127.0.0.1", m_server.livePort, player.Idx, player.Token);
+        Assert.True(TestEngine.RunUntil(() => client.m_bAutoLoginComplete == 1 && BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
+        return client;
+    }
+
+    [Fact]
+    public void QuickMatchingPairsTwoWaitingPlayers()
+    {
+        Login();
+        User other = OtherPlayer("rival");
+        BP2NetClient second = SecondClient(other);
+        int matched = 0;
+        BP2NetClient.Instance.pktManager.onQuickMatched += () => matched++;
+        second.pktManager.onQuickMatched += () => matched++;
+
+        BP2NetClient.Instance.QuickMatching(0);
+        TestEngine.RunUntil(() => false, 20, 1);
+        Assert.Equal(0, matched);
+        second.QuickMatching(0);
+        Assert.True(TestEngine.RunUntil(() => matched == 2, 3000, 1));
+        Assert.Contains(BP2NetUser.Instance.other.useridx, new[] { other.Idx, BP2NetUser.Instance.userIdx });
+
+        // Both ready: each gets the battle's loading data, in its own position.
+        List<byte> positions = new List<byte>();
+        BP2NetClient.Instance.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => positions.Add(pos));
+        second.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => positions.Add(pos));
+        Assert.True(TestEngine.RunUntil(() => positions.Count == 2, 3000, 1));
+        positions.Sort();
+        Assert.Equal(new List<byte> { 0, 1 }, positions);
+    }
+
+    [Fact]
+    public void BattleRequestIsAnsweredByTheFriend()
+    {
+        Login();
+        User friend = OtherPlayer("friend");
+        BP2NetClient second = SecondClient(friend);
+        BP2NetClient.RequestBattle request = null;
+        second.pktManager.onNTBattleRequest += received => request = received;
+        List<byte> answers = new List<byte>();
+        BP2NetClient.Instance.pktManager.onNTBattleOK += (friendIdx, sno, answer) =>
+        {
+            Assert.Equal(friend.Idx, friendIdx);
+            answers.Add(answer);
+        };
+
+        BP2NetClient.Instance.ReqBattle(friend.Idx);
+        Assert.True(TestEngine.RunUntil(() => request != null, 3000, 1));
+        Assert.Equal(BP2NetUser.Instance.userIdx, request.friendIdx);
+        Assert.True(request.closeTime > DateTime.UtcNow);
+        second.ResBattle(request, 1);
+        Assert.True(TestEngine.RunUntil(() => answers.Count == 1, 3000, 1));
+        Assert.Equal(1, answers[0]);
+        Assert.Same(request, second.m_allowdFriendBattleInfo);
+
+        // While auto-deny is on, a request is refused without asking.
+        second.m_autoDeny = true;
+        request = null;
+        BP2NetClient.Instance.ReqBattle(friend.Idx);
+        Assert.True(TestEngine.RunUntil(() => answers.Count == 2, 3000, 1));
+        Assert.Equal(0, answers[1]);
+        Assert.Null(request);
+    }
+}
