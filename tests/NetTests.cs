@@ -88,7 +88,7 @@ public class NetTests : IDisposable
     {
         lock (m_server.store)
         {
-            User other = m_server.store.Create("other " + nickName, 0);
+            User other = m_server.store.Create("other " + nickName);
             other.NickName = nickName;
             other.Token = nickName;
             return other;
@@ -104,7 +104,7 @@ public class NetTests : IDisposable
         Assert.True(TestEngine.RunUntil(() => m_scene != null, 3000, 1));
 
         Assert.Equal("main", Application.loadedLevelName);
-        Assert.Equal(Me.HanoId, BP2NetUser.Instance.userId);
+        Assert.Equal(HSPCore.GetInstance().GetMemberNo().ToString(), BP2NetUser.Instance.userId);
         Assert.Equal(5, BP2NetUser.Instance.larva);
         Assert.Equal("RECO", BP2NetUser.Instance.FindCharacterInInventory(0).ename);
         Assert.Equal(1, BP2Net.Instance.baseData["static_larva"][0]["original"].AsInt);

@@ -140,10 +140,13 @@ public class BP2Net : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Records that the signed-in platform member (HSPCore) agreed to the terms by starting.
+    /// </summary>
     public void TermsAgree()
     {
         WWWForm form = new WWWForm();
-        form.AddField("device", SystemInfo.deviceUniqueIdentifier);
+        form.AddField("hanoId", HSPCore.GetInstance().GetMemberNo().ToString());
         Request("terms", form, (retCode, reply) =>
         {
             if (handler.termsAgreeReady != null)
@@ -202,12 +205,13 @@ public class BP2Net : MonoBehaviour
     }
 
     /// <summary>
-    /// Signs this device in with the saved login type; the reply gives the member number.
+    /// Signs the platform member (HSPCore) in to the game server with the saved login type; a
+    /// new member gets a new player.
     /// </summary>
     public void SnsLogin()
     {
         WWWForm form = new WWWForm();
-        form.AddField("device", SystemInfo.deviceUniqueIdentifier);
+        form.AddField("hanoId", HSPCore.GetInstance().GetMemberNo().ToString());
         form.AddField("loginType", CSaveData.data["logintype"].AsInt);
         Request("snsLogin", form, (retCode, reply) =>
         {
@@ -226,7 +230,6 @@ public class BP2Net : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         form.AddField("hanoId", BP2NetUser.Instance.userId);
-        form.AddField("device", SystemInfo.deviceUniqueIdentifier);
         Request("login", form, (retCode, reply) =>
         {
             if (retCode == 1)
@@ -384,13 +387,12 @@ public class BP2Net : MonoBehaviour
     }
 
     /// <summary>
-    /// loginType is the social login the player linked (HSPCore.HSPLoginType); the reply tells
-    /// whether this first link earned the reward.
+    /// The reply tells whether this first link to a social login earned the reward.
     /// </summary>
-    public void ChangeLoginType(Enum loginType, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndBool callback)
+    public void ChangeLoginType(HSPCore.HSPLoginType loginType, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndBool callback)
     {
         WWWForm form = new WWWForm();
-        form.AddField("loginType", Convert.ToInt32(loginType));
+        form.AddField("loginType", (int)loginType);
         Request("changeLoginType", form, (retCode, reply) =>
         {
             bool isReward = retCode == 1 && reply["isReward"].AsBool;
@@ -407,6 +409,22 @@ public class BP2Net : MonoBehaviour
                 callback(retCode, isReward);
             }
         });
+    }
+
+    public void collectLogData(LogDataType type, LogDataIndex index)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("type", (int)type);
+        form.AddField("index", (int)index);
+        Request("log", form, (retCode, reply) => CUniPlug.DebugLog(type + " " + index + " : " + retCode));
+    }
+
+    /// <summary>
+    /// Opens the page in the browser.
+    /// </summary>
+    public void ShowHSPWebView(string url)
+    {
+        Application.OpenURL(url);
     }
 
     public void dropOutUser(string userIdx)
@@ -843,6 +861,14 @@ public class BP2Net : MonoBehaviour
     public string getErrorString(int retCode)
     {
         return Enum.IsDefined(typeof(ERRORCODE), retCode) ? ((ERRORCODE)retCode).ToString() : retCode.ToString();
+    }
+
+    /// <summary>
+    /// The localization key of an error is its name, e.g. NOT_ENOUGH_LARVA.
+    /// </summary>
+    public string getLocalizedErrorString(ERRORCODE retCode)
+    {
+        return Localization.Get(getErrorString((int)retCode));
     }
 
     #endregion

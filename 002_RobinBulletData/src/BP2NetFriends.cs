@@ -93,6 +93,19 @@ public class BP2NetFriends
         return followerFriends.Exists(friend => friend.userIdx == userIdx);
     }
 
+    public FriendData.FriendState getFriendState(ulong userIdx)
+    {
+        if (findInMutual(userIdx))
+        {
+            return FriendData.FriendState.STATE_MUTUALFRIEND;
+        }
+        if (findInFollowing(userIdx))
+        {
+            return FriendData.FriendState.STATE_FOLLOWING;
+        }
+        return findInFollowers(userIdx) ? FriendData.FriendState.STATE_FOLLOWER : FriendData.FriendState.STATE_NON_RELATION;
+    }
+
     /// <summary>
     /// Looks in the mutual, following and follower lists, in that order; null if the player is in none.
     /// </summary>

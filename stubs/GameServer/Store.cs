@@ -36,7 +36,6 @@ namespace RobinGameServer
 
         public ulong Idx;
         public string HanoId;
-        public string Device;
         public int LoginType;
         public string Token;
         public string NickName = string.Empty;
@@ -80,6 +79,8 @@ namespace RobinGameServer
         public HashSet<ulong> Friends = new HashSet<ulong>();
         public List<Present> Presents = new List<Present>();
         public HashSet<string> UsedCoupons = new HashSet<string>();
+        /// <summary>How often each screen was opened (the client's usage log).</summary>
+        public Dictionary<string, int> Logs = new Dictionary<string, int>();
 
         public int ItemCount(int idx)
         {
@@ -148,7 +149,7 @@ namespace RobinGameServer
     }
 
     /// <summary>
-    /// All players, found by index, member number or device, and the static data the rules read.
+    /// All players, found by index or platform member number, and the static data the rules read.
     /// </summary>
     public class Store
     {
@@ -186,10 +187,9 @@ namespace RobinGameServer
         /// A new player owns the first character and pet, a full larva count, the mini-pet
         /// inventory of the first store row and the first mini-pet slot.
         /// </summary>
-        public User Create(string device, int loginType)
+        public User Create(string hanoId)
         {
-            User user = new User { Idx = m_nextUserIdx++, Device = device, LoginType = loginType, Larva = LARVA_MAX };
-            user.HanoId = (100000 + user.Idx).ToString();
+            User user = new User { Idx = m_nextUserIdx++, HanoId = hanoId, Larva = LARVA_MAX };
             user.Characters[0] = 1;
             user.Pets[0] = new[] { 1, 1, 1 };
             user.MiniPetMax = (int)BaseData["static_tbl_minipetstore"][0]["amount"];

@@ -52,23 +52,24 @@ namespace RobinGameServer
 
         public JsonObject Answer(NameValueCollection form)
         {
-            string device = form["device"];
+            string hanoId = form["hanoId"];
             switch (form["cmd"])
             {
                 case "terms":
-                    m_store.TermsAgreed.Add(device);
+                    m_store.TermsAgreed.Add(hanoId);
                     return Ret(1);
                 case "resourceList":
                     return new JsonObject { ["retCode"] = 1, ["resources"] = new JsonArray() };
                 case "snsLogin":
-                    if (!m_store.TermsAgreed.Contains(device))
+                    if (!m_store.TermsAgreed.Contains(hanoId))
                     {
                         return Ret(FAIL);
                     }
-                    User known = m_store.Users.Values.FirstOrDefault(u => u.Device == device) ?? m_store.Create(device, Int(form, "loginType"));
+                    User known = m_store.FindByHanoId(hanoId) ?? m_store.Create(hanoId);
+                    known.LoginType = Int(form, "loginType");
                     return new JsonObject { ["retCode"] = 1, ["hanoId"] = known.HanoId };
                 case "login":
-                    User player = m_store.FindByHanoId(form["hanoId"]);
+                    User player = m_store.FindByHanoId(hanoId);
                     if (player == null)
                     {
                         return Ret(INVALID_USER);
@@ -195,6 +196,10 @@ namespace RobinGameServer
                     return new JsonObject { ["retCode"] = 1, ["notices"] = new JsonArray(list) };
                 case "attendance":
                     return Attendance(user);
+                case "log":
+                    string entry = form["type"] + "/" + form["index"];
+                    user.Logs[entry] = user.Logs.GetValueOrDefault(entry) + 1;
+                    return Ret(1);
             }
             return Ret(FAIL);
         }

@@ -149,19 +149,6 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; } = -2;
 	}
 
-	public static class SystemInfo
-	{
-		/// <summary>UNITY_DEVICE_ID, else this machine's name.</summary>
-		public static string deviceUniqueIdentifier
-		{
-			get
-			{
-				string id = System.Environment.GetEnvironmentVariable("UNITY_DEVICE_ID");
-				return string.IsNullOrEmpty(id) ? System.Environment.MachineName : id;
-			}
-		}
-	}
-
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
