@@ -55,6 +55,24 @@ public class BP2Net : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Keeps the prices the payment platform gives in BP2NetUser.productDictionary.
+    /// </summary>
+    public class onProductInfo : HSPPayment.HSPRequestProductInfosCB
+    {
+        public void OnProductInfosReceive(List<HSPPayment.HSPProductInfo> productInfos, HSPResult result)
+        {
+            if (!result.IsSuccess())
+            {
+                return;
+            }
+            foreach (HSPPayment.HSPProductInfo info in productInfos)
+            {
+                BP2NetUser.Instance.productDictionary[info.GetProductID()] = new BP2NetUser.ProductInfo { ProductCost = info.GetPrice(), ProductCurrencyCode = info.GetCurrencyCode() };
+            }
+        }
+    }
+
     public JSONNode baseData = new JSONClass();
     public JSONNode specialMatchInfo = new JSONClass();
 

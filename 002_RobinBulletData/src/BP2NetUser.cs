@@ -89,6 +89,15 @@ public class BP2NetUser
     }
 
     /// <summary>
+    /// A store product's price as the payment platform shows it.
+    /// </summary>
+    public class ProductInfo
+    {
+        public string ProductCost;
+        public string ProductCurrencyCode;
+    }
+
+    /// <summary>
     /// The opponent of the current match, as the live server announced it.
     /// </summary>
     public class OtherUser
@@ -149,6 +158,10 @@ public class BP2NetUser
     public bool isMultiPlayInvite;
     public bool isOtherPushMessage;
     public Texture profileImage;
+    /// <summary>
+    /// The store's products by product id (BP2Net.onProductInfo).
+    /// </summary>
+    public Dictionary<string, ProductInfo> productDictionary = new Dictionary<string, ProductInfo>();
     private int m_playCount;
     private int m_billingCount;
 
