@@ -26,6 +26,10 @@ public class NetTests : IDisposable
         Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
         EngineHost.levelLoader = level =>
         {
+            if (level != CSceneManager.SCENE_NAME)
+            {
+                return;
+            }
             GameObject root = new GameObject("SceneManager");
             root.SetActive(false);
             m_scene = root.AddComponent<CSceneManager>();
@@ -37,6 +41,7 @@ public class NetTests : IDisposable
     public void Dispose()
     {
         EngineHost.levelLoader = null;
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL_2", null);
         m_server.Stop();
     }
 
@@ -122,6 +127,21 @@ public class NetTests : IDisposable
         intro.OnTouchScreen();
         Assert.True(TestEngine.RunUntil(() => intro.m_TouchScreen.activeSelf, 3000, 1));
         Assert.Null(m_scene);
+    }
+
+    [Fact]
+    public void TheHiddenMenusServerChoiceSelectsItsSetting()
+    {
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL_2", Environment.GetEnvironmentVariable("ROBIN_SERVER_URL"));
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:1/");
+        UniPlug.CSaveData.load()["hiddenCommand"]["server"].AsInt = 2;
+        Login();
+        Assert.Equal(Environment.GetEnvironmentVariable("ROBIN_SERVER_URL_2"), BP2Net.Instance.serverUrl);
+
+        // The menu's restart goes back to the intro.
+        BP2Net.Instance.SendMessage("RestartGame");
+        Assert.True(TestEngine.RunUntil(() => Application.loadedLevelName == CIntroSceneManager.SCENE_NAME));
+        Assert.Equal(0, BP2NetClient.Instance.m_bAutoLoginComplete);
     }
 
     [Fact]
