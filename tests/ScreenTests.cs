@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using RobinGameServer;
 using UniPlug;
 using UnityEngine;
 using Xunit;
@@ -8,9 +12,20 @@ using Xunit;
 /// puts in the package the screens it needs, with the children their code finds (the layouts are engine
 /// assets that are not here).
 /// </summary>
-public class ScreenTests
+public class ScreenTests : IDisposable
 {
     private static readonly List<string> s_calls = new List<string>();
+    private GameServer m_server;
+    private CSceneManager m_scene;
+
+    public void Dispose()
+    {
+        EngineHost.levelLoader = null;
+        if (m_server != null)
+        {
+            m_server.Stop();
+        }
+    }
 
     /// <summary>A screen that writes down what the scene manager asks of it.</summary>
     private class RecordingScreen : CBaseScreen
@@ -37,13 +52,27 @@ public class ScreenTests
     }
 
     /// <summary>
-    /// The main scene's start object as the scene holds it, loaded after a play left the carrier in state;
-    /// its Start shows the first screen.
+    /// The main scene's start objects as the scene holds them, the scene manager and the connecting indicator,
+    /// loaded after a play left the carrier in state; Start shows the first screen.
     /// </summary>
     private static CSceneManager MainScene(string nickName, CCarrier.STATE state)
     {
         BP2NetUser.Instance.nickName = nickName;
         CCarrier.Instance.SetState(state);
+        return MainScene();
+    }
+
+    private static CSceneManager MainScene()
+    {
+        GameObject indicator = new GameObject("ConnectingIndicator");
+        indicator.SetActive(false);
+        CConnectingIndicator connecting = indicator.AddComponent<CConnectingIndicator>();
+        connecting.Anchor_Centor = new GameObject("Anchor_Center");
+        connecting.Anchor_Centor.transform.parent = indicator.transform;
+        new GameObject("Background").AddComponent<UISprite>().transform.parent = connecting.Anchor_Centor.transform;
+        connecting.Indicator = new GameObject("Indicator");
+        indicator.SetActive(true);
+
         GameObject root = new GameObject("SceneManager");
         root.SetActive(false);
         CSceneManager scene = root.AddComponent<CSceneManager>();
@@ -51,6 +80,53 @@ public class ScreenTests
         root.SetActive(true);
         EngineHost.RunFrame();
         return scene;
+    }
+
+    /// <summary>
+    /// Starts the game server stand-in and logs in from the intro's touch screen as the intro scene does, up to
+    /// the main scene's first screen. A player with a name is known to the server already.
+    /// </summary>
+    private void Login(string nickName)
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        m_server = new GameServer();
+        m_server.Start(port, 0);
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        if (nickName != string.Empty)
+        {
+            Player(HSPCore.GetInstance().GetMemberNo(), nickName);
+        }
+        CCarrier.Instance.SetState(CCarrier.STATE.START);
+        EngineHost.levelLoader = level => m_scene = MainScene();
+        GameObject root = new GameObject("IntroSceneManager");
+        root.SetActive(false);
+        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
+        GameObject screen = new GameObject("IntroScreen");
+        screen.transform.parent = root.transform;
+        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
+        intro.m_TouchScreen = new GameObject("TouchScreen");
+        root.SetActive(true);
+        intro.OnTouchScreen();
+        Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null, 3000, 1));
+    }
+
+    private User Player(long memberNo, string nickName)
+    {
+        lock (m_server.store)
+        {
+            User user = m_server.store.Create(memberNo.ToString());
+            user.NickName = nickName;
+            return user;
+        }
+    }
+
+    private static void NicknameLayout()
+    {
+        Screen("Nickname", typeof(CNickname), "01_NickBox/Input_Nick", typeof(UIInput), "03_Recommend/Input_Recommend", typeof(UIInput),
+            "02_LblToolTip", typeof(UITweener), typeof(UILabel));
     }
 
     private static void AlertLayout()
@@ -209,5 +285,93 @@ public class ScreenTests
 
         scene.DoNextScreen("MainMenu");
         Assert.Null(CManagement.current);
+    }
+
+    private class LogoutDone : HSPCore.HSPLogoutCB
+    {
+        public bool done;
+
+        public void OnLogout(HSPResult result)
+        {
+            done = true;
+        }
+    }
+
+    /// <summary>
+    /// The platform's ranking has the scores of the players who reported them, each signed in in turn.
+    /// </summary>
+    private static long ReportScoreAndSignOut(int score)
+    {
+        long memberNo = HSPCore.GetInstance().GetMemberNo();
+        HSPRanking.ReportScore(1, score);
+        LogoutDone logout = new LogoutDone();
+        HSPCore.GetInstance().Logout(logout);
+        Assert.True(TestEngine.RunUntil(() => logout.done));
+        return memberNo;
+    }
+
+    [Fact]
+    public void WorldRankingListsTheOtherPlayersScoresInOrderAndThePlayersOwnRank()
+    {
+        TestEngine.Start();
+        long first = ReportScoreAndSignOut(500);
+        long third = ReportScoreAndSignOut(300);
+        HSPRanking.ReportScore(1, 400);
+        Screen("MainMenu", typeof(RecordingScreen));
+        GameObject layout = Screen("Ranking", typeof(CRanking), "1_TopLayout/BtnWorldRank", typeof(UIToggle), "1_TopLayout/BtnLocalRank", typeof(UIToggle),
+            "1_TopLayout/BtnMatchRank", typeof(UIToggle), "2_WorldRankTopLayout/RemainTime/Label", typeof(UILabel), "3_LocalRankTopLayout", "4_MatchRankTopLayout",
+            "Window/MyRankPanel", typeof(RankData), "Window/MyRankPanel/UserNick", typeof(UILabel), "Window/MyRankPanel/FlagBox/Flag", typeof(UISprite),
+            "Window/MyRankPanel/Rank_Box/Rank", typeof(UILabel), "Window/MyRankPanel/Rank_Box/Sprite", typeof(UISprite),
+            "Window/MyRankPanel/User_Frame/Img_User", typeof(UISprite), "Window/MyRankPanel/User_Frame/Level", typeof(UILabel),
+            "Window/MyRankPanel/UserExp", typeof(UILabel), "Window/Scroll View", typeof(UIScrollView), "Window/Scroll View/Grid", typeof(UIGrid),
+            "Window/NotJoinPanel/Label", typeof(UILabel));
+        TestEngine.Layout("BP2UI/Prefabs/RankListItem", "", typeof(UIButton), typeof(RankData), "UserNick", typeof(UILabel), "FlagBox/Flag", typeof(UISprite),
+            "Rank_Box/Sprite", typeof(UISprite), "Rank_Box/Rank", typeof(UILabel), "User_Frame/Img_User", typeof(UISprite), "User_Frame/Level", typeof(UILabel),
+            "UserExp", typeof(UILabel));
+        Login("me");
+        Player(first, "first");
+        Player(third, "third");
+
+        m_scene.DoNextScreen("Ranking");
+        CRanking ranking = (CRanking)m_scene.screen;
+        ranking.OnClickTappedWorldRank();
+        Transform grid = ranking.transform.Find("Window/Scroll View/Grid");
+        Assert.True(TestEngine.RunUntil(() => grid.childCount == 2, 3000, 1));
+
+        Assert.Equal("first", grid.GetChild(0).Find("UserNick").GetComponent<UILabel>().text);
+        Assert.Equal("rank_1", grid.GetChild(0).Find("Rank_Box/Sprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("third", grid.GetChild(1).Find("UserNick").GetComponent<UILabel>().text);
+        Assert.Equal("300", grid.GetChild(1).Find("UserExp").GetComponent<UILabel>().text);
+        Transform mine = ranking.transform.Find("Window/MyRankPanel");
+        Assert.Equal(2, mine.GetComponent<RankData>().rankNum);
+        Assert.Equal("400", mine.Find("UserExp").GetComponent<UILabel>().text);
+
+        ranking.OnClickBtnClose();
+        Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
+    }
+
+    [Fact]
+    public void NicknameScreenKeepsTheNameToTheRulesAndGoesOnToTheTutorialOnceTheServerTakesIt()
+    {
+        TestEngine.Start();
+        NicknameLayout();
+        Screen("Tutorial", typeof(RecordingScreen));
+        Login(string.Empty);
+        CNickname nickname = (CNickname)m_scene.screen;
+        UIInput input = nickname.m_inputNick;
+
+        input.value = "ab";
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("NC_LBL_NICK_BYTE", nickname.transform.Find("02_LblToolTip").GetComponent<UILabel>().text);
+
+        input.value = "rob";
+        input.value = "rob!";
+        Assert.Equal("rob", input.value);
+        input.value = "robin";
+        nickname.onClickBtnClose();
+        Assert.True(TestEngine.RunUntil(() => m_scene.screen.name == "Tutorial(Clone)", 3000, 1));
+        Assert.Equal("robin", BP2NetUser.Instance.nickName);
+        Assert.False(nickname);
     }
 }
