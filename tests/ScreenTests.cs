@@ -374,4 +374,44 @@ public class ScreenTests : IDisposable
         Assert.Equal("robin", BP2NetUser.Instance.nickName);
         Assert.False(nickname);
     }
+
+    [Fact]
+    public void LastWeeksRankingListsSixRowsAroundThePlayersOwn()
+    {
+        TestEngine.Start();
+        BP2NetUser.Instance.nickName = "me";
+        BP2NetUser.Instance.exp = 1234;
+        TestEngine.Layout("BP2UI/Prefabs/Ranker", "Window/UserNick", typeof(UILabel), "Window/BG", typeof(UISprite), "Window/Rank_Box/Sprite", typeof(UISprite),
+            "Window/Rank_Box/Rank", typeof(UILabel), "Window/User_Frame/Img_User", typeof(UITexture), "Window/UserExp", typeof(UILabel));
+        GameObject root = new GameObject("LastRank");
+        root.SetActive(false);
+        CLastRank lastRank = root.AddComponent<CLastRank>();
+        lastRank.Grid = new GameObject("Grid");
+        lastRank.Grid.AddComponent<UIGrid>().cellHeight = 100;
+        lastRank.Grid.transform.parent = root.transform;
+        root.SetActive(true);
+        EngineHost.RunFrame();
+
+        Transform grid = lastRank.Grid.transform;
+        Assert.Equal(7, grid.childCount);
+        List<string> ranks = new List<string>();
+        Transform mine = null;
+        foreach (Transform row in grid)
+        {
+            ranks.Add(row.Find("Window/Rank_Box/Rank").GetComponent<UILabel>().text);
+            if (row.Find("Window/UserNick").GetComponent<UILabel>().text == "me")
+            {
+                mine = row;
+            }
+        }
+        // Sorted by rank, the player's row (rank 3) ties with a placeholder, and the list numbers 1 to 7 go by position.
+        ranks.Sort();
+        Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7" }, ranks);
+        Assert.Contains(mine.Find("Window/Rank_Box/Rank").GetComponent<UILabel>().text, new[] { "3", "4" });
+        Assert.Equal("list_box_on", mine.Find("Window/BG").GetComponent<UISprite>().spriteName);
+        Assert.Equal("1234", mine.Find("Window/UserExp").GetComponent<UILabel>().text);
+
+        lastRank.onClick_Confirm();
+        Assert.False(root.activeSelf);
+    }
 }
