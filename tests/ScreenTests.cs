@@ -348,6 +348,13 @@ public class ScreenTests : IDisposable
 
         ranking.OnClickBtnClose();
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
+
+        // The special match screen opens on the tab of the match's open state.
+        Screen("Mission_Match", typeof(CMission_Match));
+        BP2Net.Instance.specialMatchInfo["openState"].AsInt = 1;
+        m_scene.DoNextScreen("Ranking");
+        m_scene.DoNextScreen("Mission_Match");
+        Assert.Equal((CMission_Match.TAB)1, ((CMission_Match)m_scene.screen).tab);
     }
 
     [Fact]
@@ -413,5 +420,25 @@ public class ScreenTests : IDisposable
 
         lastRank.onClick_Confirm();
         Assert.False(root.activeSelf);
+    }
+
+    [Fact]
+    public void ShopIsCurrentWhileOpenAndShowsTheKeysTheDrawsTake()
+    {
+        TestEngine.Start();
+        TestEngine.Layout("BP2UI/Prefabs/Shop", "SilverKey/Count", typeof(UILabel), "GoldKey/Count", typeof(UILabel));
+        BP2NetUser.Instance.silverKey = 2;
+        BP2NetUser.Instance.goldKey = 1;
+        CShop shop = new CShop(null);
+        Assert.Null(CShop.current);
+        shop.Show();
+        Assert.Same(shop, CShop.current);
+        Assert.Equal("2", shop.m_goWindow.transform.Find("SilverKey/Count").GetComponent<UILabel>().text);
+
+        BP2NetUser.Instance.goldKey = 3;
+        CShop.current.UpdateTicketCount();
+        Assert.Equal("3", shop.m_goWindow.transform.Find("GoldKey/Count").GetComponent<UILabel>().text);
+        shop.Hide();
+        Assert.Null(CShop.current);
     }
 }
