@@ -30,6 +30,8 @@ static class GameScene
         game.m_AudioBGM = new AudioClip[] { Clip("stage1"), Clip("stage2"), Clip("stage3"), Clip("stage4"), Clip("stage5") };
         game.m_AudioStageClear = Clip("stageclear");
         game.m_Ground = Ground(system);
+        CCloud cloud = Child<CCloud>(system, "Cloud");
+        cloud.m_Cloud = new Transform[] { Child(cloud.gameObject, "Cloud0").transform, Child(cloud.gameObject, "Cloud1").transform };
         game.m_FighterPrefab = Fighter(prefabs);
         CPlayerCharacter character = Character(prefabs);
         game.m_CharacterPrefab = new CPlayerCharacter[] { character, character, character, character, character, character, character, character, character, character };
@@ -92,6 +94,7 @@ static class GameScene
         CCharacterBomb characterBomb = bomb.AddComponent<CCharacterBomb>();
         characterBomb.m_nDamage = 100;
         characterBomb.m_Ani = bomb.AddComponent<tk2dSprite>();
+        Child(bomb, "Particle").AddComponent<Renderer>().gameObject.AddComponent<CParticleOrder>();
 
         GameObject root = Child(prefabs, "Character");
         root.AddComponent<Animation>();
@@ -133,7 +136,10 @@ static class GameScene
         CGameUI ui = Child<CGameUI>(system, "GameUI");
         ui.m_HUD = Child(ui.gameObject, "HUD");
         ui.m_DoubleTab = Child(ui.gameObject, "DoubleTab", false);
+        ui.m_DoubleTab.AddComponent<tk2dSprite>();
+        ui.m_DoubleTab.AddComponent<CGameUIFadeAni>();
         ui.m_SkillActivate = Child(ui.gameObject, "SkillActivate", false);
+        ui.m_SkillActivate.AddComponent<CSkillEffect>().m_bWaitTime = 1f;
         ui.m_LaserButton = Child(ui.gameObject, "LaserButton");
         ui.m_LaserButton.AddComponent<BoxCollider>();
         GameObject bombButton = Child(ui.gameObject, "BombButton");
@@ -146,6 +152,7 @@ static class GameScene
         skill.m_Character = Child(skill.gameObject, "Character");
         skill.m_SkillEffect = Child(skill.gameObject, "SkillEffect");
         skill.m_SkillWaitEffect = Child(skill.gameObject, "SkillWaitEffect", false);
+        skill.m_SkillWaitEffect.AddComponent<CGameUIRotation>().speed = 90f;
         skill.m_Gauge = Child<tk2dSprite>(skill.gameObject, "Gauge");
         ui.m_PlayerUIData = new CGameUI.CPlayerUIData[] { new CGameUI.CPlayerUIData { m_Score = score, m_Skill = skill } };
 
@@ -163,6 +170,7 @@ static class GameScene
 
         ui.m_GameOver = Child<CGameUIGameOver>(ui.gameObject, "GameOver", false);
         ui.m_GameOver.gameObject.AddComponent<tk2dSprite>();
+        ui.m_GameOver.gameObject.AddComponent<CGameUILocalization>().m_LocalizationKey = "GAME_OVER";
 
         ui.m_BossAttack = Child<CInGameBossAttack>(ui.gameObject, "BossAttack", false);
         tk2dSprite[] banner = Sprites(ui.m_BossAttack.gameObject, "Banner", 3);
