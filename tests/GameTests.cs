@@ -1,3 +1,7 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using RobinGameServer;
 using UnityEngine;
 using Xunit;
 
@@ -195,5 +199,104 @@ public class GameTests
         Assert.Equal("2", round.m_Num.text);
         Assert.Equal(5f, round.m_Round.position.x, 3);
         Assert.Equal(1, game.m_Ground.m_nStage);
+    }
+
+    private static CEnemyBase Enemy(Vector3 position, int nHealth)
+    {
+        GameObject enemyObject = new GameObject("enemy");
+        enemyObject.tag = "enemy";
+        enemyObject.transform.position = position;
+        enemyObject.AddComponent<BoxCollider2D>();
+        CEnemyBase enemy = enemyObject.AddComponent<CEnemyBase>();
+        enemy.m_nHealth = nHealth;
+        enemy.m_AudioClipDie = new AudioClip[0];
+        enemy.m_ZangaiTargetTransform = enemy.m_Transform = enemy.transform;
+        return enemy;
+    }
+
+    [Fact]
+    public void PlayRunsFromTheLoadoutToItsReportAndBackToTheMainScene()
+    {
+        TestEngine.Start();
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer server = new GameServer();
+        server.Start(port, 0);
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        CGameSystem game = null;
+        string lastLevel = null;
+        string loading = UniPlug.CCache.cachedPath() + "/Loading.assetBundle";
+        EngineHost.levelLoader = level =>
+        {
+            lastLevel = level;
+            if (level == "loading")
+            {
+                game = GameScene.Create();
+                return;
+            }
+            GameObject root = new GameObject("SceneManager");
+            root.SetActive(false);
+            root.AddComponent<CSceneManager>().m_cryptionKey = "test key";
+            root.SetActive(true);
+        };
+        try
+        {
+            GameObject intro = new GameObject("IntroSceneManager");
+            intro.SetActive(false);
+            intro.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
+            CIntroScreen screen = new GameObject("IntroScreen").AddComponent<CIntroScreen>();
+            screen.transform.parent = intro.transform;
+            screen.m_TouchScreen = new GameObject("TouchScreen");
+            intro.SetActive(true);
+            screen.OnTouchScreen();
+            Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+            int goldBefore = BP2NetUser.Instance.gold;
+
+            BP2Net.Instance.StartPlay(-1, retCode =>
+            {
+                CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
+                Application.LoadLevel("loading");
+            });
+            Assert.True(TestEngine.RunUntil(() => game != null, 3000, 1));
+            EngineHost.RunFrame();
+            Assert.True(game.IsSetServerData);
+            Assert.Equal(3f, game.m_Fighter1P.m_Character.m_fSkillTime, 3);
+
+            CEnemyBase enemy = Enemy(Vector3.zero, 50);
+            enemy.m_nScore = 300;
+            enemy.m_nAmberSkySmall = 2;
+            game.m_Fighter1P.m_nBombCount = 1;
+            game.m_Fighter1P.Bomb();
+            Assert.True(TestEngine.RunUntil(() => enemy == null, 10));
+            Assert.Equal(300, CGameUI.Instance.m_PlayerUIData[0].m_Score.GetScore());
+
+            // The stage clear screen draws from the content package "Loading", an engine asset: a blank one.
+            System.IO.File.WriteAllText(loading, string.Empty);
+            game.m_Ground.WaitNext(0f);
+            Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_nRound == 1 && !game.m_Ground.m_StageClear.activeSelf, 600));
+            Assert.Equal("2", CGameUI.Instance.m_Round.m_Num.text);
+
+            CBullet bullet = EnemyBullet();
+            bullet.m_Transform.position = game.m_Fighter1P.m_Transform.position;
+            Assert.True(TestEngine.RunUntil(() => !game.m_Fighter1P.m_bAlive, 10));
+            Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+
+            CCarrier.Result result = CCarrier.Instance.playResult;
+            Assert.Equal(CCarrier.STATE.UI_RESULT_SINGLE_PLAY, CCarrier.Instance.State());
+            Assert.Equal(300u, result.score);
+            Assert.Equal(2u, result.round);
+            Assert.Equal(2u, result.obtainGold);
+            Assert.Equal(goldBefore + 2, CCarrier.Instance.retGold);
+            Assert.True(CCarrier.Instance.isBestScore);
+            Assert.Equal(300, server.store.Find(BP2NetUser.Instance.userIdx).BestScore);
+        }
+        finally
+        {
+            EngineHost.levelLoader = null;
+            server.Stop();
+            System.IO.File.Delete(loading);
+        }
     }
 }

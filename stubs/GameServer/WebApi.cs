@@ -154,6 +154,8 @@ namespace RobinGameServer
                     return ChangeMiniPetSlot(user, ULongs(form["slots"]));
                 case "startPlay":
                     return StartPlay(user, Int(form, "mode"));
+                case "endPlay":
+                    return EndPlay(user, Int(form, "score"), Int(form, "round"), (form["amber"] ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Sum(int.Parse));
                 case "specialMatchList":
                     JsonObject info = new JsonObject { ["openState"] = 0, ["latestListIdx"] = 0, ["history"] = new JsonArray() };
                     return new JsonObject { ["retCode"] = 1, ["specialMatch"] = info };
@@ -311,6 +313,28 @@ namespace RobinGameServer
                 user.MiniPetSlot[i] = i < slots.Length ? slots[i] : ulong.MaxValue;
             }
             return Ret(1);
+        }
+
+        /// <summary>
+        /// The score is the experience the play earns and each amber gathered one gold. Experience
+        /// past the level's static_tbl_level nextScore goes up a level (and counts from 0 again).
+        /// </summary>
+        private JsonObject EndPlay(User user, int score, int round, int amber)
+        {
+            user.Exp += (ulong)score;
+            user.Gold += amber;
+            user.BestScore = Math.Max(user.BestScore, score);
+            user.CurrentBestScore = Math.Max(user.CurrentBestScore, score);
+            user.SingleMaxRound = Math.Max(user.SingleMaxRound, round);
+            JsonArray levels = m_store.BaseData["static_tbl_level"].AsArray();
+            while (user.Level <= levels.Count && user.Exp >= (ulong)levels[user.Level - 1]["nextScore"])
+            {
+                user.Exp -= (ulong)levels[user.Level - 1]["nextScore"];
+                user.Level++;
+            }
+            JsonObject answer = WithUser(user);
+            answer["obtainExp"] = score;
+            return answer;
         }
 
         /// <summary>
