@@ -36,9 +36,15 @@ public static class Example
         root.SetActive(true);
 
         CSceneManager main = null;
+        CGameSystem game = null;
         EngineHost.levelLoader = level =>
         {
             Console.WriteLine("scene loaded: " + level);
+            if (level == "loading")
+            {
+                game = GameScene.Create();
+                return;
+            }
             GameObject mainRoot = new GameObject("SceneManager");
             mainRoot.SetActive(false);
             main = mainRoot.AddComponent<CSceneManager>();
@@ -71,13 +77,47 @@ public static class Example
             if (CCache.bundle("UI") == null)
             {
                 Console.WriteLine("that screen is a layout of the content package UI (" + CSceneManager.SCREEN_PACKAGE + main.m_firstScreen
-                    + "), an engine asset that is not here: stopping");
+                    + "), an engine asset that is not here: not shown");
             }
-            result = 0;
+            result = Play(() => game) ? 0 : 1;
         }
         server.Stop();
         Directory.Delete(files, true);
         return result;
+    }
+
+    /// <summary>
+    /// The start button's single play: the game scene from the loadout, until an enemy bullet (placed as a
+    /// stage would fire it) ends the play, its report and the main scene again.
+    /// </summary>
+    private static bool Play(Func<CGameSystem> game)
+    {
+        BP2Net.Instance.StartPlay(-1, retCode =>
+        {
+            Console.WriteLine("start play: " + retCode + ", larva " + BP2NetUser.Instance.larva);
+            CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
+            Application.LoadLevel("loading");
+        });
+        if (!Run(() => game() != null))
+        {
+            return false;
+        }
+        EngineHost.RunFrame();
+        CFighter fighter = game().m_Fighter1P;
+        BP2NetUser.Character character = BP2NetUser.Instance.FindCharacterInInventory(BP2NetUser.Instance.currentCharacter);
+        Console.WriteLine(string.Format("game scene: round {0}, stage {1}, character {2} level {3}, skill gauge {4} s",
+            game().m_Ground.m_nRound + 1, game().m_Ground.m_nStage + 1, character.ename, character.level, fighter.m_Character.m_fSkillWaitTime));
+        Run(() => !CGameUI.Instance.m_Round.gameObject.activeSelf);
+        GameScene.EnemyBullet(fighter.m_Transform.position);
+        Run(() => !fighter.m_bAlive);
+        Console.WriteLine("an enemy bullet hits the fighter: game over");
+        if (!Run(() => Application.loadedLevelName == CSceneManager.SCENE_NAME && CCarrier.Instance.State() == CCarrier.STATE.UI_RESULT_SINGLE_PLAY))
+        {
+            return false;
+        }
+        Console.WriteLine(string.Format("play reported: score {0}, round {1}, gold {2} (+{3}), level {4}", CCarrier.Instance.playResult.score,
+            CCarrier.Instance.playResult.round, CCarrier.Instance.retGold, CCarrier.Instance.playResult.obtainGold, BP2NetUser.Instance.level));
+        return true;
     }
 
     private static bool Run(Func<bool> done)

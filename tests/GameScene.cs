@@ -198,4 +198,31 @@ static class GameScene
         text.m_TextBoxBottom = Child(text.gameObject, "TextBoxBottom").transform;
         ui.m_TutorialText = text;
     }
+
+    /// <summary>
+    /// An enemy bullet in flight, from a pool as the enemies fire them.
+    /// </summary>
+    public static CBullet EnemyBullet(Vector3 position)
+    {
+        GameObject prefab = new GameObject("Bullet");
+        prefab.SetActive(false);
+        prefab.AddComponent<Rigidbody2D>();
+        CBullet bulletPrefab = prefab.AddComponent<CBullet>();
+        bulletPrefab.m_Animator = prefab.AddComponent<tk2dSpriteAnimator>();
+        bulletPrefab.m_AniTransform = prefab.transform;
+        GameObject collision = new GameObject("Collision");
+        collision.transform.parent = prefab.transform;
+        collision.tag = "enemyBullet";
+        collision.AddComponent<BoxCollider2D>().isTrigger = true;
+        collision.AddComponent<CBulletCollision>().m_Parent = bulletPrefab;
+
+        CObjectPool pool = new CObjectPool();
+        pool.m_ObjectPrefab = bulletPrefab;
+        pool.CreatePool(null, 1, false);
+        CBullet bullet = (CBullet)pool.Pop();
+        bullet.m_Transform.position = position;
+        bullet.Set(null, 0, 1, 180, 1f, 0f);
+        bullet.m_This.SetActive(true);
+        return bullet;
+    }
 }

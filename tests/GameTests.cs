@@ -149,7 +149,7 @@ public class GameTests
         CEnemyBase enemy = enemyObject.AddComponent<CEnemyBase>();
         enemy.m_nHealth = 100000;
 
-        CBullet bullet = EnemyBullet();
+        CBullet bullet = GameScene.EnemyBullet(new Vector3(-1f, 3f, 0f));
         Assert.True(bullet.m_This.activeSelf);
 
         game.m_Fighter1P.m_nBombCount = 1;
@@ -157,30 +157,6 @@ public class GameTests
         Assert.False(game.m_Fighter1P.Bomb());
         Assert.True(TestEngine.RunUntil(() => enemy.m_nHealth < 100000, 10));
         Assert.True(TestEngine.RunUntil(() => !bullet.m_This.activeSelf, 10));
-    }
-
-    private static CBullet EnemyBullet()
-    {
-        GameObject prefab = new GameObject("Bullet");
-        prefab.SetActive(false);
-        prefab.AddComponent<Rigidbody2D>();
-        CBullet bulletPrefab = prefab.AddComponent<CBullet>();
-        bulletPrefab.m_Animator = prefab.AddComponent<tk2dSpriteAnimator>();
-        bulletPrefab.m_AniTransform = prefab.transform;
-        GameObject collision = new GameObject("Collision");
-        collision.transform.parent = prefab.transform;
-        collision.tag = "enemyBullet";
-        collision.AddComponent<BoxCollider2D>().isTrigger = true;
-        collision.AddComponent<CBulletCollision>().m_Parent = bulletPrefab;
-
-        CObjectPool pool = new CObjectPool();
-        pool.m_ObjectPrefab = bulletPrefab;
-        pool.CreatePool(null, 1, false);
-        CBullet bullet = (CBullet)pool.Pop();
-        bullet.m_Transform.position = new Vector3(-1f, 3f, 0f);
-        bullet.Set(null, 0, 1, 180, 1f, 0f);
-        bullet.m_This.SetActive(true);
-        return bullet;
     }
 
     [Fact]
@@ -278,8 +254,7 @@ public class GameTests
             Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_nRound == 1 && !game.m_Ground.m_StageClear.activeSelf, 600));
             Assert.Equal("2", CGameUI.Instance.m_Round.m_Num.text);
 
-            CBullet bullet = EnemyBullet();
-            bullet.m_Transform.position = game.m_Fighter1P.m_Transform.position;
+            GameScene.EnemyBullet(game.m_Fighter1P.m_Transform.position);
             Assert.True(TestEngine.RunUntil(() => !game.m_Fighter1P.m_bAlive, 10));
             Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
 
