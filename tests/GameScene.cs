@@ -27,6 +27,11 @@ static class GameScene
         game.m_Damaged = Child(system, "Damaged", false);
         game.m_AmberManager = system.AddComponent<CAmberManager>();
         game.m_TutorialSystem = system.AddComponent<CTutorialSystem>();
+        game.m_TutorialSystem.m_TutorialSequence = new CTutorialSequence[6];
+        for (int i = 0; i < game.m_TutorialSystem.m_TutorialSequence.Length; i++)
+        {
+            game.m_TutorialSystem.m_TutorialSequence[i] = new CTutorialSequence { m_strText = new string[] { string.Empty }, m_bWaitAction = i == 3 };
+        }
         game.m_AudioBGM = new AudioClip[] { Clip("stage1"), Clip("stage2"), Clip("stage3"), Clip("stage4"), Clip("stage5") };
         game.m_AudioStageClear = Clip("stageclear");
         game.m_Ground = Ground(system);

@@ -177,6 +177,56 @@ public class GameTests
         Assert.Equal(1, game.m_Ground.m_nStage);
     }
 
+    [Fact]
+    public void TutorialStopsThePlayForEachStepAndEndsWithItsRound()
+    {
+        TestEngine.Start();
+        CCarrier.Instance.SetState(CCarrier.STATE.INGAME_TUTORIAL);
+        string loaded = null;
+        EngineHost.levelLoader = level => loaded = level;
+        CGameSystem game = GameScene.Create();
+        CInGameTutorialTextControl text = CGameUI.Instance.m_TutorialText;
+        EngineHost.RunFrame();
+        EngineHost.RunFrame();
+        Assert.True(text.gameObject.activeSelf);
+        Assert.Same(game.m_TutorialSystem.m_TutorialSequence[0], text.m_Sequence);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(CGameUI.Instance.m_LaserButton.collider.enabled);
+        text.ActionComplete();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(CGameUI.Instance.m_LaserButton.collider.enabled);
+
+        Assert.True(TestEngine.RunUntil(() => text.gameObject.activeSelf, 120));
+        Assert.Same(game.m_TutorialSystem.m_TutorialSequence[3], text.m_Sequence);
+        Assert.True(game.m_Fighter1P.Skill());
+        Assert.False(text.gameObject.activeSelf);
+        Assert.True(CGameUI.Instance.m_SkillActivate.activeSelf);
+
+        game.m_Fighter1P.Die();
+        Assert.True(TestEngine.RunUntil(() => game.m_Fighter1P.m_bAlive, 10));
+        game.m_Ground.Next(false);
+        Assert.Equal(CCarrier.STATE.UI_EXIT_TUTORIAL, CCarrier.Instance.State());
+        EngineHost.RunFrame();
+        Assert.Equal(CSceneManager.SCENE_NAME, loaded);
+        EngineHost.levelLoader = null;
+        CCarrier.Instance.SetState(CCarrier.STATE.START);
+    }
+
+    [Fact]
+    public void PauseStopsThePlayAndResumingCountsDown()
+    {
+        TestEngine.Start();
+        GameScene.Create();
+        EngineHost.RunFrame();
+        EngineHost.SetApplicationPaused(true);
+        Assert.Equal(0f, Time.timeScale);
+        EngineHost.SetApplicationPaused(false);
+        Assert.True(CGameUI.Instance.m_PopupWaitResume.gameObject.activeSelf);
+        Assert.False(CGameUI.Instance.m_LaserButton.collider.enabled);
+        Assert.True(TestEngine.RunUntil(() => Time.timeScale == 1f, 400, 10));
+        Assert.True(CGameUI.Instance.m_LaserButton.collider.enabled);
+    }
+
     private static CEnemyBase Enemy(Vector3 position, int nHealth)
     {
         GameObject enemyObject = new GameObject("enemy");

@@ -97,7 +97,7 @@ public class CFighter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the character's skill if its gauge is full.
+	/// Runs the character's skill if its gauge is full; a tutorial step waiting for it closes.
 	/// </summary>
 	public bool Skill()
 	{
@@ -106,6 +106,10 @@ public class CFighter : MonoBehaviour
 			return false;
 		}
 		m_Character.SkillRun();
+		if(CGameSystem.Instance.m_IsTutorialMode)
+		{
+			CGameSystem.Instance.m_TutorialSystem.ActionDone();
+		}
 		return true;
 	}
 
