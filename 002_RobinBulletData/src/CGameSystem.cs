@@ -197,6 +197,7 @@ public class CGameSystem : MonoBehaviour
 	private void Report()
 	{
 		CGameData.CPlayerData data = Singleton<CGameData>.Instance.m_1P;
+		CCarrier.Instance.playResult = new CCarrier.Result();
 		CCarrier.Instance.playResult.score = (uint)data.m_nScore;
 		CCarrier.Instance.playResult.round = (uint)(m_Ground.m_nRound + 1);
 		m_nGoldBefore = BP2NetUser.Instance.gold;
