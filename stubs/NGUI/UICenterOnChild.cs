@@ -100,4 +100,10 @@ public static class Localization
 	{
 		return key;
 	}
+
+	/// <summary>The text of key in the language of the given postfix.</summary>
+	public static string Get(string languagePostfix, string key)
+	{
+		return key;
+	}
 }

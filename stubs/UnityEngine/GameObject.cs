@@ -155,6 +155,11 @@ namespace UnityEngine
 			Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
 		}
 
+		public void SendMessage(string methodName, object value)
+		{
+			Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
+		}
+
 		/// <summary>The first active object with the name, or at the "a/b" path of names from a root object.</summary>
 		public static GameObject Find(string name)
 		{
