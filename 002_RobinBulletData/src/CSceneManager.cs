@@ -28,6 +28,8 @@ public class CSceneManager : CBaseSceneManager
     private void Start()
     {
         DoNextScreen(m_firstScreen);
+        // The versus loss reads the play's result in Show.
+        m_screen.Show();
     }
 
     /// <summary>
