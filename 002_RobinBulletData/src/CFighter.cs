@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -34,6 +35,11 @@ public class CFighter : MonoBehaviour
 	public CGameUI.CPlayerUIData	m_PlayerUIData;
 	public AudioClip[]				m_AudioClipSkill;
 	public AudioClip[]				m_AudioClipDamaged;
+	public CPet[]					m_PetPrefab = new CPet[0];
+	public CMiniPet[]				m_MiniPetPrefab = new CMiniPet[0];
+	public Transform[]				m_MiniPetSlot = new Transform[0];
+	public CMiniPet					m_SpecialLaserSkillPrefab;
+	public List<CMiniPet>			m_MiniPet = new List<CMiniPet>();
 
 	public bool						m_bAlive;
 	public ST_ATTACK				m_AttackStatus;
@@ -65,6 +71,49 @@ public class CFighter : MonoBehaviour
 		m_Character.Init(this, nCharacterIndex, nCharacterLevel);
 		m_Character.Opening();
 		m_bAlive = true;
+		InitPet();
+	}
+
+	/// <summary>
+	/// The pet and the mini-pets of the loadout, from the prefabs of their ids (levels count from 1, tables
+	/// from 0): the pet rides on the fighter, each mini-pet on the spot of its slot. A character whose skill
+	/// fires the special laser gets it too, at its skill type.
+	/// </summary>
+	private void InitPet()
+	{
+		BP2NetUser.Pet pet = BP2NetUser.Instance.currentPetInfo();
+		if(pet != null)
+		{
+			m_Pet = (CPet)Instantiate(m_PetPrefab[pet.idx]);
+			m_Pet.gameObject.SetActive(true);
+			m_Pet.transform.parent = m_Transform;
+			m_Pet.transform.localPosition = Vector3.zero;
+			m_Pet.m_nID = pet.idx;
+			m_Pet.Init(this, pet.level - 1, pet.shotLevel - 1, pet.laserLevel - 1);
+		}
+		for(int i = 0; i < BP2NetUser.Instance.currentMiniPet.Count; i++)
+		{
+			BP2NetUser.MiniPet miniPet = BP2NetUser.Instance.FindMiniPetInInventory(BP2NetUser.Instance.currentMiniPet[i]);
+			if(miniPet != null)
+			{
+				m_MiniPet.Add(CreateMiniPet(m_MiniPetPrefab[miniPet.type], m_MiniPetSlot[i], miniPet.type, miniPet.level - 1));
+			}
+		}
+		if(m_SpecialLaserSkillPrefab != null && (m_Character.m_nID == 6 || m_Character.m_nID == 7))
+		{
+			m_SpecialLaserSkill = CreateMiniPet(m_SpecialLaserSkillPrefab, m_Transform, m_Character.m_nID, m_Character.m_nSkillType);
+		}
+	}
+
+	private CMiniPet CreateMiniPet(CMiniPet prefab, Transform parent, int nID, int nLevel)
+	{
+		CMiniPet miniPet = (CMiniPet)Instantiate(prefab);
+		miniPet.gameObject.SetActive(true);
+		miniPet.transform.parent = parent;
+		miniPet.transform.localPosition = Vector3.zero;
+		miniPet.m_nID = nID;
+		miniPet.Init(this, nLevel);
+		return miniPet;
 	}
 
 	public void AttackShot()
@@ -74,6 +123,7 @@ public class CFighter : MonoBehaviour
 		{
 			m_Pet.AttackShot();
 		}
+		AttackMiniPet();
 	}
 
 	public void AttackLaser()
@@ -82,6 +132,19 @@ public class CFighter : MonoBehaviour
 		if(m_Pet != null)
 		{
 			m_Pet.AttackLaser();
+		}
+		AttackMiniPet();
+	}
+
+	/// <summary>
+	/// The mini-pets attack in either mode; a change of mode starts them again.
+	/// </summary>
+	private void AttackMiniPet()
+	{
+		foreach(CMiniPet miniPet in m_MiniPet)
+		{
+			miniPet.StopAttack();
+			miniPet.Attack();
 		}
 	}
 
@@ -93,6 +156,10 @@ public class CFighter : MonoBehaviour
 		if(m_Pet != null)
 		{
 			m_Pet.StopAttack();
+		}
+		foreach(CMiniPet miniPet in m_MiniPet)
+		{
+			miniPet.StopAttack();
 		}
 	}
 

@@ -250,6 +250,16 @@ namespace HirowBulletData
 		}
 
 
+		/// <summary>
+		/// The nine-value form of the level tables of another version: its eighth value has no place in
+		/// this class and is not kept; the ninth is the angle.
+		/// </summary>
+		public CHirowBulletData( int nDamage, HIROW_SHOT_B bulletType, HIROW_SHOT_B_COLLISION_EFFECT collisionType, float fSpeed, float fVelocity, float fPositionX, float fPositionY, float fNotKept, float fAngle )
+			: this( nDamage, bulletType, collisionType, fSpeed, fVelocity, fPositionX, fPositionY, fAngle )
+		{
+		}
+
+
 		///---------------------------------------
 		//
 		//

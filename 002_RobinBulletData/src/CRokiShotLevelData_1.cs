@@ -1,0 +1,3 @@
+public class CRokiShotLevelData_1 : CRokiShotLevelData
+{
+}

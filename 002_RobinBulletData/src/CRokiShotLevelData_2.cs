@@ -1,0 +1,3 @@
+public class CRokiShotLevelData_2 : CRokiShotLevelData
+{
+}

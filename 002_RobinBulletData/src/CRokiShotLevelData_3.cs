@@ -1,0 +1,3 @@
+public class CRokiShotLevelData_3 : CRokiShotLevelData
+{
+}

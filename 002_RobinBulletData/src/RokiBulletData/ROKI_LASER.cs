@@ -1,0 +1,9 @@
+/// <summary>
+/// Indexes RokiBulletData.CBulletPrefabsPath.g_roki_laser, so its order follows that table.
+/// </summary>
+public enum ROKI_LASER
+{
+	S,
+	M,
+	L,
+}
