@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static Action<string> levelLoader;
 
 		/// <summary>Runs one frame of deltaTime seconds (default 1/60): pending SendMessage replies from the device,
-		/// physics triggers, Start, Update, coroutines, Invokes, LateUpdate, end-of-frame coroutines, destroys,
+		/// Start, one physics step (FixedUpdate, bodies moved by their velocity, triggers), Update, coroutines, Invokes, LateUpdate, end-of-frame coroutines, destroys,
 		/// then a pending level load.</summary>
 		public static void RunFrame(float deltaTime = 1f / 60f)
 		{
@@ -46,8 +46,10 @@ namespace UnityEngine
 			{
 				message();
 			}
-			Physics2D.RunTriggers();
 			RunStarts();
+			CallOnRunning("FixedUpdate");
+			Physics2D.MoveBodies(deltaTime * Time.timeScale);
+			Physics2D.RunTriggers();
 			CallOnRunning("Update");
 			Coroutine.RunFrame(false);
 			RunInvokes();

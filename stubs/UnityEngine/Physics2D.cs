@@ -45,6 +45,19 @@ namespace UnityEngine
 	{
 		private static HashSet<(Collider2D, Collider2D)> s_touching = new HashSet<(Collider2D, Collider2D)>();
 
+		/// <summary>Moves every body on an active scene object by its velocity (no gravity: the game's bodies fly).</summary>
+		internal static void MoveBodies(float deltaTime)
+		{
+			foreach (GameObject gameObject in EngineHost.SceneObjects())
+			{
+				Rigidbody2D body = gameObject.activeInHierarchy ? gameObject.GetComponent<Rigidbody2D>() : null;
+				if (!ReferenceEquals(body, null) && body.velocity != Vector2.zero)
+				{
+					gameObject.transform.position += (Vector3)(body.velocity * deltaTime);
+				}
+			}
+		}
+
 		internal static void RunTriggers()
 		{
 			List<Collider2D> colliders = new List<Collider2D>();
