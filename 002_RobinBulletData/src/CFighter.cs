@@ -75,14 +75,14 @@ public class CFighter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The pet and the mini-pets of the loadout, from the prefabs of their ids (levels count from 1, tables
-	/// from 0): the pet rides on the fighter, each mini-pet on the spot of its slot. A character whose skill
-	/// fires the special laser gets it too, at its skill type.
+	/// The pet and the mini-pets of the loadout, from the prefabs of their ids (an id without one is left
+	/// out; levels count from 1, tables from 0): the pet rides on the fighter, each mini-pet on the spot of
+	/// its slot. A character whose skill fires the special laser gets it too, at its skill type.
 	/// </summary>
 	private void InitPet()
 	{
 		BP2NetUser.Pet pet = BP2NetUser.Instance.currentPetInfo();
-		if(pet != null)
+		if(pet != null && pet.idx < m_PetPrefab.Length)
 		{
 			m_Pet = (CPet)Instantiate(m_PetPrefab[pet.idx]);
 			m_Pet.gameObject.SetActive(true);
@@ -94,7 +94,7 @@ public class CFighter : MonoBehaviour
 		for(int i = 0; i < BP2NetUser.Instance.currentMiniPet.Count; i++)
 		{
 			BP2NetUser.MiniPet miniPet = BP2NetUser.Instance.FindMiniPetInInventory(BP2NetUser.Instance.currentMiniPet[i]);
-			if(miniPet != null)
+			if(miniPet != null && miniPet.type < m_MiniPetPrefab.Length)
 			{
 				m_MiniPet.Add(CreateMiniPet(m_MiniPetPrefab[miniPet.type], m_MiniPetSlot[i], miniPet.type, miniPet.level - 1));
 			}
