@@ -108,6 +108,7 @@ public class CGameUI : MonoBehaviour
 	public void BossMode(CEnemyBase boss, int nCheckHP1 = -1, int nCheckHP2 = -1)
 	{
 		CGameSystem.Instance.IsBoss = true;
+		boss.IsBoss = true;
 		m_Boss = boss;
 		m_fBossMaxHP = boss.m_nHealth;
 		int[] nCheckHP = { nCheckHP1, nCheckHP2 };

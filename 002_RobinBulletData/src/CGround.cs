@@ -25,6 +25,12 @@ public class CGround : MonoBehaviour
 	public int[]			m_AppearCheckEnemyList = new int[300];
 
 	/// <summary>
+	/// The enemies' tick (CEnemyBase.Loop): their move tables count in it.
+	/// </summary>
+	private static float	g_fEnemyTick = 1f / 30f;
+	private float			m_fEnemyTime;
+
+	/// <summary>
 	/// Starts a round: the first one (bFirst) on the stage it was set to, later ones on the next stage.
 	/// The round banner shows the round.
 	/// </summary>
@@ -51,6 +57,23 @@ public class CGround : MonoBehaviour
 			m_CurrentGroundData[i].m_Layer.ResetLayer();
 		}
 		CGameUI.Instance.ShowRound();
+	}
+
+	/// <summary>
+	/// Steps every enemy in play once per tick of game time (one that a tick's step removed takes no more).
+	/// </summary>
+	void Update()
+	{
+		for(m_fEnemyTime += Time.deltaTime; m_fEnemyTime >= g_fEnemyTick; m_fEnemyTime -= g_fEnemyTick)
+		{
+			foreach(CEnemyBase enemy in CEnemyBase.enemyList.ToArray())
+			{
+				if(enemy != null && CEnemyBase.enemyList.Contains(enemy))
+				{
+					enemy.Loop();
+				}
+			}
+		}
 	}
 
 	/// <summary>

@@ -53,7 +53,7 @@ public class St5_Boss : CEnemyBase
 			CGameSystem.Instance.m_nStageLevel = 2;
 		}
 		
-		InitEnemy(false, 800);
+		InitEnemy(false, 800, 0);
 		
 		// The score is split 30% / 33% / remainder across the two stage changes and death, so the
 		// three always sum to m_nScore. For example, 1000 gives 300, 330 and 370.

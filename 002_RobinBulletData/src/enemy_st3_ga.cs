@@ -21,7 +21,7 @@ public class enemy_st3_ga : CEnemyBase
 	void Start ()
 	{
         m_nFlyLayerID = 0;
-        InitEnemy(_isBoss:false, _nAmber:0, _spriteID:g_Count);
+        InitEnemy(5, g_Count);
         m_EffectRenderer.sortingLayerName = FlyLayer.g_strFlyEffectLayer[m_nFlyLayerID];
 		g_Count ++;
         // Detaching from the parent keeps the homing motion in world space.

@@ -10,7 +10,7 @@ public class enemy_st3_hanmyou01 : CEnemyBase
 	// Use this for initialization
 	void Start ()
 	{
-        InitEnemy(_isBoss:false, _nAmber:5, _spriteID:0);
+        InitEnemy(); m_nAmberVariable[0] += 5;
 
 		_Play();
 

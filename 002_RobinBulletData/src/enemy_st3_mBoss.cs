@@ -22,7 +22,7 @@ public class enemy_st3_mBoss : CEnemyBase
         }
 
         // Unlike the stage boss, there are no phase thresholds, so the UI gets -1 for both.
-        InitEnemy(_isBoss: false, _nAmber: 100, _spriteID: 0);
+        InitEnemy(); m_nAmberVariable[0] += 100;
 
         CGameUI.Instance.BossMode(this, -1, -1);
 

@@ -24,7 +24,7 @@ public class enemy_st4_zako_ga : CEnemyBase
 	{
 		m_nFlyLayerID = 1;
 		
-		InitEnemy(false, 20);
+		InitEnemy(false, 20, 0);
 		
 		// Disconnect from Parent ( maxi screen )	
 		m_Transform.parent = null;

@@ -22,7 +22,7 @@ public class enemy_st5_cdragon : CEnemyBase
 		// Hits land on the head first. LoopEnemy moves the collider to the body in status 2.
 		m_Collider = m_Head.GetComponentInChildren<Collider2D>();
 		
-		InitEnemy (70);
+		InitEnemy (70, 0);
 
 		// All head shooters start disabled. LoopEnemy enables only the one that matches the stage
 		// level.

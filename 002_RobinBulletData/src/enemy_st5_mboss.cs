@@ -24,7 +24,7 @@ public class enemy_st5_mboss : CEnemyBase
 		
 		m_fDestroyPos = -6.0f;
 		
-		InitEnemy(65);
+		InitEnemy(65, 0);
 		
 		CGameUI.Instance.BossMode(this, -1, -1);
 		

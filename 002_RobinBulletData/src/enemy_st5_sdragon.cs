@@ -8,7 +8,7 @@ public class enemy_st5_sdragon : CEnemyBase
 	{
 		m_nFlyLayerID = 2;
 		
-		InitEnemy (70);
+		InitEnemy (70, 0);
 		
 		// Disconnect from Parent ( maxi screen )	
 		m_Transform.parent = null;

@@ -24,13 +24,15 @@ namespace UnityEngine
 		private static readonly List<Action> s_deviceMessages = new List<Action>();
 		private static string s_pendingLevel;
 		internal static bool s_inEndOfFrame;
+		private const float FixedStep = 0.02f;
+		private static float s_fixedTime;
 
 		/// <summary>Called with the level name after Application.LoadLevel's scene change has destroyed the old scene;
 		/// the host creates the new scene's start objects in it.</summary>
 		public static Action<string> levelLoader;
 
 		/// <summary>Runs one frame of deltaTime seconds (default 1/60): pending SendMessage replies from the device,
-		/// physics triggers, Start, Update, coroutines, Invokes, LateUpdate, end-of-frame coroutines, destroys,
+		/// fixed steps, physics triggers, Start, Update, coroutines, Invokes, LateUpdate, end-of-frame coroutines, destroys,
 		/// then a pending level load.</summary>
 		public static void RunFrame(float deltaTime = 1f / 60f)
 		{
@@ -46,6 +48,7 @@ namespace UnityEngine
 			{
 				message();
 			}
+			RunFixedSteps();
 			Physics2D.RunTriggers();
 			RunStarts();
 			CallOnRunning("Update");
@@ -110,6 +113,7 @@ namespace UnityEngine
 			}
 			s_pendingLevel = null;
 			s_inEndOfFrame = false;
+			s_fixedTime = 0f;
 			Coroutine.Reset();
 			Physics2D.Reset();
 			Resources.Reset();
@@ -188,6 +192,27 @@ namespace UnityEngine
 					Messages.Call(behaviour, message);
 				}
 			}
+		}
+
+		/// <summary>A fixed step every 0.02 s of game time: FixedUpdate (deltaTime is the step), then each active
+		/// Rigidbody2D moves its object by its velocity.</summary>
+		private static void RunFixedSteps()
+		{
+			float frameDeltaTime = Time.deltaTime;
+			for (s_fixedTime += frameDeltaTime; s_fixedTime >= FixedStep; s_fixedTime -= FixedStep)
+			{
+				Time.SetDeltaTime(FixedStep);
+				CallOnRunning("FixedUpdate");
+				foreach (GameObject gameObject in s_sceneObjects.ToArray())
+				{
+					Rigidbody2D body = gameObject.activeInHierarchy ? gameObject.GetComponent<Rigidbody2D>() : null;
+					if (body != null)
+					{
+						gameObject.transform.position += (Vector3)(body.velocity * FixedStep);
+					}
+				}
+			}
+			Time.SetDeltaTime(frameDeltaTime);
 		}
 
 		private static void RunInvokes()

@@ -25,6 +25,11 @@ namespace UnityEngine
 			time += deltaTime;
 		}
 
+		internal static void SetDeltaTime(float deltaTime)
+		{
+			Time.deltaTime = deltaTime;
+		}
+
 		internal static void Reset()
 		{
 			deltaTime = 0f;

@@ -38,6 +38,12 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 		m_spriteId = newSpriteId;
 	}
 
+	public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
+	{
+		m_collection = newCollection;
+		m_spriteId = newSpriteId;
+	}
+
 	public bool SetSprite(string spriteName)
 	{
 		List<tk2dSpriteDefinition> definitions = Definitions();
