@@ -27,9 +27,16 @@ static class GameScene
         game.m_Damaged = Child(system, "Damaged", false);
         game.m_AmberManager = system.AddComponent<CAmberManager>();
         game.m_TutorialSystem = system.AddComponent<CTutorialSystem>();
+        game.m_TutorialSystem.m_TutorialSequence = new CTutorialSequence[6];
+        for (int i = 0; i < game.m_TutorialSystem.m_TutorialSequence.Length; i++)
+        {
+            game.m_TutorialSystem.m_TutorialSequence[i] = new CTutorialSequence { m_strText = new string[] { string.Empty }, m_bWaitAction = i == 3 };
+        }
         game.m_AudioBGM = new AudioClip[] { Clip("stage1"), Clip("stage2"), Clip("stage3"), Clip("stage4"), Clip("stage5") };
         game.m_AudioStageClear = Clip("stageclear");
         game.m_Ground = Ground(system);
+        CCloud cloud = Child<CCloud>(system, "Cloud");
+        cloud.m_Cloud = new Transform[] { Child(cloud.gameObject, "Cloud0").transform, Child(cloud.gameObject, "Cloud1").transform };
         game.m_FighterPrefab = Fighter(prefabs);
         CPlayerCharacter character = Character(prefabs);
         game.m_CharacterPrefab = new CPlayerCharacter[] { character, character, character, character, character, character, character, character, character, character };
@@ -92,6 +99,7 @@ static class GameScene
         CCharacterBomb characterBomb = bomb.AddComponent<CCharacterBomb>();
         characterBomb.m_nDamage = 100;
         characterBomb.m_Ani = bomb.AddComponent<tk2dSprite>();
+        Child(bomb, "Particle").AddComponent<Renderer>().gameObject.AddComponent<CParticleOrder>();
 
         GameObject root = Child(prefabs, "Character");
         root.AddComponent<Animation>();
@@ -133,7 +141,10 @@ static class GameScene
         CGameUI ui = Child<CGameUI>(system, "GameUI");
         ui.m_HUD = Child(ui.gameObject, "HUD");
         ui.m_DoubleTab = Child(ui.gameObject, "DoubleTab", false);
+        ui.m_DoubleTab.AddComponent<tk2dSprite>();
+        ui.m_DoubleTab.AddComponent<CGameUIFadeAni>();
         ui.m_SkillActivate = Child(ui.gameObject, "SkillActivate", false);
+        ui.m_SkillActivate.AddComponent<CSkillEffect>().m_bWaitTime = 1f;
         ui.m_LaserButton = Child(ui.gameObject, "LaserButton");
         ui.m_LaserButton.AddComponent<BoxCollider>();
         GameObject bombButton = Child(ui.gameObject, "BombButton");
@@ -146,6 +157,7 @@ static class GameScene
         skill.m_Character = Child(skill.gameObject, "Character");
         skill.m_SkillEffect = Child(skill.gameObject, "SkillEffect");
         skill.m_SkillWaitEffect = Child(skill.gameObject, "SkillWaitEffect", false);
+        skill.m_SkillWaitEffect.AddComponent<CGameUIRotation>().speed = 90f;
         skill.m_Gauge = Child<tk2dSprite>(skill.gameObject, "Gauge");
         ui.m_PlayerUIData = new CGameUI.CPlayerUIData[] { new CGameUI.CPlayerUIData { m_Score = score, m_Skill = skill } };
 
@@ -163,6 +175,7 @@ static class GameScene
 
         ui.m_GameOver = Child<CGameUIGameOver>(ui.gameObject, "GameOver", false);
         ui.m_GameOver.gameObject.AddComponent<tk2dSprite>();
+        ui.m_GameOver.gameObject.AddComponent<CGameUILocalization>().m_LocalizationKey = "GAME_OVER";
 
         ui.m_BossAttack = Child<CInGameBossAttack>(ui.gameObject, "BossAttack", false);
         tk2dSprite[] banner = Sprites(ui.m_BossAttack.gameObject, "Banner", 3);
@@ -189,5 +202,32 @@ static class GameScene
         text.m_TextBoxTop = Child(text.gameObject, "TextBoxTop").transform;
         text.m_TextBoxBottom = Child(text.gameObject, "TextBoxBottom").transform;
         ui.m_TutorialText = text;
+    }
+
+    /// <summary>
+    /// An enemy bullet in flight, from a pool as the enemies fire them.
+    /// </summary>
+    public static CBullet EnemyBullet(Vector3 position)
+    {
+        GameObject prefab = new GameObject("Bullet");
+        prefab.SetActive(false);
+        prefab.AddComponent<Rigidbody2D>();
+        CBullet bulletPrefab = prefab.AddComponent<CBullet>();
+        bulletPrefab.m_Animator = prefab.AddComponent<tk2dSpriteAnimator>();
+        bulletPrefab.m_AniTransform = prefab.transform;
+        GameObject collision = new GameObject("Collision");
+        collision.transform.parent = prefab.transform;
+        collision.tag = "enemyBullet";
+        collision.AddComponent<BoxCollider2D>().isTrigger = true;
+        collision.AddComponent<CBulletCollision>().m_Parent = bulletPrefab;
+
+        CObjectPool pool = new CObjectPool();
+        pool.m_ObjectPrefab = bulletPrefab;
+        pool.CreatePool(null, 1, false);
+        CBullet bullet = (CBullet)pool.Pop();
+        bullet.m_Transform.position = position;
+        bullet.Set(null, 0, 1, 180, 1f, 0f);
+        bullet.m_This.SetActive(true);
+        return bullet;
     }
 }

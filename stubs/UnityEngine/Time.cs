@@ -25,11 +25,6 @@ namespace UnityEngine
 			time += deltaTime;
 		}
 
-		internal static void SetDeltaTime(float deltaTime)
-		{
-			Time.deltaTime = deltaTime;
-		}
-
 		internal static void Reset()
 		{
 			deltaTime = 0f;
