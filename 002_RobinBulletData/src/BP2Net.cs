@@ -855,6 +855,204 @@ public class BP2Net : MonoBehaviour
 
     #endregion
 
+    #region Shop
+
+    /// <summary>
+    /// The events running now of this type, and of this sub-type unless it is -1.
+    /// </summary>
+    public void getStaticEvent(int type, int subType, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonArray callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("type", type);
+        form.AddField("subType", subType);
+        Request("staticEvent", form, (retCode, reply) =>
+        {
+            JSONArray events = reply == null ? new JSONArray() : reply["events"].AsArray;
+            if (handler.getStaticEventComplete != null)
+            {
+                handler.getStaticEventComplete(retCode, events);
+            }
+            if (callback != null)
+            {
+                callback(retCode, events);
+            }
+        });
+    }
+
+    /// <summary>
+    /// The lucky board of the type ("N" normal, "P" premium); a forced update buys a new board
+    /// (static_tbl_lottery_config's rightNowRenewBuyType and rightNowRenewBuyValue).
+    /// </summary>
+    public void LotteryBoardList(string type, bool isForceUpdate, bool isMain, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonNode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("type", type);
+        form.AddField("force", isForceUpdate ? 1 : 0);
+        Buy("lotteryBoardList", form, (retCode, reply) =>
+        {
+            JSONNode board = reply == null ? null : reply["board"];
+            if (handler.lotteryBoardListComplete != null)
+            {
+                handler.lotteryBoardListComplete(retCode, board);
+            }
+            if (callback != null)
+            {
+                callback(retCode, board);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Draws a cell of the board; lotteryTimes is the number of cells drawn so far, which prices
+    /// a draw without a key. The reply's resultData holds what was drawn.
+    /// </summary>
+    public void LotteryBoard(string type, int lotteryTimes, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonNode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("type", type);
+        form.AddField("lotteryTimes", lotteryTimes);
+        Buy("lottery", form, (retCode, reply) =>
+        {
+            if (handler.lotteryBoardComplete != null)
+            {
+                handler.lotteryBoardComplete(retCode, reply);
+            }
+            if (callback != null)
+            {
+                callback(retCode, reply);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Buys the static_tbl_store row storeIdx with gold or jewels at the price shown (buyType and
+    /// buyValue, as the row gives them).
+    /// </summary>
+    public void BuyGood(ulong eventIdx, int storeIdx, int buyType, int buyValue, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonNode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("eventIdx", eventIdx.ToString());
+        form.AddField("storeIdx", storeIdx);
+        form.AddField("buyType", buyType);
+        form.AddField("buyValue", buyValue);
+        Buy("buyGood", form, (retCode, reply) =>
+        {
+            if (handler.buyGoodComplete != null)
+            {
+                handler.buyGoodComplete(retCode, reply);
+            }
+            if (callback != null)
+            {
+                callback(retCode, reply);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Asks for the items of the store row storeIdx once the payment platform has taken the
+    /// payment for productId.
+    /// </summary>
+    public void ItemDeliveryRequest(ulong eventIdx, int storeIdx, string productId, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonNode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("eventIdx", eventIdx.ToString());
+        form.AddField("storeIdx", storeIdx);
+        form.AddField("productId", productId ?? string.Empty);
+        Buy("itemDelivery", form, (retCode, reply) =>
+        {
+            if (handler.onItemDeliveryRequestComplete != null)
+            {
+                handler.onItemDeliveryRequestComplete(retCode, reply);
+            }
+            if (callback != null)
+            {
+                callback(retCode, reply);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Buys the static_tbl_minipetstore row storeIdx, the next size of the mini-pet inventory.
+    /// </summary>
+    public void ExpandMiniPetInventory(int storeIdx, BP2NetResponseHandler.delegateExpandMiniPetInventoryComplete callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("storeIdx", storeIdx);
+        Buy("expandMiniPet", form, (retCode, reply) =>
+        {
+            BP2NetUser user = BP2NetUser.Instance;
+            if (handler.expandMiniPetInventoryComplete != null)
+            {
+                handler.expandMiniPetInventoryComplete(retCode, user.miniPetInventoryCount, user.jewel);
+            }
+            if (callback != null)
+            {
+                callback(retCode, user.miniPetInventoryCount, user.jewel);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Buys the mini-pet slot at its static_tbl_minipet_unlockslotdata price.
+    /// </summary>
+    public void UnlockMiniPetSlot(int slotIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("slotIdx", slotIdx);
+        Buy("unlockMiniPetSlot", form, (retCode, reply) =>
+        {
+            if (handler.unlockMiniPetSlotComplete != null)
+            {
+                handler.unlockMiniPetSlotComplete(retCode);
+            }
+            if (callback != null)
+            {
+                callback(retCode);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Feeds the mini-pets idxs[1..] to idxs[0] for cost gold (the materials' lpCost); the reply
+    /// gives the fed mini-pet's new level.
+    /// </summary>
+    public void UpdateMiniPetLevelUp(List<ulong> idxs, int cost, BP2NetResponseHandler.delegateUpdateMiniPetLevelUpComplete callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("idxs", Join(idxs));
+        form.AddField("cost", cost);
+        Buy("updateMiniPet", form, (retCode, reply) =>
+        {
+            BP2NetUser.MiniPet fed = retCode == 1 ? BP2NetUser.Instance.FindMiniPetInInventory(idxs[0]) : null;
+            if (handler.updateMiniPetLevelUpComplete != null)
+            {
+                handler.updateMiniPetLevelUpComplete(retCode);
+            }
+            if (callback != null)
+            {
+                callback(retCode, cost, fed == null ? 0 : fed.level, fed == null ? 0 : fed.idx);
+            }
+        });
+    }
+
+    /// <summary>
+    /// A request that changes what the player holds: on success the reply's user replaces
+    /// BP2NetUser before the reply is passed on.
+    /// </summary>
+    private void Buy(string cmd, WWWForm form, Action<int, JSONNode> reply)
+    {
+        Request(cmd, form, (retCode, node) =>
+        {
+            if (retCode == 1)
+            {
+                BP2NetUser.Instance.Parse(node["user"]);
+            }
+            reply(retCode, node);
+        });
+    }
+
+    #endregion
+
     #region Static data
 
     public static JSONArray FindCharacter(int idx)

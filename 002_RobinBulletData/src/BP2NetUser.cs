@@ -253,6 +253,22 @@ public class BP2NetUser
         }
     }
 
+    /// <summary>
+    /// The events of this type and sub-type among those getStaticEvent gave.
+    /// </summary>
+    public static JSONArray getEventNode(JSONArray events, int type, int subType)
+    {
+        JSONArray found = new JSONArray();
+        foreach (JSONNode node in events)
+        {
+            if (node["type"].AsInt == type && node["subType"].AsInt == subType)
+            {
+                found.Add(node);
+            }
+        }
+        return found;
+    }
+
     public Character FindCharacterInInventory(int idx)
     {
         return characterInventory.Find(character => character.idx == idx);

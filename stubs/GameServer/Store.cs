@@ -30,6 +30,17 @@ namespace RobinGameServer
         public DateTime Time = DateTime.UtcNow;
     }
 
+    /// <summary>
+    /// A lucky board: its cells ("type^idx^amount^...^weaponType", as static_tbl_lottery_config's item_list
+    /// holds them), which of them were drawn, and when it runs out.
+    /// </summary>
+    public class LotteryBoard
+    {
+        public string[] Cells;
+        public bool[] Drawn;
+        public DateTime End;
+    }
+
     public class User
     {
         public const int MINIPET_SLOTS = 4;
@@ -57,6 +68,7 @@ namespace RobinGameServer
         public int SingleMaxRound;
         public int CurrentBestScore;
         public int PlayCount;
+        public int BillingCount;
         public int AttendanceCnt;
         public DateTime AttendanceDay;
         public int RewardedWeek = -1;
@@ -79,6 +91,8 @@ namespace RobinGameServer
         public HashSet<ulong> Friends = new HashSet<ulong>();
         public List<Present> Presents = new List<Present>();
         public HashSet<string> UsedCoupons = new HashSet<string>();
+        /// <summary>The lucky boards by type, "N" normal and "P" premium.</summary>
+        public Dictionary<string, LotteryBoard> Boards = new Dictionary<string, LotteryBoard>();
         /// <summary>How often each screen was opened (the client's usage log).</summary>
         public Dictionary<string, int> Logs = new Dictionary<string, int>();
 
@@ -132,7 +146,7 @@ namespace RobinGameServer
             user["specialMatchHigherRanks"] = new JsonArray(0, 0, 0);
             user["attendanceCnt"] = AttendanceCnt;
             user["playCount"] = PlayCount;
-            user["billingCount"] = 0;
+            user["billingCount"] = BillingCount;
             user["sendLarva"] = SendLarva;
             user["multiPlayInvite"] = MultiPlayInvite;
             user["otherPush"] = OtherPush;
@@ -249,6 +263,30 @@ namespace RobinGameServer
                     }
                     break;
             }
+        }
+
+        /// <summary>
+        /// How much of an item of Give's types the player holds: the amount, or the level of a character or
+        /// pet, or the number of mini-pets of that kind.
+        /// </summary>
+        public static int Holding(User user, int type, int idx)
+        {
+            switch (type)
+            {
+                case 1: return user.Gold;
+                case 2: return user.Jewel;
+                case 3: return user.Larva;
+                case 4:
+                case 11: return user.Characters.GetValueOrDefault(idx);
+                case 5:
+                case 12: return user.Pets.ContainsKey(idx) ? user.Pets[idx][0] : 0;
+                case 6: return user.MiniPets.Count(m => m.Type == idx);
+                case 8: return user.ItemCount(idx);
+                case 13: return user.GoldKey;
+                case 14: return user.SilverKey;
+                case 15: return user.SpecialMatchTicket;
+            }
+            return 0;
         }
 
         public void GiveAll(User user, string types, string idxs, string amounts)

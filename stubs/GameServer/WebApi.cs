@@ -14,13 +14,14 @@ namespace RobinGameServer
     /// </summary>
     public class WebApi
     {
-        private const int FAIL = -1, NOT_ENOUGH_GOLD = -2, NOT_ENOUGH_JEWEL = -3, NOT_ENOUGH_LARVA = -4, INVALID_USER = -5;
-        private const int LOCKED_MINIPET_SLOT = -13, NOT_OWNED_MINIPET = -21, MOUNTED_MINIPET = -48;
+        internal const int FAIL = -1, NOT_ENOUGH_GOLD = -2, NOT_ENOUGH_JEWEL = -3, NOT_ENOUGH_LARVA = -4, INVALID_USER = -5;
+        internal const int LOCKED_MINIPET_SLOT = -13, NOT_OWNED_MINIPET = -21, MOUNTED_MINIPET = -48;
         private const int FRIEND_REQUEST_RECEIVED = -51, NICKNAME_EXISTS = -64, COUPON_USED = -80, COUPON_INVALID = -81;
         private const int SPECIAL_RANKING_NO_JOIN = -90;
 
         private readonly Store m_store;
         private readonly LiveServer m_live;
+        private readonly ShopApi m_shop;
         /// <summary>The notices to show, newest last; none unless one is added.</summary>
         public readonly List<JsonObject> notices = new List<JsonObject>();
 
@@ -28,24 +29,25 @@ namespace RobinGameServer
         {
             m_store = store;
             m_live = live;
+            m_shop = new ShopApi(store);
         }
 
-        private static JsonObject Ret(int retCode)
+        internal static JsonObject Ret(int retCode)
         {
             return new JsonObject { ["retCode"] = retCode };
         }
 
-        private static JsonObject WithUser(User user)
+        internal static JsonObject WithUser(User user)
         {
             return new JsonObject { ["retCode"] = 1, ["user"] = user.ToJson() };
         }
 
-        private static int Int(NameValueCollection form, string key)
+        internal static int Int(NameValueCollection form, string key)
         {
             return int.Parse(form[key] ?? "0", CultureInfo.InvariantCulture);
         }
 
-        private static ulong[] ULongs(string list)
+        internal static ulong[] ULongs(string list)
         {
             return string.IsNullOrEmpty(list) ? new ulong[0] : list.Split(',').Select(ulong.Parse).ToArray();
         }
@@ -201,7 +203,7 @@ namespace RobinGameServer
                     user.Logs[entry] = user.Logs.GetValueOrDefault(entry) + 1;
                     return Ret(1);
             }
-            return Ret(FAIL);
+            return m_shop.Answer(form, user);
         }
 
         /// <summary>

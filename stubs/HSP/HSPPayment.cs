@@ -2,8 +2,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The store's product list is empty unless a test adds products; nothing is ever paid here. The answer
-/// arrives on the next frame.
+/// The store's product list is empty unless a test adds products; nothing is ever paid here unless a test
+/// marks a purchase paid. The answer arrives on the next frame.
 /// </summary>
 public static class HSPPayment
 {
@@ -44,12 +44,43 @@ public static class HSPPayment
 	}
 
 	private static readonly List<HSPProductInfo> s_products = new List<HSPProductInfo>();
+	private static readonly List<string> s_paid = new List<string>();
 
 	public static void requestProductInfos(HSPRequestProductInfosCB callback)
 	{
 		List<HSPProductInfo> products = new List<HSPProductInfo>(s_products);
 		HSPResult result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_SUCCESS, products.Count + " products");
 		HSPCore.Answer(() => callback.OnProductInfosReceive(products, result));
+	}
+
+	public delegate void HSPPurchaseCB(HSPResult result);
+
+	/// <summary>
+	/// Buys one of a product on sale. Nothing is paid here: the answer is unpaid unless a test's own MarkPaid
+	/// call paid this purchase beforehand.
+	/// </summary>
+	public static void requestPurchase(string productId, HSPPurchaseCB callback)
+	{
+		HSPResult result;
+		if (!s_products.Exists(product => product.GetProductID() == productId))
+		{
+			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_INVALID_PARAMETER, "no product " + productId);
+		}
+		else if (s_paid.Remove(productId))
+		{
+			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_SUCCESS, productId + " paid");
+		}
+		else
+		{
+			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_PAYMENT_NOT_PAID, productId + " not paid");
+		}
+		HSPCore.Answer(() => callback(result));
+	}
+
+	/// <summary>Not HSP API: visible to the tests only, pays the next purchase of this product.</summary>
+	internal static void MarkPaid(string productId)
+	{
+		s_paid.Add(productId);
 	}
 
 	/// <summary>Not HSP API: for tests, puts a product on sale in the store.</summary>
@@ -61,5 +92,6 @@ public static class HSPPayment
 	internal static void ClearProducts()
 	{
 		s_products.Clear();
+		s_paid.Clear();
 	}
 }
