@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using BP2UI;
@@ -115,13 +116,30 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
-    public void MiniPetStorageExpandsOneSizeAtATime()
+    public void MiniPetStorageExpandsOneSizeAtATimeFromItsPopup()
     {
+        List<object> parts = new List<object> { "BtnOK", typeof(UIButton), "BtnOK/Title", typeof(UILabel) };
+        foreach (string slot in new[] { "ContentPanel/Slot01/", "ContentPanel/Slot02/" })
+        {
+            parts.AddRange(new object[] { slot + "LblSlotCount", typeof(UILabel), slot + "ImgActive", typeof(UISprite), slot + "ImgComplete",
+                slot + "BGCost/LblCost", typeof(UILabel), slot + "BGCost/Icon", typeof(UISprite) });
+        }
+        TestEngine.Layout("BP2UI/Prefabs/PopMpetBoxUpgrade", parts.ToArray());
         Hold(user => user.Jewel = 25);
-        Assert.Equal(1, Call<int>(done => CBuyManager.Instance.ExpandMiniPetInventory(2, code => done(code))));
-        Assert.Equal(20, BP2NetUser.Instance.miniPetInventoryCount);
-        Assert.Equal(15, BP2NetUser.Instance.jewel);
+        CBuy_Extension popup = new CBuy_Extension();
+        popup.Show();
+        UIButton ok = popup.m_goWindow.transform.Find("BtnOK").GetComponent<UIButton>();
 
+        ok.OnClick();
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.miniPetInventoryCount == 20, 3000, 1));
+        Assert.Equal(15, BP2NetUser.Instance.jewel);
+        Assert.Equal("slot_complete", popup.m_goWindow.transform.Find("ContentPanel/Slot01/ImgActive").GetComponent<UISprite>().spriteName);
+        Assert.Equal("slot_active", popup.m_goWindow.transform.Find("ContentPanel/Slot02/ImgActive").GetComponent<UISprite>().spriteName);
+        Assert.Equal(2, CPopupManager.Instance.popupCount());
+
+        // The next size costs 20 jewels: refused here, and by the server when asked for the same size again.
+        ok.OnClick();
+        Assert.Equal(3, CPopupManager.Instance.popupCount());
         Assert.Equal(-1, Call<int>(done => CBuyManager.Instance.ExpandMiniPetInventory(2, code => done(code))));
         Assert.Equal(-3, Call<int>(done => CBuyManager.Instance.ExpandMiniPetInventory(3, code => done(code))));
         Assert.Equal(20, BP2NetUser.Instance.miniPetInventoryCount);
