@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using RobinGameServer;
 using UniPlug;
 using UnityEngine;
@@ -20,6 +21,11 @@ public class ScreenTests : IDisposable
 
     public void Dispose()
     {
+        // The carrier and the player outlive a test as they outlive a scene: the next test starts as the app does.
+        CCarrier.Instance.SetState(CCarrier.STATE.START);
+        CCarrier.Instance.setLoadInfo(0, 0, 0, 0, 0, 0, 0, null);
+        CCarrier.Instance.isLevelUp = CCarrier.Instance.isBestScore = false;
+        BP2NetUser.Instance.level = 1;
         EngineHost.levelLoader = null;
         if (m_server != null)
         {
@@ -46,13 +52,38 @@ public class ScreenTests : IDisposable
         }
     }
 
-    private static GameObject Screen(string name, params object[] parts)
+    /// <summary>
+    /// The screen package's asset for name: the screen's object with the children at the paths among parts, each
+    /// with the component types that follow it. A path that names a field of the screen (set in the scene)
+    /// is a child the field points at, carrying the field's component type.
+    /// </summary>
+    private static GameObject Screen(string name, Type screen, params object[] parts)
     {
-        return TestEngine.PackageLayout("UI", "Screen/" + name, parts);
+        List<object> layout = new List<object> { screen };
+        foreach (object part in parts)
+        {
+            layout.Add(part);
+            FieldInfo field = part is string ? screen.GetField((string)part) : null;
+            if (field != null && field.FieldType != typeof(GameObject))
+            {
+                layout.Add(field.FieldType);
+            }
+        }
+        GameObject root = TestEngine.PackageLayout("UI", "Screen/" + name, layout.ToArray());
+        foreach (object part in parts)
+        {
+            FieldInfo field = part is string ? screen.GetField((string)part) : null;
+            if (field != null)
+            {
+                GameObject child = root.transform.Find((string)part).gameObject;
+                field.SetValue(root.GetComponent(screen), field.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(field.FieldType));
+            }
+        }
+        return root;
     }
 
     /// <summary>
-    /// The main scene's start objects as the scene holds them, the scene manager and the connecting indicator,
+    /// The main scene's objects as the scene holds them: the connecting indicator, the music, the camera and the scene manager,
     /// loaded after a play left the carrier in state; Start shows the first screen.
     /// </summary>
     private static CSceneManager MainScene(string nickName, CCarrier.STATE state)
@@ -72,6 +103,11 @@ public class ScreenTests : IDisposable
         new GameObject("Background").AddComponent<UISprite>().transform.parent = connecting.Anchor_Centor.transform;
         connecting.Indicator = new GameObject("Indicator");
         indicator.SetActive(true);
+
+        new GameObject("BGM").AddComponent<AudioSource>();
+        GameObject camera = new GameObject("Camera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioSource>();
 
         GameObject root = new GameObject("SceneManager");
         root.SetActive(false);
@@ -121,6 +157,32 @@ public class ScreenTests : IDisposable
             user.NickName = nickName;
             return user;
         }
+    }
+
+    private User Me
+    {
+        get { return m_server.store.Find(BP2NetUser.Instance.userIdx); }
+    }
+
+    private static GameObject Child(GameObject layout, string path)
+    {
+        return layout.transform.Find(path).gameObject;
+    }
+
+    /// <summary>
+    /// Sends a request and runs frames until its callback has the answer.
+    /// </summary>
+    private static T Call<T>(Action<Action<T>> request)
+    {
+        bool called = false;
+        T result = default(T);
+        request(answer =>
+        {
+            result = answer;
+            called = true;
+        });
+        Assert.True(TestEngine.RunUntil(() => called, 3000, 1));
+        return result;
     }
 
     private static void NicknameLayout()
@@ -244,14 +306,10 @@ public class ScreenTests : IDisposable
     {
         TestEngine.Start();
         Screen("MainMenu", typeof(RecordingScreen));
-        GameObject layout = Screen("Management", typeof(CManagement), "CharacterTab", typeof(UIToggle), "PetTab", typeof(UIToggle),
-            "MPetTab", typeof(UIToggle), "Fighter", "Slot1/Lock", "Slot2/Lock");
+        GameObject layout = Screen("Management", typeof(CManagement), "CharacterTab", typeof(UIToggle), "PetTab", typeof(UIToggle), "MPetTab", typeof(UIToggle),
+            "Fighter", "Slot1/Lock", "Slot2/Lock");
         CManagement asset = layout.GetComponent<CManagement>();
-        asset.CharacterTab = layout.transform.Find("CharacterTab").gameObject;
-        asset.PetTab = layout.transform.Find("PetTab").gameObject;
-        asset.MPetTab = layout.transform.Find("MPetTab").gameObject;
-        asset.Fighter = layout.transform.Find("Fighter").gameObject;
-        asset.MiniPetSlotLocks = new[] { layout.transform.Find("Slot1/Lock").gameObject, layout.transform.Find("Slot2/Lock").gameObject };
+        asset.MiniPetSlotLocks = new[] { Child(layout, "Slot1/Lock"), Child(layout, "Slot2/Lock") };
         foreach (UIToggle toggle in layout.transform.GetComponentsInChildren<UIToggle>())
         {
             toggle.group = 1;
@@ -441,4 +499,34 @@ public class ScreenTests : IDisposable
         shop.Hide();
         Assert.Null(CShop.current);
     }
+
+    [Fact]
+    public void MyInfoShowsThePlayersRecordAndGoesBackToTheMenu()
+    {
+        TestEngine.Start();
+        List<object> parts = new List<object>();
+        foreach (FieldInfo field in typeof(CMyInfo).GetFields())
+        {
+            parts.Add(field.Name);
+        }
+        Screen("MyInfo", typeof(CMyInfo), parts.ToArray());
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+        Me.Medals[0] = 2;
+        Me.Exp = 250;
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, retCode => done(retCode))));
+
+        m_scene.DoNextScreen("MyInfo");
+        CMyInfo info = (CMyInfo)m_scene.screen;
+        Assert.Equal("me", info.m_lblNickName.text);
+        Assert.Equal("1", info.m_lblLevel.text);
+        Assert.Equal(0.25f, info.m_Progress.value, 3);
+        Assert.Equal("2", info.m_lblWRMy1stCnt.text);
+        Assert.True(TestEngine.RunUntil(() => info.m_lblSCurRank.text == "LBL_MATCH_NODATA", 3000, 1));
+
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
+    }
+
 }
