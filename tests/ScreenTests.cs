@@ -529,4 +529,333 @@ public class ScreenTests : IDisposable
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
     }
 
+#if SCREENS_PENDING
+    // The tests of the screens still left out of the build: they need BP2Net.UpdateAchievement, ShowEvent,
+    // ShowTutorialBook and BP2NetUser.hideBuyInducePopup, checkShowBuyInducePopup, which nothing has yet.
+    [Fact]
+    public void LevelUpShowsTheNewLevelsRewardsThenGoesBackWhereTheResultChose()
+    {
+        TestEngine.Start();
+        List<object> parts = new List<object> { "Anchor_Top/Count_Level", typeof(UILabel), "Reward", "Special", "Special/ItemPack/ItemImg", typeof(UISprite),
+            "Special/ItemPack/LblItem", typeof(UILabel), "Special/KeyPack", "Special_Img", "_particle" };
+        for (int i = 1; i <= 4; i++)
+        {
+            parts.AddRange(new object[] { "Reward/Reward_Item" + i + "/Img_Item", typeof(UISprite), "Reward/Reward_Item" + i + "/Panel_Desc/Label", typeof(UILabel) });
+        }
+        Screen("Level_Up", typeof(CLevelUp), parts.ToArray());
+        TestEngine.Layout("BP2UI/Prefabs/LevelupPop", "Btn_Confirm", typeof(UIButton), "Title", typeof(UILabel));
+        Screen("GameMode", typeof(RecordingScreen));
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+
+        // The play raised the player to level 2, the level that opens the versus mode.
+        BP2NetUser.Instance.level = 2;
+        CCarrier.Instance.isLevelUp = true;
+        m_scene.DoNextScreen("Level_Up");
+        CLevelUp levelUp = (CLevelUp)m_scene.screen;
+        Func<string, string> text = path => levelUp.transform.Find(path).GetComponent<UILabel>().text;
+        Assert.Equal("1", text("Anchor_Top/Count_Level"));
+        Assert.Equal("+100", text("Reward/Reward_Item1/Panel_Desc/Label"));
+        Assert.Equal("+1", text("Reward/Reward_Item2/Panel_Desc/Label"));
+        Assert.Equal("FULL", text("Reward/Reward_Item3/Panel_Desc/Label"));
+        Assert.Equal("+1%", text("Reward/Reward_Item4/Panel_Desc/Label"));
+        Assert.Equal("LBL_JEWEL 1", text("Special/ItemPack/LblItem"));
+        Assert.False(CCarrier.Instance.isLevelUp);
+
+        Assert.True(TestEngine.RunUntil(() => CPopupManager.Instance.popupCount() == 1));
+        Assert.Equal("2", text("Anchor_Top/Count_Level"));
+        Assert.Equal("LBL_UNLOCK_VERSUS", CPopupManager.Instance.transform.GetChild(0).Find("Title").GetComponent<UILabel>().text);
+
+        levelUp.SetBackToMountItem(false, true);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("GameMode(Clone)", m_scene.screen.name);
+    }
+
+    private static void MountItemLayout()
+    {
+        Screen("Mount_Item", typeof(CMount_Item), "Window/Scroll", typeof(UIScrollView), "Window/Scroll/Grid", typeof(UIGrid), "Desc_Default", "itemImg",
+            "Btn_QuickMatching", "Btn_Start", "Btn_WithFriends");
+        TestEngine.Layout("BP2UI/Prefabs/BoostItem", "", typeof(UIToggle), typeof(BoxCollider), typeof(UIButton), "Amount", typeof(UILabel),
+            "Amount/Background", typeof(UISprite), "Boost", typeof(UISprite), "Boost_off", typeof(UISprite), "Lock", typeof(UISprite), "BtnBuy",
+            "NameBG/LblName", typeof(UILabel));
+    }
+
+    [Fact]
+    public void MountItemStartsASinglePlayForItsLarvaAndLoadsTheGame()
+    {
+        TestEngine.Start();
+        MountItemLayout();
+        AlertLayout();
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+        int larva = BP2NetUser.Instance.larva;
+        CCarrier.Instance.mapDifficulty = 0;
+        CMount_Item mount = (CMount_Item)m_scene.GetScreen("Mount_Item");
+        mount.SetMode(CMount_Item.MODE.SINGLE_START);
+        m_scene.DoNextScreen("Mount_Item");
+        Assert.True(mount.Btn_Start.activeSelf);
+        Assert.False(mount.Btn_QuickMatching.activeSelf);
+        Assert.Equal(8, mount.grid.transform.childCount);
+
+        string loaded = null;
+        EngineHost.levelLoader = level => loaded = level;
+        mount.onClick_Start();
+        Assert.True(TestEngine.RunUntil(() => loaded != null, 3000, 1));
+        Assert.Equal("loading", loaded);
+        Assert.Equal(CCarrier.STATE.INGAME_SINGLE_PLAY, CCarrier.Instance.State());
+        Assert.Equal(larva - 1, Me.Larva);
+        Assert.Equal(larva - 1, BP2NetUser.Instance.larva);
+
+        // Without the larva the mode costs, an alert and no play.
+        BP2NetUser.Instance.larva = 0;
+        loaded = null;
+        mount.onClick_Start();
+        Assert.True(TestEngine.RunUntil(() => CPopupManager.Instance.popupCount() == 1, 3000, 1));
+        Assert.Null(loaded);
+    }
+
+    [Fact]
+    public void GameSettingSavesVolumeVibrationLanguageAndButtonLayout()
+    {
+        TestEngine.Start();
+        string box = "Anchor_Center/01_Box_Setting/";
+        List<object> parts = new List<object> { "Anchor_Center/02_Box_Layout/BtnLayout/Title", typeof(UILabel),
+            "Anchor_Center/03_Box_Language/LanguageBox/Language", typeof(UIPopupList), "Anchor_Center/03_Box_Language/BtnFlagBox/Flag", typeof(UISprite),
+            "Anchor_Center/05_Box_Account/Lbl_Account", typeof(UILabel), "Anchor_Center/05_Box_Account/03_Btn_GameCenter",
+            "Anchor_Center/05_Box_Account/04_TweenLayer/LblDescript", typeof(UILabel) };
+        foreach (string check in new[] { "01_ChkBGM", "02_ChkEGM", "03_ChkVib", "04_ChkInvite", "05_ChkLarva", "06_ChkEtc" })
+        {
+            parts.AddRange(new object[] { box + check, typeof(UIToggle) });
+        }
+        foreach (string button in new[] { "01_Btn_Google", "02_Btn_FaceBook" })
+        {
+            parts.AddRange(new object[] { "Anchor_Center/05_Box_Account/" + button, typeof(UIButton), "Anchor_Center/05_Box_Account/" + button + "/Btn_Title",
+                typeof(UILabel), "Anchor_Center/05_Box_Account/" + button + "/Icon", typeof(UISprite) });
+        }
+        Screen("GameSetting", typeof(CGameSetting), parts.ToArray());
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+        AudioSource bgm = GameObject.Find("BGM").GetComponent<AudioSource>();
+        AudioSource music = GameObject.Find("Camera").GetComponent<AudioSource>();
+        BP2NetUser.Instance.volumeBgm = 1f;
+        BP2NetUser.Instance.volumeEffect = 0.3f;
+        BP2NetUser.Instance.isVibrate = true;
+
+        m_scene.DoNextScreen("GameSetting");
+        CGameSetting setting = (CGameSetting)m_scene.screen;
+        Func<string, UIToggle> toggle = check => setting.transform.Find(box + check).GetComponent<UIToggle>();
+        EventDelegate.Add(toggle("01_ChkBGM").onChange, setting.OnChangeChkBoxBGM);
+        EventDelegate.Add(toggle("02_ChkEGM").onChange, setting.OnChangeChkBoxEGM);
+        EventDelegate.Add(toggle("03_ChkVib").onChange, setting.OnChangeChkBoxVib);
+        EngineHost.RunFrame();
+        Assert.True(toggle("01_ChkBGM").value);
+        Assert.True(toggle("03_ChkVib").value);
+        UILabel layoutTitle = setting.transform.Find("Anchor_Center/02_Box_Layout/BtnLayout/Title").GetComponent<UILabel>();
+        Assert.Equal("TYPE A", layoutTitle.text);
+
+        toggle("01_ChkBGM").OnClick();
+        toggle("02_ChkEGM").OnClick();
+        toggle("03_ChkVib").OnClick();
+        Assert.Equal(0f, music.volume);
+        Assert.Equal(0f, bgm.volume);
+        setting.transform.Find("Anchor_Center/03_Box_Language/LanguageBox/Language").GetComponent<UIPopupList>().value = "日本語";
+        setting.OnButtonLayoutCB(2);
+        setting.OnButtonLayoutCB(-1);
+        Assert.Equal("TYPE C", layoutTitle.text);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
+
+        // What the next start reads back.
+        CSaveData.data = null;
+        SimpleJSON.JSONNode saved = CSaveData.load();
+        Assert.Equal(0f, saved["volumeBgm"].AsFloat);
+        Assert.Equal(0f, saved["volumeEffect"].AsFloat);
+        Assert.False(saved["isVibrate"].AsBool);
+        Assert.Equal("ja", (string)saved["Language"]);
+        Assert.Equal(2, saved["btnLayoutType"].AsInt);
+    }
+
+    [Fact]
+    public void DoublePlayMatchesTwoPlayersThroughTheLiveServerAndStartsTheBattle()
+    {
+        TestEngine.Start();
+        GameObject layout = Screen("Double_Play", typeof(CDouble_Play), "Btn_ChoiceFriend", "Message", typeof(UILabel), "Cancel", "Btn_GameStart", "Matching",
+            "Loading", "_1P_CharImg", "_1P_UserImg", typeof(UISprite), "_1P_UserNick", typeof(UILabel), "_1P_UserProgress", typeof(UISlider),
+            "_1P_UserLevel", typeof(UILabel), "_1P_WinningRate", typeof(UILabel), "_1P_BG", "_2Player", "_2Player_BG", "_2P_CharImg", "_2P_UserImg",
+            typeof(UISprite), "_2P_UserNick", "_2P_UserProgress", typeof(UISlider), "_2P_UserLevel", typeof(UILabel), "_2P_WinningRate", typeof(UILabel),
+            "_2P_BG", "Btn_Count", "Box_Count", "Title_GameStart", "Atlas", typeof(UIAtlas));
+        UIAtlas atlas = Child(layout, "Atlas").GetComponent<UIAtlas>();
+        atlas.spriteList.Add(new UISpriteData { name = "L_RECO", width = 632 });
+        layout.GetComponent<CDouble_Play>()._1P_CharImg.atlas = atlas;
+        TestEngine.Layout("BP2UI/Prefabs/VS_2P_Present", "Anchor_Center/Particle/2P_present", "Anchor_Center/Particle/SubEmitter", "Anchor_Center/Btn_Get",
+            typeof(UIButton), "Anchor_Center/Item_Img", typeof(UISprite), "Anchor_Center/Reward/Product", typeof(UILabel),
+            "Anchor_Center/Reward/Type_Img", typeof(UILabel), "Anchor_Center/Gift_Desc", typeof(UILabel));
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+        Assert.True(TestEngine.RunUntil(() => BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
+        User rival = Player(HSPCore.GetInstance().GetMemberNo() + 1, "rival");
+        rival.Token = "rival";
+        BP2NetClient second = new GameObject("SecondClient").AddComponent<BP2NetClient>();
+        second.Connect("127.0.0.1", m_server.livePort, rival.Idx, rival.Token);
+        Assert.True(TestEngine.RunUntil(() => second.m_bAutoLoginComplete == 1, 3000, 1));
+
+        ((CDouble_Play)m_scene.GetScreen("Double_Play")).SetMode(CDouble_Play.MODE.QUICK_MATCHING);
+        m_scene.DoNextScreen("Double_Play");
+        CDouble_Play play = (CDouble_Play)m_scene.screen;
+        Assert.Equal("DP_LBL_VS_2P", play.Message.GetComponent<UILabel>().text);
+        Assert.False(play.Btn_GameStart.isEnabled);
+        second.QuickMatching(0);
+        Assert.True(TestEngine.RunUntil(() => play._2Player.activeSelf, 3000, 1));
+        Assert.Equal("rival", play._2P_UserNick.text);
+        Assert.True(play.Btn_GameStart.isEnabled);
+
+        string loaded = null;
+        EngineHost.levelLoader = level => loaded = level;
+        play.OnClick_GameStart();
+        second.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => { });
+        Assert.True(TestEngine.RunUntil(() => loaded != null, 3000, 1));
+        Assert.Equal("loading", loaded);
+        Assert.Equal(CCarrier.STATE.INGAME_MULTI_PLAY, CCarrier.Instance.State());
+    }
+
+    [Fact]
+    public void AfterASinglePlayTheMainSceneShowsItsResultAndGoesOnToTheModes()
+    {
+        TestEngine.Start();
+        Screen("1P_ResultPop", typeof(C1P_ResultPop), "Char_Img_1P", "Level_1p", "Nick_1p", "Score_Main", typeof(UILabel), "Best_Score", typeof(UILabel),
+            "Score1", typeof(UILabel), "Score2", typeof(UILabel), "Score3", typeof(UILabel), "Score4", typeof(UILabel), "Gold_Score", typeof(UILabel),
+            "CurrentRank", "Gap", "Arrow", "BtnClose", "BtnAgain", "LevelBonus", typeof(UILabel), "Confirm_Blink", "Again_Blink",
+            "01_Box_Amber/Box1/FlagBox/Flag", typeof(UISprite));
+        TestEngine.Layout("BP2UI/Prefabs/BestScore", "LblScore", typeof(UILabel), "BtnConfirm", typeof(UIButton));
+        Screen("GameMode", typeof(RecordingScreen));
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+        HSPRanking.ReportScore(1, 12345);
+
+        // What the game scene left when its play ended (CGameSystem.OnEndPlay), then the main scene again.
+        CCarrier carrier = CCarrier.Instance;
+        carrier.playResult.score = 12345;
+        carrier.playResult.obtainGold = 20;
+        carrier.retGold = BP2NetUser.Instance.gold + 20;
+        carrier.isLevelUp = false;
+        carrier.isBestScore = true;
+        carrier.SetState(CCarrier.STATE.UI_RESULT_SINGLE_PLAY);
+        BP2NetUser.Instance.larva = 1;
+        m_scene = null;
+        Application.LoadLevel(CSceneManager.SCENE_NAME);
+        Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null));
+        C1P_ResultPop result = (C1P_ResultPop)m_scene.screen;
+        Assert.Equal("12,345", result.Score_Main.GetComponent<UILabel>().text);
+        Assert.Equal("20", result.Gold_Score.GetComponent<UILabel>().text);
+        Assert.Equal(carrier.retGold, BP2NetUser.Instance.gold);
+        Assert.Equal(12345, BP2NetUser.Instance.successiveBestScore);
+        Assert.Equal(5, BP2NetUser.Instance.larva);
+        Assert.Equal(1, CPopupManager.Instance.popupCount());
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.lastRank == 1));
+
+        // The back key closes the best score first, then confirms the result.
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("GameMode(Clone)", m_scene.screen.name);
+    }
+
+    [Fact]
+    public void AfterALostVersusTheMainSceneShowsBothScoresAndAgainGoesBackToTheDuelLoadout()
+    {
+        TestEngine.Start();
+        List<object> parts = new List<object> { "02_1P/Box1/FlagBox/Flag", typeof(UISprite), "03_2P/Box1/FlagBox/Flag", typeof(UISprite),
+            "Char_Img_1P", "Char_Img_2P", "Btn_Confirm", "Btn_Again", "isPlaying", "Title", "Btn_AddFriend" };
+        foreach (FieldInfo field in typeof(C2P_ResultLose).GetFields())
+        {
+            if (field.FieldType == typeof(UILabel))
+            {
+                parts.Add(field.Name);
+            }
+        }
+        Screen("2P_ResultLose", typeof(C2P_ResultLose), parts.ToArray());
+        MountItemLayout();
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+
+        // What the versus play left: this player's score and gold, the rival's, and the rival met through the live server.
+        CCarrier carrier = CCarrier.Instance;
+        carrier.playResult.score = 1000;
+        carrier.playResult.obtainGold = 5;
+        carrier.playResult.otherGold = 10;
+        carrier.retGold = BP2NetUser.Instance.gold + 5;
+        Singleton<CGameData>.Instance.m_2P.m_nScore = 3000;
+        BP2NetUser.Instance.other.nickname = "rival";
+        ulong exp = BP2NetUser.Instance.exp;
+        carrier.SetState(CCarrier.STATE.UI_RESULT_MULTI_PLAY_LOSE);
+        m_scene = null;
+        Application.LoadLevel(CSceneManager.SCENE_NAME);
+        Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null));
+        C2P_ResultLose result = (C2P_ResultLose)m_scene.screen;
+        Assert.Equal("1,000", result.Score_Main_1P.text);
+        Assert.Equal("3,000", result.Score_Main_2P.text);
+        Assert.Equal("rival", result.Nick_2p.text);
+        Assert.Equal(carrier.retGold, BP2NetUser.Instance.gold);
+        Assert.Equal(exp + 1000, BP2NetUser.Instance.exp);
+
+        result.onClickBtnAgain();
+        CMount_Item mount = (CMount_Item)m_scene.screen;
+        Assert.Equal("Mount_Item(Clone)", mount.name);
+        Assert.True(mount.Btn_QuickMatching.activeSelf);
+        Assert.False(mount.Btn_Start.activeSelf);
+    }
+
+    [Fact]
+    public void GameModeOpensOnlyTheModesThePlayersLevelReachesAndAPickGoesToTheLoadout()
+    {
+        TestEngine.Start();
+        List<object> parts = new List<object> { "Dual_Blink", "God_Blink", "Maniac_Blink", "Original_Blink", "Star", "Doing" };
+        foreach (string box in new[] { "01_Single/Mode_Original", "01_Single/Mode_Maniac", "01_Single/Mode_God", "02_Versus/Mode_Dual" })
+        {
+            parts.AddRange(new object[] { box + "/Box/Count", typeof(UILabel) });
+            foreach (string item in new[] { "/EventBG/Item1", "/EventBG/Item2" })
+            {
+                parts.AddRange(new object[] { box + item + "/LblName", typeof(UILabel), box + item + "/LblValue", typeof(UILabel) });
+            }
+        }
+        Screen("GameMode", typeof(CGameMode), parts.ToArray());
+        MountItemLayout();
+        AlertLayout();
+        Screen("MainMenu", typeof(RecordingScreen));
+        Login("me");
+        CSaveData.data["GameModeOverlayHelp"].AsBool = true;
+
+        m_scene.DoNextScreen("GameMode");
+        CGameMode mode = (CGameMode)m_scene.screen;
+        Assert.Equal("x 3", mode.transform.Find("01_Single/Mode_God/Box/Count").GetComponent<UILabel>().text);
+        Assert.True(mode.Star.activeSelf);
+
+        // Level 1 opens neither the god mode (level 5) nor the duel (level 2).
+        mode.onClick_God();
+        mode.onClick_Dual();
+        Assert.Equal(2, CPopupManager.Instance.popupCount());
+        Assert.False(mode.nextPageReady);
+        CPopupManager.Instance.RemoveAll();
+
+        mode.onClick_Original();
+        Assert.True(mode.Original_Blink.activeSelf);
+        Assert.True(TestEngine.RunUntil(() => m_scene.screen.name == "Mount_Item(Clone)", 3000, 1));
+        CMount_Item mount = (CMount_Item)m_scene.screen;
+        Assert.True(mount.Btn_Start.activeSelf);
+        Assert.Equal(0, CCarrier.Instance.mapDifficulty);
+
+        // Back from the loadout to the modes, and from the modes to the menu.
+        mount.OnClickBackToMain();
+        Assert.Same(mode, m_scene.screen);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
+    }
+#endif
 }
