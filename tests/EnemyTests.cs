@@ -37,7 +37,7 @@ public class EnemyTests
         return game;
     }
 
-    private static T Prefab<T>(int nHealth, int nShooters = 0) where T : CEnemyBase
+    internal static T Prefab<T>(int nHealth, int nShooters = 0) where T : CEnemyBase
     {
         GameObject prefabs = new GameObject("EnemyPrefabs");
         prefabs.SetActive(false);
@@ -66,7 +66,7 @@ public class EnemyTests
         return enemy;
     }
 
-    private static T Place<T>(CGameSystem game, T prefab, Vector3 vecPos, uint[] moveTable) where T : CEnemyBase
+    internal static T Place<T>(CGameSystem game, T prefab, Vector3 vecPos, uint[] moveTable) where T : CEnemyBase
     {
         T enemy = (T)Object.Instantiate(prefab, vecPos, Quaternion.identity);
         enemy.transform.parent = game.m_Ground.m_CurrentGroundData[0].m_Layer.transform;

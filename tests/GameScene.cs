@@ -136,6 +136,19 @@ static class GameScene
         return sprites;
     }
 
+    private static CGameUI.CPlayerUIData PlayerUI(CGameUI ui, string player)
+    {
+        CGameUIScore score = Child<CGameUIScore>(ui.m_HUD, "Score" + player);
+        score.m_SocreSprite = Sprites(score.gameObject, "Digit", 9);
+        CSkillGauge skill = Child<CSkillGauge>(ui.m_HUD, "SkillGauge" + player);
+        skill.m_Character = Child(skill.gameObject, "Character");
+        skill.m_SkillEffect = Child(skill.gameObject, "SkillEffect");
+        skill.m_SkillWaitEffect = Child(skill.gameObject, "SkillWaitEffect", false);
+        skill.m_SkillWaitEffect.AddComponent<CGameUIRotation>().speed = 90f;
+        skill.m_Gauge = Child<tk2dSprite>(skill.gameObject, "Gauge");
+        return new CGameUI.CPlayerUIData { m_Score = score, m_Skill = skill };
+    }
+
     private static void Hud(GameObject system)
     {
         CGameUI ui = Child<CGameUI>(system, "GameUI");
@@ -151,15 +164,7 @@ static class GameScene
         bombButton.AddComponent<BoxCollider>();
         ui.m_Button = new GameObject[] { ui.m_LaserButton, bombButton };
 
-        CGameUIScore score = Child<CGameUIScore>(ui.m_HUD, "Score");
-        score.m_SocreSprite = Sprites(score.gameObject, "Digit", 9);
-        CSkillGauge skill = Child<CSkillGauge>(ui.m_HUD, "SkillGauge");
-        skill.m_Character = Child(skill.gameObject, "Character");
-        skill.m_SkillEffect = Child(skill.gameObject, "SkillEffect");
-        skill.m_SkillWaitEffect = Child(skill.gameObject, "SkillWaitEffect", false);
-        skill.m_SkillWaitEffect.AddComponent<CGameUIRotation>().speed = 90f;
-        skill.m_Gauge = Child<tk2dSprite>(skill.gameObject, "Gauge");
-        ui.m_PlayerUIData = new CGameUI.CPlayerUIData[] { new CGameUI.CPlayerUIData { m_Score = score, m_Skill = skill } };
+        ui.m_PlayerUIData = new CGameUI.CPlayerUIData[] { PlayerUI(ui, "1P"), PlayerUI(ui, "2P") };
 
         ui.m_ControlBox = Child<CGameUIControlBox>(ui.m_HUD, "ControlBox");
         tk2dSprite[] box = Sprites(ui.m_ControlBox.gameObject, "Box", 3);

@@ -219,6 +219,36 @@ public class BP2NetClient : MonoBehaviour
                     pktManager.onLoadingData(bombCnt, hpgauge, mapIdx, playerPos, mapDifficulty, mapFlip, mbossHP, itemInfo);
                 }
                 break;
+            case CPacketIDs.NT_BOSS_HP:
+                int bossHP = reader.ReadInt32();
+                if (pktManager.onBossHP != null)
+                {
+                    pktManager.onBossHP(bossHP);
+                }
+                break;
+            case CPacketIDs.NT_STAGE_END:
+                uint nextBossHP = reader.ReadUInt32();
+                uint bossHP1 = reader.ReadUInt32();
+                uint bossHP2 = reader.ReadUInt32();
+                if (pktManager.onStageEnd != null)
+                {
+                    pktManager.onStageEnd(nextBossHP, bossHP1, bossHP2);
+                }
+                break;
+            case CPacketIDs.NT_PLAY_RESULT:
+                bool win = reader.ReadBoolean();
+                uint otherScore = reader.ReadUInt32();
+                int[] otherAmber = new int[4];
+                for (int i = 0; i < otherAmber.Length; i++)
+                {
+                    otherAmber[i] = reader.ReadInt32();
+                }
+                uint otherGold = reader.ReadUInt32();
+                if (pktManager.onPlayResult != null)
+                {
+                    pktManager.onPlayResult(win, otherScore, otherAmber, otherGold);
+                }
+                break;
             case CPacketIDs.NT_MOVE_SERVER:
                 ulong otherKey = reader.ReadUInt64();
                 string serverIp = reader.ReadString();
@@ -399,6 +429,31 @@ public class BP2NetClient : MonoBehaviour
     public void SkillEnd(bool success)
     {
         Send(CPacketIDs.QP_SKILL_END, writer => writer.Write(success));
+    }
+
+    /// <summary>
+    /// The battle's boss was killed: asks for the next one's health (onStageEnd).
+    /// </summary>
+    public void StageEnd()
+    {
+        Send(CPacketIDs.QP_STAGE_END);
+    }
+
+    /// <summary>
+    /// This player's battle is over; onPlayResult comes once the battle is decided.
+    /// </summary>
+    public void PlayEnd(uint score, uint round, int killCount, int[] amber)
+    {
+        Send(CPacketIDs.QP_PLAY_END, writer =>
+        {
+            writer.Write(score);
+            writer.Write(round);
+            writer.Write(killCount);
+            foreach (int count in amber)
+            {
+                writer.Write(count);
+            }
+        });
     }
 
     public void SendLoginForMovedServerQuickMatching()

@@ -16,6 +16,9 @@ public class BP2NetPacket
     public delegate void delegateBattleRequest(BP2NetClient.RequestBattle request);
     public delegate void delegateLoadingData(byte bombCnt, ushort hpgauge, ushort mapIdx, byte playerPos, byte mapDifficulty, byte mapFlip, uint mbossHP, byte[] itemInfo);
     public delegate void delegateNumber(uint number);
+    public delegate void delegateBossHP(int bossHP);
+    public delegate void delegateStageEnd(uint bossHP, uint bossHP1, uint bossHP2);
+    public delegate void delegatePlayResult(bool win, uint otherScore, int[] otherAmber, uint otherGold);
 
     public delegateNotice onQuickMatched;
     public delegateMoveServer onNTMoveServerQuickMatching;
@@ -26,6 +29,18 @@ public class BP2NetPacket
     public delegateBattleRequest onNTBattleRequest;
     public delegateNotice onNTFriendInviteCancel;
     public delegateLoadingData onLoadingData;
+    /// <summary>
+    /// The health of the boss of the battle after a player's damage; below 0 it is killed.
+    /// </summary>
+    public delegateBossHP onBossHP;
+    /// <summary>
+    /// The health of the next boss of the battle, its first phase's damage and its last phase's health.
+    /// </summary>
+    public delegateStageEnd onStageEnd;
+    /// <summary>
+    /// The battle is decided: the opponent's score, amber and the gold its play gives.
+    /// </summary>
+    public delegatePlayResult onPlayResult;
     public delegateNumber onError;
     /// <summary>
     /// Called with the id of every packet received, after the handlers of that packet.

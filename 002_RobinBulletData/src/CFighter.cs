@@ -54,6 +54,7 @@ public class CFighter : MonoBehaviour
 	/// <summary>
 	/// Seats a copy of the character prefab on the fighter and starts its entrance. Health and bombs come
 	/// from the play's loading information (a match sets them; a single play starts with none to spare).
+	/// Only the player's own loadout is known: the opponent's fighter carries no pets.
 	/// </summary>
 	public void Init(PLAYER_TYPE playerType, CPlayerCharacter characterPrefab, int nCharacterIndex, int nCharacterLevel, CGameUI.CPlayerUIData playerUIData)
 	{
@@ -71,7 +72,10 @@ public class CFighter : MonoBehaviour
 		m_Character.Init(this, nCharacterIndex, nCharacterLevel);
 		m_Character.Opening();
 		m_bAlive = true;
-		InitPet();
+		if(m_PlayerType == PLAYER_TYPE.PLAYER_1P)
+		{
+			InitPet();
+		}
 	}
 
 	/// <summary>

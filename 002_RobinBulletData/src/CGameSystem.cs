@@ -5,7 +5,9 @@ using UnityEngine;
 /// The start object of the game scene. It sets up the play from the loadout that the menus left in
 /// BP2NetUser and CCarrier, runs it round by round on m_Ground until the player's fighter dies, then
 /// reports it through BP2Net and loads the main scene again with CCarrier holding the result. A tutorial
-/// revives the fighter instead, ends with its first round and reports nothing.
+/// revives the fighter instead, ends with its first round and reports nothing. A match (multi play) adds the
+/// opponent's fighter, fights its bosses with health that the live server keeps, and once the server has
+/// decided it from both players' ends, reports the play with the winner's score taking in the loser's.
 /// </summary>
 public class CGameSystem : MonoBehaviour
 {
@@ -33,6 +35,9 @@ public class CGameSystem : MonoBehaviour
 	public bool					IsSetServerData;
 	public bool					IsUI;
 	public bool					IsBoss;
+	/// <summary>
+	/// Set while the server has answered for the boss being fought: damage to it is sent only then.
+	/// </summary>
 	public bool					m_bStageEndRS;
 
 	private AudioSource			m_AudioEffect;
@@ -40,6 +45,8 @@ public class CGameSystem : MonoBehaviour
 	private AudioSource			m_AudioLaser;
 	private bool				m_bEnd;
 	private bool				m_bPaused;
+	private bool				m_IsMultiPlay;
+	private bool				m_bWin;
 	private int					m_nGoldBefore;
 	private int					m_nLevelBefore;
 	private int					m_nBestScoreBefore;
@@ -48,6 +55,8 @@ public class CGameSystem : MonoBehaviour
 	{
 		Instance = this;
 		m_IsTutorialMode = CCarrier.Instance.State() == CCarrier.STATE.INGAME_TUTORIAL;
+		m_IsMultiPlay = CCarrier.Instance.State() == CCarrier.STATE.INGAME_MULTI_PLAY;
+		m_bStageEndRS = m_IsMultiPlay;
 		IsSetServerData = BP2Net.Instance.baseData["static_tbl_character"].Count > 0;
 		IsUI = true;
 		m_MainCameraTransform = m_MainCamera.transform;
@@ -86,6 +95,16 @@ public class CGameSystem : MonoBehaviour
 		m_Ground.Next(true);
 		PlayBGM(m_AudioBGM[m_Ground.m_nStage]);
 		m_Fighter1P.AttackShot();
+
+		if(m_IsMultiPlay)
+		{
+			m_Fighter2P = CreateFighter(CFighter.PLAYER_TYPE.PLAYER_2P, BP2NetUser.Instance.other.chslot, 0, 1, Singleton<CGameData>.Instance.m_2P);
+			m_Fighter2P.AttackShot();
+			BP2NetPacket packet = BP2NetClient.Instance.pktManager;
+			packet.onBossHP += OnBossHP;
+			packet.onStageEnd += OnStageEnd;
+			packet.onPlayResult += OnPlayResult;
+		}
 
 		if(m_IsTutorialMode)
 		{
@@ -145,6 +164,10 @@ public class CGameSystem : MonoBehaviour
 	/// </summary>
 	public void FighterDied(CFighter fighter)
 	{
+		if(fighter != m_Fighter1P)
+		{
+			return;
+		}
 		m_Damaged.SetActive(true);
 		StopAudioLaser();
 		if(m_IsTutorialMode)
@@ -194,17 +217,85 @@ public class CGameSystem : MonoBehaviour
 		return true;
 	}
 
+	/// <summary>
+	/// A match's end goes to the live server first, which answers with OnPlayResult.
+	/// </summary>
 	private void Report()
 	{
 		CGameData.CPlayerData data = Singleton<CGameData>.Instance.m_1P;
 		CCarrier.Instance.playResult = new CCarrier.Result();
 		CCarrier.Instance.playResult.score = (uint)data.m_nScore;
 		CCarrier.Instance.playResult.round = (uint)(m_Ground.m_nRound + 1);
+		if(m_IsMultiPlay)
+		{
+			BP2NetClient.Instance.PlayEnd(CCarrier.Instance.playResult.score, CCarrier.Instance.playResult.round, data.m_nKillCount,
+				new int[] { data.m_nAmber1, data.m_nAmber2, data.m_nAmber3, data.m_nAmber4 });
+			return;
+		}
+		EndPlay();
+	}
+
+	private void EndPlay()
+	{
+		CGameData.CPlayerData data = Singleton<CGameData>.Instance.m_1P;
 		m_nGoldBefore = BP2NetUser.Instance.gold;
 		m_nLevelBefore = BP2NetUser.Instance.level;
 		m_nBestScoreBefore = BP2NetUser.Instance.successiveBestScore;
 		BP2Net.Instance.EndPlay(CCarrier.Instance.playResult.score, CCarrier.Instance.playResult.round, data.m_nKillCount,
 			new int[] { data.m_nAmber1, data.m_nAmber2, data.m_nAmber3, data.m_nAmber4 }, OnEndPlay);
+	}
+
+	/// <summary>
+	/// The match is decided: the opponent's score and amber are its player data, and the winner's score takes
+	/// in the loser's.
+	/// </summary>
+	private void OnPlayResult(bool bWin, uint nOtherScore, int[] otherAmber, uint nOtherGold)
+	{
+		CGameData.CPlayerData other = Singleton<CGameData>.Instance.m_2P;
+		m_Fighter2P.m_PlayerUIData.AddScore((int)nOtherScore);
+		other.m_nAmber1 = otherAmber[0];
+		other.m_nAmber2 = otherAmber[1];
+		other.m_nAmber3 = otherAmber[2];
+		other.m_nAmber4 = otherAmber[3];
+		m_bWin = bWin;
+		CCarrier.Instance.playResult.otherScore = nOtherScore;
+		CCarrier.Instance.playResult.otherGold = nOtherGold;
+		if(bWin)
+		{
+			CCarrier.Instance.playResult.score += nOtherScore;
+		}
+		EndPlay();
+	}
+
+	/// <summary>
+	/// The boss being fought takes the health the server decided; below 0 the server has killed it, and the
+	/// next boss's health is asked for.
+	/// </summary>
+	private void OnBossHP(int nBossHP)
+	{
+		CEnemyBase boss = CEnemyBase.enemyList.Find(enemy => enemy != null && enemy.IsBoss);
+		if(boss != null)
+		{
+			boss.m_nHealth = nBossHP;
+		}
+		if(nBossHP < 0)
+		{
+			m_bStageEndRS = false;
+			BP2NetClient.Instance.StageEnd();
+			if(boss != null)
+			{
+				boss.BossDie();
+			}
+		}
+	}
+
+	private void OnStageEnd(uint nBossHP, uint nBossHP1, uint nBossHP2)
+	{
+		CGameData data = Singleton<CGameData>.Instance;
+		data.m_nBossHP = nBossHP;
+		data.m_nBossHP1 = nBossHP1;
+		data.m_nBossHP2 = nBossHP2;
+		m_bStageEndRS = true;
 	}
 
 	/// <summary>
@@ -219,7 +310,14 @@ public class CGameSystem : MonoBehaviour
 		carrier.playResult.obtainGold = gold > m_nGoldBefore ? (uint)(gold - m_nGoldBefore) : 0;
 		carrier.isLevelUp = BP2NetUser.Instance.level > m_nLevelBefore;
 		carrier.isBestScore = retCode == 1 && carrier.playResult.score > m_nBestScoreBefore;
-		carrier.SetState(carrier.State() == CCarrier.STATE.INGAME_SPECIAL_MATCH ? CCarrier.STATE.UI_RESULT_SPECIAL_MATCH : CCarrier.STATE.UI_RESULT_SINGLE_PLAY);
+		if(m_IsMultiPlay)
+		{
+			carrier.SetState(m_bWin ? CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN : CCarrier.STATE.UI_RESULT_MULTI_PLAY_LOSE);
+		}
+		else
+		{
+			carrier.SetState(carrier.State() == CCarrier.STATE.INGAME_SPECIAL_MATCH ? CCarrier.STATE.UI_RESULT_SPECIAL_MATCH : CCarrier.STATE.UI_RESULT_SINGLE_PLAY);
+		}
 		LoadMainScene();
 	}
 
@@ -227,6 +325,18 @@ public class CGameSystem : MonoBehaviour
 	{
 		Time.timeScale = 1f;
 		Application.LoadLevel(CSceneManager.SCENE_NAME);
+	}
+
+	void OnDestroy()
+	{
+		if(!m_IsMultiPlay)
+		{
+			return;
+		}
+		BP2NetPacket packet = BP2NetClient.Instance.pktManager;
+		packet.onBossHP -= OnBossHP;
+		packet.onStageEnd -= OnStageEnd;
+		packet.onPlayResult -= OnPlayResult;
 	}
 
 	/// <summary>

@@ -53,6 +53,10 @@ public class CPacketIDs
     public const ushort NT_BOSS_HP = 0x0604;
     public const ushort QP_SKILL_END = 0x0605;
     public const ushort NT_SKILL_END = 0x0606;
+    public const ushort QP_STAGE_END = 0x0607;
+    public const ushort NT_STAGE_END = 0x0608;
+    public const ushort QP_PLAY_END = 0x0609;
+    public const ushort NT_PLAY_RESULT = 0x060A;
     public const ushort NT_LEAVE = 0x061A;
     public const ushort NT_BATTLE_CANCEL = 0x0623;
     public const ushort QP_MATCHING_TREG = 0x0801;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using System.Threading;
 
 namespace RobinGameServer
@@ -12,7 +13,8 @@ namespace RobinGameServer
     /// <summary>
     /// Packets are a 4-byte total length, a 2-byte id and the payload (BinaryWriter, little-endian),
     /// with the ids of the client's CPacketIDs. Pairs two players for a quick match or a friend
-    /// battle, passes battle requests and answers between friends and relays battle packets.
+    /// battle, passes battle requests and answers between friends, relays battle packets, keeps the
+    /// health of the boss a battle's players fight together and decides the battle.
     /// </summary>
     public class LiveServer
     {
@@ -22,6 +24,7 @@ namespace RobinGameServer
         private const ushort QP_FRIEND_CANCEL = 0x0508, NT_FRIEND_INVITE_CANCEL = 0x0509, QP_FRIEND_STATE = 0x0510, AN_FRIEND_STATE = 0x0511;
         private const ushort QP_PLAY_START = 0x0601, NT_LOADING_DATA = 0x0602, QP_BOSS_HP = 0x0603, NT_BOSS_HP = 0x0604;
         private const ushort QP_SKILL_END = 0x0605, NT_SKILL_END = 0x0606, NT_LEAVE = 0x061A, NT_BATTLE_CANCEL = 0x0623;
+        private const ushort QP_STAGE_END = 0x0607, NT_STAGE_END = 0x0608, QP_PLAY_END = 0x0609, NT_PLAY_RESULT = 0x060A;
         private const ushort QP_MATCHING_TREG = 0x0801, NT_MATCHED = 0x0802, QP_MATCHING_CANCEL = 0x0803, NT_QUICK_MATCHING_CANCEL = 0x080A;
         private const uint ERR_LOGIN = 0x40001, ERR_NOT_LOGGED_IN = 0x40002, ERR_BATTLE_END = 0x40005, ERR_FRIEND_OFFLINE = 0x40006;
         private const uint ERR_BATTLE_CANCEL = 0x40008, ERR_NOT_ENOUGH_ITEM = 0x40012;
@@ -31,6 +34,20 @@ namespace RobinGameServer
         private const ushort HP_GAUGE = 100;
         private const ushort MAP_COUNT = 5;
         private const uint MBOSS_HP = 1000;
+        /// <summary>Every later boss: its health, the damage its first phase takes, the health its last phase starts at.</summary>
+        private const uint BOSS_HP = 3000, BOSS_HP1 = 1000, BOSS_HP2 = 1000;
+
+        /// <summary>The boss the players of a battle fight together: its health is decided here.</summary>
+        private class Battle
+        {
+            public int bossHP = (int)MBOSS_HP;
+        }
+
+        private class Report
+        {
+            public uint score;
+            public int[] amber = new int[4];
+        }
 
         private class Session
         {
@@ -44,6 +61,9 @@ namespace RobinGameServer
             public bool singlePlay;
             public ulong battleTarget;
             public ulong room;
+            public ushort reward;
+            public Battle battle;
+            public Report report;
             public readonly object sendLock = new object();
         }
 
@@ -311,7 +331,32 @@ namespace RobinGameServer
                     PlayStart(session);
                     break;
                 case QP_BOSS_HP:
-                    Relay(session, NT_BOSS_HP, reader);
+                    BossHP(session, reader.ReadUInt32());
+                    break;
+                case QP_STAGE_END:
+                    if (session.battle != null)
+                    {
+                        if (session.battle.bossHP < 0)
+                        {
+                            session.battle.bossHP = (int)BOSS_HP;
+                        }
+                        Send(session, NT_STAGE_END, writer =>
+                        {
+                            writer.Write(BOSS_HP);
+                            writer.Write(BOSS_HP1);
+                            writer.Write(BOSS_HP2);
+                        });
+                    }
+                    break;
+                case QP_PLAY_END:
+                    Report report = new Report { score = reader.ReadUInt32() };
+                    reader.ReadUInt32();
+                    reader.ReadInt32();
+                    for (int i = 0; i < report.amber.Length; i++)
+                    {
+                        report.amber[i] = reader.ReadInt32();
+                    }
+                    PlayEnd(session, report);
                     break;
                 case QP_SKILL_END:
                     Relay(session, NT_SKILL_END, reader);
@@ -359,7 +404,8 @@ namespace RobinGameServer
                         m_waiting = null;
                     }
                     session.ghost = offline[m_random.Next(offline.Length)];
-                    Matched(session, session.ghost, Reward());
+                    session.reward = Reward();
+                    Matched(session, session.ghost, session.reward);
                     return;
                 }
             }
@@ -379,7 +425,7 @@ namespace RobinGameServer
             a.partner = b;
             b.partner = a;
             a.ready = b.ready = a.started = b.started = false;
-            ushort reward = Reward();
+            ushort reward = a.reward = b.reward = Reward();
             Matched(a, b.user, reward);
             Matched(b, a.user, reward);
         }
@@ -431,11 +477,13 @@ namespace RobinGameServer
             if (session.ghost != null)
             {
                 session.started = true;
+                session.battle = new Battle();
                 Loading(session, 0, map, flip);
             }
             else if (session.partner != null && session.partner.ready)
             {
                 session.started = session.partner.started = true;
+                session.battle = session.partner.battle = new Battle();
                 Loading(session.partner, 0, map, flip);
                 Loading(session, 1, map, flip);
             }
@@ -467,6 +515,86 @@ namespace RobinGameServer
             }
         }
 
+        /// <summary>
+        /// The damage a player did to the boss comes off its health, which both players are told;
+        /// the notice that takes it below 0 is the kill, and damage to a dead boss is not counted.
+        /// </summary>
+        private static void BossHP(Session session, uint damage)
+        {
+            Battle battle = session.battle;
+            if (battle == null || battle.bossHP < 0)
+            {
+                return;
+            }
+            battle.bossHP -= (int)damage;
+            int bossHP = battle.bossHP;
+            Send(session, NT_BOSS_HP, writer => writer.Write(bossHP));
+            if (session.partner != null && session.partner.battle == battle)
+            {
+                Send(session.partner, NT_BOSS_HP, writer => writer.Write(bossHP));
+            }
+        }
+
+        /// <summary>
+        /// A battle is decided once both players have ended (at once against a stored player, whose
+        /// score is its best, or one who left): the higher score wins, and of equal scores the one
+        /// who ended last.
+        /// </summary>
+        private void PlayEnd(Session session, Report report)
+        {
+            if (session.battle == null)
+            {
+                return;
+            }
+            session.report = report;
+            Session other = session.partner;
+            if (other != null && other.report == null)
+            {
+                return;
+            }
+            Report otherReport = other != null ? other.report : new Report { score = session.ghost != null ? (uint)session.ghost.CurrentBestScore : 0 };
+            bool win = report.score >= otherReport.score;
+            Result(session, win, otherReport);
+            if (other != null)
+            {
+                Result(other, !win, report);
+                Unpair(session);
+            }
+        }
+
+        /// <summary>
+        /// The winner gets the bonus of the match (a goods row of the reward group at index 1).
+        /// otherGold is what the opponent's endPlay gives it: its amber.
+        /// </summary>
+        private void Result(Session session, bool win, Report other)
+        {
+            User user = session.user;
+            if (win)
+            {
+                user.Win++;
+                JsonNode row = m_store.BaseData["static_tbl_goods"]["reward"][1]["data"].AsArray().First(goods => (int)goods["idx"] == session.reward);
+                m_store.Give(user, (int)row["itemTypeList"], (int)row["itemIdxList"], (int)row["itemListAmount"]);
+            }
+            else
+            {
+                user.Lose++;
+            }
+            session.battle = null;
+            session.report = null;
+            session.ghost = null;
+            session.started = session.ready = false;
+            Send(session, NT_PLAY_RESULT, writer =>
+            {
+                writer.Write(win);
+                writer.Write(other.score);
+                foreach (int amber in other.amber)
+                {
+                    writer.Write(amber);
+                }
+                writer.Write((uint)other.amber.Sum());
+            });
+        }
+
         private static void Unpair(Session session)
         {
             if (session.partner != null)
@@ -476,12 +604,20 @@ namespace RobinGameServer
             }
         }
 
-        private static void Leave(Session session)
+        /// <summary>
+        /// A partner waiting for this player's end of their battle is answered at once.
+        /// </summary>
+        private void Leave(Session session)
         {
-            if (session.partner != null)
+            Session other = session.partner;
+            if (other != null)
             {
-                Send(session.partner, NT_LEAVE);
+                Send(other, NT_LEAVE);
                 Unpair(session);
+                if (other.report != null)
+                {
+                    PlayEnd(other, other.report);
+                }
             }
         }
     }
