@@ -12,6 +12,28 @@ using Xunit;
 public class VersusTests
 {
     [Fact]
+    public void OpponentsFighterDyingDoesNotEndThePlay()
+    {
+        TestEngine.Start();
+        CCarrier.Instance.SetState(CCarrier.STATE.INGAME_MULTI_PLAY);
+        try
+        {
+            CGameSystem game = GameScene.Create();
+            EngineHost.RunFrame();
+            game.m_Fighter2P.Die();
+            TestEngine.RunUntil(() => false, 90);
+            Assert.False(CGameUI.Instance.m_GameOver.gameObject.activeSelf);
+            Assert.False(game.m_Damaged.activeSelf);
+            game.m_Fighter1P.Die();
+            Assert.True(CGameUI.Instance.m_GameOver.gameObject.activeSelf);
+        }
+        finally
+        {
+            CCarrier.Instance.SetState(CCarrier.STATE.START);
+        }
+    }
+
+    [Fact]
     public void MatchSharesTheBossAndEndsWithAWinnerAndALoser()
     {
         TestEngine.Start();
