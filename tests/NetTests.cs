@@ -324,4 +324,34 @@ public class NetTests : IDisposable
         Assert.Equal(0, answers[1]);
         Assert.Null(request);
     }
+
+    [Fact]
+    public void AchievementsReachedAreUnlockedOnceSignedInAndTheBuyOfferComesUpOnceADay()
+    {
+        Login();
+        JSONClass row = new JSONClass();
+        row["id"] = "first";
+        row["level"].AsInt = 1;
+        JSONClass later = new JSONClass();
+        later["id"] = "later";
+        later["level"].AsInt = 2;
+        BP2Net.Instance.baseData["static_achievement"].Add(row);
+        BP2Net.Instance.baseData["static_achievement"].Add(later);
+        UnityEngine.SocialPlatforms.Local platform = new UnityEngine.SocialPlatforms.Local();
+        Social.Active = platform;
+        BP2Net.Instance.UpdateAchievement();
+        Assert.Empty(platform.achievements);
+        Social.localUser.Authenticate(null);
+        BP2Net.Instance.UpdateAchievement();
+        Assert.Equal(new[] { "first" }, platform.achievements.Keys);
+        Social.Active = null;
+
+        BP2NetUser.Instance.hideBuyInducePopup();
+        Assert.True(BP2NetUser.Instance.checkShowBuyInducePopup());
+        Assert.False(BP2NetUser.Instance.checkShowBuyInducePopup());
+        BP2NetUser.Instance.hideBuyInducePopup();
+        Assert.False(BP2NetUser.Instance.checkShowBuyInducePopup());
+        UniPlug.CSaveData.data["buyInduceDay"] = "2000-01-01";
+        Assert.True(BP2NetUser.Instance.checkShowBuyInducePopup());
+    }
 }

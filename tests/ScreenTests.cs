@@ -529,9 +529,6 @@ public class ScreenTests : IDisposable
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
     }
 
-#if SCREENS_PENDING
-    // The tests of the screens still left out of the build: they need BP2Net.UpdateAchievement, ShowEvent,
-    // ShowTutorialBook and BP2NetUser.hideBuyInducePopup, checkShowBuyInducePopup, which nothing has yet.
     [Fact]
     public void LevelUpShowsTheNewLevelsRewardsThenGoesBackWhereTheResultChose()
     {
@@ -857,5 +854,4 @@ public class ScreenTests : IDisposable
         EngineHost.RunFrame();
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
     }
-#endif
 }

@@ -707,6 +707,40 @@ public class BP2Net : MonoBehaviour
         Social.ReportScore(score, leaderboardId, success => CUniPlug.DebugLog(leaderboardId + " " + score + " : " + success));
     }
 
+    /// <summary>
+    /// Unlocks on the platform, once signed in, each achievement of static_achievement whose level and
+    /// win count the player has reached. The achievement ids are the platform's configuration.
+    /// </summary>
+    public void UpdateAchievement()
+    {
+        if (!Social.localUser.authenticated)
+        {
+            return;
+        }
+        foreach (JSONNode achievement in baseData["static_achievement"].AsArray)
+        {
+            if (BP2NetUser.Instance.level >= achievement["level"].AsInt && BP2NetUser.Instance.win >= achievement["win"].AsInt)
+            {
+                string id = achievement["id"];
+                Social.ReportProgress(id, 100.0, success => CUniPlug.DebugLog(id + " : " + success));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The event page and the tutorial book are pages of the game server in the player's language,
+    /// opened as the notices' pages are.
+    /// </summary>
+    public void ShowEvent()
+    {
+        ShowHSPWebView(getNoticeUrl("event" + BP2NetUser.Instance.LanguagePostfix));
+    }
+
+    public void ShowTutorialBook()
+    {
+        ShowHSPWebView(getNoticeUrl("tutorialbook" + BP2NetUser.Instance.LanguagePostfix));
+    }
+
     #endregion
 
     #region Friends and presents

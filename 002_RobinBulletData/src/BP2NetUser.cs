@@ -371,6 +371,32 @@ public class BP2NetUser
     /// A notice hidden with "do not show today" stays hidden until the date changes: the save data
     /// keeps the day and the notices hidden on it.
     /// </summary>
+    private bool m_bBuyInduceUp = false;
+
+    /// <summary>
+    /// Takes the buy offer down: until checkShowBuyInducePopup lets it up again, it is not showing.
+    /// </summary>
+    public void hideBuyInducePopup()
+    {
+        m_bBuyInduceUp = false;
+    }
+
+    /// <summary>
+    /// The buy offer comes up once a day, and only while it is down: the day it came up is saved.
+    /// </summary>
+    public bool checkShowBuyInducePopup()
+    {
+        string today = DateTime.Now.ToString("yyyy-MM-dd");
+        if (m_bBuyInduceUp || CSaveData.data["buyInduceDay"] == today)
+        {
+            return false;
+        }
+        m_bBuyInduceUp = true;
+        CSaveData.data["buyInduceDay"] = today;
+        CSaveData.save();
+        return true;
+    }
+
     public bool showNotice(int noticeIdx)
     {
         JSONNode hidden = CSaveData.data["hiddenNotice"];

@@ -22,6 +22,8 @@ namespace UnityEngine
 		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
 
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
+
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
 	}
 }
 
@@ -45,6 +47,7 @@ namespace UnityEngine.SocialPlatforms
 		void ShowAchievementsUI();
 		void ShowLeaderboardUI();
 		void ReportScore(long score, string board, Action<bool> callback);
+		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 	}
 
 	/// <summary>The platform with no online service: its user signs in as a guest.</summary>
@@ -68,6 +71,18 @@ namespace UnityEngine.SocialPlatforms
 			{
 				bestScores[board] = score;
 			}
+			if (callback != null)
+			{
+				callback(true);
+			}
+		}
+
+		/// <summary>Each achievement's progress reported in this run.</summary>
+		public readonly System.Collections.Generic.Dictionary<string, double> achievements = new System.Collections.Generic.Dictionary<string, double>();
+
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			achievements[achievementID] = progress;
 			if (callback != null)
 			{
 				callback(true);
