@@ -476,6 +476,10 @@ public class ScreenTests : IDisposable
         Assert.Equal("list_box_on", mine.Find("Window/BG").GetComponent<UISprite>().spriteName);
         Assert.Equal("1234", mine.Find("Window/UserExp").GetComponent<UILabel>().text);
 
+        // The reward of last week's grade counts each medal in its own place.
+        lastRank.OnRewardPrize(1, SimpleJSON.JSON.Parse("{\"goldMedal\":1,\"silverMedal\":2,\"bronzeMedal\":3}"));
+        Assert.Equal(new[] { 1, 2, 3 }, BP2NetUser.Instance.medals);
+
         lastRank.onClick_Confirm();
         Assert.False(root.activeSelf);
     }

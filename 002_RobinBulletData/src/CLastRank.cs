@@ -42,11 +42,11 @@ public class CLastRank : MonoBehaviour
 			}
 			if( node["silverMedal"] != null )
 			{
-				BP2NetUser.Instance.medals[0] = node["silverMedal"].AsInt;
+				BP2NetUser.Instance.medals[1] = node["silverMedal"].AsInt;
 			}
 			if( node["bronzeMedal"] != null )
 			{
-				BP2NetUser.Instance.medals[0] = node["bronzeMedal"].AsInt;
+				BP2NetUser.Instance.medals[2] = node["bronzeMedal"].AsInt;
 			}
 		}
 	}
