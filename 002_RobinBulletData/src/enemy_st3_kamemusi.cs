@@ -42,10 +42,7 @@ public class enemy_st3_kamemusi : CEnemyBase
 		g_Count ++;
     }
 
-	/// <summary>
-	/// The name is misspelled, so Unity never calls it and g_Count is never decremented.
-	/// </summary>
-	void OnDestory()
+	void OnDestroy()
 	{
 		g_Count --;
 	}

@@ -30,10 +30,7 @@ public class enemy_st3_kanabun : CEnemyBase
         m_LeviRight.InitLevi(this, 2, 4, m_nFlyLayerID, m_nMinZorder, 0.0f, 1.0f, 1.0f, 0.15f, 1.0f, m_RightLeviTransform);
     }
 
-	/// <summary>
-	/// Misspelled like the one in kamemusi, so the count only grows.
-	/// </summary>
-	void OnDestory()
+	void OnDestroy()
 	{
 		g_Count --;
 	}
