@@ -178,7 +178,7 @@ namespace UniPlug
 		public bool DoPrevScreen(){
 			foreach( KeyValuePair<string, CBaseScreen> screen in m_dic)
 			{
-				if(screen.Value == m_prevScreen)
+				if(m_prevScreen != null && screen.Value == m_prevScreen)
 				{
 					return NextScreen(screen.Key);
 				}

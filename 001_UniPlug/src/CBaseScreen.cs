@@ -9,11 +9,8 @@ namespace UniPlug
     /// </summary>
     public class CBaseScreen : MonoBehaviour
     {
-        protected bool m_hasBackKey = false;
-
         public virtual void Init(bool hasBackKey)
         {
-            m_hasBackKey = hasBackKey;
         }
 
         public virtual void Show()

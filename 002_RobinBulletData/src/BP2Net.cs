@@ -262,11 +262,6 @@ public class BP2Net : MonoBehaviour
         });
     }
 
-    public string token
-    {
-        get { return m_token; }
-    }
-
     /// <summary>
     /// Gets the live server's address and connects BP2NetClient to it, which logs in on its own.
     /// </summary>
@@ -770,23 +765,24 @@ public class BP2Net : MonoBehaviour
     /// </summary>
     public void requestRegisterFriend(string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
     {
-        FriendRequest("registerFriend", friendIdx, handler.requestRegisterFriendComplete, callback);
+        FriendRequest("registerFriend", friendIdx, () => handler.requestRegisterFriendComplete, callback);
     }
 
     public void requestAcceptRegisterFriend(string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
     {
-        FriendRequest("acceptFriend", friendIdx, handler.requestAcceptRegisterFriendComplete, callback);
+        FriendRequest("acceptFriend", friendIdx, () => handler.requestAcceptRegisterFriendComplete, callback);
     }
 
-    private void FriendRequest(string cmd, string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode slot, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    private void FriendRequest(string cmd, string friendIdx, Func<BP2NetResponseHandler.delegateCompleteWithReturnCode> slot, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
     {
         WWWForm form = new WWWForm();
         form.AddField("friendIdx", friendIdx);
         Request(cmd, form, (retCode, reply) =>
         {
-            if (slot != null)
+            BP2NetResponseHandler.delegateCompleteWithReturnCode complete = slot();
+            if (complete != null)
             {
-                slot(retCode);
+                complete(retCode);
             }
             if (callback != null)
             {

@@ -367,10 +367,6 @@ public class BP2NetUser
         CSaveData.save();
     }
 
-    /// <summary>
-    /// A notice hidden with "do not show today" stays hidden until the date changes: the save data
-    /// keeps the day and the notices hidden on it.
-    /// </summary>
     private bool m_bBuyInduceUp = false;
 
     /// <summary>
@@ -386,7 +382,7 @@ public class BP2NetUser
     /// </summary>
     public bool checkShowBuyInducePopup()
     {
-        string today = DateTime.Now.ToString("yyyy-MM-dd");
+        string today = Today();
         if (m_bBuyInduceUp || CSaveData.data["buyInduceDay"] == today)
         {
             return false;
@@ -397,10 +393,14 @@ public class BP2NetUser
         return true;
     }
 
+    /// <summary>
+    /// A notice hidden with "do not show today" stays hidden until the date changes: the save data
+    /// keeps the day and the notices hidden on it.
+    /// </summary>
     public bool showNotice(int noticeIdx)
     {
         JSONNode hidden = CSaveData.data["hiddenNotice"];
-        if (hidden["day"] != DateTime.Now.ToString("yyyy-MM-dd"))
+        if (hidden["day"] != Today())
         {
             return true;
         }
@@ -417,17 +417,22 @@ public class BP2NetUser
     public void hideNotice(int noticeIdx)
     {
         removeOldNotice();
-        CSaveData.data["hiddenNotice"]["day"] = DateTime.Now.ToString("yyyy-MM-dd");
+        CSaveData.data["hiddenNotice"]["day"] = Today();
         CSaveData.data["hiddenNotice"]["idx"].Add(noticeIdx.ToString());
         CSaveData.save();
     }
 
     public void removeOldNotice()
     {
-        if (CSaveData.data["hiddenNotice"]["day"] != DateTime.Now.ToString("yyyy-MM-dd"))
+        if (CSaveData.data["hiddenNotice"]["day"] != Today())
         {
             CSaveData.data["hiddenNotice"] = new JSONClass();
             CSaveData.save();
         }
+    }
+
+    private static string Today()
+    {
+        return DateTime.Now.ToString("yyyy-MM-dd");
     }
 }

@@ -16,11 +16,11 @@ public class CBuyManager
 		CREDIT = 20,
 	}
 
-	private static CBuyManager s_instance;
+	private static CBuyManager _instance;
 
 	public static CBuyManager Instance
 	{
-		get { return s_instance ?? (s_instance = new CBuyManager()); }
+		get { return _instance ?? (_instance = new CBuyManager()); }
 	}
 
 	/// <summary>The board of the last draw: "N" normal or "P" premium.</summary>
@@ -152,13 +152,13 @@ public class CBuyManager
 		{
 			switch (itemTypes[i])
 			{
-			case 1: user.gold += amounts[i]; break;
-			case 2: user.jewel += amounts[i]; break;
-			case 3: user.larva += amounts[i]; break;
-			case 8: user.itemInventory[itemIdxs[i]] = user.GetItemCount(itemIdxs[i]) + amounts[i]; break;
-			case 13: user.goldKey += amounts[i]; break;
-			case 14: user.silverKey += amounts[i]; break;
-			case 15: user.specialMatchTicket += amounts[i]; break;
+			case Definesure.ITEM_TYPE_GOLD: user.gold += amounts[i]; break;
+			case Definesure.ITEM_TYPE_JEWEL: user.jewel += amounts[i]; break;
+			case Definesure.ITEM_TYPE_LARVA: user.larva += amounts[i]; break;
+			case Definesure.ITEM_TYPE_ITEM: user.itemInventory[itemIdxs[i]] = user.GetItemCount(itemIdxs[i]) + amounts[i]; break;
+			case Definesure.ITEM_TYPE_GOLDKEY: user.goldKey += amounts[i]; break;
+			case Definesure.ITEM_TYPE_SILVERKEY: user.silverKey += amounts[i]; break;
+			case Definesure.ITEM_TYPE_SPECIALMATCH: user.specialMatchTicket += amounts[i]; break;
 			}
 		}
 	}

@@ -6,9 +6,6 @@ namespace BP2UI
 	/// </summary>
 	public static class CBuyManagerExtension
 	{
-		/// <summary>
-		/// Buys the static_tbl_minipetstore row storeIdx, the next size of the mini-pet inventory.
-		/// </summary>
 		public static void ExpandMiniPetInventory(this CBuyManager manager, int storeIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
 		{
 			BP2Net.Instance.ExpandMiniPetInventory(storeIdx, (retCode, minipetMaxCount, restJewel) => callback(retCode));

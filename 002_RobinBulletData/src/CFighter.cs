@@ -228,7 +228,7 @@ public class CFighter : MonoBehaviour
 	/// A shield skill takes the hit; otherwise the damage comes off the health and at none left the
 	/// fighter dies.
 	/// </summary>
-	public void Damaged(int nDamage)
+	private void Damaged(int nDamage)
 	{
 		if(!m_bAlive)
 		{

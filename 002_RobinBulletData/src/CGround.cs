@@ -15,7 +15,7 @@ public class CGround : MonoBehaviour
 	public CGroundData[]	m_CurrentGroundData = new CGroundData[0];
 
 	/// <summary>
-	/// Set by enemies that attach to the ground while they stand on it.
+	/// Cleared by the tutorial's walker (enemy_st3_zoumusi); nothing in the game reads it.
 	/// </summary>
 	public bool				m_bAttachEnemy;
 
@@ -51,7 +51,6 @@ public class CGround : MonoBehaviour
 			}
 		}
 		Singleton<CGameData>.Instance.m_nStage = m_nStage;
-		m_bAttachEnemy = false;
 		for(int i = 0; i < m_CurrentGroundData.Length; i++)
 		{
 			m_CurrentGroundData[i].m_Layer.ResetLayer();

@@ -41,7 +41,6 @@ public class CPacketIDs
     public const ushort QP_BATTLE_RES = 0x0503;
     public const ushort NT_BATTLE_OK = 0x0504;
     public const ushort QP_BATTLE_CANCEL = 0x0505;
-    public const ushort NT_FRIEND_BATTLE_READY = 0x0506;
     public const ushort QP_FRIEND_ENTER = 0x0507;
     public const ushort QP_FRIEND_CANCEL = 0x0508;
     public const ushort NT_FRIEND_INVITE_CANCEL = 0x0509;
@@ -52,16 +51,12 @@ public class CPacketIDs
     public const ushort QP_BOSS_HP = 0x0603;
     public const ushort NT_BOSS_HP = 0x0604;
     public const ushort QP_SKILL_END = 0x0605;
-    public const ushort NT_SKILL_END = 0x0606;
     public const ushort QP_STAGE_END = 0x0607;
     public const ushort NT_STAGE_END = 0x0608;
     public const ushort QP_PLAY_END = 0x0609;
     public const ushort NT_PLAY_RESULT = 0x060A;
-    public const ushort NT_LEAVE = 0x061A;
-    public const ushort NT_BATTLE_CANCEL = 0x0623;
     public const ushort QP_MATCHING_TREG = 0x0801;
     public const ushort NT_MATCHED = 0x0802;
     public const ushort QP_MATCHING_CANCEL = 0x0803;
     public const ushort NT_MOVE_SERVER = 0x0804;
-    public const ushort NT_QUICK_MATCHING_CANCEL = 0x080A;
 }

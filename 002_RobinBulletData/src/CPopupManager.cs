@@ -132,7 +132,7 @@ public class CPopupManager : MonoBehaviour
 		}
 	}
 
-	private static CPopupManager m_instance;
+	private static CPopupManager _instance;
 
 	private List<CPopupBase> m_popups = new List<CPopupBase>();
 
@@ -141,15 +141,15 @@ public class CPopupManager : MonoBehaviour
 	{
 		get
 		{
-			if (m_instance == null)
+			if (_instance == null)
 			{
-				m_instance = (CPopupManager)FindObjectOfType(typeof(CPopupManager));
-				if (m_instance == null)
+				_instance = (CPopupManager)FindObjectOfType(typeof(CPopupManager));
+				if (_instance == null)
 				{
-					m_instance = new GameObject("PopupManager").AddComponent<CPopupManager>();
+					_instance = new GameObject("PopupManager").AddComponent<CPopupManager>();
 				}
 			}
-			return m_instance;
+			return _instance;
 		}
 	}
 
@@ -203,7 +203,7 @@ public class CPopupManager : MonoBehaviour
 	/// <summary>The notification alert for a server result code; the code's name is its localisation key.</summary>
 	public CAlert ShowAlert(BP2Net.ERRORCODE code)
 	{
-		return ShowAlert(Localization.Get("TITLE_NOTIFICATION"), Localization.Get(BP2Net.Instance.getErrorString((int)code)));
+		return ShowAlert(Localization.Get("TITLE_NOTIFICATION"), BP2Net.Instance.getLocalizedErrorString(code));
 	}
 
 	/// <summary>An alert that restarts the game from the intro when it is closed, whichever way.</summary>

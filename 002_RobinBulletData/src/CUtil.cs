@@ -50,11 +50,6 @@ public class CUtil
 		return fAngle < 0f ? fAngle + 360f : fAngle;
 	}
 
-	public static float Angle(Vector3 vecDir)
-	{
-		return Angle((Vector2)vecDir);
-	}
-
 	/// <summary>
 	/// Squared distance between two points.
 	/// </summary>
