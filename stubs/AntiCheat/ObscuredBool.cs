@@ -26,10 +26,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         {
             return (value.m_Hidden ^ value.m_Key) != 0;
         }
-
-        public override string ToString()
-        {
-            return ((bool)this).ToString();
-        }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for CodeStage.AntiCheat.ObscuredTypes.ObscuredInt (CodeStage Anti-Cheat Toolkit), for running the game's scripts outside Unity.
-using System.Globalization;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
@@ -26,11 +25,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator int(ObscuredInt value)
         {
             return value.m_Hidden ^ value.m_Key;
-        }
-
-        public override string ToString()
-        {
-            return ((int)this).ToString(CultureInfo.InvariantCulture);
         }
     }
 }

@@ -21,7 +21,6 @@ namespace RobinGameServer
         public const int DEFAULT_LIVE_PORT = 18781;
 
         private HttpListener m_listener;
-        private Thread m_thread;
         private LiveServer m_live;
         private WebApi m_api;
 
@@ -45,8 +44,8 @@ namespace RobinGameServer
             m_listener = new HttpListener();
             m_listener.Prefixes.Add("http://127.0.0.1:" + webPort + "/");
             m_listener.Start();
-            m_thread = new Thread(Serve) { IsBackground = true, Name = "GameServer web" };
-            m_thread.Start();
+            Thread thread = new Thread(Serve) { IsBackground = true, Name = "GameServer web" };
+            thread.Start();
         }
 
         public void Stop()

@@ -69,7 +69,6 @@ namespace RobinGameServer
 
         private readonly Store m_store;
         private readonly List<Session> m_sessions = new List<Session>();
-        private readonly Random m_random = new Random();
         private Session m_waiting;
         private TcpListener m_listener;
 
@@ -403,7 +402,7 @@ namespace RobinGameServer
                     {
                         m_waiting = null;
                     }
-                    session.ghost = offline[m_random.Next(offline.Length)];
+                    session.ghost = offline[Random.Shared.Next(offline.Length)];
                     session.reward = Reward();
                     Matched(session, session.ghost, session.reward);
                     return;
@@ -435,8 +434,8 @@ namespace RobinGameServer
         /// </summary>
         private ushort Reward()
         {
-            var rows = m_store.BaseData["static_tbl_goods"]["reward"][1]["data"].AsArray();
-            return (ushort)(int)rows[m_random.Next(rows.Count)]["idx"];
+            JsonArray rows = m_store.BaseData["static_tbl_goods"]["reward"][1]["data"].AsArray();
+            return (ushort)(int)rows[Random.Shared.Next(rows.Count)]["idx"];
         }
 
         private static void Matched(Session session, User other, ushort reward)
@@ -472,8 +471,8 @@ namespace RobinGameServer
                 user.Items[item]--;
             }
             session.ready = true;
-            ushort map = (ushort)(m_random.Next(MAP_COUNT) + 1);
-            byte flip = (byte)m_random.Next(2);
+            ushort map = (ushort)(Random.Shared.Next(MAP_COUNT) + 1);
+            byte flip = (byte)Random.Shared.Next(2);
             if (session.ghost != null)
             {
                 session.started = true;

@@ -226,7 +226,7 @@ namespace RobinGameServer
             }
             if (force)
             {
-                int paid = Pay(user, (int)config["rightNowRenewBuyType"], Math.Max(0, (int)config["rightNowRenewBuyValue"]));
+                int paid = Pay(user, (int)config["rightNowRenewBuyType"], (int)config["rightNowRenewBuyValue"]);
                 if (paid != 1)
                 {
                     return WebApi.Ret(paid);

@@ -20,9 +20,7 @@ namespace RobinGameServer
     public class Present
     {
         public ulong Idx;
-        public ulong FromIdx;
         public int GoodIdx;
-        public int ActionType;
         public int[] ItemTypes;
         public int[] ItemIdxs;
         public int[] Amounts;
@@ -47,11 +45,9 @@ namespace RobinGameServer
 
         public ulong Idx;
         public string HanoId;
-        public int LoginType;
         public string Token;
         public string NickName = string.Empty;
         public int NickNameChangeCount;
-        public string Recommender;
         public int Level = 1;
         public ulong Exp;
         public int Gold;
@@ -93,8 +89,6 @@ namespace RobinGameServer
         public HashSet<string> UsedCoupons = new HashSet<string>();
         /// <summary>The lucky boards by type, "N" normal and "P" premium.</summary>
         public Dictionary<string, LotteryBoard> Boards = new Dictionary<string, LotteryBoard>();
-        /// <summary>How often each screen was opened (the client's usage log).</summary>
-        public Dictionary<string, int> Logs = new Dictionary<string, int>();
 
         public int ItemCount(int idx)
         {

@@ -22,8 +22,6 @@ namespace RobinGameServer
         private readonly Store m_store;
         private readonly LiveServer m_live;
         private readonly ShopApi m_shop;
-        /// <summary>The notices to show, newest last; none unless one is added.</summary>
-        public readonly List<JsonObject> notices = new List<JsonObject>();
 
         public WebApi(Store store, LiveServer live)
         {
@@ -68,7 +66,6 @@ namespace RobinGameServer
                         return Ret(FAIL);
                     }
                     User known = m_store.FindByHanoId(hanoId) ?? m_store.Create(hanoId);
-                    known.LoginType = Int(form, "loginType");
                     return new JsonObject { ["retCode"] = 1, ["hanoId"] = known.HanoId };
                 case "login":
                     User player = m_store.FindByHanoId(hanoId);
@@ -110,10 +107,10 @@ namespace RobinGameServer
                     user.OtherPush = Int(form, "otherPush") == 1;
                     return Ret(1);
                 case "changeNick":
-                    return ChangeNick(user, form["nickName"], form["recommend"]);
+                    return ChangeNick(user, form["nickName"]);
                 case "changeLoginType":
-                    user.LoginType = Int(form, "loginType");
-                    bool isReward = user.LoginType != 0 && !user.SocialRewarded;
+                    int loginType = Int(form, "loginType");
+                    bool isReward = loginType != 0 && !user.SocialRewarded;
                     if (isReward)
                     {
                         user.SocialRewarded = true;
@@ -196,13 +193,11 @@ namespace RobinGameServer
                 case "openPresent":
                     return OpenPresents(user, ULongs(form["presentIdx"]));
                 case "noticeList":
-                    JsonNode[] list = notices.Count == 0 ? new JsonNode[] { Ret(-1) } : notices.Select(n => n.DeepClone()).ToArray();
-                    return new JsonObject { ["retCode"] = 1, ["notices"] = new JsonArray(list) };
+                    // The stand-in has no notices.
+                    return new JsonObject { ["retCode"] = 1, ["notices"] = new JsonArray(Ret(-1)) };
                 case "attendance":
                     return Attendance(user);
                 case "log":
-                    string entry = form["type"] + "/" + form["index"];
-                    user.Logs[entry] = user.Logs.GetValueOrDefault(entry) + 1;
                     return Ret(1);
             }
             return m_shop.Answer(form, user);
@@ -212,7 +207,7 @@ namespace RobinGameServer
         /// The first name and one change are free; after that a change costs
         /// static_Change_NickName's changeValue of the currency changeType (1 gold, 2 jewel).
         /// </summary>
-        private JsonObject ChangeNick(User user, string nickName, string recommend)
+        private JsonObject ChangeNick(User user, string nickName)
         {
             if (string.IsNullOrEmpty(nickName))
             {
@@ -248,10 +243,6 @@ namespace RobinGameServer
                 {
                     user.Gold -= cost;
                 }
-            }
-            if (!string.IsNullOrEmpty(recommend) && user.Recommender == null && taken(recommend))
-            {
-                user.Recommender = recommend;
             }
             user.NickName = nickName;
             user.NickNameChangeCount++;
@@ -319,7 +310,8 @@ namespace RobinGameServer
 
         /// <summary>
         /// The score is the experience the play earns and each amber gathered one gold. Experience
-        /// past the level's static_tbl_level nextScore goes up a level (and counts from 0 again).
+        /// past the level's static_tbl_level nextScore goes up a level (and counts from 0 again); the
+        /// last row is the top level.
         /// </summary>
         private JsonObject EndPlay(User user, int score, int round, int amber)
         {
@@ -329,7 +321,7 @@ namespace RobinGameServer
             user.CurrentBestScore = Math.Max(user.CurrentBestScore, score);
             user.SingleMaxRound = Math.Max(user.SingleMaxRound, round);
             JsonArray levels = m_store.BaseData["static_tbl_level"].AsArray();
-            while (user.Level <= levels.Count && user.Exp >= (ulong)levels[user.Level - 1]["nextScore"])
+            while (user.Level < levels.Count && user.Exp >= (ulong)levels[user.Level - 1]["nextScore"])
             {
                 user.Exp -= (ulong)levels[user.Level - 1]["nextScore"];
                 user.Level++;
@@ -361,10 +353,6 @@ namespace RobinGameServer
             {
                 user.Items[item]--;
             }
-            if (user.Larva >= Store.LARVA_MAX)
-            {
-                user.LarvaTime = DateTime.UtcNow;
-            }
             user.Larva -= cost;
             user.PlayCount++;
             return WithUser(user);
@@ -375,8 +363,8 @@ namespace RobinGameServer
         /// </summary>
         private static JsonObject RewardPrize(User user, int rank)
         {
-            DateTime now = DateTime.UtcNow;
-            int week = now.Year * 100 + ISOWeek.GetWeekOfYear(now);
+            DateTime now = DateTime.UtcNow.AddHours(9);
+            int week = ISOWeek.GetYear(now) * 100 + ISOWeek.GetWeekOfYear(now);
             if (rank < 1 || rank > 3 || user.RewardedWeek == week)
             {
                 return Ret(FAIL);
@@ -412,9 +400,9 @@ namespace RobinGameServer
             {
                 ["retCode"] = 1,
                 ["presentIdx"] = present.Idx,
-                ["friendIdx"] = present.FromIdx.ToString(),
+                ["friendIdx"] = "0",
                 ["goodIdx"] = present.GoodIdx,
-                ["actionType"] = present.ActionType,
+                ["actionType"] = 0,
                 ["itemTypeList"] = string.Join(",", present.ItemTypes),
                 ["itemIdxList"] = string.Join(",", present.ItemIdxs),
                 ["itemListAmount"] = string.Join(",", present.Amounts),

@@ -4,8 +4,8 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-	/// <summary>The Play Games social platform with no Google service behind it: its user signs in as a guest
-	/// and scores are kept for this run, as on the engine's local platform.</summary>
+	/// <summary>The Play Games social platform with no Google service behind it: its user signs in as a guest,
+	/// scores are accepted and achievement progress is kept for this run, as on the engine's local platform.</summary>
 	public class PlayGamesPlatform : Local
 	{
 		private static readonly PlayGamesPlatform s_instance = new PlayGamesPlatform();

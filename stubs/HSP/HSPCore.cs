@@ -61,7 +61,7 @@ public class HSPCore
 	}
 
 	/// <summary>Not HSP API: for tests, a fresh run: a new guest, no linked accounts, no scores, no products.</summary>
-	public static void Reset()
+	internal static void Reset()
 	{
 		s_instance = new HSPCore();
 		HSPRanking.ClearScores();
@@ -94,11 +94,7 @@ public class HSPCore
 		HSPResult result;
 		long prevMemberNo;
 		m_linkedMembers.TryGetValue(mappingType, out prevMemberNo);
-		if (!Enum.IsDefined(typeof(HSPMappingType), mappingType))
-		{
-			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_INVALID_PARAMETER, "unknown mapping type " + (int)mappingType);
-		}
-		else if (prevMemberNo != 0 && prevMemberNo != m_memberNo && !overwrite)
+		if (prevMemberNo != 0 && prevMemberNo != m_memberNo && !overwrite)
 		{
 			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_AUTH_REMAP_ALREADY_EXISTED_ACCOUNT, mappingType + " account is linked to member " + prevMemberNo);
 		}

@@ -84,7 +84,7 @@ public static class HSPPayment
 	}
 
 	/// <summary>Not HSP API: for tests, puts a product on sale in the store.</summary>
-	public static void AddProduct(string productId, string price, string currencyCode)
+	internal static void AddProduct(string productId, string price, string currencyCode)
 	{
 		s_products.Add(new HSPProductInfo(productId, price, currencyCode));
 	}

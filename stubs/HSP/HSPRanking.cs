@@ -84,8 +84,8 @@ public class HSPRanking
 		HSPCore.Answer(() => callback.OnRankingLoad(ranking, result));
 	}
 
-	/// <summary>Not HSP API: records a score of the signed-in member now (the game's UpdateLeaderBoard calls it).</summary>
-	public static void ReportScore(int leaderboardId, long score)
+	/// <summary>Not HSP API: for tests, records a score of the signed-in member now.</summary>
+	internal static void ReportScore(int leaderboardId, long score)
 	{
 		s_reports.Add(new Report { leaderboardId = leaderboardId, memberNo = HSPCore.GetInstance().GetMemberNo(), score = score, time = DateTime.UtcNow, order = s_reports.Count });
 	}

@@ -16,8 +16,6 @@ public class EventDelegate
 		m_callback = call;
 	}
 
-	public bool isValid { get { return m_callback != null; } }
-
 	public bool Execute()
 	{
 		if (m_callback == null)

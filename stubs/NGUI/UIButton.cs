@@ -7,8 +7,6 @@ public class UIButtonColor : MonoBehaviour
 	public enum State
 	{
 		Normal,
-		Hover,
-		Pressed,
 		Disabled,
 	}
 
@@ -64,14 +62,14 @@ public class UIToggle : MonoBehaviour
 
 	private bool m_value;
 	private bool m_startsActive;
-	private bool m_started;
+	private bool m_valueApplied;
 
 	public bool value
 	{
-		get { return m_started ? m_value : m_startsActive; }
+		get { return m_valueApplied ? m_value : m_startsActive; }
 		set
 		{
-			if (group == 0 || value || !m_started)
+			if (group == 0 || value || !m_valueApplied)
 			{
 				Set(value);
 			}
@@ -90,17 +88,17 @@ public class UIToggle : MonoBehaviour
 
 	private void Start()
 	{
-		if (!m_started)
+		if (!m_valueApplied)
 		{
 			m_value = !m_startsActive;
-			m_started = true;
+			m_valueApplied = true;
 			Set(m_startsActive);
 		}
 	}
 
 	private void Set(bool state)
 	{
-		if (!m_started)
+		if (!m_valueApplied)
 		{
 			m_value = state;
 			m_startsActive = state;

@@ -6,17 +6,9 @@ using UnityEngine;
 /// <summary>Lays its children out in cells, in child order, maxPerLine to a line (0: one line).</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	/// <summary>Set to lay the children out on the next Update.</summary>
 	public bool repositionNow;
@@ -35,14 +27,14 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
-	/// <summary>The children in order; inactive ones are left out when hideInactive is set.</summary>
+	/// <summary>The children in order; inactive ones are left out.</summary>
 	public BetterList<Transform> GetChildList()
 	{
 		BetterList<Transform> list = new BetterList<Transform>();
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
-			if (!hideInactive || child.gameObject.activeSelf)
+			if (child.gameObject.activeSelf)
 			{
 				list.Add(child);
 			}
@@ -89,9 +81,7 @@ public class UIGrid : MonoBehaviour
 		foreach (Transform child in list)
 		{
 			float depth = child.localPosition.z;
-			child.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, depth)
-				: new Vector3(cellWidth * y, -cellHeight * x, depth);
+			child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, depth);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;
@@ -111,7 +101,6 @@ public class BetterList<T> : IEnumerable<T>
 	public T this[int index]
 	{
 		get { return m_items[index]; }
-		set { m_items[index] = value; }
 	}
 
 	public void Add(T item)

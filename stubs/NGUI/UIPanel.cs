@@ -6,9 +6,7 @@ public class UIDrawCall
 	public enum Clipping
 	{
 		None,
-		TextureMask,
 		SoftClip,
-		ConstrainButDontClip,
 	}
 }
 
@@ -32,7 +30,7 @@ public class UIPanel : MonoBehaviour
 		{
 			return false;
 		}
-		if (clipping == UIDrawCall.Clipping.None || clipping == UIDrawCall.Clipping.ConstrainButDontClip)
+		if (clipping == UIDrawCall.Clipping.None)
 		{
 			return true;
 		}
@@ -91,7 +89,7 @@ public class UIScrollView : MonoBehaviour
 	{
 		UIPanel clipPanel = panel;
 		Bounds b = bounds;
-		if (clipPanel == null || updateScrollbars)
+		if (clipPanel == null)
 		{
 			return;
 		}

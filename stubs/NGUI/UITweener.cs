@@ -8,11 +8,7 @@ using UnityEngine;
 /// </summary>
 public class UITweener : MonoBehaviour
 {
-	/// <summary>The tween whose onFinished is running.</summary>
-	public static UITweener current;
-
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	private float m_factor;
@@ -21,7 +17,6 @@ public class UITweener : MonoBehaviour
 	public float tweenFactor
 	{
 		get { return m_factor; }
-		set { m_factor = Mathf.Clamp01(value); }
 	}
 
 	public void Play(bool forward)
@@ -48,21 +43,11 @@ public class UITweener : MonoBehaviour
 
 	private void Update()
 	{
-		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-		m_factor = duration > 0f ? Mathf.Clamp01(m_factor + m_direction * delta / duration) : (m_direction > 0f ? 1f : 0f);
+		m_factor = duration > 0f ? Mathf.Clamp01(m_factor + m_direction * RealTime.deltaTime / duration) : (m_direction > 0f ? 1f : 0f);
 		if ((m_direction > 0f && m_factor >= 1f) || (m_direction < 0f && m_factor <= 0f))
 		{
 			enabled = false;
-			UITweener previous = current;
-			current = this;
-			try
-			{
-				EventDelegate.Execute(onFinished);
-			}
-			finally
-			{
-				current = previous;
-			}
+			EventDelegate.Execute(onFinished);
 		}
 	}
 }

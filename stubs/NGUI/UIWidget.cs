@@ -18,7 +18,7 @@ public class UIWidget : MonoBehaviour
 	public Vector2 localSize { get { return new Vector2(width, height); } }
 
 	/// <summary>Corners (left, bottom, right, top) in local space, for a centred pivot.</summary>
-	public virtual Vector4 drawingDimensions
+	public Vector4 drawingDimensions
 	{
 		get { return new Vector4(-width * 0.5f, -height * 0.5f, width * 0.5f, height * 0.5f); }
 	}

@@ -19,12 +19,6 @@ namespace UnityEngine
 			get { return Folder("UNITY_PERSISTENT_DATA_PATH", "files"); }
 		}
 
-		/// <summary>UNITY_TEMPORARY_CACHE_PATH, else ~/.robinbullet/cache; created when asked for.</summary>
-		public static string temporaryCachePath
-		{
-			get { return Folder("UNITY_TEMPORARY_CACHE_PATH", "cache"); }
-		}
-
 		private static string Folder(string variable, string defaultName)
 		{
 			string path = Environment.GetEnvironmentVariable(variable);

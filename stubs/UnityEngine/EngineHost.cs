@@ -65,7 +65,7 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		/// <summary>The next RunFrame sees this key released (Input.GetKeyUp) / pressed (GetKeyDown/GetKey).</summary>
+		/// <summary>The next RunFrame sees this key released (Input.GetKeyUp).</summary>
 		public static void PressKey(KeyCode key)
 		{
 			Input.Press(key);
@@ -75,12 +75,6 @@ namespace UnityEngine
 		public static void SetApplicationPaused(bool paused)
 		{
 			SendToAll("OnApplicationPause", paused);
-		}
-
-		/// <summary>Sends OnApplicationFocus(focused) to every MonoBehaviour, as the OS would.</summary>
-		public static void SetApplicationFocus(bool focused)
-		{
-			SendToAll("OnApplicationFocus", focused);
 		}
 
 		/// <summary>For tests: destroys every object (persistent ones too) at once, clears pending

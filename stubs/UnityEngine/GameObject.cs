@@ -38,7 +38,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
 

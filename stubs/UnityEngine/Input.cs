@@ -14,8 +14,6 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> s_pressed = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_thisFrame = new HashSet<KeyCode>();
 
-		public static bool GetKey(KeyCode key) { return s_thisFrame.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_thisFrame.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_thisFrame.Contains(key); }
 
 		public static bool GetMouseButtonUp(int button) { return false; }

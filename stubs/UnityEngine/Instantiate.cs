@@ -61,7 +61,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.m_activeSelf = source.m_activeSelf;
 			map[source] = copy;
 			map[source.m_transform] = copy.m_transform;

@@ -75,8 +75,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		internal bool IsAlive { get { return !m_destroyed; } }
-
 		private static bool IsNull(Object obj)
 		{
 			return ReferenceEquals(obj, null) || obj.m_destroyed;

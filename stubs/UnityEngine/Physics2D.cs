@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
 
 		/// <summary>World-space box of the collider (scaled by lossyScale, rotation ignored), or false if it has no shape.</summary>
 		internal virtual bool WorldBox(out Vector2 min, out Vector2 max)
@@ -23,7 +22,7 @@ namespace UnityEngine
 		internal override bool WorldBox(out Vector2 min, out Vector2 max)
 		{
 			Vector3 scale = transform.lossyScale;
-			Vector2 center = transform.position + new Vector3(offset.x * scale.x, offset.y * scale.y, 0f);
+			Vector2 center = transform.position;
 			Vector2 half = new Vector2(Mathf.Abs(size.x * scale.x) * 0.5f, Mathf.Abs(size.y * scale.y) * 0.5f);
 			min = center - half;
 			max = center + half;

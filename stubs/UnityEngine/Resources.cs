@@ -115,16 +115,6 @@ namespace UnityEngine
 			return Resources.Placeholder("bundle:" + this.name + ":" + name, name, type);
 		}
 
-		public Object LoadAsset(string name)
-		{
-			return Load(name);
-		}
-
-		public Object LoadAsset(string name, Type type)
-		{
-			return Load(name, type);
-		}
-
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			m_unloaded = true;

@@ -61,16 +61,9 @@ namespace UnityEngine.SocialPlatforms
 
 		public void ShowLeaderboardUI() { Debug.Log("Social.ShowLeaderboardUI"); }
 
-		/// <summary>Each board's best score reported in this run.</summary>
-		public readonly System.Collections.Generic.Dictionary<string, long> bestScores = new System.Collections.Generic.Dictionary<string, long>();
-
+		/// <summary>No online leaderboard keeps the score; the report succeeds.</summary>
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			long best;
-			if (!bestScores.TryGetValue(board, out best) || score > best)
-			{
-				bestScores[board] = score;
-			}
 			if (callback != null)
 			{
 				callback(true);

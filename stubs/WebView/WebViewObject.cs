@@ -9,7 +9,6 @@ using UnityEngine;
 /// </summary>
 public class WebViewObject : MonoBehaviour
 {
-	private Action<string> m_callFromPage;
 	private bool m_initialized;
 
 	public string url { get; private set; }
@@ -19,10 +18,9 @@ public class WebViewObject : MonoBehaviour
 	public int marginRight { get; private set; }
 	public int marginBottom { get; private set; }
 
-	/// <summary>callFromPage would receive the messages the page sends to the game.</summary>
+	/// <summary>callFromPage would receive the messages the page sends to the game; no page runs, so it is not kept.</summary>
 	public void Init(Action<string> callFromPage)
 	{
-		m_callFromPage = callFromPage;
 		m_initialized = true;
 	}
 

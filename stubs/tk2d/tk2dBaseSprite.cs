@@ -101,7 +101,6 @@ public class tk2dSprite : tk2dBaseSprite
 		GameObject collectionObject = new GameObject("SpriteFromTexture Collection");
 		collectionObject.transform.parent = spriteObject.transform;
 		tk2dSpriteCollectionData collection = collectionObject.AddComponent<tk2dSpriteCollectionData>();
-		collection.textures = new Texture[] { texture };
 		collection.spriteDefinitions.Add(new tk2dSpriteDefinition { name = texture.name, size = new Vector3(region.width / size.pixelsPerMeter, region.height / size.pixelsPerMeter, 0f) });
 		tk2dSprite sprite = spriteObject.AddComponent<tk2dSprite>();
 		sprite.m_collection = collection;

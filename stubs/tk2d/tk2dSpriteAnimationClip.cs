@@ -23,6 +23,4 @@ public class tk2dSpriteAnimationClip
 
 public class tk2dSpriteAnimationFrame
 {
-	/// <summary>Entering this frame calls the animator's AnimationEventTriggered.</summary>
-	public bool triggerEvent;
 }

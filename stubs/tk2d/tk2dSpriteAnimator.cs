@@ -10,8 +10,8 @@ using UnityEngine;
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public tk2dSpriteAnimation Library;
-	public int DefaultClipId;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
+	/// <summary>Never called here: frame events are set in the clip assets, which are not here.</summary>
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
 
 	private tk2dSpriteAnimationClip m_clip;
@@ -21,9 +21,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	private bool m_playing;
 
 	public float ClipFps { get; set; }
-	public tk2dSpriteAnimationClip CurrentClip { get { return m_clip; } }
-	public int CurrentFrame { get { return m_frame; } }
-	public bool Playing { get { return m_playing; } }
 
 	/// <summary>The sprite it animates; an animated sprite always carries one, so one is added if missing.</summary>
 	public tk2dBaseSprite Sprite
@@ -42,7 +39,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	{
 		get
 		{
-			return Library != null && DefaultClipId >= 0 && DefaultClipId < Library.clips.Length ? Library.clips[DefaultClipId] : tk2dSpriteAnimationClip.Blank(string.Empty);
+			return Library != null && Library.clips.Length > 0 ? Library.clips[0] : tk2dSpriteAnimationClip.Blank(string.Empty);
 		}
 	}
 
@@ -132,9 +129,5 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	{
 		m_frame = Mathf.Clamp(frame, 0, m_clip.frames.Length - 1);
 		m_clipTime = Math.Max(clipTime, m_frame);
-		if (m_clip.frames[m_frame].triggerEvent && AnimationEventTriggered != null)
-		{
-			AnimationEventTriggered(this, m_clip, m_frame);
-		}
 	}
 }

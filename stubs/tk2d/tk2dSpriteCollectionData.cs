@@ -2,16 +2,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The sprites of a collection and the textures they are cut from.</summary>
+/// <summary>The sprites of a collection; the textures they are cut from are engine assets, not kept here.</summary>
 public class tk2dSpriteCollectionData : MonoBehaviour
 {
 	public List<tk2dSpriteDefinition> spriteDefinitions = new List<tk2dSpriteDefinition>();
-	public Texture[] textures = new Texture[0];
-
-	/// <summary>Lets go of the textures; the definitions stay.</summary>
+	/// <summary>Lets go of the textures (none are kept here); the definitions stay.</summary>
 	public void UnloadTextures()
 	{
-		textures = new Texture[0];
 	}
 }
 
