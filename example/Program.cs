@@ -13,8 +13,9 @@ public static class Example
 {
     public static int Main()
     {
-        string files = Path.Combine(Path.GetTempPath(), "robin-example-" + Environment.ProcessId);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", files);
+        // The content cache goes beside persistentDataPath, so both stay under temp.
+        string temp = Path.Combine(Path.GetTempPath(), "robin-example-" + Environment.ProcessId);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(temp, "files"));
         int port = RobinGameServer.Program.Port("ROBIN_SERVER_PORT", GameServer.DEFAULT_WEB_PORT);
         if (Environment.GetEnvironmentVariable("ROBIN_SERVER_URL") == null)
         {
@@ -51,7 +52,6 @@ public static class Example
             main.m_cryptionKey = "example";
             mainRoot.SetActive(true);
         };
-        Run(() => true);
 
         intro.OnTouchScreen();
         Console.WriteLine("touch: login ready, server " + BP2Net.Instance.serverUrl);
@@ -82,7 +82,7 @@ public static class Example
             result = Play(() => game) ? 0 : 1;
         }
         server.Stop();
-        Directory.Delete(files, true);
+        Directory.Delete(temp, true);
         return result;
     }
 

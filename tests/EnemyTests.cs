@@ -12,24 +12,13 @@ public class EnemyTests
     private static CGameSystem Scene()
     {
         TestEngine.Start();
-        CEnemyBase.enemyList.Clear();
         Singleton<CGameData>.Instance.m_bDevelopmentMode = true;
         CGameSystem game = GameScene.Create();
 
-        GameObject bullet = new GameObject("Bullet");
-        bullet.SetActive(false);
-        bullet.AddComponent<Rigidbody2D>();
-        CBullet bulletPrefab = bullet.AddComponent<CBullet>();
-        bulletPrefab.m_Animator = bullet.AddComponent<tk2dSpriteAnimator>();
+        CBullet bulletPrefab = GameScene.BulletPrefab();
         // The flying clip of bullet row 0 loops; its burst clip is not in the library, so it plays once.
-        bulletPrefab.m_Animator.Library = bullet.AddComponent<tk2dSpriteAnimation>();
+        bulletPrefab.m_Animator.Library = bulletPrefab.gameObject.AddComponent<tk2dSpriteAnimation>();
         bulletPrefab.m_Animator.Library.clips = new tk2dSpriteAnimationClip[] { new tk2dSpriteAnimationClip { name = "bul_m12_a" } };
-        bulletPrefab.m_AniTransform = bullet.transform;
-        GameObject collision = new GameObject("Collision");
-        collision.transform.parent = bullet.transform;
-        collision.tag = "enemyBullet";
-        collision.AddComponent<BoxCollider2D>().isTrigger = true;
-        collision.AddComponent<CBulletCollision>().m_Parent = bulletPrefab;
         new GameObject("BulletManager").AddComponent<CBulletManager>().m_BulletPrefab = bulletPrefab;
 
         EngineHost.RunFrame();

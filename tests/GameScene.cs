@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -210,9 +209,9 @@ static class GameScene
     }
 
     /// <summary>
-    /// An enemy bullet in flight, from a pool as the enemies fire them.
+    /// The enemy bullet's prefab, with its trigger.
     /// </summary>
-    public static CBullet EnemyBullet(Vector3 position)
+    public static CBullet BulletPrefab()
     {
         GameObject prefab = new GameObject("Bullet");
         prefab.SetActive(false);
@@ -225,9 +224,16 @@ static class GameScene
         collision.tag = "enemyBullet";
         collision.AddComponent<BoxCollider2D>().isTrigger = true;
         collision.AddComponent<CBulletCollision>().m_Parent = bulletPrefab;
+        return bulletPrefab;
+    }
 
+    /// <summary>
+    /// An enemy bullet in flight, from a pool as the enemies fire them.
+    /// </summary>
+    public static CBullet EnemyBullet(Vector3 position)
+    {
         CObjectPool pool = new CObjectPool();
-        pool.m_ObjectPrefab = bulletPrefab;
+        pool.m_ObjectPrefab = BulletPrefab();
         pool.CreatePool(null, 1, false);
         CBullet bullet = (CBullet)pool.Pop();
         bullet.m_Transform.position = position;

@@ -1,9 +1,6 @@
-using System;
-using System.Net;
-using System.Net.Sockets;
-using RobinGameServer;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 public class GameTests
 {
@@ -142,12 +139,7 @@ public class GameTests
         CGameSystem game = GameScene.Create();
         EngineHost.RunFrame();
 
-        GameObject enemyObject = new GameObject("enemy");
-        enemyObject.tag = "enemy";
-        enemyObject.transform.position = new Vector3(1f, 2f, 0f);
-        enemyObject.AddComponent<BoxCollider2D>();
-        CEnemyBase enemy = enemyObject.AddComponent<CEnemyBase>();
-        enemy.m_nHealth = 100000;
+        CEnemyBase enemy = Enemy(new Vector3(1f, 2f, 0f), 100000);
 
         CBullet bullet = GameScene.EnemyBullet(new Vector3(-1f, 3f, 0f));
         Assert.True(bullet.m_This.activeSelf);
@@ -208,8 +200,6 @@ public class GameTests
         Assert.Equal(CCarrier.STATE.UI_EXIT_TUTORIAL, CCarrier.Instance.State());
         EngineHost.RunFrame();
         Assert.Equal(CSceneManager.SCENE_NAME, loaded);
-        EngineHost.levelLoader = null;
-        CCarrier.Instance.SetState(CCarrier.STATE.START);
     }
 
     [Fact]
@@ -244,13 +234,7 @@ public class GameTests
     public void PlayRunsFromTheLoadoutToItsReportAndBackToTheMainScene()
     {
         TestEngine.Start();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        GameServer server = new GameServer();
-        server.Start(port, 0);
-        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        StartServer();
         CGameSystem game = null;
         string lastLevel = null;
         string loading = UniPlug.CCache.cachedPath() + "/Loading.assetBundle";
@@ -262,21 +246,11 @@ public class GameTests
                 game = GameScene.Create();
                 return;
             }
-            GameObject root = new GameObject("SceneManager");
-            root.SetActive(false);
-            root.AddComponent<CSceneManager>().m_cryptionKey = "test key";
-            root.SetActive(true);
+            MainScene();
         };
         try
         {
-            GameObject intro = new GameObject("IntroSceneManager");
-            intro.SetActive(false);
-            intro.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
-            CIntroScreen screen = new GameObject("IntroScreen").AddComponent<CIntroScreen>();
-            screen.transform.parent = intro.transform;
-            screen.m_TouchScreen = new GameObject("TouchScreen");
-            intro.SetActive(true);
-            screen.OnTouchScreen();
+            Intro().OnTouchScreen();
             Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
             int goldBefore = BP2NetUser.Instance.gold;
 
@@ -315,12 +289,10 @@ public class GameTests
             Assert.Equal(2u, result.obtainGold);
             Assert.Equal(goldBefore + 2, CCarrier.Instance.retGold);
             Assert.True(CCarrier.Instance.isBestScore);
-            Assert.Equal(300, server.store.Find(BP2NetUser.Instance.userIdx).BestScore);
+            Assert.Equal(300, Me.BestScore);
         }
         finally
         {
-            EngineHost.levelLoader = null;
-            server.Stop();
             System.IO.File.Delete(loading);
         }
     }

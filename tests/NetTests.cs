@@ -1,103 +1,42 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using RobinGameServer;
 using SimpleJSON;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The network client against the game server stand-in, started in-process on free ports.
 /// </summary>
 public class NetTests : IDisposable
 {
-    private readonly GameServer m_server = new GameServer();
+    private readonly GameServer m_server;
     private CSceneManager m_scene;
 
     public NetTests()
     {
         TestEngine.Start();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        m_server.Start(port, 0);
-        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        m_server = StartServer();
         EngineHost.levelLoader = level =>
         {
             if (level != CSceneManager.SCENE_NAME)
             {
                 return;
             }
-            GameObject root = new GameObject("SceneManager");
-            root.SetActive(false);
-            m_scene = root.AddComponent<CSceneManager>();
-            m_scene.m_cryptionKey = "test key";
-            root.SetActive(true);
+            m_scene = MainScene();
         };
     }
 
     public void Dispose()
     {
-        EngineHost.levelLoader = null;
         Environment.SetEnvironmentVariable("ROBIN_SERVER_URL_2", null);
-        m_server.Stop();
-    }
-
-    /// <summary>
-    /// The intro scene's start objects as the scene holds them; returns the touch screen.
-    /// </summary>
-    private static CIntroScreen Intro()
-    {
-        GameObject root = new GameObject("IntroSceneManager");
-        root.SetActive(false);
-        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
-        GameObject screen = new GameObject("IntroScreen");
-        screen.transform.parent = root.transform;
-        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
-        intro.m_TouchScreen = new GameObject("TouchScreen");
-        intro.m_TouchScreen.transform.parent = screen.transform;
-        root.SetActive(true);
-        return intro;
     }
 
     private void Login()
     {
         Intro().OnTouchScreen();
         Assert.True(TestEngine.RunUntil(() => m_scene != null, 3000, 1));
-    }
-
-    /// <summary>
-    /// Sends a request and runs frames until its callback has the answer.
-    /// </summary>
-    private static T Call<T>(Action<Action<T>> request)
-    {
-        bool called = false;
-        T result = default(T);
-        request(answer =>
-        {
-            result = answer;
-            called = true;
-        });
-        Assert.True(TestEngine.RunUntil(() => called, 3000, 1));
-        return result;
-    }
-
-    private User Me
-    {
-        get { return m_server.store.Find(BP2NetUser.Instance.userIdx); }
-    }
-
-    private User OtherPlayer(string nickName)
-    {
-        lock (m_server.store)
-        {
-            User other = m_server.store.Create("other " + nickName);
-            other.NickName = nickName;
-            other.Token = nickName;
-            return other;
-        }
     }
 
     [Fact]
@@ -253,17 +192,6 @@ public class NetTests : IDisposable
         slots[0] = minipet + 100;
         Assert.Equal((int)BP2Net.ERRORCODE.NOT_OWNED_MINIPET, Call<int>(done => BP2Net.Instance.ChangeMiniPetSlot(retCode => done(retCode))));
         Assert.Equal(minipet, Me.MiniPetSlot[0]);
-    }
-
-    /// <summary>
-    /// A second live client, logged in as another player.
-    /// </summary>
-    private BP2NetClient SecondClient(User player)
-    {
-        BP2NetClient client = new GameObject("SecondClient").AddComponent<BP2NetClient>();
-        client.Connect("127.0.0.1", m_server.livePort, player.Idx, player.Token);
-        Assert.True(TestEngine.RunUntil(() => client.m_bAutoLoginComplete == 1 && BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
-        return client;
     }
 
     [Fact]

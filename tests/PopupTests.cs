@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 public class PopupTests
 {
@@ -21,14 +22,6 @@ public class PopupTests
         protected override void onShow() { calls.Add("onShow"); }
         protected override void onHide() { calls.Add("onHide"); }
         public override void OnUpdate() { updates++; }
-    }
-
-    private static void AlertLayout()
-    {
-        TestEngine.Layout("BP2UI/Prefabs/Alert",
-            "BGPanel/Title/Label", typeof(UILabel), "BGPanel/Title/BtnClose", typeof(UIButton), typeof(BoxCollider),
-            "LblMessage", typeof(UILabel), "BtnOK", typeof(UIButton), "BtnCancel", typeof(UIButton),
-            "BtnOKIcon", typeof(UIButton), "BtnOKIcon/Icon", typeof(UISprite), "BtnOKIcon/Price", typeof(UILabel));
     }
 
     private static void Click(CPopupManager.CPopupBase popup, string path)

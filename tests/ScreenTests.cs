@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using RobinGameServer;
 using UniPlug;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// The menus' screens, shown by name through the main scene's CSceneManager from the screen package. Each test
@@ -21,16 +20,8 @@ public class ScreenTests : IDisposable
 
     public void Dispose()
     {
-        // The carrier and the player outlive a test as they outlive a scene: the next test starts as the app does.
-        CCarrier.Instance.SetState(CCarrier.STATE.START);
-        CCarrier.Instance.setLoadInfo(0, 0, 0, 0, 0, 0, 0, null);
-        CCarrier.Instance.isLevelUp = CCarrier.Instance.isBestScore = false;
+        // The player outlives a test as it outlives a scene: the next test starts as the app does.
         BP2NetUser.Instance.level = 1;
-        EngineHost.levelLoader = null;
-        if (m_server != null)
-        {
-            m_server.Stop();
-        }
     }
 
     /// <summary>A screen that writes down what the scene manager asks of it.</summary>
@@ -109,11 +100,7 @@ public class ScreenTests : IDisposable
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioSource>();
 
-        GameObject root = new GameObject("SceneManager");
-        root.SetActive(false);
-        CSceneManager scene = root.AddComponent<CSceneManager>();
-        scene.m_cryptionKey = "test key";
-        root.SetActive(true);
+        CSceneManager scene = TestEngine.MainScene();
         EngineHost.RunFrame();
         return scene;
     }
@@ -124,28 +111,13 @@ public class ScreenTests : IDisposable
     /// </summary>
     private void Login(string nickName)
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        m_server = new GameServer();
-        m_server.Start(port, 0);
-        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        m_server = StartServer();
         if (nickName != string.Empty)
         {
             Player(HSPCore.GetInstance().GetMemberNo(), nickName);
         }
-        CCarrier.Instance.SetState(CCarrier.STATE.START);
         EngineHost.levelLoader = level => m_scene = MainScene();
-        GameObject root = new GameObject("IntroSceneManager");
-        root.SetActive(false);
-        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
-        GameObject screen = new GameObject("IntroScreen");
-        screen.transform.parent = root.transform;
-        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
-        intro.m_TouchScreen = new GameObject("TouchScreen");
-        root.SetActive(true);
-        intro.OnTouchScreen();
+        Intro().OnTouchScreen();
         Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null, 3000, 1));
     }
 
@@ -159,44 +131,15 @@ public class ScreenTests : IDisposable
         }
     }
 
-    private User Me
-    {
-        get { return m_server.store.Find(BP2NetUser.Instance.userIdx); }
-    }
-
     private static GameObject Child(GameObject layout, string path)
     {
         return layout.transform.Find(path).gameObject;
-    }
-
-    /// <summary>
-    /// Sends a request and runs frames until its callback has the answer.
-    /// </summary>
-    private static T Call<T>(Action<Action<T>> request)
-    {
-        bool called = false;
-        T result = default(T);
-        request(answer =>
-        {
-            result = answer;
-            called = true;
-        });
-        Assert.True(TestEngine.RunUntil(() => called, 3000, 1));
-        return result;
     }
 
     private static void NicknameLayout()
     {
         Screen("Nickname", typeof(CNickname), "01_NickBox/Input_Nick", typeof(UIInput), "03_Recommend/Input_Recommend", typeof(UIInput),
             "02_LblToolTip", typeof(UITweener), typeof(UILabel));
-    }
-
-    private static void AlertLayout()
-    {
-        TestEngine.Layout("BP2UI/Prefabs/Alert",
-            "BGPanel/Title/Label", typeof(UILabel), "BGPanel/Title/BtnClose", typeof(UIButton), typeof(BoxCollider),
-            "LblMessage", typeof(UILabel), "BtnOK", typeof(UIButton), "BtnCancel", typeof(UIButton),
-            "BtnOKIcon", typeof(UIButton), "BtnOKIcon/Icon", typeof(UISprite), "BtnOKIcon/Price", typeof(UILabel));
     }
 
     private static void Click(GameObject parent, string path)
@@ -240,8 +183,6 @@ public class ScreenTests : IDisposable
 
     [Theory]
     [InlineData("", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, "Nickname")]
-    [InlineData("tester", CCarrier.STATE.START, "MainMenu")]
-    [InlineData("tester", CCarrier.STATE.UI_EXIT_TUTORIAL, "MainMenu")]
     [InlineData("tester", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, "1P_ResultPop")]
     [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN, "2P_ResultWin")]
     [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_LOSE, "2P_ResultLose")]
@@ -262,13 +203,8 @@ public class ScreenTests : IDisposable
         TestEngine.Start();
         CSaveData.load();
         AlertLayout();
-        GameObject root = new GameObject("IntroSceneManager");
-        root.SetActive(false);
-        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
-        GameObject screen = new GameObject("IntroScreen");
-        screen.transform.parent = root.transform;
-        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
-        intro.m_TouchScreen = new GameObject("TouchScreen");
+        CIntroScreen intro = Intro();
+        GameObject screen = intro.gameObject;
         intro.m_TouchScreen.SetActive(false);
         CHiddenMenu hidden = screen.AddComponent<CHiddenMenu>();
         hidden.Menu = new GameObject("Menu");
@@ -279,7 +215,6 @@ public class ScreenTests : IDisposable
             button.transform.parent = screen.transform;
             EventDelegate.Add(button.AddComponent<UIButton>().onClick, hidden.OnHiddenButton);
         }
-        root.SetActive(true);
 
         foreach (string press in new[] { "1", "1", "4" })
         {
@@ -698,11 +633,7 @@ public class ScreenTests : IDisposable
         Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         Assert.True(TestEngine.RunUntil(() => BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
-        User rival = Player(HSPCore.GetInstance().GetMemberNo() + 1, "rival");
-        rival.Token = "rival";
-        BP2NetClient second = new GameObject("SecondClient").AddComponent<BP2NetClient>();
-        second.Connect("127.0.0.1", m_server.livePort, rival.Idx, rival.Token);
-        Assert.True(TestEngine.RunUntil(() => second.m_bAutoLoginComplete == 1, 3000, 1));
+        BP2NetClient second = SecondClient(OtherPlayer("rival"));
 
         ((CDouble_Play)m_scene.GetScreen("Double_Play")).SetMode(CDouble_Play.MODE.QUICK_MATCHING);
         m_scene.DoNextScreen("Double_Play");

@@ -1,34 +1,24 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using BP2UI;
 using RobinGameServer;
 using SimpleJSON;
 using UnityEngine;
 using Xunit;
+using static TestEngine;
 
 /// <summary>
 /// Purchases through CBuyManager against the game server stand-in, started in-process on a free port.
 /// </summary>
-public class ShopTests : IDisposable
+public class ShopTests
 {
-    private readonly GameServer m_server = new GameServer();
+    private readonly GameServer m_server;
 
     public ShopTests()
     {
         TestEngine.Start();
-        HSPCore.Reset();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        m_server.Start(port, 0);
-        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
-        TestEngine.Layout("BP2UI/Prefabs/Alert",
-            "BGPanel/Title/Label", typeof(UILabel), "BGPanel/Title/BtnClose", typeof(UIButton),
-            "LblMessage", typeof(UILabel), "BtnOK", typeof(UIButton), "BtnCancel", typeof(UIButton),
-            "BtnOKIcon", typeof(UIButton), "BtnOKIcon/Icon", typeof(UISprite), "BtnOKIcon/Price", typeof(UILabel));
+        m_server = StartServer();
+        AlertLayout();
 
         BP2Net.Instance.ReadyLogin();
         BP2NetResponseHandler handler = BP2NetResponseHandler.Instance;
@@ -38,24 +28,6 @@ public class ShopTests : IDisposable
         Assert.True(Call<bool>(done => { handler.loadBaseDataComplete = success => done(success); BP2Net.Instance.LoadBaseData(); }));
     }
 
-    public void Dispose()
-    {
-        m_server.Stop();
-    }
-
-    private static T Call<T>(Action<Action<T>> request)
-    {
-        bool called = false;
-        T result = default(T);
-        request(answer =>
-        {
-            result = answer;
-            called = true;
-        });
-        Assert.True(TestEngine.RunUntil(() => called, 3000, 1));
-        return result;
-    }
-
     /// <summary>
     /// Sets what the player holds on the server and has the client take it.
     /// </summary>
@@ -63,7 +35,7 @@ public class ShopTests : IDisposable
     {
         lock (m_server.store)
         {
-            change(m_server.store.Find(BP2NetUser.Instance.userIdx));
+            change(Me);
         }
         Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, code => done(code))));
     }

@@ -1,28 +1,165 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using RobinGameServer;
 using UniPlug;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The host's part for the tests: a fresh engine stand-in and save data per test, and frames pumped until
-/// something happens.
+/// The host's part for the tests: a fresh engine stand-in, save data and game state per test, the game server
+/// stand-in and the scenes' start objects, and frames pumped until something happens.
 /// </summary>
 static class TestEngine
 {
     public static readonly string Root = Path.Combine(Path.GetTempPath(), "robin-tests-" + Environment.ProcessId);
     public static readonly string Files = Path.Combine(Root, "files");
+    private static GameServer s_server;
+
+    static TestEngine()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+        {
+            try
+            {
+                Directory.Delete(Root, true);
+            }
+            catch (Exception)
+            {
+                // Left to the system's temp cleaning.
+            }
+        };
+    }
 
     public static void Start()
     {
+        if (s_server != null)
+        {
+            s_server.Stop();
+            s_server = null;
+        }
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Files);
         Directory.CreateDirectory(Files);
         EngineHost.Reset();
+        EngineHost.levelLoader = null;
         File.Delete(Path.Combine(Files, "data.bin"));
         CSaveData.data = null;
         CAES256.Init("test key");
+        HSPCore.Reset();
+        // The carrier and the play's data outlive a test as they outlive a scene: the next test starts as the app does.
+        CCarrier.Instance.SetState(CCarrier.STATE.START);
+        CCarrier.Instance.setLoadInfo(0, 0, 0, 0, 0, 0, 0, null);
+        CCarrier.Instance.isLevelUp = CCarrier.Instance.isBestScore = false;
+        Singleton<CGameData>.Instance = new CGameData();
+        CEnemyBase.enemyList.Clear();
+    }
+
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>
+    /// Starts the game server stand-in on free ports for the client's setting; the next Start stops it.
+    /// </summary>
+    public static GameServer StartServer()
+    {
+        int port = FreePort();
+        s_server = new GameServer();
+        s_server.Start(port, 0);
+        Environment.SetEnvironmentVariable("ROBIN_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        return s_server;
+    }
+
+    /// <summary>The player signed in here, as the server keeps it.</summary>
+    public static User Me
+    {
+        get { return s_server.store.Find(BP2NetUser.Instance.userIdx); }
+    }
+
+    public static User OtherPlayer(string nickName)
+    {
+        lock (s_server.store)
+        {
+            User other = s_server.store.Create("other " + nickName);
+            other.NickName = nickName;
+            other.Token = nickName;
+            return other;
+        }
+    }
+
+    /// <summary>
+    /// A second live client, logged in as another player; like the first, it stays when a level loads.
+    /// </summary>
+    public static BP2NetClient SecondClient(User player)
+    {
+        BP2NetClient client = new GameObject("SecondClient").AddComponent<BP2NetClient>();
+        UnityEngine.Object.DontDestroyOnLoad(client);
+        client.Connect("127.0.0.1", s_server.livePort, player.Idx, player.Token);
+        Assert.True(RunUntil(() => client.m_bAutoLoginComplete == 1 && BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
+        return client;
+    }
+
+    /// <summary>
+    /// Sends a request and runs frames until its callback has the answer.
+    /// </summary>
+    public static T Call<T>(Action<Action<T>> request)
+    {
+        bool called = false;
+        T result = default(T);
+        request(answer =>
+        {
+            result = answer;
+            called = true;
+        });
+        Assert.True(RunUntil(() => called, 3000, 1));
+        return result;
+    }
+
+    /// <summary>
+    /// The intro scene's start objects as the scene holds them; returns the touch screen.
+    /// </summary>
+    public static CIntroScreen Intro()
+    {
+        GameObject root = new GameObject("IntroSceneManager");
+        root.SetActive(false);
+        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
+        GameObject screen = new GameObject("IntroScreen");
+        screen.transform.parent = root.transform;
+        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
+        intro.m_TouchScreen = new GameObject("TouchScreen");
+        intro.m_TouchScreen.transform.parent = screen.transform;
+        root.SetActive(true);
+        return intro;
+    }
+
+    /// <summary>
+    /// The main scene's start object, the scene manager.
+    /// </summary>
+    public static CSceneManager MainScene()
+    {
+        GameObject root = new GameObject("SceneManager");
+        root.SetActive(false);
+        CSceneManager scene = root.AddComponent<CSceneManager>();
+        scene.m_cryptionKey = "test key";
+        root.SetActive(true);
+        return scene;
+    }
+
+    public static void AlertLayout()
+    {
+        Layout("BP2UI/Prefabs/Alert",
+            "BGPanel/Title/Label", typeof(UILabel), "BGPanel/Title/BtnClose", typeof(UIButton), typeof(BoxCollider),
+            "LblMessage", typeof(UILabel), "BtnOK", typeof(UIButton), "BtnCancel", typeof(UIButton),
+            "BtnOKIcon", typeof(UIButton), "BtnOKIcon/Icon", typeof(UISprite), "BtnOKIcon/Price", typeof(UILabel));
     }
 
     /// <summary>

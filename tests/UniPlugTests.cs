@@ -2,7 +2,6 @@ using System.Collections;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using SimpleJSON;
 using UniPlug;
@@ -95,10 +94,7 @@ public class UniPlugTests
     public void WebQueueReportsSuccessErrorAndTimeout()
     {
         TestEngine.Start();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = TestEngine.FreePort();
         HttpListener server = new HttpListener();
         server.Prefixes.Add("http://127.0.0.1:" + port + "/");
         server.Start();
