@@ -183,6 +183,8 @@ public class ScreenTests : IDisposable
 
     [Theory]
     [InlineData("", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, "Nickname")]
+    [InlineData("tester", CCarrier.STATE.START, "MainMenu")]
+    [InlineData("tester", CCarrier.STATE.UI_EXIT_TUTORIAL, "MainMenu")]
     [InlineData("tester", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, "1P_ResultPop")]
     [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN, "2P_ResultWin")]
     [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_LOSE, "2P_ResultLose")]
