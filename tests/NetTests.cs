@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using RobinGameServer;
 using SimpleJSON;
+using UniPlug;
 using UnityEngine;
 using Xunit;
 using static TestEngine;
@@ -56,6 +59,27 @@ public class NetTests : IDisposable
         Assert.True(TestEngine.RunUntil(() => BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
         // A new player has no name yet, so the main scene opens with the nickname screen.
         Assert.Equal("Nickname", m_scene.m_firstScreen);
+
+        // The login downloaded the content packages; the screens come from them.
+        string bundle = CCache.cachedPath() + "/UI.assetBundle";
+        Assert.NotNull(((GameObject)CCache.bundle("UI").Load("Screen/Nickname")).GetComponent<CNickname>());
+        DateTime downloaded = File.GetLastWriteTimeUtc(bundle);
+
+        // Losing the app's focus releases the scene's shared memory; regaining it takes it again.
+        object memory = typeof(UniPlug.CBaseSceneManager).GetField("m_sharedMemory", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_scene);
+        FieldInfo file = typeof(UniPlug.CBaseSharedMemory).GetField("m_file", BindingFlags.Instance | BindingFlags.NonPublic);
+        Assert.NotNull(file.GetValue(memory));
+        m_scene.gameObject.SendMessage("OnApplicationFocus", false);
+        Assert.Null(file.GetValue(memory));
+        m_scene.gameObject.SendMessage("OnApplicationFocus", true);
+        Assert.NotNull(file.GetValue(memory));
+
+        // A second login downloads nothing.
+        m_scene = null;
+        BP2Net.Instance.SendMessage("RestartGame");
+        Assert.True(TestEngine.RunUntil(() => Application.loadedLevelName == CIntroSceneManager.SCENE_NAME));
+        Login();
+        Assert.Equal(downloaded, File.GetLastWriteTimeUtc(bundle));
     }
 
     [Fact]

@@ -96,7 +96,6 @@ public class PopupTests
     public void AlertOkRunsOnSuccessAndTellsTheHideHandlersHowItClosed()
     {
         TestEngine.Start();
-        AlertLayout();
         List<string> seen = new List<string>();
 
         CAlert alert = CPopupManager.Instance.CreateAlert();
@@ -127,7 +126,6 @@ public class PopupTests
     public void PricedAlertShowsIconAndPriceAndCanStayOpenForItsHandler()
     {
         TestEngine.Start();
-        AlertLayout();
         CAlert alert = new CAlert();
         alert.SetButtonType(CAlert.BTN_TYPE.BTN_TYPE_LOTTERY, "icon_key_002", 1500);
         alert.setHandlerNotDestroy(true);
@@ -150,7 +148,6 @@ public class PopupTests
     public void AutoCloseAlertWithoutButtonsClosesAfterItsDelayOnly()
     {
         TestEngine.Start();
-        AlertLayout();
         CAlert alert = new CAlert { autoclose = true, delayTime = 0.5f };
         alert.Show("title", "message", true);
         Assert.False(alert.m_goWindow.transform.Find("BtnOK").gameObject.activeSelf);

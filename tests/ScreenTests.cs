@@ -136,12 +136,6 @@ public class ScreenTests : IDisposable
         return layout.transform.Find(path).gameObject;
     }
 
-    private static void NicknameLayout()
-    {
-        Screen("Nickname", typeof(CNickname), "01_NickBox/Input_Nick", typeof(UIInput), "03_Recommend/Input_Recommend", typeof(UIInput),
-            "02_LblToolTip", typeof(UITweener), typeof(UILabel));
-    }
-
     private static void Click(GameObject parent, string path)
     {
         parent.transform.Find(path).GetComponent<UIButton>().OnClick();
@@ -204,7 +198,6 @@ public class ScreenTests : IDisposable
     {
         TestEngine.Start();
         CSaveData.load();
-        AlertLayout();
         CIntroScreen intro = Intro();
         GameObject screen = intro.gameObject;
         intro.m_TouchScreen.SetActive(false);
@@ -356,7 +349,6 @@ public class ScreenTests : IDisposable
     public void NicknameScreenKeepsTheNameToTheRulesAndGoesOnToTheTutorialOnceTheServerTakesIt()
     {
         TestEngine.Start();
-        NicknameLayout();
         Screen("Tutorial", typeof(RecordingScreen));
         Login(string.Empty);
         CNickname nickname = (CNickname)m_scene.screen;
@@ -371,7 +363,7 @@ public class ScreenTests : IDisposable
         input.value = "rob!";
         Assert.Equal("rob", input.value);
         input.value = "robin";
-        nickname.onClickBtnClose();
+        Click(nickname.gameObject, "BGPanel/BtnClose");
         Assert.True(TestEngine.RunUntil(() => m_scene.screen.name == "Tutorial(Clone)", 3000, 1));
         Assert.Equal("robin", BP2NetUser.Instance.nickName);
         Assert.False(nickname);
@@ -526,7 +518,6 @@ public class ScreenTests : IDisposable
     {
         TestEngine.Start();
         MountItemLayout();
-        AlertLayout();
         Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         int larva = BP2NetUser.Instance.larva;
@@ -760,7 +751,6 @@ public class ScreenTests : IDisposable
         }
         Screen("GameMode", typeof(CGameMode), parts.ToArray());
         MountItemLayout();
-        AlertLayout();
         Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         CSaveData.data["GameModeOverlayHelp"].AsBool = true;

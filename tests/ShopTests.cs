@@ -18,7 +18,6 @@ public class ShopTests
     {
         TestEngine.Start();
         m_server = StartServer();
-        AlertLayout();
 
         BP2Net.Instance.ReadyLogin();
         BP2NetResponseHandler handler = BP2NetResponseHandler.Instance;

@@ -47,6 +47,9 @@ static class TestEngine
         EngineHost.Reset();
         EngineHost.levelLoader = null;
         File.Delete(Path.Combine(Files, "data.bin"));
+        // The content cache goes with the save data that records it.
+        Directory.Delete(CCache.cachedPath(), true);
+        Directory.CreateDirectory(CCache.cachedPath());
         CSaveData.data = null;
         CAES256.Init("test key");
         HSPCore.Reset();
@@ -152,14 +155,6 @@ static class TestEngine
         scene.m_cryptionKey = "test key";
         root.SetActive(true);
         return scene;
-    }
-
-    public static void AlertLayout()
-    {
-        Layout("BP2UI/Prefabs/Alert",
-            "BGPanel/Title/Label", typeof(UILabel), "BGPanel/Title/BtnClose", typeof(UIButton), typeof(BoxCollider),
-            "LblMessage", typeof(UILabel), "BtnOK", typeof(UIButton), "BtnCancel", typeof(UIButton),
-            "BtnOKIcon", typeof(UIButton), "BtnOKIcon/Icon", typeof(UISprite), "BtnOKIcon/Price", typeof(UILabel));
     }
 
     /// <summary>

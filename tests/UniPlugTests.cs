@@ -88,6 +88,16 @@ public class UniPlugTests
         CCache.clear();
         Assert.False(File.Exists(CCache.cachedPath() + "/other.assetBundle"));
         Assert.False(CCache.isCached("other", 1, "crc2", "t2"));
+
+        // A package that is not a zip ends the wait with a failure and leaves nothing cached.
+        CCache.startUnzip(1, (ok, element) => result = ok);
+        Assert.True(CCache.write("broken", 1, "crc3", "t3", new byte[] { 1, 2, 3 }));
+        CCache.enqFinish();
+        done[0] = false;
+        CUniPlug.Instance.StartCoroutine(Wait(CCache.isUnzipDone(), done));
+        Assert.True(TestEngine.RunUntil(() => done[0]));
+        Assert.False(result);
+        Assert.False(CCache.isCached("broken", 1, "crc3", "t3"));
     }
 
     [Fact]

@@ -354,8 +354,8 @@ namespace UniPlug
                         if (onUnzipResult != null)
                         { onUnzipResult(false, element); }
                         element.unzipState = 3; // error
-                        // Leaves the loop, so no later element in the list is unzipped.
-                        break;
+                        // Ends the worker, so no later element in the list is unzipped.
+                        yield break;
                     }
 
                     // unzip done success

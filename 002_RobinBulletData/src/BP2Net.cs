@@ -204,14 +204,20 @@ public class BP2Net : MonoBehaviour
     private System.Collections.IEnumerator Download(List<JSONNode> missing)
     {
         bool success = true;
-        if (missing.Count > 0)
+        List<byte[]> downloads = new List<byte[]>();
+        foreach (JSONNode resource in missing)
         {
-            CCache.startUnzip(missing.Count, null);
-            foreach (JSONNode resource in missing)
+            WWW www = new WWW(resource["url"]);
+            yield return www;
+            success &= string.IsNullOrEmpty(www.error);
+            downloads.Add(www.bytes);
+        }
+        if (success && missing.Count > 0)
+        {
+            CCache.startUnzip(missing.Count, (result, element) => success &= result);
+            for (int i = 0; i < missing.Count; i++)
             {
-                WWW www = new WWW(resource["url"]);
-                yield return www;
-                success &= string.IsNullOrEmpty(www.error) && CCache.write(resource["name"], resource["version"].AsInt, resource["crc"], resource["changeTime"], www.bytes);
+                success &= CCache.write(missing[i]["name"], missing[i]["version"].AsInt, missing[i]["crc"], missing[i]["changeTime"], downloads[i]);
             }
             CCache.enqFinish();
             yield return StartCoroutine(CCache.isUnzipDone());

@@ -22,6 +22,7 @@ public class CSceneManager : CBaseSceneManager
     {
         m_screenPackageName = SCREEN_PACKAGE;
         onAwake(m_cryptionKey);
+        m_sharedMemory = new CBPSharedMemory("BP2SharedMemory");
         m_firstScreen = FirstScreen();
     }
 

@@ -23,6 +23,7 @@ namespace RobinGameServer
         private HttpListener m_listener;
         private LiveServer m_live;
         private WebApi m_api;
+        private Packages m_packages;
 
         public Store store { get; private set; }
 
@@ -32,7 +33,8 @@ namespace RobinGameServer
         }
 
         /// <summary>
-        /// Starts both servers; the base data is read from baseData.json beside the program.
+        /// Starts both servers; the base data is read from baseData.json beside the program, the content
+        /// packages from the folders under Packages beside it.
         /// </summary>
         public void Start(int webPort = DEFAULT_WEB_PORT, int livePort = DEFAULT_LIVE_PORT)
         {
@@ -40,7 +42,8 @@ namespace RobinGameServer
             store = new Store(JsonNode.Parse(File.ReadAllText(path)).AsObject());
             m_live = new LiveServer(store);
             m_live.Start(livePort);
-            m_api = new WebApi(store, m_live);
+            m_packages = new Packages(Path.Combine(AppContext.BaseDirectory, "Packages"), "http://127.0.0.1:" + webPort + "/");
+            m_api = new WebApi(store, m_live, m_packages);
             m_listener = new HttpListener();
             m_listener.Prefixes.Add("http://127.0.0.1:" + webPort + "/");
             m_listener.Start();
@@ -78,6 +81,12 @@ namespace RobinGameServer
                 }
                 string reply;
                 int status = 200;
+                byte[] package = m_packages.Zip(context.Request.Url.AbsolutePath);
+                if (package != null)
+                {
+                    Send(context, 200, "application/zip", package);
+                    continue;
+                }
                 try
                 {
                     string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
@@ -92,19 +101,22 @@ namespace RobinGameServer
                     status = 500;
                     reply = e.Message;
                 }
-                byte[] bytes = Encoding.UTF8.GetBytes(reply);
-                try
-                {
-                    context.Response.StatusCode = status;
-                    context.Response.ContentType = "application/json";
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                }
-                catch (Exception)
-                {
-                    // Stop closed the listener while this answer was going out.
-                    return;
-                }
+                Send(context, status, "application/json", Encoding.UTF8.GetBytes(reply));
+            }
+        }
+
+        private static void Send(HttpListenerContext context, int status, string contentType, byte[] bytes)
+        {
+            try
+            {
+                context.Response.StatusCode = status;
+                context.Response.ContentType = contentType;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // Stop closed the listener while this answer was going out.
             }
         }
     }

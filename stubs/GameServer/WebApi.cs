@@ -22,11 +22,13 @@ namespace RobinGameServer
         private readonly Store m_store;
         private readonly LiveServer m_live;
         private readonly ShopApi m_shop;
+        private readonly Packages m_packages;
 
-        public WebApi(Store store, LiveServer live)
+        public WebApi(Store store, LiveServer live, Packages packages)
         {
             m_store = store;
             m_live = live;
+            m_packages = packages;
             m_shop = new ShopApi(store);
         }
 
@@ -59,7 +61,7 @@ namespace RobinGameServer
                     m_store.TermsAgreed.Add(hanoId);
                     return Ret(1);
                 case "resourceList":
-                    return new JsonObject { ["retCode"] = 1, ["resources"] = new JsonArray() };
+                    return new JsonObject { ["retCode"] = 1, ["resources"] = m_packages.List() };
                 case "snsLogin":
                     if (!m_store.TermsAgreed.Contains(hanoId))
                     {

@@ -1,12 +1,22 @@
 // Stand-in for NGUI's EventDelegate (Tasharen NGUI), for running the game's scripts outside Unity.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
 
-/// <summary>A callback in an NGUI event list (a click, a change, a submit, a tween's end).</summary>
+/// <summary>
+/// A callback in an NGUI event list (a click, a change, a submit, a tween's end): a delegate set by code, or a
+/// target's method named in a prefab (copied with the prefab, so a copy calls its own target).
+/// </summary>
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
 	private Callback m_callback;
+	private MonoBehaviour m_target;
+	private string m_methodName;
 
 	/// <summary>Removed from its list after it has run once.</summary>
 	public bool oneShot;
@@ -16,11 +26,29 @@ public class EventDelegate
 		m_callback = call;
 	}
 
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		m_target = target;
+		m_methodName = methodName;
+	}
+
 	public bool Execute()
 	{
 		if (m_callback == null)
 		{
-			return false;
+			if (m_target == null)
+			{
+				return false;
+			}
+			try
+			{
+				m_target.GetType().GetMethod(m_methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes).Invoke(m_target, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			}
+			return true;
 		}
 		m_callback();
 		return true;

@@ -2,16 +2,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine
 {
 	/// <summary>
-	/// No engine assets exist here: a load gives a blank placeholder asset named after the last part of the path,
-	/// the same object each time for the same path.
+	/// A load gives the prefab of the project's prefab file at the path under "Resources" beside the program (the
+	/// case of the path does not matter, as in Unity); for any other asset (art is not here), a blank placeholder
+	/// named after the last part of the path. The same object each time for the same path.
 	/// </summary>
 	public static class Resources
 	{
 		private static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
+		private static Dictionary<string, string> s_prefabFiles;
 
 		public static Object Load(string path)
 		{
@@ -25,7 +28,13 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			return Placeholder("resources:" + path, path, systemTypeInstance);
+			if (s_prefabFiles == null)
+			{
+				s_prefabFiles = PrefabFile.Index(Path.Combine(AppContext.BaseDirectory, "Resources"));
+			}
+			string file;
+			s_prefabFiles.TryGetValue(path.ToLowerInvariant(), out file);
+			return Placeholder("resources:" + path, path, systemTypeInstance, file == null ? null : File.ReadAllText(file));
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()
@@ -38,10 +47,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A GameObject for GameObject/Object; the component of a blank asset GameObject for a component type; else a
-		/// blank instance of the type.
+		/// A GameObject for GameObject/Object (built from prefabText when there is one); the component of that
+		/// GameObject for a component type; else a blank instance of the type.
 		/// </summary>
-		internal static Object Placeholder(string key, string path, Type type)
+		internal static Object Placeholder(string key, string path, Type type, string prefabText)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			bool isComponent = typeof(Component).IsAssignableFrom(type);
@@ -50,7 +59,7 @@ namespace UnityEngine
 				Object asset;
 				if (!s_assets.TryGetValue(key, out asset))
 				{
-					asset = new GameObject(name, true);
+					asset = prefabText == null ? new GameObject(name, true) : PrefabFile.Build(name, prefabText);
 					s_assets[key] = asset;
 				}
 				GameObject gameObject = (GameObject)asset;
@@ -83,12 +92,16 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A bundle file: loads from it give placeholder assets as Resources does.</summary>
+	/// <summary>
+	/// A content package's bundle file: here a zip of the package's prefab files (the server stand-in makes it from
+	/// the package's folder). Loads give its prefabs, and placeholders for the rest, as Resources does.
+	/// </summary>
 	public class AssetBundle : Object
 	{
 		private bool m_unloaded;
+		private readonly Dictionary<string, string> m_prefabs = new Dictionary<string, string>();
 
-		/// <summary>Null when the file does not exist.</summary>
+		/// <summary>Null when the file does not exist; a file that is not a zip holds no prefab.</summary>
 		public static AssetBundle CreateFromFile(string path)
 		{
 			if (!File.Exists(path))
@@ -97,6 +110,26 @@ namespace UnityEngine
 			}
 			AssetBundle bundle = new AssetBundle();
 			bundle.name = Path.GetFileNameWithoutExtension(path);
+			try
+			{
+				using (ZipArchive zip = ZipFile.OpenRead(path))
+				{
+					foreach (ZipArchiveEntry entry in zip.Entries)
+					{
+						if (entry.FullName.EndsWith(".prefab"))
+						{
+							using (StreamReader reader = new StreamReader(entry.Open()))
+							{
+								bundle.m_prefabs[entry.FullName.Substring(0, entry.FullName.Length - ".prefab".Length).ToLowerInvariant()] = reader.ReadToEnd();
+							}
+						}
+					}
+				}
+			}
+			catch (InvalidDataException)
+			{
+				Debug.LogError("AssetBundle '" + path + "' is not a bundle.");
+			}
 			return bundle;
 		}
 
@@ -112,7 +145,9 @@ namespace UnityEngine
 				Debug.LogError("AssetBundle '" + this.name + "' is unloaded.");
 				return null;
 			}
-			return Resources.Placeholder("bundle:" + this.name + ":" + name, name, type);
+			string prefab;
+			m_prefabs.TryGetValue(name.ToLowerInvariant(), out prefab);
+			return Resources.Placeholder("bundle:" + this.name + ":" + name, name, type, prefab);
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)
