@@ -34,6 +34,8 @@ public class NetTests : IDisposable
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("ROBIN_SERVER_URL_2", null);
+        // The player outlives a test: the next test starts with the rank unknown, as the app does.
+        BP2NetUser.Instance.lastRank = -1;
     }
 
     private void Login()
@@ -45,6 +47,8 @@ public class NetTests : IDisposable
     [Fact]
     public void TouchLogsInAndLoadsTheMainScene()
     {
+        // A data.bin that does not decrypt holds no saved settings.
+        File.WriteAllText(Path.Combine(Files, "data.bin"), "damaged");
         CIntroScreen intro = Intro();
         intro.OnTouchScreen();
         Assert.False(intro.m_TouchScreen.activeSelf);
@@ -80,6 +84,38 @@ public class NetTests : IDisposable
         Assert.True(TestEngine.RunUntil(() => Application.loadedLevelName == CIntroSceneManager.SCENE_NAME));
         Login();
         Assert.Equal(downloaded, File.GetLastWriteTimeUtc(bundle));
+    }
+
+    private class RankingLoaded : HSPRanking.HSPLoadRankingCB
+    {
+        private readonly Action<HSPRanking> m_done;
+
+        public RankingLoaded(Action<HSPRanking> done)
+        {
+            m_done = done;
+        }
+
+        public void OnRankingLoad(HSPRanking ranking, HSPResult result)
+        {
+            m_done(ranking);
+        }
+    }
+
+    [Fact]
+    public void APlaysScoreTakesTheFirstGradeOfTheFriendsRanking()
+    {
+        Login();
+        BP2NetUser.Instance.lastRank = -1;
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.EndPlay(1500, 3, 0, new[] { 1, 2, 3, 0 }, (retCode, exp, gold, jewel, freeJewel) => done(retCode))));
+        Assert.Equal(2, BP2NetUser.Instance.level);
+        Assert.Equal(6, BP2NetUser.Instance.gold);
+
+        // The main menu's query of the friends' ranking keeps the player's grade.
+        HSPRanking ranking = Call<HSPRanking>(done => HSPRanking.LoadRanking(HSPCore.GetInstance().GetGameNo(), 1, new RankingLoaded(done)));
+        GameObject menu = new GameObject("MainMenu");
+        menu.SetActive(false);
+        menu.AddComponent<CMainMenu>().HSPLoadRanking(ranking);
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.lastRank == 1));
     }
 
     [Fact]

@@ -275,36 +275,18 @@ public class ScreenTests : IDisposable
         Assert.Null(CManagement.current);
     }
 
-    private class LogoutDone : HSPCore.HSPLogoutCB
-    {
-        public bool done;
-
-        public void OnLogout(HSPResult result)
-        {
-            done = true;
-        }
-    }
-
     /// <summary>
-    /// The platform's ranking has the scores of the players who reported them, each signed in in turn.
+    /// A play of the player ends with score, reported as the game scene reports it.
     /// </summary>
-    private static long ReportScoreAndSignOut(int score)
+    private static void Played(uint score)
     {
-        long memberNo = HSPCore.GetInstance().GetMemberNo();
-        HSPRanking.ReportScore(1, score);
-        LogoutDone logout = new LogoutDone();
-        HSPCore.GetInstance().Logout(logout);
-        Assert.True(TestEngine.RunUntil(() => logout.done));
-        return memberNo;
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.EndPlay(score, 1, 0, new int[4], (retCode, exp, gold, jewel, freeJewel) => done(retCode))));
     }
 
     [Fact]
     public void WorldRankingListsTheOtherPlayersScoresInOrderAndThePlayersOwnRank()
     {
         TestEngine.Start();
-        long first = ReportScoreAndSignOut(500);
-        long third = ReportScoreAndSignOut(300);
-        HSPRanking.ReportScore(1, 400);
         Screen("MainMenu", typeof(RecordingScreen));
         GameObject layout = Screen("Ranking", typeof(CRanking), "1_TopLayout/BtnWorldRank", typeof(UIToggle), "1_TopLayout/BtnLocalRank", typeof(UIToggle),
             "1_TopLayout/BtnMatchRank", typeof(UIToggle), "2_WorldRankTopLayout/RemainTime/Label", typeof(UILabel), "3_LocalRankTopLayout", "4_MatchRankTopLayout",
@@ -317,8 +299,13 @@ public class ScreenTests : IDisposable
             "Rank_Box/Sprite", typeof(UISprite), "Rank_Box/Rank", typeof(UILabel), "User_Frame/Img_User", typeof(UISprite), "User_Frame/Level", typeof(UILabel),
             "UserExp", typeof(UILabel));
         Login("me");
-        Player(first, "first");
-        Player(third, "third");
+        // The scores of the plays the server took.
+        lock (m_server.store)
+        {
+            m_server.store.TakeScore(Player(1, "first"), 500);
+            m_server.store.TakeScore(Player(3, "third"), 300);
+        }
+        Played(400);
 
         m_scene.DoNextScreen("Ranking");
         CRanking ranking = (CRanking)m_scene.screen;
@@ -659,7 +646,7 @@ public class ScreenTests : IDisposable
         Screen("GameMode", typeof(RecordingScreen));
         Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
-        HSPRanking.ReportScore(1, 12345);
+        Played(12345);
 
         // What the game scene left when its play ended (CGameSystem.OnEndPlay), then the main scene again.
         CCarrier carrier = CCarrier.Instance;

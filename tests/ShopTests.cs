@@ -146,7 +146,11 @@ public class ShopTests
     [Fact]
     public void RealMoneyProductStaysUnpaidUntilATestPaysIt()
     {
-        HSPPayment.AddProduct("jewel10", "1,100", "KRW");
+        // The store sells the shop's real-money rows (static_tbl_store jewel, row 5 is jewel10).
+        BP2NetUser.Instance.productDictionary.Clear();
+        HSPPayment.requestProductInfos(new BP2Net.onProductInfo());
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.productDictionary.ContainsKey("jewel10")));
+        Assert.Equal("1", BP2NetUser.Instance.productDictionary["jewel10"].ProductCost);
         Assert.False(Call<bool>(done => CBuyManager.Instance.BuyPackage(0, 5, "jewel10", done)));
         Assert.Equal(0, BP2NetUser.Instance.jewel);
 
@@ -158,5 +162,25 @@ public class ShopTests
         // One payment pays one purchase.
         Assert.False(Call<bool>(done => CBuyManager.Instance.BuyPackage(0, 5, "jewel10", done)));
         Assert.Equal(10, BP2NetUser.Instance.jewel);
+    }
+
+    [Fact]
+    public void FedMiniPetLevelsUp()
+    {
+        Hold(user =>
+        {
+            m_server.store.Give(user, 6, 0, 1);
+            m_server.store.Give(user, 6, 0, 1);
+            user.Gold = 10;
+        });
+        // As CUpgrade_mPet asks it: the target first, the material after, their points and the material's lpCost.
+        List<BP2NetUser.MiniPet> pets = BP2NetUser.Instance.miniPetInventory;
+        int cost = BP2Net.Instance.baseData["static_tbl_minipet"][0]["data"][0]["lpCost"].AsInt;
+        ulong fed = Call<ulong>(done => CBuyManager.Instance.UpdateMiniPet(new List<int> { 0, 1 }, 2, pets[0].point + pets[1].point, cost, (retCode, idx) => done(idx)));
+
+        Assert.Single(BP2NetUser.Instance.miniPetInventory);
+        Assert.Equal(fed, BP2NetUser.Instance.miniPetInventory[0].idx);
+        Assert.Equal(2, BP2NetUser.Instance.miniPetInventory[0].level);
+        Assert.Equal(0, BP2NetUser.Instance.gold);
     }
 }

@@ -92,7 +92,7 @@ public class BP2Net : MonoBehaviour
         {
             if (m_serverUrl == null)
             {
-                string chosen = Environment.GetEnvironmentVariable("ROBIN_SERVER_URL_" + CSaveData.load()["hiddenCommand"]["server"].AsInt);
+                string chosen = Environment.GetEnvironmentVariable("ROBIN_SERVER_URL_" + (CSaveData.load() ?? new JSONClass())["hiddenCommand"]["server"].AsInt);
                 string url = string.IsNullOrEmpty(chosen) ? Environment.GetEnvironmentVariable("ROBIN_SERVER_URL") : chosen;
                 m_serverUrl = string.IsNullOrEmpty(url) ? DEFAULT_SERVER_URL : url;
             }

@@ -307,11 +307,12 @@ public class BP2NetUser
 
     /// <summary>
     /// Reads the device options (language, country, sound, vibration, button layout) from the
-    /// save data; a value never saved keeps its current one.
+    /// save data; a value never saved keeps its current one. A data.bin that does not decrypt
+    /// holds no saved settings: the save data starts empty and the next save replaces the file.
     /// </summary>
     public void loadOptions()
     {
-        JSONNode data = CSaveData.load();
+        JSONNode data = CSaveData.load() ?? (CSaveData.data = new JSONClass());
         loadLanguage();
         loadCountry();
         if (data["volumeBgm"] != null)

@@ -166,6 +166,10 @@ namespace RobinGameServer
 
         public readonly Dictionary<ulong, User> Users = new Dictionary<ulong, User>();
         public readonly HashSet<string> TermsAgreed = new HashSet<string>();
+        /// <summary>
+        /// The score of each play the server took, in order (TakeScore).
+        /// </summary>
+        public readonly JsonArray Scores = new JsonArray();
         public readonly JsonObject BaseData;
         private ulong m_nextUserIdx = 1;
         private ulong m_nextIdx = 1;
@@ -207,6 +211,15 @@ namespace RobinGameServer
         }
 
         /// <summary>
+        /// Keeps a play's score, with the player's platform member number (hanoId) and the time, for the
+        /// platform's world leaderboard.
+        /// </summary>
+        public void TakeScore(User user, int score)
+        {
+            Scores.Add(new JsonObject { ["memberNo"] = user.HanoId, ["score"] = score, ["time"] = DateTime.UtcNow });
+        }
+
+        /// <summary>
         /// Adds the larva regained since the last count: one per LARVA_SECONDS up to LARVA_MAX.
         /// </summary>
         public void RegainLarva(User user)
@@ -224,7 +237,8 @@ namespace RobinGameServer
 
         /// <summary>
         /// Gives one item: currencies, keys and tickets add the amount, a character or pet is
-        /// owned (or levels up), a mini-pet joins the inventory, a boost item adds to its count,
+        /// owned (or levels up), a mini-pet joins the inventory at level 1 with that level's levelPoint
+        /// (what it adds when fed to another), a boost item adds to its count,
         /// an item set gives its items.
         /// </summary>
         public void Give(User user, int type, int idx, int amount)
@@ -242,7 +256,7 @@ namespace RobinGameServer
                     pet[0] += Math.Max(1, amount);
                     user.Pets[idx] = pet;
                     break;
-                case 6: user.MiniPets.Add(new MiniPet { Idx = NextIdx(), Type = idx }); break;
+                case 6: user.MiniPets.Add(new MiniPet { Idx = NextIdx(), Type = idx, Point = (int)BaseData["static_tbl_minipet"][idx]["data"][0]["levelPoint"] }); break;
                 case 8: user.Items[idx] = user.ItemCount(idx) + amount; break;
                 case 13: user.GoldKey += amount; break;
                 case 14: user.SilverKey += amount; break;

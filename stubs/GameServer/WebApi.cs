@@ -84,6 +84,10 @@ namespace RobinGameServer
                     return new JsonObject { ["retCode"] = 1, ["servers"] = new JsonArray(new JsonObject { ["ip"] = "127.0.0.1", ["port"] = m_live.Port }) };
                 case "baseData":
                     return new JsonObject { ["retCode"] = 1, ["baseData"] = m_store.BaseData.DeepClone() };
+                case "leaderboard":
+                    // Not the client's: the platform's leaderboard stand-in asks for the scores that this server
+                    // feeds to the world leaderboard (1), the one the ranking screens load.
+                    return new JsonObject { ["retCode"] = 1, ["scores"] = form["leaderboardId"] == "1" ? m_store.Scores.DeepClone() : new JsonArray() };
             }
             User user = m_store.Find(ulong.Parse(form["userIdx"] ?? "0"));
             if (user == null || user.Token == null || user.Token != form["token"])
@@ -311,9 +315,9 @@ namespace RobinGameServer
         }
 
         /// <summary>
-        /// The score is the experience the play earns and each amber gathered one gold. Experience
-        /// past the level's static_tbl_level nextScore goes up a level (and counts from 0 again); the
-        /// last row is the top level.
+        /// The score is the experience the play earns and each amber gathered one gold; the score goes to
+        /// the world leaderboard. Experience past the level's static_tbl_level nextScore goes up a level
+        /// (and counts from 0 again); the last row is the top level.
         /// </summary>
         private JsonObject EndPlay(User user, int score, int round, int amber)
         {
@@ -322,6 +326,7 @@ namespace RobinGameServer
             user.BestScore = Math.Max(user.BestScore, score);
             user.CurrentBestScore = Math.Max(user.CurrentBestScore, score);
             user.SingleMaxRound = Math.Max(user.SingleMaxRound, round);
+            m_store.TakeScore(user, score);
             JsonArray levels = m_store.BaseData["static_tbl_level"].AsArray();
             while (user.Level < levels.Count && user.Exp >= (ulong)levels[user.Level - 1]["nextScore"])
             {

@@ -1,6 +1,8 @@
 // Stand-in for HSPCore (the HSP SDK, hangame Smart Platform: sign-in and account mapping), for running the game's scripts outside Unity.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.Json.Nodes;
 using UnityEngine;
 
 /// <summary>
@@ -43,6 +45,8 @@ public class HSPCore
 	}
 
 	private const int GameNo = 1;
+	private const string DefaultServerUrl = "http://127.0.0.1:18780/";
+	private static readonly HttpClient s_client = new HttpClient();
 	private static long s_lastMemberNo = new System.Random().Next(1, int.MaxValue) * 1000L;
 	private static HSPCore s_instance;
 
@@ -60,12 +64,11 @@ public class HSPCore
 		return s_instance ?? (s_instance = new HSPCore());
 	}
 
-	/// <summary>Not HSP API: for tests, a fresh run: a new guest, no linked accounts, no scores, no products.</summary>
+	/// <summary>Not HSP API: for tests, a fresh run: a new guest, no linked accounts, nothing paid.</summary>
 	internal static void Reset()
 	{
 		s_instance = new HSPCore();
-		HSPRanking.ClearScores();
-		HSPPayment.ClearProducts();
+		HSPPayment.ClearPaid();
 	}
 
 	public HSPLoginType GetLoginType()
@@ -118,6 +121,30 @@ public class HSPCore
 	internal static void Answer(Action callback)
 	{
 		EngineHost.QueueDeviceMessage(callback);
+	}
+
+	/// <summary>
+	/// Not HSP API: what the real platform gets from the game's side (the server's scores, the shop's
+	/// products), the stand-ins ask of the game server stand-in at the client's setting ROBIN_SERVER_URL: a
+	/// form of the fields (name, value, ...), answered with JSON; null when it does not answer.
+	/// </summary>
+	internal static JsonNode AskGameServer(params string[] fields)
+	{
+		Dictionary<string, string> form = new Dictionary<string, string>();
+		for (int i = 0; i < fields.Length; i += 2)
+		{
+			form[fields[i]] = fields[i + 1];
+		}
+		string url = Environment.GetEnvironmentVariable("ROBIN_SERVER_URL");
+		try
+		{
+			HttpResponseMessage reply = s_client.PostAsync(string.IsNullOrEmpty(url) ? DefaultServerUrl : url, new FormUrlEncodedContent(form)).Result;
+			return JsonNode.Parse(reply.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+		}
+		catch (Exception)
+		{
+			return null;
+		}
 	}
 
 	private void SignInAsGuest()

@@ -1,9 +1,12 @@
 // Stand-in for HSPPayment (the HSP SDK, hangame Smart Platform: in-app payment), for running the game's scripts outside Unity.
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.Json.Nodes;
 
 /// <summary>
-/// The store's product list is empty unless a test adds products; nothing is ever paid here unless a test
-/// marks a purchase paid. The answer arrives on the next frame.
+/// The store sells the products that the game's shop sells for real money: the static_tbl_store rows of
+/// buyType 20 in the base data of the game server stand-in, each at its buyValue in USD (none with no game
+/// server). Nothing is ever paid here unless a test marks a purchase paid. The answer arrives on the next frame.
 /// </summary>
 public static class HSPPayment
 {
@@ -43,12 +46,42 @@ public static class HSPPayment
 		}
 	}
 
-	private static readonly List<HSPProductInfo> s_products = new List<HSPProductInfo>();
 	private static readonly List<string> s_paid = new List<string>();
+
+	private static List<HSPProductInfo> Products()
+	{
+		List<HSPProductInfo> products = new List<HSPProductInfo>();
+		JsonNode baseData = HSPCore.AskGameServer("cmd", "baseData");
+		AddProducts(baseData == null ? null : baseData["baseData"]["static_tbl_store"], products);
+		return products;
+	}
+
+	/// <summary>The rows of static_tbl_store, whose sections are lists or objects of lists, that are sold for real money.</summary>
+	private static void AddProducts(JsonNode node, List<HSPProductInfo> products)
+	{
+		if (node is JsonArray)
+		{
+			foreach (JsonNode row in node.AsArray())
+			{
+				AddProducts(row, products);
+			}
+		}
+		else if (node is JsonObject && !node.AsObject().ContainsKey("idx"))
+		{
+			foreach (KeyValuePair<string, JsonNode> section in node.AsObject())
+			{
+				AddProducts(section.Value, products);
+			}
+		}
+		else if (node != null && (int)node["buyType"] == 20)
+		{
+			products.Add(new HSPProductInfo((string)node["productCode"], ((double)node["buyValue"]).ToString("#,##0.##", CultureInfo.InvariantCulture), "USD"));
+		}
+	}
 
 	public static void requestProductInfos(HSPRequestProductInfosCB callback)
 	{
-		List<HSPProductInfo> products = new List<HSPProductInfo>(s_products);
+		List<HSPProductInfo> products = Products();
 		HSPResult result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_SUCCESS, products.Count + " products");
 		HSPCore.Answer(() => callback.OnProductInfosReceive(products, result));
 	}
@@ -62,7 +95,7 @@ public static class HSPPayment
 	public static void requestPurchase(string productId, HSPPurchaseCB callback)
 	{
 		HSPResult result;
-		if (!s_products.Exists(product => product.GetProductID() == productId))
+		if (!Products().Exists(product => product.GetProductID() == productId))
 		{
 			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_INVALID_PARAMETER, "no product " + productId);
 		}
@@ -83,15 +116,8 @@ public static class HSPPayment
 		s_paid.Add(productId);
 	}
 
-	/// <summary>Not HSP API: for tests, puts a product on sale in the store.</summary>
-	internal static void AddProduct(string productId, string price, string currencyCode)
+	internal static void ClearPaid()
 	{
-		s_products.Add(new HSPProductInfo(productId, price, currencyCode));
-	}
-
-	internal static void ClearProducts()
-	{
-		s_products.Clear();
 		s_paid.Clear();
 	}
 }

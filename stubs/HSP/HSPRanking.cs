@@ -1,12 +1,15 @@
 // Stand-in for HSPRanking (the HSP SDK, hangame Smart Platform: leaderboards), for running the game's scripts outside Unity.
 using System;
 using System.Collections.Generic;
+using System.Text.Json.Nodes;
 
 /// <summary>
-/// Leaderboards made of the scores reported in this run. A query ranks each member's best score in
+/// Leaderboards made of the scores that the game server took: as the real server feeds the platform's
+/// leaderboards, each query asks the game server stand-in for them. A query ranks each member's best score in
 /// the period (grade 1 for the highest; equal scores by who reported first) and answers the grades in
 /// the range asked. The week resets on Monday 00:00 Korean time (UTC+9). The stand-in keeps no friend
-/// list, so a friend ranking holds the member alone. Every callback arrives on the next frame.
+/// list, so a friend ranking holds the member alone. Every callback arrives on the next frame; with no
+/// game server, a query answers HSP_RESULT_NETWORK_ERROR.
 /// </summary>
 public class HSPRanking
 {
@@ -46,7 +49,6 @@ public class HSPRanking
 
 	private struct Report
 	{
-		public int leaderboardId;
 		public long memberNo;
 		public long score;
 		public DateTime time;
@@ -54,7 +56,6 @@ public class HSPRanking
 	}
 
 	private static readonly TimeSpan KoreaOffset = TimeSpan.FromHours(9);
-	private static readonly List<Report> s_reports = new List<Report>();
 
 	private readonly int m_leaderboardId;
 
@@ -82,17 +83,6 @@ public class HSPRanking
 			result = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_SUCCESS, "leaderboard " + leaderboardId + " loaded");
 		}
 		HSPCore.Answer(() => callback.OnRankingLoad(ranking, result));
-	}
-
-	/// <summary>Not HSP API: for tests, records a score of the signed-in member now.</summary>
-	internal static void ReportScore(int leaderboardId, long score)
-	{
-		s_reports.Add(new Report { leaderboardId = leaderboardId, memberNo = HSPCore.GetInstance().GetMemberNo(), score = score, time = DateTime.UtcNow, order = s_reports.Count });
-	}
-
-	internal static void ClearScores()
-	{
-		s_reports.Clear();
 	}
 
 	/// <summary>startIndex is the first grade wanted (1 or more), count how many (1 or more).</summary>
@@ -132,6 +122,13 @@ public class HSPRanking
 			HSPCore.Answer(() => callback.OnScoresReceive(null, null, invalid));
 			return;
 		}
+		JsonNode fed = HSPCore.AskGameServer("cmd", "leaderboard", "leaderboardId", m_leaderboardId.ToString());
+		if (fed == null)
+		{
+			HSPResult failed = new HSPResult(HSPResult.HSPResultCode.HSP_RESULT_NETWORK_ERROR, "no game server");
+			HSPCore.Answer(() => callback.OnScoresReceive(null, null, failed));
+			return;
+		}
 		DateTime start = DateTime.MinValue;
 		DateTime end = previous ? DateTime.MinValue : DateTime.MaxValue;
 		if (period == HSPRankingPeriod.WEEKLY)
@@ -141,9 +138,12 @@ public class HSPRanking
 		}
 		long memberNo = HSPCore.GetInstance().GetMemberNo();
 		List<Report> best = new List<Report>();
-		foreach (Report report in s_reports)
+		JsonArray taken = fed["scores"].AsArray();
+		for (int order = 0; order < taken.Count; order++)
 		{
-			if (report.leaderboardId != m_leaderboardId || report.time < start || report.time >= end
+			JsonNode play = taken[order];
+			Report report = new Report { memberNo = long.Parse((string)play["memberNo"]), score = (long)play["score"], time = (DateTime)play["time"], order = order };
+			if (report.time < start || report.time >= end
 				|| (scope == HSPRankingScope.FRIEND && report.memberNo != memberNo))
 			{
 				continue;
