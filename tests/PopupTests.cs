@@ -1,5 +1,8 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using RobinGameServer;
+using SimpleJSON;
 using UnityEngine;
 using Xunit;
 using static TestEngine;
@@ -205,12 +208,6 @@ public class PopupTests
         TestEngine.Start();
         BP2NetUser.Instance.win = 3;
         BP2NetUser.Instance.lose = 1;
-        TestEngine.Layout("BP2UI/Prefabs/LevelupPop", "Btn_Confirm", typeof(UIButton), "Title", typeof(UILabel));
-        TestEngine.Layout("BP2UI/Prefabs/GoldPoint", "BtnConfirm", typeof(UIButton), "GoldTable/Progress", typeof(UIProgressBar), "GoldTable/PoketBox/Num", typeof(UILabel));
-        TestEngine.Layout("BP2UI/Prefabs/Abusing", "BtnConfirm", typeof(UIButton));
-        TestEngine.Layout("BP2UI/Prefabs/BestScore", "BtnConfirm", typeof(UIButton), "LblScore", typeof(UILabel));
-        TestEngine.Layout("BP2UI/Prefabs/PopVSRecord", "BGPanel/Title/BtnClose", typeof(UIButton), "LblWin", typeof(UILabel), "LblLose", typeof(UILabel), "LblRate", typeof(UILabel));
-        TestEngine.Layout("BP2UI/Prefabs/PopWorldReward", "BGPanel/Title/BtnClose", typeof(UIButton), "MyRank/Label", typeof(UILabel), "RemainTime/Label", typeof(UILabel));
 
         CLevelUpPop levelUp = new CLevelUpPop();
         levelUp.Show("LBL_UNLOCK_VERSUS");
@@ -242,11 +239,11 @@ public class PopupTests
         Assert.False(CPopupManager.Instance.HideTop());
         Click(abusing, "BtnConfirm");
 
-        // The mini pet slot notice finds nothing in its layout and has no way to close but its code.
+        // The mini pet slot notice closes by its button only.
         CInfo_mPet_Slot info = new CInfo_mPet_Slot();
         info.Show();
         Assert.False(CPopupManager.Instance.HideTop());
-        info.Hide();
+        Click(info, "BGPanel/Title/BtnClose");
         Click(goldPoint, "BtnConfirm");
         Click(levelUp, "Btn_Confirm");
         Assert.Equal(0, CPopupManager.Instance.popupCount());
@@ -257,12 +254,6 @@ public class PopupTests
     {
         TestEngine.Start();
         BP2NetUser.Instance.btnLayoutType = 2;
-        GameObject layout = TestEngine.Layout("BP2UI/Prefabs/PopBtnLayout", "BtnOK", typeof(UIButton));
-        foreach (string name in new[] { "A", "B", "C", "D" })
-        {
-            TestEngine.Layout("BP2UI/Prefabs/PopBtnLayout", "BtnPanel/BtnType" + name, typeof(UIToggle), "BtnPanel/BtnType" + name + "/Enabled");
-            layout.transform.Find("BtnPanel/BtnType" + name).GetComponent<UIToggle>().group = 1;
-        }
         CPopBtnLayout popup = new CPopBtnLayout();
         List<int> chosen = new List<int>();
         popup.cb = n => chosen.Add(n);
@@ -286,7 +277,6 @@ public class PopupTests
     {
         TestEngine.Start();
         UniPlug.CSaveData.load();
-        TestEngine.Layout("BP2UI/Prefabs/Notice", "Toggle", typeof(UIToggle), "BGPanel/Title/BtnClose", typeof(UIButton));
         CNotice notice = new CNotice();
         notice.Show(3, new GameObject("WebView").AddComponent<WebViewObject>());
         EngineHost.RunFrame();
@@ -295,5 +285,150 @@ public class PopupTests
         notice.m_goWindow.transform.Find("Toggle").GetComponent<UIToggle>().OnClick();
         Assert.Equal(0, CPopupManager.Instance.popupCount());
         Assert.Equal("3", (string)UniPlug.CSaveData.data["hiddenNotice"]["idx"][0]);
+    }
+
+    /// <summary>
+    /// Starts the program as a player does: the intro logs in to the server stand-in and loads the main scene,
+    /// whose objects (the connecting indicator, the music, the camera, the lucky boxes' place) are built as the
+    /// scene holds them.
+    /// </summary>
+    private static GameServer StartProgram()
+    {
+        TestEngine.Start();
+        GameServer server = StartServer();
+        CSceneManager scene = null;
+        EngineHost.levelLoader = level =>
+        {
+            GameObject indicator = new GameObject("ConnectingIndicator");
+            indicator.SetActive(false);
+            CConnectingIndicator connecting = indicator.AddComponent<CConnectingIndicator>();
+            connecting.Anchor_Centor = new GameObject("Anchor_Center");
+            connecting.Anchor_Centor.transform.parent = indicator.transform;
+            new GameObject("Background").AddComponent<UISprite>().transform.parent = connecting.Anchor_Centor.transform;
+            connecting.Indicator = new GameObject("Indicator");
+            indicator.SetActive(true);
+            new GameObject("BGM").AddComponent<AudioSource>();
+            GameObject camera = new GameObject("Camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<AudioSource>();
+            GameObject boxPos = new GameObject("BoxPos");
+            boxPos.SetActive(false);
+            CBoxPos box = boxPos.AddComponent<CBoxPos>();
+            box.Gold_Particle = new GameObject("Gold_Particle");
+            box.Silver_Particle = new GameObject("Silver_Particle");
+            box.Pull_New = new GameObject("Pull_New");
+            boxPos.SetActive(true);
+            scene = TestEngine.MainScene();
+        };
+        Intro().OnTouchScreen();
+        Assert.True(TestEngine.RunUntil(() => scene != null && scene.screen != null, 3000, 1));
+        return server;
+    }
+
+    [Fact]
+    public void EveryPopupOpensFromItsPrefabAndClosesByItsButtons()
+    {
+        StartProgram();
+        // A special match, as the list of matches gives it, for its rewards' popup.
+        BP2Net.Instance.specialMatchInfo = JSON.Parse("{\"openState\":0,\"latestListIdx\":0,\"list\":[{\"idx\":7,\"restTimeSecond\":100,"
+            + "\"rankRewardData\":\"1^a^2^0^10,2^a^1^0^100\",\"percentRewardData\":\"10^a^13^0^1\"}]}");
+        BP2NetClient.RequestBattle battle = new BP2NetClient.RequestBattle { closeTime = DateTime.UtcNow.AddSeconds(10), friend = new BP2NetFriends.Friend() };
+        var popups = new List<(Func<CPopupManager.CPopupBase> open, string[] closers)>
+        {
+            (() => Shown(new CAbusing()), new[] { "BtnConfirm", "BtnCancel" }),
+            (() => Shown(new CBuy_Extension()), new[] { "BtnCancel" }),
+            (() => { CBuy_mPetSlot p = new CBuy_mPetSlot(); p.Show(null, 1); return p; }, new[] { "BtnCancel" }),
+            (() => { CBuy_pop p = new CBuy_pop(); p.Show(CBuy_pop.TAB_TYPE.GOLD); return p; }, new[] { "AnchorTop/BGPanel/Title/BtnClose", "AnchorTop/BtnBack" }),
+            (() => { CCongratulation p = new CCongratulation(); p.Show(2, JSON.Parse("{\"itemType\":\"1,2\",\"amount\":\"10,20\",\"itemIdx\":1}")); return p; }, new[] { "Btn_Confirm" }),
+            (() => Shown(new CDayCheck()), new[] { "Btn_Confirm", "BtnOK", "BtnCancel" }),
+            (() => { CExtension_Result p = new CExtension_Result(); p.Show(CExtension_Result.TAB.FAIL); return p; }, new[] { "Fail/BtnNo", "Fail/BtnYes" }),
+            (() => Shown(new CExtract_Spirit()), new[] { "BtnConfirm", "BtnCancel" }),
+            (() => { CGameOut p = new CGameOut(); p.Show(CGameOut.TAB.GameOut); return p; }, new[] { "BtnCancel" }),
+            (() => Shown(new CGetPresent()), new[] { "Anchor_Center/Btn_Get", "Anchor_Center/BtnBack" }),
+            (() => Shown(new CGiftCase(new JSONArray())), new[] { "BGPanel/Title/BtnClose" }),
+            (() => { CGoldPoket p = new CGoldPoket(); p.Show(3); return p; }, new string[0]),
+            (() => Shown(new CInfo_mPet_Slot()), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CInvite_Friends()), new[] { "Anchor_Top/BtnClose" }),
+            (() => Shown(new CInvite_pop(battle)), new[] { "02_Info/Btn_Refuse" }),
+            (() => { CLast_ResultRank p = new CLast_ResultRank(); p.Show(CLast_ResultRank.TAB.CURRENTRANK); return p; }, new[] { "BGPanel/Title/BtnClose" }),
+            (() => { CLucky_Pannel p = new CLucky_Pannel(); p.Show(CLucky_Pannel.TAB.PREMIUM); return p; }, new[] { "BGPanel/Title/BtnClose" }),
+            (() => { CLucky_Result p = new CLucky_Result(); p.Show(CLucky_Result.TAB.ETC, JSON.Parse("{\"itemType\":2,\"afAmount\":10,\"beAmount\":5}")); return p; }, new[] { "Btn_Confirm" }),
+            (() => Shown(new CMiniPet_Upgrade_Success()), new[] { "BtnConfirm", "BtnCancel" }),
+            (() => { CMount_MiniPet p = new CMount_MiniPet(); p.Show(0, ulong.MaxValue); return p; }, new[] { "AnchorBottom/BtnClose" }),
+            (() => Shown(new CmPet_Guide()), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopBuyBoostItem(1, "boost", "faster")), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopBuyFirst()), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopBuyLucky(new GameObject("Caller"), 0)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopBuySpecial()), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopCoupon()), new[] { "Background/BtnClose" }),
+            (() => Shown(new CPopNationSelect()), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopNickChange()), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopProfile(2, HSPCore.GetInstance().GetMemberNo().ToString())), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CPopSelectAccount(HSPCore.HSPMappingType.HSP_IDP_GOOGLEPLUS)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CSendMessage()), new[] { "BtnConfirm" }),
+            (() => Shown(new CShop(null)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CSocial(CPopupManager.CPopupBase.TYPE.INTRO_MAIN)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CSocial(CPopupManager.CPopupBase.TYPE.INTRO_FRIEND)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CSpecial_Result()), new[] { "Btn_Confirm" }),
+            (() => { CSpecial_Reward p = new CSpecial_Reward(); p.Show(7); return p; }, new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CUpgrade_Char(0)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CUpgrade_Pet(0)), new[] { "BGPanel/Title/BtnClose" }),
+            (() => Shown(new CUpgrade_mPet()), new[] { "AnchorTop/BtnClose" }),
+            (() => { CVS_2P_Present p = new CVS_2P_Present(); p.Show((ushort)1); return p; }, new[] { "Anchor_Center/Btn_Get", "Anchor_Center/BtnBack" }),
+            (() => Shown(new CVS_Friends()), new[] { "BG/BtnClose", "BtnOK" }),
+            (() => Shown(new CWith_Friends()), new[] { "BGPanel/Title/BtnClose" }),
+        };
+        foreach (var (open, closers) in popups)
+        {
+            CPopupManager.CPopupBase popup = open();
+            TestEngine.RunUntil(() => false, 20, 1);
+            string name = popup.GetType().Name;
+            Assert.True(popup.m_goWindow.activeSelf, name);
+            foreach (string closer in closers)
+            {
+                popup.Show();
+                Click(popup, closer);
+                Assert.False(popup.m_goWindow.activeSelf, name + " " + closer);
+            }
+            if (closers.Length == 0)
+            {
+                Assert.True(CPopupManager.Instance.HideTop(), name);
+            }
+            Assert.Equal(0, CPopupManager.Instance.popupCount());
+        }
+    }
+
+    [Fact]
+    public void LuckyDrawWithAKeyTakesTheKeyAndGivesTheBoardBackWhenTheBoxHasOpened()
+    {
+        GameServer server = StartProgram();
+        lock (server.store)
+        {
+            Me.SilverKey = 1;
+        }
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, code => done(code))));
+        CLucky_Pannel lucky = new CLucky_Pannel();
+        lucky.Show(CLucky_Pannel.TAB.NORMAL);
+        Assert.True(TestEngine.RunUntil(() => lucky.restCount > 0, 3000, 1));
+
+        Click(lucky, "Btn_Lucky");
+        Transform alert = CPopupManager.Instance.transform.GetChild(CPopupManager.Instance.transform.childCount - 1);
+        alert.Find("BtnOKIcon").GetComponent<UIButton>().OnClick();
+        Assert.True(TestEngine.RunUntil(() => lucky.Box != null, 3000, 1));
+        Assert.Equal(0, BP2NetUser.Instance.silverKey);
+        Assert.Equal(1, lucky.lotteryTimes);
+
+        // The board stays while the box opens; then its close button closes it.
+        Click(lucky, "BGPanel/Title/BtnClose");
+        Assert.True(lucky.m_goWindow.activeSelf);
+        Assert.True(TestEngine.RunUntil(() => lucky.Box == null, 3000, 1));
+        Click(lucky, "BGPanel/Title/BtnClose");
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+    }
+
+    private static CPopupManager.CPopupBase Shown(CPopupManager.CPopupBase popup)
+    {
+        popup.Show();
+        return popup;
     }
 }

@@ -89,13 +89,6 @@ public class ShopTests
     [Fact]
     public void MiniPetStorageExpandsOneSizeAtATimeFromItsPopup()
     {
-        List<object> parts = new List<object> { "BtnOK", typeof(UIButton), "BtnOK/Title", typeof(UILabel) };
-        foreach (string slot in new[] { "ContentPanel/Slot01/", "ContentPanel/Slot02/" })
-        {
-            parts.AddRange(new object[] { slot + "LblSlotCount", typeof(UILabel), slot + "ImgActive", typeof(UISprite), slot + "ImgComplete",
-                slot + "BGCost/LblCost", typeof(UILabel), slot + "BGCost/Icon", typeof(UISprite) });
-        }
-        TestEngine.Layout("BP2UI/Prefabs/PopMpetBoxUpgrade", parts.ToArray());
         Hold(user => user.Jewel = 25);
         CBuy_Extension popup = new CBuy_Extension();
         popup.Show();

@@ -14,6 +14,7 @@ public class CAbusing : CPopupManager.CPopupBase
         // Throws if the prefab lacks a child named BtnConfirm, because a failed Find yields null.
         Btn_Confirm = m_goWindow.transform.Find("BtnConfirm").gameObject;
         Btn_Confirm.GetComponent<UIButton>().onClick.Add(new EventDelegate(this.onClickBtnOk));
+        m_goWindow.transform.Find("BtnCancel").GetComponent<UIButton>().onClick.Add(new EventDelegate(this.onClickBtnCancel));
         base.onInit();
 	}
 

@@ -28,6 +28,7 @@ public class CBuy_Extension : CPopupManager.CPopupBase
 		setButtonUI(m_btnSlot02);
 
 		CUniPlug.FindObject("BtnOK", m_goWindow).GetComponent<UIButton>().AddOnClick(onClick_Buy);
+		CUniPlug.FindObject("BtnCancel", m_goWindow).GetComponent<UIButton>().AddOnClick(onClickBtnCancel);
 
 		// At the row [2] size nothing remains to buy, so the OK button becomes Close and its click
 		// falls to the Hide branch of onClick_Buy.

@@ -24,6 +24,7 @@ public class CBuy_mPetSlot : CPopupManager.CPopupBase
 	{
 		Btn_Buy = m_goWindow.transform.Find("Btn_Buy").gameObject.GetComponent<UIButton>();
 		Btn_Buy.onClick.Add(new EventDelegate(OnClick_Buy));
+		m_goWindow.transform.Find("BtnCancel").GetComponent<UIButton>().onClick.Add(new EventDelegate(onClickBtnCancel));
 
 		Price = Btn_Buy.transform.Find("Price").gameObject.GetComponent<UILabel>();
 

@@ -262,6 +262,7 @@ public class CBuy_pop : CPopupManager.CPopupBase
         this.Btn_Larva.GetComponent<UIButton>().onClick.Add(new EventDelegate(onClick_Larva));
 
         anchorTransform.Find("BGPanel").Find("Title").Find("BtnClose").gameObject.GetComponent<UIButton>().AddOnClickOneshot(onClickBtnClose);
+        anchorTransform.Find("BtnBack").GetComponent<UIButton>().AddOnClick(onClickBtnBack);
         
         panelSpecialMatch = anchorTransform.Find("SpecialMatch").gameObject;
 

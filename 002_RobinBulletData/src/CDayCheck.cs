@@ -123,6 +123,8 @@ public class CDayCheck : CPopupManager.CPopupBase
 		}
 		this.Btn_Confirm = this.m_goWindow.transform.Find("Btn_Confirm").gameObject.GetComponent<UIButton>();
 		this.Btn_Confirm.onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClick_Confirm)));
+		this.m_goWindow.transform.Find("BtnOK").GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClickBtnOk)));
+		this.m_goWindow.transform.Find("BtnCancel").GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClickBtnCancel)));
 		// Runs on the manager because this popup is not a MonoBehaviour and cannot start
 		// coroutines itself.
 		CPopupManager.Instance.StartCoroutine(this.Effect());

@@ -20,6 +20,8 @@ public class CExtract_Spirit : CPopupManager.CPopupBase
 		this.Price.GetComponent<UILabel>().text = "10";
 		this.Btn_Extract = this.m_goWindow.transform.Find("Btn_Extract").gameObject;
 		this.Btn_Extract.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.OnClick_Extract)));
+		this.m_goWindow.transform.Find("BtnConfirm").GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClickBtnConfirm)));
+		this.m_goWindow.transform.Find("BtnCancel").GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClickBtnCancel)));
 		this.backToClose = true;
 		base.onInit();
 	}

@@ -25,6 +25,7 @@ public class CGameOut : CPopupManager.CPopupBase
 		this.Desc = this.m_goWindow.transform.Find("Desc").gameObject;
 		this.Btn_LogOut = this.m_goWindow.transform.Find("Btn_LogOut").gameObject;
 		this.Title = this.Btn_LogOut.transform.Find("Title").gameObject;
+		this.m_goWindow.transform.Find("BtnCancel").GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClickBtnCancel)));
 		this.backToClose = true;
 		base.onInit();
 	}

@@ -21,6 +21,7 @@ public class CGetPresent : CPopupManager.CPopupBase
 		this.root = this.m_goWindow.transform.Find("Anchor_Center").gameObject;
 		this.Btn_Get = this.root.transform.Find("Btn_Get").gameObject;
 		this.Btn_Get.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClick_Get)));
+		this.root.transform.Find("BtnBack").GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.onClickBtnBack)));
 		this.Img_Item = this.root.transform.Find("Img_Item").gameObject;
 		// backToClose is not set, unlike the other popups.
 		base.onInit();

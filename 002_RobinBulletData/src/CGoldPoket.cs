@@ -29,6 +29,7 @@ public class CGoldPoket : CPopupManager.CPopupBase
 		Btn_Lucky.GetComponent<UIButton>().onClick.Add( new EventDelegate( new EventDelegate.Callback( onClick_Lucky ) ) );	
 		
 		poketAni  = m_goWindow.transform.Find("Before/Img_Poket").gameObject;
+		poketAni.GetComponent<UITweener>().AddOnFinished(OnEndEggAnimation);
 		
 		
 		backToClose = true;

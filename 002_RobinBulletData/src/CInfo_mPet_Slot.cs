@@ -3,12 +3,18 @@ using SimpleJSON;
 using UniPlug;
 
 /// <summary>
-/// Popup that only loads its prefab and has no behaviour of its own.
+/// Popup that only loads its prefab; its close button closes it.
 /// </summary>
 public class CInfo_mPet_Slot : CPopupManager.CPopupBase
 {
 	public CInfo_mPet_Slot()
 	{
 		Init("BP2UI/Prefabs/Info_mPet_Slot");
+	}
+
+	protected override void onInit()
+	{
+		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
+		base.onInit();
 	}
 }

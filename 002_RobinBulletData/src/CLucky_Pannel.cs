@@ -170,6 +170,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 						Box.transform.localPosition = Vector3.zero;
 
 						Box.GetComponent<Animation>().Play("gold_Box_All");
+						Box.GetComponent<UITweener>().AddOnFinished(ExitAni);
 					}
 					else {
 						Box = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BP2UI/Prefabs/nomal_box")) as GameObject;
@@ -177,6 +178,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 						Box.transform.localPosition = Vector3.zero;
 
 						Box.GetComponent<Animation>().Play("normal_Box_All");
+						Box.GetComponent<UITweener>().AddOnFinished(ExitAni);
 					}
                 }
             }

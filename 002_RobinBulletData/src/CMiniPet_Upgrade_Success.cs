@@ -47,6 +47,7 @@ public class CMiniPet_Upgrade_Success : CPopupManager.CPopupBase
 		Btn_Confirm = (m_goWindow.transform.Find("BtnConfirm")).gameObject;
 
 		Btn_Confirm.GetComponent<UIButton>().onClick.Add(new EventDelegate(this.onClick_Confirm));
+		m_goWindow.transform.Find("BtnCancel").GetComponent<UIButton>().onClick.Add(new EventDelegate(this.onClickBtnCancel));
 
 		Title = (m_goWindow.transform.Find("Title")).gameObject.GetComponent<UISprite>();
 

@@ -23,6 +23,7 @@ public class CPopBuyFirst : CPopupManager.CPopupBase {
 		
 		m_ScrollView = UniPlug.CUniPlug.FindObject("Scroll View",m_goWindow).GetComponent<UIScrollView>();
 		m_Grid = UniPlug.CUniPlug.FindObject("Grid",m_ScrollView.gameObject).GetComponent<UIGrid>();
+		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 
 		CConnectingIndicator.Instance.Show(0.5f);
 		BP2Net.Instance.getStaticEvent(1, 0, OnGetEventData);

@@ -30,6 +30,7 @@ public class CPopBuyLucky : CPopupManager.CPopupBase
         CUniPlug.DebugLog("onInit function call");
 		_scrollView = CUniPlug.FindObject("Scroll View",popup).GetComponent<UIScrollView>();
 		_uiGrid = CUniPlug.FindObject("Grid",_scrollView.gameObject).GetComponent<UIGrid>();
+		popup.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
         base.onInit();	
     }
 

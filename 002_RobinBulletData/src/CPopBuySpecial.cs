@@ -31,6 +31,7 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 		CUniPlug.DebugLog("onInit function call");
 		m_ScrollView = m_goWindow.transform.Find( "Scroll View").GetComponent<UIScrollView>();
 		m_Grid = m_goWindow.transform.Find( "Scroll View/Grid").GetComponent<UIGrid>();	
+		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 		
 		base.onInit();
 	}

@@ -39,6 +39,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
         // The result OK button is one-shot, while the exchange button can be pressed again after
         // an error.
         m_panelResult.transform.Find("BtnOK").GetComponent<UIButton>().AddOnClickOneshot(OnClickOK);
+        m_goWindow.transform.Find("Background/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 
         base.onInit();
     }

@@ -23,6 +23,7 @@ public class CShop : CPopupManager.CPopupBase
 	{
 		m_lblSilverKey = FindObject("SilverKey/Count").GetComponent<UILabel>();
 		m_lblGoldKey = FindObject("GoldKey/Count").GetComponent<UILabel>();
+		FindObject("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 		base.onInit();
 	}
 

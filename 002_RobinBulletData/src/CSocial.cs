@@ -48,6 +48,8 @@ public class CSocial : CPopupManager.CPopupBase
         m_btnFacebook.GetComponent<UIButton>().AddOnClick(new EventDelegate.Callback(OnClickBtnFacebookLogin));
         m_btnFacebook.SetActive(true);
 
+        m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
+
         // Only the Social_1 prefab has the Title2 and DescBox labels, so this block must stay
         // limited to type 1.
         if (1 == m_Type)

@@ -42,6 +42,8 @@ public class CSpecial_Result : CPopupManager.CPopupBase
         // is 0.
         BGM.volume = ((BP2NetUser.Instance.volumeEffect > 0f) ? 0.3f : 0f);
 
+        m_goWindow.transform.Find("Btn_Confirm").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
+
         UnityEngine.Transform tfAnim = m_goWindow.transform.Find("01_Amber_Score");
 
         Char_Img_1P = tfAnim.Find("User_Frame").Find("Img_User").gameObject.GetComponent<UISprite>();

@@ -34,6 +34,7 @@ public class CUpgrade_Char : CPopupManager.CPopupBase {
 		Btn_Upgrade = m_goWindow.transform.Find("03_Btn_Upgrade").gameObject.GetComponent<UIButton>() as UIButton;
 		Btn_Upgrade.onClick.Add(new EventDelegate(OnClick_Upgrade));
 		Price = Btn_Upgrade.transform.Find("Price").gameObject.GetComponent<UILabel>() as UILabel;
+		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 	}
 
 	private void OnClick_Upgrade()

@@ -44,6 +44,7 @@ public class CUpgrade_Pet : CPopupManager.CPopupBase {
 		Laser_PetImg = Trans_Laser.Find("Pet_Img").gameObject.GetComponent<UISprite>() as UISprite;
 		Laser_Level = Trans_Laser.Find("Level").gameObject.GetComponent<UILabel>() as UILabel;
 		Laser_Price = Trans_Laser.Find("Price").gameObject.GetComponent<UILabel>() as UILabel;
+		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 	}
 
 	private void OnClick_Shot()

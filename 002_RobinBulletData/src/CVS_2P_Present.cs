@@ -34,6 +34,7 @@ public class CVS_2P_Present : CPopupManager.CPopupBase
 
         Btn_Get = anchor_Center.transform.Find("Btn_Get").gameObject;
         Btn_Get.GetComponent<UIButton>().onClick.Add(new EventDelegate(onClick_Get));
+        anchor_Center.transform.Find("BtnBack").GetComponent<UIButton>().onClick.Add(new EventDelegate(onClickBtnBack));
 
         Item_Img = anchor_Center.transform.Find("Item_Img").gameObject.GetComponent<UISprite>();
 

@@ -29,6 +29,7 @@ public class CVS_Friends : CPopupManager.CPopupBase
 		Grid = m_goWindow.transform.Find("Scroll").Find("Grid").gameObject;
 		Btn_Close = m_goWindow.transform.Find("BG").Find("BtnClose").gameObject;
 		Btn_Close.GetComponent<UIButton>().onClick.Add(new EventDelegate(onClickBtnCancel));
+		m_goWindow.transform.Find("BtnOK").GetComponent<UIButton>().onClick.Add(new EventDelegate(onClickBtnOk));
 
 		float nScale = Grid.GetComponent<UIGrid>().cellHeight;
 		Vector3 t;
