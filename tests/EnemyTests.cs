@@ -15,11 +15,10 @@ public class EnemyTests
         Singleton<CGameData>.Instance.m_bDevelopmentMode = true;
         CGameSystem game = GameScene.Create();
 
-        CBullet bulletPrefab = GameScene.BulletPrefab();
+        CBullet bulletPrefab = CBulletManager.Instance.m_BulletPrefab;
         // The flying clip of bullet row 0 loops; its burst clip is not in the library, so it plays once.
         bulletPrefab.m_Animator.Library = bulletPrefab.gameObject.AddComponent<tk2dSpriteAnimation>();
         bulletPrefab.m_Animator.Library.clips = new tk2dSpriteAnimationClip[] { new tk2dSpriteAnimationClip { name = "bul_m12_a" } };
-        new GameObject("BulletManager").AddComponent<CBulletManager>().m_BulletPrefab = bulletPrefab;
 
         EngineHost.RunFrame();
         game.m_Fighter1P.m_nHP = 10;
@@ -169,6 +168,68 @@ public class EnemyTests
         Assert.False(game.m_Ground.m_StageClear.activeSelf);
         Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_StageClear.activeSelf, 600));
         Assert.False(boss);
+    }
+
+    [Fact]
+    public void EnemyTakesItsStatsFromTheTableRowOfItsName()
+    {
+        CGameSystem game = PetTests.Scene();
+        enemy_st1_zakoBG prefab = Prefab<enemy_st1_zakoBG>(1000);
+        prefab.m_nScore = 5;
+        enemy_st1_zakoBG enemy = Place(game, prefab, new Vector3(1f, 2f, 0f), null);
+        EngineHost.RunFrame();
+        Assert.Equal(10, enemy.m_nHealth);
+
+        CUtil.SendDamage(enemy.m_Collider, 11, CFighter.PLAYER_TYPE.PLAYER_1P);
+        Assert.Equal(100, Singleton<CGameData>.Instance.m_1P.m_nScore);
+        Assert.Equal(1, Singleton<CGameData>.Instance.m_1P.m_nAmber1);
+    }
+
+    [Fact]
+    public void Stage2BossJoinsAsTheBossAndItsDeathClearsTheStage()
+    {
+        CGameSystem game = Scene();
+        enemy_st2_Boss boss = Place(game, Prefab<enemy_st2_Boss>(100), new Vector3(0f, 5f, 0f), null);
+        EngineHost.RunFrame();
+        Assert.Contains(boss, CEnemyBase.enemyList);
+        Assert.True(game.IsBoss);
+        Assert.True(CGameUI.Instance.m_BossHPBar.activeSelf);
+
+        CUtil.SendDamage(boss.m_Collider, 101, CFighter.PLAYER_TYPE.PLAYER_1P);
+        Assert.False(game.IsBoss);
+        Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_StageClear.activeSelf, 600));
+    }
+
+    private static int EnemyBullets()
+    {
+        return GameObject.FindGameObjectsWithTag("enemyBullet").Length;
+    }
+
+    [Fact]
+    public void Stage3BossAttacksAfterItsEntranceAndAgainEvery36Seconds()
+    {
+        CGameSystem game = Scene();
+        enemy_st3_Boss prefab = Prefab<enemy_st3_Boss>(100);
+        prefab.animat = prefab.gameObject.AddComponent<tk2dSpriteAnimation>();
+        prefab.obj = new GameObject[3];
+        for (int i = 0; i < prefab.obj.Length; i++)
+        {
+            prefab.obj[i] = new GameObject("Part" + i);
+            prefab.obj[i].transform.parent = prefab.transform;
+            prefab.obj[i].AddComponent<BoxCollider2D>();
+            CEnemyShooter shooter = prefab.obj[0].AddComponent<CEnemyShooter>();
+            shooter.m_EnemyBullet = new CEnemyBullet[] { new CEnemyBullet { m_fSpeed = 100f } };
+            shooter.m_BulletSequence = new CBulletSequence[] { new CBulletSequence() };
+        }
+        // The stage keeps its boss in view (its move table is stage content): here the ground stands still.
+        game.m_Ground.m_CurrentGroundData[0].m_Layer.m_fSpeed = 0f;
+        Place(game, prefab, new Vector3(0f, 5f, 0f), null);
+
+        Assert.True(TestEngine.RunUntil(() => EnemyBullets() == 1, 400));
+        float fFirst = Time.time;
+        Assert.True(TestEngine.RunUntil(() => EnemyBullets() == 0, 200));
+        Assert.True(TestEngine.RunUntil(() => EnemyBullets() == 1, 2400));
+        Assert.Equal(36f, Time.time - fFirst, 1);
     }
 
     [Fact]

@@ -1,9 +1,12 @@
+using System;
+using UniPlug;
 using UnityEngine;
 
 /// <summary>
 /// The host's part for the game scene: its objects as the scene asset lays them out (the start object
-/// CGameSystem with the camera, the ground, the HUD and the prefabs it instantiates). Sprites, clips and
-/// sounds are blank placeholders; the character prefab is one for every character index.
+/// CGameSystem with the camera, the ground, the HUD, the enemy bullets and the prefabs it instantiates). Sprites,
+/// clips and sounds are blank placeholders; the character prefabs differ only in their ids. The pets the fighter
+/// carries come from the content packages that the login downloads (none before a login).
 /// </summary>
 static class GameScene
 {
@@ -13,7 +16,7 @@ static class GameScene
         prefabs.SetActive(false);
 
         GameObject camera = new GameObject("Main Camera");
-        camera.AddComponent<Camera>();
+        camera.AddComponent<Camera>().orthographicSize = 6.4f;
         camera.AddComponent<tk2dCamera>();
         camera.AddComponent<CSetupCamera>();
         camera.AddComponent<CCameraMove>();
@@ -37,8 +40,13 @@ static class GameScene
         CCloud cloud = Child<CCloud>(system, "Cloud");
         cloud.m_Cloud = new Transform[] { Child(cloud.gameObject, "Cloud0").transform, Child(cloud.gameObject, "Cloud1").transform };
         game.m_FighterPrefab = Fighter(prefabs);
-        CPlayerCharacter character = Character(prefabs);
-        game.m_CharacterPrefab = new CPlayerCharacter[] { character, character, character, character, character, character, character, character, character, character };
+        game.m_CharacterPrefab = new CPlayerCharacter[10];
+        for (int i = 0; i < game.m_CharacterPrefab.Length; i++)
+        {
+            game.m_CharacterPrefab[i] = Character(prefabs);
+            game.m_CharacterPrefab[i].m_nID = i;
+        }
+        Child<CBulletManager>(system, "BulletManager").m_BulletPrefab = BulletPrefab();
         Hud(system);
         system.SetActive(true);
         return game;
@@ -86,7 +94,32 @@ static class GameScene
         CFighter result = fighter.AddComponent<CFighter>();
         result.m_AudioClipSkill = new AudioClip[] { Clip("skill_ready"), Clip("skill") };
         result.m_AudioClipDamaged = new AudioClip[] { Clip("hit") };
+        // Hirow's ids are 2, 4 and 6 (its laser's damage rates); the scene's order of the others is not in the tree, so
+        // they follow the mini-pets' (Hicon 2, 4, 6 and Kio 3, 5, 7).
+        result.m_PetPrefab = Load<CPet>("PetAttack", "Roki", "Burusi", "Hirow", "Kiniro", "Hirow", "Kiniro", "Hirow", "Kiniro");
+        foreach (CPet pet in result.m_PetPrefab)
+        {
+            pet.m_AudioClipLaser = new AudioClip[] { Clip("laser") };
+        }
+        result.m_MiniPetPrefab = Load<CMiniPet>("MiniPetAttack", "Robin", "Buri", "Hicon", "Kio", "Hicon", "Kio", "Hicon", "Kio");
+        CMiniPet[] specialLaser = Load<CMiniPet>("SpecialAttack", "SpecialLaserSkill");
+        result.m_SpecialLaserSkillPrefab = specialLaser.Length > 0 ? specialLaser[0] : null;
+        result.m_MiniPetSlot = new Transform[4];
+        for (int i = 0; i < result.m_MiniPetSlot.Length; i++)
+        {
+            result.m_MiniPetSlot[i] = Child(fighter, "MiniPetSlot" + i).transform;
+            result.m_MiniPetSlot[i].localPosition = new Vector3(i - 1.5f, -0.5f, 0f);
+        }
         return result;
+    }
+
+    /// <summary>
+    /// The prefabs of a content package as the login leaves it in the cache; none before a login.
+    /// </summary>
+    private static T[] Load<T>(string package, params string[] names) where T : Component
+    {
+        AssetBundle bundle = CCache.bundle(package);
+        return bundle == null ? new T[0] : Array.ConvertAll(names, name => (T)bundle.Load(name, typeof(T)));
     }
 
     private static CPlayerCharacter Character(GameObject prefabs)
@@ -97,6 +130,8 @@ static class GameScene
         area.size = new Vector2(7f, 10f);
         CCharacterBomb characterBomb = bomb.AddComponent<CCharacterBomb>();
         characterBomb.m_nDamage = 100;
+        characterBomb.m_bCheckUpdate = true;
+        characterBomb.m_fDestroyTime = 2f;
         characterBomb.m_Ani = bomb.AddComponent<tk2dSprite>();
         Child(bomb, "Particle").AddComponent<Renderer>().gameObject.AddComponent<CParticleOrder>();
 
@@ -159,8 +194,10 @@ static class GameScene
         ui.m_SkillActivate.AddComponent<CSkillEffect>().m_bWaitTime = 1f;
         ui.m_LaserButton = Child(ui.gameObject, "LaserButton");
         ui.m_LaserButton.AddComponent<BoxCollider>();
+        ui.m_LaserButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(ui, "OnClickLaser"));
         GameObject bombButton = Child(ui.gameObject, "BombButton");
         bombButton.AddComponent<BoxCollider>();
+        bombButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(ui, "OnClickBomb"));
         ui.m_Button = new GameObject[] { ui.m_LaserButton, bombButton };
 
         ui.m_PlayerUIData = new CGameUI.CPlayerUIData[] { PlayerUI(ui, "1P"), PlayerUI(ui, "2P") };

@@ -152,6 +152,29 @@ public class GameTests
     }
 
     [Fact]
+    public void EveryCharacterOfTheTableFliesAndRunsItsSkill()
+    {
+        CGameSystem game = PetTests.Scene();
+        EngineHost.levelLoader = level => game = GameScene.Create();
+        for (int i = 0; i < 10; i++)
+        {
+            BP2NetUser.Instance.currentCharacter = i;
+            EngineHost.RunFrame();
+            CFighter fighter = game.m_Fighter1P;
+            Assert.Equal(100f, fighter.m_Character.m_fSkillWaitTime);
+            for (int frame = 0; frame < 120 && !fighter.m_Character.IsAvailableSkill(); frame++)
+            {
+                EngineHost.RunFrame(1f);
+            }
+            Assert.True(fighter.Skill());
+            Assert.True(TestEngine.RunUntil(() => !fighter.m_Character.m_bSkillRun, 300), "character " + i);
+            Application.LoadLevel("game");
+            EngineHost.RunFrame();
+        }
+        BP2NetUser.Instance.currentCharacter = 0;
+    }
+
+    [Fact]
     public void RoundBannerShowsTheNextRoundThenHidesItself()
     {
         TestEngine.Start();
@@ -169,6 +192,69 @@ public class GameTests
         Assert.Equal(1, game.m_Ground.m_nStage);
     }
 
+    /// <summary>
+    /// A tap: a frame with the finger on the screen at position, then one with it lifted.
+    /// </summary>
+    private static void Tap(Vector2 position)
+    {
+        EngineHost.Touch(position, true);
+        EngineHost.RunFrame();
+        EngineHost.Touch(position, false);
+        EngineHost.RunFrame();
+    }
+
+    private static void Drag(Vector2 from, Vector2 to)
+    {
+        EngineHost.Touch(from, true);
+        EngineHost.RunFrame();
+        EngineHost.Touch(to, true);
+        EngineHost.RunFrame();
+        EngineHost.Touch(to, false);
+        EngineHost.RunFrame();
+    }
+
+    [Fact]
+    public void DragMovesTheFighterWithinTheScreenADoubleTapRunsAFullSkillAndTheButtonsSwitchTheAttackAndBomb()
+    {
+        TestEngine.Start();
+        CGameSystem game = GameScene.Create();
+        EngineHost.RunFrame();
+        CFighter fighter = game.m_Fighter1P;
+        Vector3 start = fighter.m_Transform.position;
+
+        // The camera shows 12.8 units over the screen's 1280 pixels.
+        Drag(new Vector2(360f, 300f), new Vector2(460f, 250f));
+        Assert.Equal(start.x + 1f, fighter.m_Transform.position.x, 3);
+        Assert.Equal(start.y - 0.5f, fighter.m_Transform.position.y, 3);
+        Drag(new Vector2(360f, 300f), new Vector2(5000f, -5000f));
+        Assert.Equal(-6.4f, fighter.m_Transform.position.y, 3);
+        Assert.InRange(fighter.m_Transform.position.x, start.x + 3.6f, game.m_MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x);
+
+        Tap(Vector2.zero);
+        Tap(Vector2.zero);
+        Assert.False(fighter.m_Character.m_bSkillRun);
+        Assert.True(TestEngine.RunUntil(() => fighter.m_Character.IsAvailableSkill(), 120));
+        Tap(Vector2.zero);
+        Tap(Vector2.zero);
+        Assert.True(fighter.m_Character.m_bSkillRun);
+
+        UIButton laser = CGameUI.Instance.m_LaserButton.GetComponent<UIButton>();
+        laser.OnClick();
+        Assert.Equal(CFighter.ST_ATTACK.LASER, fighter.m_AttackStatus);
+        laser.OnClick();
+        Assert.Equal(CFighter.ST_ATTACK.SHOT, fighter.m_AttackStatus);
+        CGameUI.Instance.EnableButton(false);
+        laser.OnClick();
+        Assert.Equal(CFighter.ST_ATTACK.SHOT, fighter.m_AttackStatus);
+
+        CGameUI.Instance.EnableButton(true);
+        fighter.m_nBombCount = 1;
+        CGameUI.Instance.m_Button[1].GetComponent<UIButton>().OnClick();
+        Assert.Equal(0, fighter.m_nBombCount);
+        Assert.True(TestEngine.RunUntil(() => GameObject.Find("Bomb(Clone)") != null, 10));
+        Assert.True(TestEngine.RunUntil(() => GameObject.Find("Bomb(Clone)") == null, 200));
+    }
+
     [Fact]
     public void TutorialStopsThePlayForEachStepAndEndsWithItsRound()
     {
@@ -177,20 +263,34 @@ public class GameTests
         string loaded = null;
         EngineHost.levelLoader = level => loaded = level;
         CGameSystem game = GameScene.Create();
+        // The first step points at the laser button and waits for it.
+        CTutorialSequence first = game.m_TutorialSystem.m_TutorialSequence[0];
+        first.m_bArrow = true;
+        first.m_nArrowIndex = 2;
+        first.m_bWaitAction = true;
         CInGameTutorialTextControl text = CGameUI.Instance.m_TutorialText;
+        UIButton laser = CGameUI.Instance.m_LaserButton.GetComponent<UIButton>();
         EngineHost.RunFrame();
         EngineHost.RunFrame();
         Assert.True(text.gameObject.activeSelf);
-        Assert.Same(game.m_TutorialSystem.m_TutorialSequence[0], text.m_Sequence);
+        Assert.Same(first, text.m_Sequence);
         Assert.Equal(0f, Time.timeScale);
         Assert.False(CGameUI.Instance.m_LaserButton.collider.enabled);
-        text.ActionComplete();
+        laser.OnClick();
+        Assert.Equal(CFighter.ST_ATTACK.SHOT, game.m_Fighter1P.m_AttackStatus);
+        // The box and its arrow come in real time.
+        Assert.True(TestEngine.RunUntil(() => CGameUI.Instance.m_LaserButton.collider.enabled, 3000, 1));
+        laser.OnClick();
+        Assert.Equal(CFighter.ST_ATTACK.LASER, game.m_Fighter1P.m_AttackStatus);
+        Assert.False(text.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
-        Assert.True(CGameUI.Instance.m_LaserButton.collider.enabled);
+        Assert.True(CGameUI.Instance.m_Button[1].collider.enabled);
 
         Assert.True(TestEngine.RunUntil(() => text.gameObject.activeSelf, 120));
         Assert.Same(game.m_TutorialSystem.m_TutorialSequence[3], text.m_Sequence);
-        Assert.True(game.m_Fighter1P.Skill());
+        Tap(Vector2.zero);
+        Tap(Vector2.zero);
+        Assert.True(game.m_Fighter1P.m_Character.m_bSkillRun);
         Assert.False(text.gameObject.activeSelf);
         Assert.True(CGameUI.Instance.m_SkillActivate.activeSelf);
 
@@ -237,7 +337,6 @@ public class GameTests
         StartServer();
         CGameSystem game = null;
         string lastLevel = null;
-        string loading = UniPlug.CCache.cachedPath() + "/Loading.assetBundle";
         EngineHost.levelLoader = level =>
         {
             lastLevel = level;
@@ -248,52 +347,43 @@ public class GameTests
             }
             MainScene();
         };
-        try
+        Intro().OnTouchScreen();
+        Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+        int goldBefore = BP2NetUser.Instance.gold;
+
+        BP2Net.Instance.StartPlay(-1, retCode =>
         {
-            Intro().OnTouchScreen();
-            Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
-            int goldBefore = BP2NetUser.Instance.gold;
+            CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
+            Application.LoadLevel("loading");
+        });
+        Assert.True(TestEngine.RunUntil(() => game != null, 3000, 1));
+        EngineHost.RunFrame();
+        Assert.True(game.IsSetServerData);
+        Assert.Equal(3f, game.m_Fighter1P.m_Character.m_fSkillTime, 3);
 
-            BP2Net.Instance.StartPlay(-1, retCode =>
-            {
-                CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
-                Application.LoadLevel("loading");
-            });
-            Assert.True(TestEngine.RunUntil(() => game != null, 3000, 1));
-            EngineHost.RunFrame();
-            Assert.True(game.IsSetServerData);
-            Assert.Equal(3f, game.m_Fighter1P.m_Character.m_fSkillTime, 3);
+        CEnemyBase enemy = Enemy(Vector3.zero, 50);
+        enemy.m_nScore = 300;
+        enemy.m_nAmberSkySmall = 2;
+        game.m_Fighter1P.m_nBombCount = 1;
+        game.m_Fighter1P.Bomb();
+        Assert.True(TestEngine.RunUntil(() => enemy == null, 10));
+        Assert.Equal(300, CGameUI.Instance.m_PlayerUIData[0].m_Score.GetScore());
 
-            CEnemyBase enemy = Enemy(Vector3.zero, 50);
-            enemy.m_nScore = 300;
-            enemy.m_nAmberSkySmall = 2;
-            game.m_Fighter1P.m_nBombCount = 1;
-            game.m_Fighter1P.Bomb();
-            Assert.True(TestEngine.RunUntil(() => enemy == null, 10));
-            Assert.Equal(300, CGameUI.Instance.m_PlayerUIData[0].m_Score.GetScore());
+        game.m_Ground.WaitNext(0f);
+        Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_nRound == 1 && !game.m_Ground.m_StageClear.activeSelf, 600));
+        Assert.Equal("2", CGameUI.Instance.m_Round.m_Num.text);
 
-            // The stage clear screen draws from the content package "Loading", an engine asset: a blank one.
-            System.IO.File.WriteAllText(loading, string.Empty);
-            game.m_Ground.WaitNext(0f);
-            Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_nRound == 1 && !game.m_Ground.m_StageClear.activeSelf, 600));
-            Assert.Equal("2", CGameUI.Instance.m_Round.m_Num.text);
+        GameScene.EnemyBullet(game.m_Fighter1P.m_Transform.position);
+        Assert.True(TestEngine.RunUntil(() => !game.m_Fighter1P.m_bAlive, 10));
+        Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
 
-            GameScene.EnemyBullet(game.m_Fighter1P.m_Transform.position);
-            Assert.True(TestEngine.RunUntil(() => !game.m_Fighter1P.m_bAlive, 10));
-            Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
-
-            CCarrier.Result result = CCarrier.Instance.playResult;
-            Assert.Equal(CCarrier.STATE.UI_RESULT_SINGLE_PLAY, CCarrier.Instance.State());
-            Assert.Equal(300u, result.score);
-            Assert.Equal(2u, result.round);
-            Assert.Equal(2u, result.obtainGold);
-            Assert.Equal(goldBefore + 2, CCarrier.Instance.retGold);
-            Assert.True(CCarrier.Instance.isBestScore);
-            Assert.Equal(300, Me.BestScore);
-        }
-        finally
-        {
-            System.IO.File.Delete(loading);
-        }
+        CCarrier.Result result = CCarrier.Instance.playResult;
+        Assert.Equal(CCarrier.STATE.UI_RESULT_SINGLE_PLAY, CCarrier.Instance.State());
+        Assert.Equal(300u, result.score);
+        Assert.Equal(2u, result.round);
+        Assert.Equal(2u, result.obtainGold);
+        Assert.Equal(goldBefore + 2, CCarrier.Instance.retGold);
+        Assert.True(CCarrier.Instance.isBestScore);
+        Assert.Equal(300, Me.BestScore);
     }
 }

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using UniPlug;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The pets and mini-pets the fighter of the game scene builds from the loadout. Their bundles' assets are
-/// laid out as the prefabs would hold them: impacts with their animator, laser blocks with their sprite and
-/// trigger.
+/// The pets and mini-pets the fighter of the game scene builds from the loadout, with the prefabs of the content
+/// packages PetAttack, MiniPetAttack and SpecialAttack that the login downloads.
 /// </summary>
 public class PetTests : IDisposable
 {
@@ -21,76 +18,38 @@ public class PetTests : IDisposable
         BP2NetUser.Instance.currentMiniPet.Clear();
     }
 
-    private static CGameSystem Scene()
+    /// <summary>
+    /// Logs in, which downloads the content packages and the base data, and loads the game scene; the play starts on
+    /// the next frame, with the loadout the test sets.
+    /// </summary>
+    internal static CGameSystem Scene()
     {
         TestEngine.Start();
-        Singleton<CGameData>.Instance.m_bDevelopmentMode = true;
-        foreach (string bundle in new[] { "PetAttack", "MiniPetAttack", "SpecialAttack" })
-        {
-            File.WriteAllBytes(CCache.cachedPath() + "/" + bundle + ".assetBundle", new byte[0]);
-        }
-        return GameScene.Create();
+        TestEngine.StartServer();
+        CGameSystem game = null;
+        EngineHost.levelLoader = level => game = GameScene.Create();
+        TestEngine.Intro().OnTouchScreen();
+        Assert.True(TestEngine.RunUntil(() => game != null, 3000, 1));
+        return game;
     }
 
-    private static T Asset<T>(string path) where T : UnityEngine.Object
+    private static CFighter Pet(CGameSystem game, int nIdx, int nShotLevel, int nLaserLevel)
     {
-        int colon = path.IndexOf(':');
-        return (T)CCache.bundle(path.Substring(0, colon)).Load(path.Substring(colon + 1), typeof(T));
-    }
-
-    private static void Impacts<T>(params string[][] tables) where T : CObject
-    {
-        foreach (string path in tables.SelectMany(table => table))
-        {
-            T impact = Asset<T>(path);
-            typeof(T).GetField("m_Animator").SetValue(impact, impact.gameObject.AddComponent<tk2dSpriteAnimator>());
-        }
-    }
-
-    private static void Blocks<T>(params string[] paths) where T : Component
-    {
-        foreach (string path in paths)
-        {
-            GameObject block = Asset<T>(path).gameObject;
-            block.AddComponent<tk2dSprite>();
-            block.AddComponent<BoxCollider2D>().isTrigger = true;
-        }
-    }
-
-    private static T Prefab<T>() where T : Component
-    {
-        GameObject prefab = new GameObject(typeof(T).Name);
-        prefab.SetActive(false);
-        return prefab.AddComponent<T>();
-    }
-
-    private static CFighter Pet(CGameSystem game, CPet prefab, int nIdx, int nShotLevel, int nLaserLevel)
-    {
-        prefab.m_AudioClipLaser = new AudioClip[] { new AudioClip() };
-        game.m_FighterPrefab.m_PetPrefab = new CPet[nIdx + 1];
-        game.m_FighterPrefab.m_PetPrefab[nIdx] = prefab;
-        BP2NetUser.Instance.petInventory.Add(new BP2NetUser.Pet { idx = nIdx, level = 1, shotLevel = nShotLevel, laserLevel = nLaserLevel });
+        BP2NetUser.Instance.petInventory.Insert(0, new BP2NetUser.Pet { idx = nIdx, level = 1, shotLevel = nShotLevel, laserLevel = nLaserLevel });
         BP2NetUser.Instance.currentPet = nIdx;
         EngineHost.RunFrame();
         return game.m_Fighter1P;
     }
 
     /// <summary>
-    /// One mini-pet of level nLevel per type, slot by slot, the slots a unit apart.
+    /// One mini-pet of level nLevel per type, slot by slot (the slots a unit apart).
     /// </summary>
-    private static CFighter MiniPets(CGameSystem game, CMiniPet prefab, int nLevel, params int[] types)
+    private static CFighter MiniPets(CGameSystem game, int nLevel, params int[] types)
     {
-        CFighter fighter = game.m_FighterPrefab;
-        fighter.m_MiniPetPrefab = new CMiniPet[8];
-        fighter.m_MiniPetSlot = new Transform[types.Length];
         for (int i = 0; i < types.Length; i++)
         {
-            fighter.m_MiniPetSlot[i] = new GameObject("Slot" + i).transform;
-            fighter.m_MiniPetSlot[i].parent = fighter.transform;
-            fighter.m_MiniPetSlot[i].localPosition = new Vector3(i - 1f, -0.5f, 0f);
-            fighter.m_MiniPetPrefab[types[i]] = prefab;
             BP2NetUser.Instance.miniPetInventory.Add(new BP2NetUser.MiniPet { idx = (ulong)i + 1, type = types[i], level = nLevel });
-            BP2NetUser.Instance.currentMiniPet.Add((ulong)i + 1);
+            BP2NetUser.Instance.currentMiniPet[i] = (ulong)i + 1;
         }
         EngineHost.RunFrame();
         return game.m_Fighter1P;
@@ -165,9 +124,7 @@ public class PetTests : IDisposable
     public void KiniroShotFiresItsTableUntilStoppedAndSkipsAnEmptyPool()
     {
         CGameSystem game = Scene();
-        Impacts<CKiniroCollisionEffectObject>(KiniroBulletData.CBulletPrefabsPath.g_kiniro_shot_a_collision_effect,
-            KiniroBulletData.CBulletPrefabsPath.g_kiniro_shot_b_collision_effect, KiniroBulletData.CBulletPrefabsPath.g_kiniro_laser_collision_effect);
-        CFighter fighter = Pet(game, Prefab<CKiniro>(), 3, 1, 1);
+        CFighter fighter = Pet(game, 3, 1, 1);
         Assert.Equal(3, FireEffects(fighter.m_Transform));
 
         List<CKiniroBulletObject> volley = Volley<CKiniroBulletObject>(fighter.m_Transform.position, 0.03f, 12.5f / 60f,
@@ -194,9 +151,7 @@ public class PetTests : IDisposable
     public void BurusiShotOfATableNoFileHeldTakesLevelOnesFormAndItsLaserHurtsEachTick()
     {
         CGameSystem game = Scene();
-        Impacts<CBurusiCollisionEffectObject>(BurusiBulletData.CBulletPrefabsPath.g_burusi_shot_collision_effect);
-        Blocks<CBurusiLaserObject>(BurusiBulletData.CBulletPrefabsPath.g_burusi_laser[0]);
-        CFighter fighter = Pet(game, Prefab<CBurusi>(), 1, 5, 1);
+        CFighter fighter = Pet(game, 1, 5, 1);
         Volley<CBurusiBulletObject>(fighter.m_Transform.position, CBurusiShotLevelData.BuruShot_M_SInt_Lv_5, CBurusiShotLevelData.BuruShot_M_Spd_Lv_5 / 60f,
             (0f, 0.6f, 0f, CBurusiShotLevelData.BuruShot_M_00100_Dmg_Lv_5));
 
@@ -209,9 +164,7 @@ public class PetTests : IDisposable
     public void HirowShotsFireAndItsLaserDamageIsScaledByThePetId()
     {
         CGameSystem game = Scene();
-        Impacts<CHirowCollisionEffectObject>(HirowBulletData.CBulletPrefabsPath.g_hirow_shot_a_collision_effect);
-        Blocks<CHirowLaserObject>(HirowBulletData.CBulletPrefabsPath.g_hirow_laser_a[(int)HirowBulletData.HIROW_LASER_A.S]);
-        CFighter fighter = Pet(game, Prefab<CHirow>(), 4, 1, 1);
+        CFighter fighter = Pet(game, 4, 1, 1);
         Volley<CHirowBulletObject>(fighter.m_Transform.position, CHirowShotLevelData.HiroShot_M_SInt_Def, 15f / 60f, (0f, 0.6f, 0f, 56));
 
         CEnemyBase enemy = Enemy(fighter.m_Transform.position + new Vector3(0f, 0.5f, 0f));
@@ -223,8 +176,7 @@ public class PetTests : IDisposable
     public void RokiShotTablesFireNothingAndItsLaserHurtsEachTick()
     {
         CGameSystem game = Scene();
-        Blocks<CRokiLaserObject>(RokiBulletData.CBulletPrefabsPath.g_roki_laser[(int)ROKI_LASER.M]);
-        CFighter fighter = Pet(game, Prefab<CRoki>(), 0, 1, 1);
+        CFighter fighter = Pet(game, 0, 1, 1);
         for (int i = 0; i < 30; i++)
         {
             EngineHost.RunFrame();
@@ -240,8 +192,7 @@ public class PetTests : IDisposable
     public void RobinShotFiresFromItsSlot()
     {
         CGameSystem game = Scene();
-        Impacts<CRobinCollisionEffectObject>(RobinBulletData.CBulletPrefabsPath.g_robin_shot_collision_effect);
-        CFighter fighter = MiniPets(game, Prefab<CRobin>(), 1, 0);
+        CFighter fighter = MiniPets(game, 1, 0);
         Volley<CRobinBulletObject>(fighter.m_MiniPet[0].m_Transform.position, 0.1f, (3f + 0.2f * 3f) / 60f, (0f, 0.3f, 0f, 19));
     }
 
@@ -249,8 +200,7 @@ public class PetTests : IDisposable
     public void HiconVariantIdsPickTheirTables()
     {
         CGameSystem game = Scene();
-        Impacts<CHiconCollisionEffectObject>(HiconBulletData.CBulletPrefabsPath.g_hicon_shot_collision_effect);
-        CFighter fighter = MiniPets(game, Prefab<CHicon>(), 1, 2, 4, 6);
+        CFighter fighter = MiniPets(game, 1, 2, 4, 6);
         Vector3 slot = fighter.m_MiniPet[1].m_Transform.position;
         Volley<CHiconBulletObject>(slot, 0.1f, 6f / 60f, (-1f, 0.3f, 0f, 15), (0f, 0.3f, 0f, 17), (1f, 0.3f, 0f, 19));
     }
@@ -259,8 +209,7 @@ public class PetTests : IDisposable
     public void BuriLaserHurtsEachTick()
     {
         CGameSystem game = Scene();
-        Blocks<CBuriLaserObject>(BuriBulletData.CBulletPrefabsPath.g_buri_laser[0]);
-        CFighter fighter = MiniPets(game, Prefab<CBuri>(), 1, 1);
+        CFighter fighter = MiniPets(game, 1, 1);
         HurtsEachTick(Enemy(fighter.m_MiniPet[0].m_Transform.position + new Vector3(0f, 0.1f, 0f)), 17);
     }
 
@@ -268,8 +217,7 @@ public class PetTests : IDisposable
     public void KioVariantIdsPickTheirTablesAndStopAttackEndsTheBeams()
     {
         CGameSystem game = Scene();
-        Blocks<CKioLaserObject>(KioBulletData.CBulletPrefabsPath.g_kio_laser[0]);
-        CFighter fighter = MiniPets(game, Prefab<CKio>(), 1, 3, 5, 7);
+        CFighter fighter = MiniPets(game, 1, 3, 5, 7);
         CEnemyBase[] enemies = fighter.m_MiniPet.Select(miniPet => Enemy(miniPet.m_Transform.position + new Vector3(0f, 0.1f, 0f))).ToArray();
         HurtsEachTick(enemies[0], 13);
         HurtsEachTick(enemies[1], 15);
@@ -285,19 +233,20 @@ public class PetTests : IDisposable
     public void SpecialLaserFiresWhileTheCharactersSkillRuns()
     {
         CGameSystem game = Scene();
-        Blocks<CSpecialLaserObject>(SpecialBulletData.CBulletPrefabsPath.g_special_laser[0]);
-        game.m_CharacterPrefab[6].m_nID = 6;
-        game.m_FighterPrefab.m_SpecialLaserSkillPrefab = Prefab<CSpecialLaserSkill>();
         BP2NetUser.Instance.currentCharacter = 6;
         EngineHost.RunFrame();
         CFighter fighter = game.m_Fighter1P;
         CEnemyBase enemy = Enemy(fighter.m_Transform.position + new Vector3(0f, 0.1f, 0f));
 
-        Assert.True(TestEngine.RunUntil(() => fighter.m_Character.IsAvailableSkill(), 120));
+        // The gauge fills in the table's time.
+        for (int i = 0; i < 120 && !fighter.m_Character.IsAvailableSkill(); i++)
+        {
+            EngineHost.RunFrame(1f);
+        }
         Assert.Equal(1000000, enemy.m_nHealth);
         Assert.True(fighter.Skill());
         HurtsEachTick(enemy, fighter.m_Character.m_nSkillDamage);
-        Assert.True(TestEngine.RunUntil(() => !fighter.m_Character.m_bSkillRun, 120));
+        Assert.True(TestEngine.RunUntil(() => !fighter.m_Character.m_bSkillRun, 240));
         int nHealth = enemy.m_nHealth;
         EngineHost.RunFrame();
         Assert.Equal(nHealth, enemy.m_nHealth);

@@ -25,6 +25,22 @@ public class VersusTests
     }
 
     [Fact]
+    public void NextMatchStartsWithoutTheLastMatchsBossPhases()
+    {
+        TestEngine.Start();
+        // The last match's stage end left its boss's phase marks.
+        CGameData data = Singleton<CGameData>.Instance;
+        data.m_nBossHP1 = 500;
+        data.m_nBossHP2 = 200;
+        CCarrier.Instance.SetState(CCarrier.STATE.INGAME_MULTI_PLAY);
+        CCarrier.Instance.setLoadInfo(0, 10, 0, 0, 0, 0, 1000, null);
+        GameScene.Create();
+        Assert.Equal(1000u, data.m_nBossHP);
+        Assert.Equal(0u, data.m_nBossHP1);
+        Assert.Equal(0u, data.m_nBossHP2);
+    }
+
+    [Fact]
     public void MatchSharesTheBossAndEndsWithAWinnerAndALoser()
     {
         TestEngine.Start();

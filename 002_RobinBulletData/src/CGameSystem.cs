@@ -77,6 +77,7 @@ public class CGameSystem : MonoBehaviour
 		data.m_1P = new CGameData.CPlayerData();
 		data.m_2P = new CGameData.CPlayerData();
 		data.m_nBossHP = CCarrier.Instance.firstRoundMBossHP;
+		data.m_nBossHP1 = data.m_nBossHP2 = 0;
 	}
 
 	/// <summary>

@@ -3,7 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The HUD of the game scene: each player's score and skill gauge, the control box, the round banner, the
-/// boss warning and health bar, the buttons, the game over sign and the resume countdown.
+/// boss warning and health bar, the buttons, the game over sign and the resume countdown. It takes the
+/// player's touch for the fighter: a drag moves it, a double tap runs its skill, the buttons switch its
+/// attack (the laser button) and drop a bomb.
 /// </summary>
 public class CGameUI : MonoBehaviour
 {
@@ -51,6 +53,8 @@ public class CGameUI : MonoBehaviour
 	private CEnemyBase				m_Boss;
 	private float					m_fBossMaxHP;
 	private float					m_fBossHPWidth;
+	private Vector3					m_vecTouch;
+	private float					m_fTapTime = -1f;
 
 	void Awake()
 	{
@@ -151,5 +155,60 @@ public class CGameUI : MonoBehaviour
 		{
 			m_BossHP.dimensions = new Vector2(m_fBossHPWidth * Mathf.Clamp(m_Boss.m_nHealth / m_fBossMaxHP, 0f, 1f), m_BossHP.dimensions.y);
 		}
+		Touch(CGameSystem.Instance.m_Fighter1P);
+	}
+
+	/// <summary>
+	/// The fighter follows the finger's drag, staying within the screen; a second tap within 0.3 s runs its skill
+	/// (timed in real time: the tutorial stops the play to ask for it).
+	/// </summary>
+	private void Touch(CFighter fighter)
+	{
+		if(Input.GetMouseButtonDown(0))
+		{
+			if(Time.realtimeSinceStartup - m_fTapTime < 0.3f)
+			{
+				fighter.Skill();
+			}
+			m_fTapTime = Time.realtimeSinceStartup;
+		}
+		else if(Input.GetMouseButton(0) && fighter.m_bAlive)
+		{
+			Camera camera = CGameSystem.Instance.m_MainCamera;
+			Vector3 vecPos = fighter.m_Transform.position + camera.ScreenToWorldPoint(Input.mousePosition) - camera.ScreenToWorldPoint(m_vecTouch);
+			Vector3 vecMin = camera.ScreenToWorldPoint(Vector3.zero);
+			Vector3 vecMax = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
+			fighter.m_Transform.position = new Vector3(Mathf.Clamp(vecPos.x, vecMin.x, vecMax.x), Mathf.Clamp(vecPos.y, vecMin.y, vecMax.y), fighter.m_Transform.position.z);
+		}
+		m_vecTouch = Input.mousePosition;
+	}
+
+	/// <summary>
+	/// The laser button switches the fighter between its shot and its laser; a tutorial step waiting for it closes.
+	/// </summary>
+	public void OnClickLaser()
+	{
+		CFighter fighter = CGameSystem.Instance.m_Fighter1P;
+		if(!fighter.m_bAlive)
+		{
+			return;
+		}
+		if(fighter.m_AttackStatus == CFighter.ST_ATTACK.LASER)
+		{
+			fighter.AttackShot();
+		}
+		else
+		{
+			fighter.AttackLaser();
+		}
+		if(CGameSystem.Instance.m_IsTutorialMode)
+		{
+			CGameSystem.Instance.m_TutorialSystem.ActionDone();
+		}
+	}
+
+	public void OnClickBomb()
+	{
+		CGameSystem.Instance.m_Fighter1P.Bomb();
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The tutorial's steps: once the play sets a step's event, its talk box opens (one at a time, the lowest
 /// step first) with the play stopped and the buttons off; the box starts the play again when it closes.
-/// A step that waits for the player's action closes when the fighter runs its skill.
+/// A step that waits for the player's action closes when the fighter runs its skill or the laser button is pressed.
 /// </summary>
 public class CTutorialSystem : MonoBehaviour
 {

@@ -28,10 +28,12 @@ public class UIButton : UIButtonColor
 		set { state = value ? State.Normal : State.Disabled; }
 	}
 
-	/// <summary>What a tap on the button does (NGUI sends OnClick): runs onClick with current set.</summary>
+	/// <summary>What a tap on the button does (NGUI sends OnClick): runs onClick with current set. A button whose
+	/// collider is off takes no tap, since NGUI finds the touched button by its collider.</summary>
 	public void OnClick()
 	{
-		if (current == null && isEnabled && enabled && gameObject.activeInHierarchy)
+		Collider touchArea = GetComponent<Collider>();
+		if (current == null && isEnabled && enabled && gameObject.activeInHierarchy && (touchArea == null || touchArea.enabled))
 		{
 			current = this;
 			try

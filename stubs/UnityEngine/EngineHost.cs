@@ -71,6 +71,13 @@ namespace UnityEngine
 			Input.Press(key);
 		}
 
+		/// <summary>From the next RunFrame the player's finger is at position (pixels from the screen's bottom left), on
+		/// the screen if touching, else lifted: a tap is a frame touching, then one lifted.</summary>
+		public static void Touch(Vector2 position, bool touching)
+		{
+			Input.Touch(position, touching);
+		}
+
 		/// <summary>Sends OnApplicationPause(paused) to every MonoBehaviour, as the OS would.</summary>
 		public static void SetApplicationPaused(bool paused)
 		{
@@ -78,7 +85,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>For tests: destroys every object (persistent ones too) at once, clears pending
-		/// loads/messages/keys, and sets Time back to 0 and timeScale to 1.</summary>
+		/// loads/messages/keys and the touch, and sets Time back to 0 and timeScale to 1.</summary>
 		public static void Reset()
 		{
 			for (int round = 0; round < 3 && s_sceneObjects.Count > 0; round++)

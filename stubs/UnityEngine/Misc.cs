@@ -66,6 +66,16 @@ namespace UnityEngine
 				return cameras.ToArray();
 			}
 		}
+
+		/// <summary>Half the height of the orthographic view, in world units.</summary>
+		public float orthographicSize { get; set; } = 5f;
+
+		/// <summary>The world point at a screen point (pixels from the bottom left; z is the distance from the camera) of this orthographic camera.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			float aspect = (float)Screen.width / Screen.height;
+			return transform.position + new Vector3((position.x / Screen.width * 2f - 1f) * orthographicSize * aspect, (position.y / Screen.height * 2f - 1f) * orthographicSize, position.z);
+		}
 	}
 
 	public class AudioSource : Behaviour

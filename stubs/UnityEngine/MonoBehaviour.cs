@@ -120,7 +120,8 @@ namespace UnityEngine
 			return methods;
 		}
 
-		/// <summary>With an argument, a one-parameter method taking it, else one without parameters; without, one without parameters.</summary>
+		/// <summary>With an argument, a one-parameter method taking it (a number also where it widens, as an int to a
+		/// float: the engine converts it), else one without parameters; without, one without parameters.</summary>
 		internal static MethodInfo Pick(Type type, string name, object argument, bool hasArgument)
 		{
 			MethodInfo withoutParameters = null;
@@ -131,7 +132,7 @@ namespace UnityEngine
 				{
 					withoutParameters = withoutParameters ?? found.method;
 				}
-				else if (withParameter == null && (argument == null ? !found.parameterType.IsValueType : found.parameterType.IsInstanceOfType(argument)))
+				else if (withParameter == null && (argument == null ? !found.parameterType.IsValueType : Type.DefaultBinder.SelectMethod(BindingFlags.Default, new MethodBase[] { found.method }, new Type[] { argument.GetType() }, null) != null))
 				{
 					withParameter = found.method;
 				}
