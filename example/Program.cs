@@ -7,7 +7,8 @@ using UnityEngine;
 
 /// <summary>
 /// Does Unity's part for the game's start: builds the intro scene's start objects, runs frames,
-/// touches the screen, follows the level load to the main scene and prints each step.
+/// touches the screen, follows the level loads to the main scene and the game scene, taps the
+/// screens' buttons and prints each step.
 /// </summary>
 public static class Example
 {
@@ -25,7 +26,7 @@ public static class Example
         server.Start(port, RobinGameServer.Program.Port("ROBIN_LIVE_PORT", GameServer.DEFAULT_LIVE_PORT));
         Console.WriteLine("game server stand-in on 127.0.0.1:" + port);
 
-        // The intro scene as it is saved: the scene manager, its screen and the touch screen.
+        // The intro scene as it is saved: the scene manager, its screen, the touch screen and the hidden menu's buttons.
         GameObject root = new GameObject("IntroSceneManager");
         root.SetActive(false);
         root.AddComponent<CIntroSceneManager>().m_cryptionKey = "example";
@@ -34,6 +35,16 @@ public static class Example
         CIntroScreen intro = screen.AddComponent<CIntroScreen>();
         intro.m_TouchScreen = new GameObject("TouchScreen");
         intro.m_TouchScreen.transform.parent = screen.transform;
+        CHiddenMenu hidden = screen.AddComponent<CHiddenMenu>();
+        hidden.Menu = new GameObject("Menu");
+        hidden.Menu.transform.parent = screen.transform;
+        hidden.Menu.SetActive(false);
+        for (int i = 1; i <= 5; i++)
+        {
+            GameObject button = new GameObject(i.ToString());
+            button.transform.parent = screen.transform;
+            EventDelegate.Add(button.AddComponent<UIButton>().onClick, hidden.OnHiddenButton);
+        }
         root.SetActive(true);
 
         CSceneManager main = null;
@@ -46,11 +57,7 @@ public static class Example
                 game = GameScene.Create();
                 return;
             }
-            GameObject mainRoot = new GameObject("SceneManager");
-            mainRoot.SetActive(false);
-            main = mainRoot.AddComponent<CSceneManager>();
-            main.m_cryptionKey = "example";
-            mainRoot.SetActive(true);
+            main = MainScene();
         };
 
         intro.OnTouchScreen();
@@ -73,13 +80,7 @@ public static class Example
         else
         {
             Console.WriteLine("live server login done");
-            Console.WriteLine("main scene asks for the screen: " + main.m_firstScreen);
-            if (CCache.bundle("UI") == null)
-            {
-                Console.WriteLine("that screen is a layout of the content package UI (" + CSceneManager.SCREEN_PACKAGE + main.m_firstScreen
-                    + "), an engine asset that is not here: not shown");
-            }
-            result = Play(() => game) ? 0 : 1;
+            result = Tutorial(() => main, () => game) && Play(() => main, () => game) ? 0 : 1;
         }
         server.Stop();
         Directory.Delete(temp, true);
@@ -87,21 +88,86 @@ public static class Example
     }
 
     /// <summary>
-    /// The start button's single play: the game scene from the loadout, until an enemy bullet (placed as a
-    /// stage would fire it) ends the play, its report and the main scene again.
+    /// The main scene's objects as the scene holds them: the connecting indicator, the music, the camera and the
+    /// scene manager, whose start shows the first screen.
     /// </summary>
-    private static bool Play(Func<CGameSystem> game)
+    private static CSceneManager MainScene()
     {
-        BP2Net.Instance.StartPlay(-1, retCode =>
+        GameObject indicator = new GameObject("ConnectingIndicator");
+        indicator.SetActive(false);
+        CConnectingIndicator connecting = indicator.AddComponent<CConnectingIndicator>();
+        connecting.Anchor_Centor = new GameObject("Anchor_Center");
+        connecting.Anchor_Centor.transform.parent = indicator.transform;
+        new GameObject("Background").AddComponent<UISprite>().transform.parent = connecting.Anchor_Centor.transform;
+        connecting.Indicator = new GameObject("Indicator");
+        indicator.SetActive(true);
+        new GameObject("BGM").AddComponent<AudioSource>();
+        GameObject camera = new GameObject("Camera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioSource>();
+        GameObject root = new GameObject("SceneManager");
+        root.SetActive(false);
+        CSceneManager scene = root.AddComponent<CSceneManager>();
+        scene.m_cryptionKey = "example";
+        root.SetActive(true);
+        return scene;
+    }
+
+    /// <summary>
+    /// A new player names himself on the first screen, then the tutorial screen starts the tutorial's play; its
+    /// round over, the game scene goes back to the main menu.
+    /// </summary>
+    private static bool Tutorial(Func<CSceneManager> main, Func<CGameSystem> game)
+    {
+        if (!Run(() => main().screen != null))
         {
-            Console.WriteLine("start play: " + retCode + ", larva " + BP2NetUser.Instance.larva);
-            CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
-            Application.LoadLevel("loading");
-        });
+            return false;
+        }
+        CNickname nickname = (CNickname)main().screen;
+        Console.WriteLine("main scene shows: " + nickname.GetType().Name);
+        Tap(nickname, "BGPanel/BtnClose");
+        Console.WriteLine("close with no name: refused (" + nickname.transform.Find("02_LblToolTip").GetComponent<UILabel>().text + ")");
+        nickname.m_inputNick.value = "robin";
+        Tap(nickname, "BGPanel/BtnClose");
         if (!Run(() => game() != null))
         {
             return false;
         }
+        Console.WriteLine("name taken: " + BP2NetUser.Instance.nickName + "; the tutorial screen starts the tutorial's play: " + CCarrier.Instance.State()
+            + ", tutorial mode " + game().m_IsTutorialMode);
+        CSceneManager first = main();
+        EngineHost.RunFrame();
+        game().m_Ground.Next(false);
+        if (!Run(() => main() != first && main().screen != null))
+        {
+            return false;
+        }
+        Console.WriteLine("the tutorial's round is over: " + CCarrier.Instance.State() + ", main scene shows: " + main().screen.GetType().Name);
+        return true;
+    }
+
+    /// <summary>
+    /// A single play from the main menu through the modes and the loadout: the game scene, until an enemy bullet
+    /// (placed as a stage would fire it) ends the play, its report and the main scene's result.
+    /// </summary>
+    private static bool Play(Func<CSceneManager> main, Func<CGameSystem> game)
+    {
+        CGameSystem tutorial = game();
+        CSceneManager menu = main();
+        Tap(main().screen, "BtnChallengeMode");
+        Tap(main().screen, "GameModeOverlayHelp(Clone)");
+        Tap(main().screen, "01_Single/Mode_Original");
+        if (!Run(() => main().screen is CMount_Item))
+        {
+            return false;
+        }
+        Console.WriteLine("modes: original; loadout: " + ((CMount_Item)main().screen).grid.transform.childCount + " boost items");
+        Tap(main().screen, "Btn_Start");
+        if (!Run(() => game() != tutorial))
+        {
+            return false;
+        }
+        Console.WriteLine("start play: " + CCarrier.Instance.State() + ", larva " + BP2NetUser.Instance.larva);
         EngineHost.RunFrame();
         CFighter fighter = game().m_Fighter1P;
         BP2NetUser.Character character = BP2NetUser.Instance.FindCharacterInInventory(BP2NetUser.Instance.currentCharacter);
@@ -117,7 +183,17 @@ public static class Example
         }
         Console.WriteLine(string.Format("play reported: score {0}, round {1}, gold {2} (+{3}), level {4}", CCarrier.Instance.playResult.score,
             CCarrier.Instance.playResult.round, CCarrier.Instance.retGold, CCarrier.Instance.playResult.obtainGold, BP2NetUser.Instance.level));
+        if (!Run(() => main() != menu && main().screen != null))
+        {
+            return false;
+        }
+        Console.WriteLine("main scene shows: " + main().screen.GetType().Name);
         return true;
+    }
+
+    private static void Tap(Component screen, string button)
+    {
+        screen.transform.Find(button).GetComponent<UIButton>().OnClick();
     }
 
     private static bool Run(Func<bool> done)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using RobinGameServer;
 using UniPlug;
 using UnityEngine;
@@ -8,15 +7,15 @@ using Xunit;
 using static TestEngine;
 
 /// <summary>
-/// The menus' screens, shown by name through the main scene's CSceneManager from the screen package. Each test
-/// puts in the package the screens it needs, with the children their code finds (the layouts are engine
-/// assets that are not here).
+/// The menus' screens, shown by name through the main scene's CSceneManager from the screen package that the
+/// login downloads (the project's prefab files under Packages/UI).
 /// </summary>
 public class ScreenTests : IDisposable
 {
     private static readonly List<string> s_calls = new List<string>();
     private GameServer m_server;
     private CSceneManager m_scene;
+    private CGameSystem m_game;
 
     public void Dispose()
     {
@@ -24,7 +23,10 @@ public class ScreenTests : IDisposable
         BP2NetUser.Instance.level = 1;
     }
 
-    /// <summary>A screen that writes down what the scene manager asks of it.</summary>
+    /// <summary>
+    /// A screen that writes down what the scene manager asks of it, for the tests of the scene manager itself: they
+    /// run without a login, so without the base data and the player that the real screens show.
+    /// </summary>
     private class RecordingScreen : CBaseScreen
     {
         public override void OnShow()
@@ -44,33 +46,11 @@ public class ScreenTests : IDisposable
     }
 
     /// <summary>
-    /// The screen package's asset for name: the screen's object with the children at the paths among parts, each
-    /// with the component types that follow it. A path that names a field of the screen (set in the scene)
-    /// is a child the field points at, carrying the field's component type.
+    /// The screen package's asset for name, a recording screen: without a login the package is not downloaded.
     /// </summary>
-    private static GameObject Screen(string name, Type screen, params object[] parts)
+    private static void Recorder(string name)
     {
-        List<object> layout = new List<object> { screen };
-        foreach (object part in parts)
-        {
-            layout.Add(part);
-            FieldInfo field = part is string ? screen.GetField((string)part) : null;
-            if (field != null && field.FieldType != typeof(GameObject))
-            {
-                layout.Add(field.FieldType);
-            }
-        }
-        GameObject root = TestEngine.PackageLayout("UI", "Screen/" + name, layout.ToArray());
-        foreach (object part in parts)
-        {
-            FieldInfo field = part is string ? screen.GetField((string)part) : null;
-            if (field != null)
-            {
-                GameObject child = root.transform.Find((string)part).gameObject;
-                field.SetValue(root.GetComponent(screen), field.FieldType == typeof(GameObject) ? (object)child : child.GetComponent(field.FieldType));
-            }
-        }
-        return root;
+        TestEngine.PackageLayout("UI", "Screen/" + name, typeof(RecordingScreen));
     }
 
     /// <summary>
@@ -107,18 +87,35 @@ public class ScreenTests : IDisposable
 
     /// <summary>
     /// Starts the game server stand-in and logs in from the intro's touch screen as the intro scene does, up to
-    /// the main scene's first screen. A player with a name is known to the server already.
+    /// the main scene's first screen and the end of what it asks the server; a play loads the game scene. A player
+    /// with a name is known to the server already: has played once and was here earlier today (the day's
+    /// attendance counted, the guest's sign-in prompt seen), so no popup opens on the way.
     /// </summary>
     private void Login(string nickName)
     {
         m_server = StartServer();
         if (nickName != string.Empty)
         {
-            Player(HSPCore.GetInstance().GetMemberNo(), nickName);
+            User player = Player(HSPCore.GetInstance().GetMemberNo(), nickName);
+            player.PlayCount = 1;
+            player.AttendanceDay = DateTime.UtcNow.Date;
+            CSaveData.load()["last main social view"] = DateTime.Now.ToString();
+            CSaveData.save();
         }
-        EngineHost.levelLoader = level => m_scene = MainScene();
+        EngineHost.levelLoader = level =>
+        {
+            if (level == "loading")
+            {
+                m_game = GameScene.Create();
+            }
+            else
+            {
+                m_scene = MainScene();
+            }
+        };
         Intro().OnTouchScreen();
         Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null, 3000, 1));
+        Assert.True(TestEngine.RunUntil(() => !CConnectingIndicator.Instance.bShow, 3000, 1));
     }
 
     private User Player(long memberNo, string nickName)
@@ -131,11 +128,6 @@ public class ScreenTests : IDisposable
         }
     }
 
-    private static GameObject Child(GameObject layout, string path)
-    {
-        return layout.transform.Find(path).gameObject;
-    }
-
     private static void Click(GameObject parent, string path)
     {
         parent.transform.Find(path).GetComponent<UIButton>().OnClick();
@@ -146,8 +138,8 @@ public class ScreenTests : IDisposable
     {
         TestEngine.Start();
         s_calls.Clear();
-        Screen("MainMenu", typeof(RecordingScreen));
-        Screen("MyInfo", typeof(RecordingScreen));
+        Recorder("MainMenu");
+        Recorder("MyInfo");
         CSceneManager scene = MainScene("tester", CCarrier.STATE.DEFAULT);
         CBaseScreen menu = scene.screen;
         Assert.Equal(new[] { "show MainMenu(Clone)" }, s_calls);
@@ -176,21 +168,46 @@ public class ScreenTests : IDisposable
     }
 
     [Theory]
-    [InlineData("", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, "Nickname")]
-    [InlineData("tester", CCarrier.STATE.START, "MainMenu")]
-    [InlineData("tester", CCarrier.STATE.UI_EXIT_TUTORIAL, "MainMenu")]
-    [InlineData("tester", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, "1P_ResultPop")]
-    [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN, "2P_ResultWin")]
-    [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_LOSE, "2P_ResultLose")]
-    [InlineData("tester", CCarrier.STATE.UI_RESULT_SPECIAL_MATCH, "Mission_Match")]
-    [InlineData("tester", CCarrier.STATE.UI_EXIT_MULTI_PLAY, "GameMode")]
-    public void TheMainSceneOpensWithTheScreenThePlayLeftFor(string nickName, CCarrier.STATE state, string first)
+    [InlineData("", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, typeof(CNickname))]
+    [InlineData("tester", CCarrier.STATE.START, typeof(CMainMenu))]
+    [InlineData("tester", CCarrier.STATE.UI_EXIT_TUTORIAL, typeof(CMainMenu))]
+    [InlineData("tester", CCarrier.STATE.UI_RESULT_SINGLE_PLAY, typeof(C1P_ResultPop))]
+    [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN, typeof(C2P_ResultWin))]
+    [InlineData("tester", CCarrier.STATE.UI_RESULT_MULTI_PLAY_LOSE, typeof(C2P_ResultLose))]
+    [InlineData("tester", CCarrier.STATE.UI_RESULT_SPECIAL_MATCH, typeof(CMission_Match))]
+    [InlineData("tester", CCarrier.STATE.UI_EXIT_MULTI_PLAY, typeof(CGameMode))]
+    public void TheMainSceneOpensWithTheScreenThePlayLeftFor(string nickName, CCarrier.STATE state, Type first)
     {
         TestEngine.Start();
-        s_calls.Clear();
-        Screen(first, typeof(RecordingScreen));
-        MainScene(nickName, state);
-        Assert.Equal(new[] { "show " + first + "(Clone)" }, s_calls);
+        VersusPresentLayout();
+        CCarrier.Instance.SetState(state);
+        Login(nickName);
+        Assert.IsType(first, m_scene.screen);
+        Assert.True(m_scene.screen.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EveryScreenOpensByNameFromTheStart()
+    {
+        TestEngine.Start();
+        VersusPresentLayout();
+        Login("me");
+        Assert.True(TestEngine.RunUntil(() => BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
+        Dictionary<string, Type> screens = new Dictionary<string, Type>
+        {
+            { "MainMenu", typeof(CMainMenu) }, { "Nickname", typeof(CNickname) }, { "GameMode", typeof(CGameMode) },
+            { "Mount_Item", typeof(CMount_Item) }, { "Management", typeof(CManagement) }, { "Friend", typeof(DayCheckID.CFriend) },
+            { "Ranking", typeof(CRanking) }, { "MyInfo", typeof(CMyInfo) }, { "GameSetting", typeof(CGameSetting) },
+            { "Level_Up", typeof(CLevelUp) }, { "Mission_Match", typeof(CMission_Match) }, { "Double_Play", typeof(CDouble_Play) },
+            { "1P_ResultPop", typeof(C1P_ResultPop) }, { "2P_ResultWin", typeof(C2P_ResultWin) }, { "2P_ResultLose", typeof(C2P_ResultLose) },
+        };
+        foreach (KeyValuePair<string, Type> screen in screens)
+        {
+            m_scene.DoNextScreen(screen.Key);
+            EngineHost.RunFrame();
+            Assert.IsType(screen.Value, m_scene.screen);
+            Assert.True(m_scene.screen.gameObject.activeInHierarchy);
+        }
     }
 
     [Fact]
@@ -201,15 +218,7 @@ public class ScreenTests : IDisposable
         CIntroScreen intro = Intro();
         GameObject screen = intro.gameObject;
         intro.m_TouchScreen.SetActive(false);
-        CHiddenMenu hidden = screen.AddComponent<CHiddenMenu>();
-        hidden.Menu = new GameObject("Menu");
-        hidden.Menu.SetActive(false);
-        for (int i = 1; i <= 5; i++)
-        {
-            GameObject button = new GameObject(i.ToString());
-            button.transform.parent = screen.transform;
-            EventDelegate.Add(button.AddComponent<UIButton>().onClick, hidden.OnHiddenButton);
-        }
+        CHiddenMenu hidden = screen.GetComponent<CHiddenMenu>();
 
         foreach (string press in new[] { "1", "1", "4" })
         {
@@ -235,23 +244,13 @@ public class ScreenTests : IDisposable
     public void ManagementOpensTheTabAskedForAndKeepsItsFighterHiddenWhileADrawRepeats()
     {
         TestEngine.Start();
-        Screen("MainMenu", typeof(RecordingScreen));
-        GameObject layout = Screen("Management", typeof(CManagement), "CharacterTab", typeof(UIToggle), "PetTab", typeof(UIToggle), "MPetTab", typeof(UIToggle),
-            "Fighter", "Slot1/Lock", "Slot2/Lock");
-        CManagement asset = layout.GetComponent<CManagement>();
-        asset.MiniPetSlotLocks = new[] { Child(layout, "Slot1/Lock"), Child(layout, "Slot2/Lock") };
-        foreach (UIToggle toggle in layout.transform.GetComponentsInChildren<UIToggle>())
-        {
-            toggle.group = 1;
-        }
-        asset.CharacterTab.GetComponent<UIToggle>().value = true;
-        CSceneManager scene = MainScene("tester", CCarrier.STATE.DEFAULT);
+        Login("tester");
+        CSceneManager scene = m_scene;
 
         Assert.Null(CManagement.current);
-        scene.DoNextScreen("Management");
+        Click(scene.screen.gameObject, "BtnPet");
         CManagement management = CManagement.current;
         Assert.Same(scene.screen, management);
-        management.Show(CManagement.TAB.PET);
         EngineHost.RunFrame();
         Assert.True(management.PetTab.GetComponent<UIToggle>().value);
         Assert.False(management.CharacterTab.GetComponent<UIToggle>().value);
@@ -266,7 +265,7 @@ public class ScreenTests : IDisposable
         management.ShowFighter();
         Assert.True(management.Fighter.activeSelf);
 
-        BP2NetUser.Instance.minipetslotunlock = new List<bool> { true, false };
+        BP2NetUser.Instance.minipetslotunlock = new List<bool> { true, false, false, false };
         management.refreshMiniPetSlot();
         Assert.False(management.MiniPetSlotLocks[0].activeSelf);
         Assert.True(management.MiniPetSlotLocks[1].activeSelf);
@@ -305,14 +304,6 @@ public class ScreenTests : IDisposable
         long first = ReportScoreAndSignOut(500);
         long third = ReportScoreAndSignOut(300);
         HSPRanking.ReportScore(1, 400);
-        Screen("MainMenu", typeof(RecordingScreen));
-        GameObject layout = Screen("Ranking", typeof(CRanking), "1_TopLayout/BtnWorldRank", typeof(UIToggle), "1_TopLayout/BtnLocalRank", typeof(UIToggle),
-            "1_TopLayout/BtnMatchRank", typeof(UIToggle), "2_WorldRankTopLayout/RemainTime/Label", typeof(UILabel), "3_LocalRankTopLayout", "4_MatchRankTopLayout",
-            "Window/MyRankPanel", typeof(RankData), "Window/MyRankPanel/UserNick", typeof(UILabel), "Window/MyRankPanel/FlagBox/Flag", typeof(UISprite),
-            "Window/MyRankPanel/Rank_Box/Rank", typeof(UILabel), "Window/MyRankPanel/Rank_Box/Sprite", typeof(UISprite),
-            "Window/MyRankPanel/User_Frame/Img_User", typeof(UISprite), "Window/MyRankPanel/User_Frame/Level", typeof(UILabel),
-            "Window/MyRankPanel/UserExp", typeof(UILabel), "Window/Scroll View", typeof(UIScrollView), "Window/Scroll View/Grid", typeof(UIGrid),
-            "Window/NotJoinPanel/Label", typeof(UILabel));
         TestEngine.Layout("BP2UI/Prefabs/RankListItem", "", typeof(UIButton), typeof(RankData), "UserNick", typeof(UILabel), "FlagBox/Flag", typeof(UISprite),
             "Rank_Box/Sprite", typeof(UISprite), "Rank_Box/Rank", typeof(UILabel), "User_Frame/Img_User", typeof(UISprite), "User_Frame/Level", typeof(UILabel),
             "UserExp", typeof(UILabel));
@@ -338,7 +329,6 @@ public class ScreenTests : IDisposable
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
 
         // The special match screen opens on the tab of the match's open state.
-        Screen("Mission_Match", typeof(CMission_Match));
         BP2Net.Instance.specialMatchInfo["openState"].AsInt = 1;
         m_scene.DoNextScreen("Ranking");
         m_scene.DoNextScreen("Mission_Match");
@@ -346,10 +336,9 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void NicknameScreenKeepsTheNameToTheRulesAndGoesOnToTheTutorialOnceTheServerTakesIt()
+    public void NicknameScreenKeepsTheNameToTheRules()
     {
         TestEngine.Start();
-        Screen("Tutorial", typeof(RecordingScreen));
         Login(string.Empty);
         CNickname nickname = (CNickname)m_scene.screen;
         UIInput input = nickname.m_inputNick;
@@ -362,11 +351,21 @@ public class ScreenTests : IDisposable
         input.value = "rob";
         input.value = "rob!";
         Assert.Equal("rob", input.value);
-        input.value = "robin";
+    }
+
+    [Fact]
+    public void NamingANewPlayerGoesOnToTheTutorialScreenWhichStartsTheTutorialsPlay()
+    {
+        TestEngine.Start();
+        Login(string.Empty);
+        CNickname nickname = (CNickname)m_scene.screen;
+        nickname.m_inputNick.value = "robin";
         Click(nickname.gameObject, "BGPanel/BtnClose");
-        Assert.True(TestEngine.RunUntil(() => m_scene.screen.name == "Tutorial(Clone)", 3000, 1));
+        Assert.True(TestEngine.RunUntil(() => m_game != null, 3000, 1));
         Assert.Equal("robin", BP2NetUser.Instance.nickName);
         Assert.False(nickname);
+        Assert.Equal(CCarrier.STATE.INGAME_TUTORIAL, CCarrier.Instance.State());
+        Assert.True(m_game.m_IsTutorialMode);
     }
 
     [Fact]
@@ -437,19 +436,12 @@ public class ScreenTests : IDisposable
     public void MyInfoShowsThePlayersRecordAndGoesBackToTheMenu()
     {
         TestEngine.Start();
-        List<object> parts = new List<object>();
-        foreach (FieldInfo field in typeof(CMyInfo).GetFields())
-        {
-            parts.Add(field.Name);
-        }
-        Screen("MyInfo", typeof(CMyInfo), parts.ToArray());
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         Me.Medals[0] = 2;
         Me.Exp = 250;
         Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, retCode => done(retCode))));
 
-        m_scene.DoNextScreen("MyInfo");
+        Click(m_scene.screen.gameObject, "BtnMyInfo");
         CMyInfo info = (CMyInfo)m_scene.screen;
         Assert.Equal("me", info.m_lblNickName.text);
         Assert.Equal("1", info.m_lblLevel.text);
@@ -466,16 +458,7 @@ public class ScreenTests : IDisposable
     public void LevelUpShowsTheNewLevelsRewardsThenGoesBackWhereTheResultChose()
     {
         TestEngine.Start();
-        List<object> parts = new List<object> { "Anchor_Top/Count_Level", typeof(UILabel), "Reward", "Special", "Special/ItemPack/ItemImg", typeof(UISprite),
-            "Special/ItemPack/LblItem", typeof(UILabel), "Special/KeyPack", "Special_Img", "_particle" };
-        for (int i = 1; i <= 4; i++)
-        {
-            parts.AddRange(new object[] { "Reward/Reward_Item" + i + "/Img_Item", typeof(UISprite), "Reward/Reward_Item" + i + "/Panel_Desc/Label", typeof(UILabel) });
-        }
-        Screen("Level_Up", typeof(CLevelUp), parts.ToArray());
         TestEngine.Layout("BP2UI/Prefabs/LevelupPop", "Btn_Confirm", typeof(UIButton), "Title", typeof(UILabel));
-        Screen("GameMode", typeof(RecordingScreen));
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
 
         // The play raised the player to level 2, the level that opens the versus mode.
@@ -504,21 +487,20 @@ public class ScreenTests : IDisposable
         Assert.Equal("GameMode(Clone)", m_scene.screen.name);
     }
 
-    private static void MountItemLayout()
+    /// <summary>
+    /// The opponent's present of a versus play (a popup whose prefab file is not in this branch yet).
+    /// </summary>
+    private static void VersusPresentLayout()
     {
-        Screen("Mount_Item", typeof(CMount_Item), "Window/Scroll", typeof(UIScrollView), "Window/Scroll/Grid", typeof(UIGrid), "Desc_Default", "itemImg",
-            "Btn_QuickMatching", "Btn_Start", "Btn_WithFriends");
-        TestEngine.Layout("BP2UI/Prefabs/BoostItem", "", typeof(UIToggle), typeof(BoxCollider), typeof(UIButton), "Amount", typeof(UILabel),
-            "Amount/Background", typeof(UISprite), "Boost", typeof(UISprite), "Boost_off", typeof(UISprite), "Lock", typeof(UISprite), "BtnBuy",
-            "NameBG/LblName", typeof(UILabel));
+        TestEngine.Layout("BP2UI/Prefabs/VS_2P_Present", "Anchor_Center/Particle/2P_present", "Anchor_Center/Particle/SubEmitter", "Anchor_Center/Btn_Get",
+            typeof(UIButton), "Anchor_Center/Item_Img", typeof(UISprite), "Anchor_Center/Reward/Product", typeof(UILabel),
+            "Anchor_Center/Reward/Type_Img", typeof(UILabel), "Anchor_Center/Gift_Desc", typeof(UILabel));
     }
 
     [Fact]
     public void MountItemStartsASinglePlayForItsLarvaAndLoadsTheGame()
     {
         TestEngine.Start();
-        MountItemLayout();
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         int larva = BP2NetUser.Instance.larva;
         CCarrier.Instance.mapDifficulty = 0;
@@ -529,21 +511,22 @@ public class ScreenTests : IDisposable
         Assert.False(mount.Btn_QuickMatching.activeSelf);
         Assert.Equal(8, mount.grid.transform.childCount);
 
+        // Without the larva the mode costs, an alert and no play.
         string loaded = null;
         EngineHost.levelLoader = level => loaded = level;
-        mount.onClick_Start();
+        BP2NetUser.Instance.larva = 0;
+        Click(mount.gameObject, "Btn_Start");
+        Assert.True(TestEngine.RunUntil(() => CPopupManager.Instance.popupCount() == 1, 3000, 1));
+        Assert.Null(loaded);
+        CPopupManager.Instance.RemoveAll();
+
+        BP2NetUser.Instance.larva = larva;
+        Click(mount.gameObject, "Btn_Start");
         Assert.True(TestEngine.RunUntil(() => loaded != null, 3000, 1));
         Assert.Equal("loading", loaded);
         Assert.Equal(CCarrier.STATE.INGAME_SINGLE_PLAY, CCarrier.Instance.State());
         Assert.Equal(larva - 1, Me.Larva);
         Assert.Equal(larva - 1, BP2NetUser.Instance.larva);
-
-        // Without the larva the mode costs, an alert and no play.
-        BP2NetUser.Instance.larva = 0;
-        loaded = null;
-        mount.onClick_Start();
-        Assert.True(TestEngine.RunUntil(() => CPopupManager.Instance.popupCount() == 1, 3000, 1));
-        Assert.Null(loaded);
     }
 
     [Fact]
@@ -551,21 +534,6 @@ public class ScreenTests : IDisposable
     {
         TestEngine.Start();
         string box = "Anchor_Center/01_Box_Setting/";
-        List<object> parts = new List<object> { "Anchor_Center/02_Box_Layout/BtnLayout/Title", typeof(UILabel),
-            "Anchor_Center/03_Box_Language/LanguageBox/Language", typeof(UIPopupList), "Anchor_Center/03_Box_Language/BtnFlagBox/Flag", typeof(UISprite),
-            "Anchor_Center/05_Box_Account/Lbl_Account", typeof(UILabel), "Anchor_Center/05_Box_Account/03_Btn_GameCenter",
-            "Anchor_Center/05_Box_Account/04_TweenLayer/LblDescript", typeof(UILabel) };
-        foreach (string check in new[] { "01_ChkBGM", "02_ChkEGM", "03_ChkVib", "04_ChkInvite", "05_ChkLarva", "06_ChkEtc" })
-        {
-            parts.AddRange(new object[] { box + check, typeof(UIToggle) });
-        }
-        foreach (string button in new[] { "01_Btn_Google", "02_Btn_FaceBook" })
-        {
-            parts.AddRange(new object[] { "Anchor_Center/05_Box_Account/" + button, typeof(UIButton), "Anchor_Center/05_Box_Account/" + button + "/Btn_Title",
-                typeof(UILabel), "Anchor_Center/05_Box_Account/" + button + "/Icon", typeof(UISprite) });
-        }
-        Screen("GameSetting", typeof(CGameSetting), parts.ToArray());
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         AudioSource bgm = GameObject.Find("BGM").GetComponent<AudioSource>();
         AudioSource music = GameObject.Find("Camera").GetComponent<AudioSource>();
@@ -573,12 +541,9 @@ public class ScreenTests : IDisposable
         BP2NetUser.Instance.volumeEffect = 0.3f;
         BP2NetUser.Instance.isVibrate = true;
 
-        m_scene.DoNextScreen("GameSetting");
+        Click(m_scene.screen.gameObject, "BtnGameSetting");
         CGameSetting setting = (CGameSetting)m_scene.screen;
         Func<string, UIToggle> toggle = check => setting.transform.Find(box + check).GetComponent<UIToggle>();
-        EventDelegate.Add(toggle("01_ChkBGM").onChange, setting.OnChangeChkBoxBGM);
-        EventDelegate.Add(toggle("02_ChkEGM").onChange, setting.OnChangeChkBoxEGM);
-        EventDelegate.Add(toggle("03_ChkVib").onChange, setting.OnChangeChkBoxVib);
         EngineHost.RunFrame();
         Assert.True(toggle("01_ChkBGM").value);
         Assert.True(toggle("03_ChkVib").value);
@@ -612,18 +577,7 @@ public class ScreenTests : IDisposable
     public void DoublePlayMatchesTwoPlayersThroughTheLiveServerAndStartsTheBattle()
     {
         TestEngine.Start();
-        GameObject layout = Screen("Double_Play", typeof(CDouble_Play), "Btn_ChoiceFriend", "Message", typeof(UILabel), "Cancel", "Btn_GameStart", "Matching",
-            "Loading", "_1P_CharImg", "_1P_UserImg", typeof(UISprite), "_1P_UserNick", typeof(UILabel), "_1P_UserProgress", typeof(UISlider),
-            "_1P_UserLevel", typeof(UILabel), "_1P_WinningRate", typeof(UILabel), "_1P_BG", "_2Player", "_2Player_BG", "_2P_CharImg", "_2P_UserImg",
-            typeof(UISprite), "_2P_UserNick", "_2P_UserProgress", typeof(UISlider), "_2P_UserLevel", typeof(UILabel), "_2P_WinningRate", typeof(UILabel),
-            "_2P_BG", "Btn_Count", "Box_Count", "Title_GameStart", "Atlas", typeof(UIAtlas));
-        UIAtlas atlas = Child(layout, "Atlas").GetComponent<UIAtlas>();
-        atlas.spriteList.Add(new UISpriteData { name = "L_RECO", width = 632 });
-        layout.GetComponent<CDouble_Play>()._1P_CharImg.atlas = atlas;
-        TestEngine.Layout("BP2UI/Prefabs/VS_2P_Present", "Anchor_Center/Particle/2P_present", "Anchor_Center/Particle/SubEmitter", "Anchor_Center/Btn_Get",
-            typeof(UIButton), "Anchor_Center/Item_Img", typeof(UISprite), "Anchor_Center/Reward/Product", typeof(UILabel),
-            "Anchor_Center/Reward/Type_Img", typeof(UILabel), "Anchor_Center/Gift_Desc", typeof(UILabel));
-        Screen("MainMenu", typeof(RecordingScreen));
+        VersusPresentLayout();
         Login("me");
         Assert.True(TestEngine.RunUntil(() => BP2NetClient.Instance.m_bAutoLoginComplete == 1, 3000, 1));
         BP2NetClient second = SecondClient(OtherPlayer("rival"));
@@ -640,7 +594,7 @@ public class ScreenTests : IDisposable
 
         string loaded = null;
         EngineHost.levelLoader = level => loaded = level;
-        play.OnClick_GameStart();
+        Click(play.gameObject, "Btn_GameStart");
         second.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => { });
         Assert.True(TestEngine.RunUntil(() => loaded != null, 3000, 1));
         Assert.Equal("loading", loaded);
@@ -651,13 +605,7 @@ public class ScreenTests : IDisposable
     public void AfterASinglePlayTheMainSceneShowsItsResultAndGoesOnToTheModes()
     {
         TestEngine.Start();
-        Screen("1P_ResultPop", typeof(C1P_ResultPop), "Char_Img_1P", "Level_1p", "Nick_1p", "Score_Main", typeof(UILabel), "Best_Score", typeof(UILabel),
-            "Score1", typeof(UILabel), "Score2", typeof(UILabel), "Score3", typeof(UILabel), "Score4", typeof(UILabel), "Gold_Score", typeof(UILabel),
-            "CurrentRank", "Gap", "Arrow", "BtnClose", "BtnAgain", "LevelBonus", typeof(UILabel), "Confirm_Blink", "Again_Blink",
-            "01_Box_Amber/Box1/FlagBox/Flag", typeof(UISprite));
         TestEngine.Layout("BP2UI/Prefabs/BestScore", "LblScore", typeof(UILabel), "BtnConfirm", typeof(UIButton));
-        Screen("GameMode", typeof(RecordingScreen));
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         HSPRanking.ReportScore(1, 12345);
 
@@ -695,18 +643,6 @@ public class ScreenTests : IDisposable
     public void AfterALostVersusTheMainSceneShowsBothScoresAndAgainGoesBackToTheDuelLoadout()
     {
         TestEngine.Start();
-        List<object> parts = new List<object> { "02_1P/Box1/FlagBox/Flag", typeof(UISprite), "03_2P/Box1/FlagBox/Flag", typeof(UISprite),
-            "Char_Img_1P", "Char_Img_2P", "Btn_Confirm", "Btn_Again", "isPlaying", "Title", "Btn_AddFriend" };
-        foreach (FieldInfo field in typeof(C2P_ResultLose).GetFields())
-        {
-            if (field.FieldType == typeof(UILabel))
-            {
-                parts.Add(field.Name);
-            }
-        }
-        Screen("2P_ResultLose", typeof(C2P_ResultLose), parts.ToArray());
-        MountItemLayout();
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
 
         // What the versus play left: this player's score and gold, the rival's, and the rival met through the live server.
@@ -729,7 +665,7 @@ public class ScreenTests : IDisposable
         Assert.Equal(carrier.retGold, BP2NetUser.Instance.gold);
         Assert.Equal(exp + 1000, BP2NetUser.Instance.exp);
 
-        result.onClickBtnAgain();
+        Click(result.gameObject, "Btn_Again");
         CMount_Item mount = (CMount_Item)m_scene.screen;
         Assert.Equal("Mount_Item(Clone)", mount.name);
         Assert.True(mount.Btn_QuickMatching.activeSelf);
@@ -740,34 +676,22 @@ public class ScreenTests : IDisposable
     public void GameModeOpensOnlyTheModesThePlayersLevelReachesAndAPickGoesToTheLoadout()
     {
         TestEngine.Start();
-        List<object> parts = new List<object> { "Dual_Blink", "God_Blink", "Maniac_Blink", "Original_Blink", "Star", "Doing" };
-        foreach (string box in new[] { "01_Single/Mode_Original", "01_Single/Mode_Maniac", "01_Single/Mode_God", "02_Versus/Mode_Dual" })
-        {
-            parts.AddRange(new object[] { box + "/Box/Count", typeof(UILabel) });
-            foreach (string item in new[] { "/EventBG/Item1", "/EventBG/Item2" })
-            {
-                parts.AddRange(new object[] { box + item + "/LblName", typeof(UILabel), box + item + "/LblValue", typeof(UILabel) });
-            }
-        }
-        Screen("GameMode", typeof(CGameMode), parts.ToArray());
-        MountItemLayout();
-        Screen("MainMenu", typeof(RecordingScreen));
         Login("me");
         CSaveData.data["GameModeOverlayHelp"].AsBool = true;
 
-        m_scene.DoNextScreen("GameMode");
+        Click(m_scene.screen.gameObject, "BtnChallengeMode");
         CGameMode mode = (CGameMode)m_scene.screen;
         Assert.Equal("x 3", mode.transform.Find("01_Single/Mode_God/Box/Count").GetComponent<UILabel>().text);
         Assert.True(mode.Star.activeSelf);
 
         // Level 1 opens neither the god mode (level 5) nor the duel (level 2).
-        mode.onClick_God();
-        mode.onClick_Dual();
+        Click(mode.gameObject, "01_Single/Mode_God");
+        Click(mode.gameObject, "02_Versus/Mode_Dual");
         Assert.Equal(2, CPopupManager.Instance.popupCount());
         Assert.False(mode.nextPageReady);
         CPopupManager.Instance.RemoveAll();
 
-        mode.onClick_Original();
+        Click(mode.gameObject, "01_Single/Mode_Original");
         Assert.True(mode.Original_Blink.activeSelf);
         Assert.True(TestEngine.RunUntil(() => m_scene.screen.name == "Mount_Item(Clone)", 3000, 1));
         CMount_Item mount = (CMount_Item)m_scene.screen;

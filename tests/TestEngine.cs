@@ -128,7 +128,8 @@ static class TestEngine
     }
 
     /// <summary>
-    /// The intro scene's start objects as the scene holds them; returns the touch screen.
+    /// The intro scene's start objects as the scene holds them: the touch screen, and the hidden menu with its
+    /// five buttons; returns the intro screen.
     /// </summary>
     public static CIntroScreen Intro()
     {
@@ -140,6 +141,16 @@ static class TestEngine
         CIntroScreen intro = screen.AddComponent<CIntroScreen>();
         intro.m_TouchScreen = new GameObject("TouchScreen");
         intro.m_TouchScreen.transform.parent = screen.transform;
+        CHiddenMenu hidden = screen.AddComponent<CHiddenMenu>();
+        hidden.Menu = new GameObject("Menu");
+        hidden.Menu.transform.parent = screen.transform;
+        hidden.Menu.SetActive(false);
+        for (int i = 1; i <= 5; i++)
+        {
+            GameObject button = new GameObject(i.ToString());
+            button.transform.parent = screen.transform;
+            EventDelegate.Add(button.AddComponent<UIButton>().onClick, hidden.OnHiddenButton);
+        }
         root.SetActive(true);
         return intro;
     }

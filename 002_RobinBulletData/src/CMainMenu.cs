@@ -302,7 +302,9 @@ public class CMainMenu : CBaseScreen
 			if (string.Compare (c.name, "Camera") == 0)
 			{
 				CUniPlug.DebugLog("camera : " + BP2NetUser.Instance.volumeBgm + ", " + c.name);
-				c.GetComponent<AudioSource>().clip = CGameSystem.Instance.UI_BGM[0];
+				// The menu music is the game scene's; from the start, or once a play's scene is gone, the camera keeps its own.
+				if (CGameSystem.Instance != null)
+					c.GetComponent<AudioSource>().clip = CGameSystem.Instance.UI_BGM[0];
 				c.GetComponent<AudioSource>().volume = BP2NetUser.Instance.volumeBgm * 0.3f;
 				c.GetComponent<AudioSource>().Play();
 			}

@@ -60,16 +60,16 @@ public class UISprite : UIWidget
 
 	public bool hasBorder { get { return border.x != 0f || border.y != 0f || border.z != 0f || border.w != 0f; } }
 
-	/// <summary>The atlas entry of spriteName, or null.</summary>
+	/// <summary>The atlas entry of spriteName; the atlases' art is not here, so a sprite that no atlas lists is a blank entry named after it.</summary>
 	public UISpriteData GetAtlasSprite()
 	{
-		return atlas == null ? null : atlas.GetSprite(spriteName);
+		return (atlas == null ? null : atlas.GetSprite(spriteName)) ?? new UISpriteData { name = spriteName };
 	}
 
-	/// <summary>Takes the size of the atlas entry.</summary>
+	/// <summary>Takes the size of the atlas entry, if the atlas lists it.</summary>
 	public override void MakePixelPerfect()
 	{
-		UISpriteData sprite = GetAtlasSprite();
+		UISpriteData sprite = atlas == null ? null : atlas.GetSprite(spriteName);
 		if (sprite != null)
 		{
 			width = sprite.width;
