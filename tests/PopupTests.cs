@@ -415,13 +415,14 @@ public class PopupTests
         Transform alert = CPopupManager.Instance.transform.GetChild(CPopupManager.Instance.transform.childCount - 1);
         alert.Find("BtnOKIcon").GetComponent<UIButton>().OnClick();
         Assert.True(TestEngine.RunUntil(() => lucky.Box != null, 3000, 1));
-        Assert.Equal(0, BP2NetUser.Instance.silverKey);
         Assert.Equal(1, lucky.lotteryTimes);
 
         // The board stays while the box opens; then its close button closes it.
         Click(lucky, "BGPanel/Title/BtnClose");
         Assert.True(lucky.m_goWindow.activeSelf);
         Assert.True(TestEngine.RunUntil(() => lucky.Box == null, 3000, 1));
+        // The player's data is refreshed from the server while the box opens.
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.silverKey == 0, 3000, 1));
         Click(lucky, "BGPanel/Title/BtnClose");
         Assert.Equal(0, CPopupManager.Instance.popupCount());
     }

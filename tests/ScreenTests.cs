@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using RobinGameServer;
 using UniPlug;
 using UnityEngine;
@@ -50,7 +51,8 @@ public class ScreenTests : IDisposable
     /// </summary>
     private static void Recorder(string name)
     {
-        TestEngine.PackageLayout("UI", "Screen/" + name, typeof(RecordingScreen));
+        File.WriteAllBytes(Path.Combine(CCache.cachedPath(), "UI.assetBundle"), new byte[0]);
+        ((GameObject)CCache.bundle("UI").Load("Screen/" + name)).AddComponent<RecordingScreen>();
     }
 
     /// <summary>
@@ -295,8 +297,11 @@ public class ScreenTests : IDisposable
 
         m_scene.DoNextScreen("Ranking");
         CRanking ranking = (CRanking)m_scene.screen;
-        ranking.OnClickTappedWorldRank();
         Transform grid = ranking.transform.Find("Window/Scroll View/Grid");
+        // The country tab has no scores here; the world tab lists them.
+        Click(ranking.gameObject, "1_TopLayout/BtnLocalRank");
+        Assert.True(TestEngine.RunUntil(() => grid.childCount == 0, 3000, 1));
+        Click(ranking.gameObject, "1_TopLayout/BtnWorldRank");
         Assert.True(TestEngine.RunUntil(() => grid.childCount == 2, 3000, 1));
 
         Assert.Equal("first", grid.GetChild(0).Find("UserNick").GetComponent<UILabel>().text);
