@@ -223,6 +223,38 @@ public class NetTests : IDisposable
     }
 
     [Fact]
+    public void SpecialMatchIsJoinedOnceForATicketAndPlayedOnlyWhileOpen()
+    {
+        Login();
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.SpecialMatchList(retCode => done(retCode))));
+        int match = BP2Net.Instance.specialMatchInfo["list"][0]["idx"].AsInt;
+        Func<int> join = () => Call<int>(done => BP2Net.Instance.JoinSpecialMatch(match, retCode => done(retCode)));
+        Func<int> play = () => Call<int>(done => BP2Net.Instance.StartPlay(match, retCode => done(retCode)));
+
+        Assert.Equal((int)BP2Net.ERRORCODE.SPECIAL_RANKING_NO_JOIN, Call<int>(done => BP2Net.Instance.SpecialMatchRanking(match, (retCode, idx, group, ranking, myRank) => done(retCode))));
+        Assert.Equal(-1, play());
+        Assert.Equal(-1, join());
+        lock (m_server.store)
+        {
+            Me.SpecialMatchTicket = 2;
+        }
+        Assert.Equal(1, join());
+        Assert.Equal(match, BP2Net.Instance.specialMatchInfo["history"][0]["missionMatchIdx"].AsInt);
+        Assert.Equal(1, join());
+        Assert.Equal(1, BP2NetUser.Instance.specialMatchTicket);
+        Assert.Equal(1, play());
+
+        // Once over, the match takes no play.
+        lock (m_server.store)
+        {
+            m_server.store.SpecialMatches[0].End = DateTime.UtcNow;
+        }
+        Assert.Equal(-1, play());
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.SpecialMatchList(retCode => done(retCode))));
+        Assert.Equal((int)CMission_Match.TAB.CLOSED, BP2Net.Instance.specialMatchInfo["openState"].AsInt);
+    }
+
+    [Fact]
     public void CouponsGiveTheirItemOnce()
     {
         Login();

@@ -645,6 +645,85 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
+    public void SpecialMatchTakesABoughtTicketToJoinThenItsPlayFromTheLoadoutIsRankedInItsResult()
+    {
+        TestEngine.Start();
+        Login("me");
+        CSaveData.data["GameModeOverlayHelp"].AsBool = true;
+        lock (m_server.store)
+        {
+            Me.Jewel = 5;
+            m_server.store.SpecialMatches[0].Scores[Player(1, "rival").Idx] = 500;
+        }
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, code => done(code))));
+        Transform popups = CPopupManager.Instance.transform;
+
+        Click(m_scene.screen.gameObject, "BtnChallengeMode");
+        CGameMode mode = (CGameMode)m_scene.screen;
+        Assert.True(TestEngine.RunUntil(() => mode.Doing.activeSelf, 3000, 1));
+        Click(mode.gameObject, "03_SpecialMatch");
+        CMission_Match match = (CMission_Match)m_scene.screen;
+        Assert.Equal(CMission_Match.TAB.OPEN, match.tab);
+        Assert.Equal("SPECIAL MATCH", match.LblTitle.text);
+        Assert.Equal("0", match.LblTicket.text);
+        // Its rewards: three ranks, then two percentages under their header.
+        Click(match.gameObject, "BtnReward");
+        Assert.Equal(6, popups.Find("Special_Reward(Clone)/3_ScrollLayer/Scroll View").childCount);
+        CPopupManager.Instance.RemoveAll();
+
+        // Without a ticket the way in is the store, which sells one for 5 jewels.
+        Click(match.gameObject, "Btn_Start");
+        Transform store = popups.Find("Buy_pop(Clone)");
+        UIButton buy = store.Find("AnchorTop/SpecialMatch/Btn_Buy").GetComponent<UIButton>();
+        Assert.True(TestEngine.RunUntil(() => buy.onClick.Count > 0, 3000, 1));
+        buy.OnClick();
+        Click(popups.Find("Alert(Clone)").gameObject, "BtnOKIcon");
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.specialMatchTicket == 1, 3000, 1));
+        Assert.Equal(1, Me.SpecialMatchTicket);
+        Assert.Equal(0, Me.Jewel);
+        Click(store.gameObject, "AnchorTop/BGPanel/Title/BtnClose");
+        Assert.Equal("1", match.LblTicket.text);
+        CPopupManager.Instance.RemoveAll();
+
+        // The ticket enters the player in the match, and the loadout starts its play.
+        Click(match.gameObject, "Btn_Start");
+        Assert.True(TestEngine.RunUntil(() => m_scene.screen is CMount_Item, 3000, 1));
+        Assert.Equal(0, Me.SpecialMatchTicket);
+        Assert.Equal("0", match.LblTicket.text);
+        Click(m_scene.screen.gameObject, "Btn_Start");
+        Assert.True(TestEngine.RunUntil(() => m_game != null, 3000, 1));
+        Assert.Equal(CCarrier.STATE.INGAME_SPECIAL_MATCH, CCarrier.Instance.State());
+        Assert.Equal(1, CCarrier.Instance.specialMatchIdx);
+
+        // The play's score goes to the match, and the main scene opens on the match with the result and its ranking.
+        EngineHost.RunFrame();
+        m_game.m_Fighter1P.m_PlayerUIData.AddScore(700);
+        m_scene = null;
+        GameScene.EnemyBullet(m_game.m_Fighter1P.m_Transform.position);
+        Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null, 3000, 1));
+        Assert.IsType<CMission_Match>(m_scene.screen);
+        Assert.Equal(700, m_server.store.SpecialMatches[0].Scores[Me.Idx]);
+        Transform rank = CPopupManager.Instance.transform.Find("Special_Result(Clone)/02_realTimeRank");
+        Assert.Equal("700", rank.parent.Find("01_Amber_Score/Box2/Score_Main").GetComponent<UILabel>().text);
+        Assert.True(TestEngine.RunUntil(() => rank.Find("RankBox1").gameObject.activeSelf, 3000, 1));
+        Assert.Equal("me", rank.Find("RankBox0/Nickname").GetComponent<UILabel>().text);
+        Assert.Equal("rival", rank.Find("RankBox1/Nickname").GetComponent<UILabel>().text);
+        Assert.Equal("500", rank.Find("RankBox1/Score").GetComponent<UILabel>().text);
+        Assert.False(rank.Find("RankBox2").gameObject.activeSelf);
+        Assert.Equal("700", rank.Find("M_Board/Score").GetComponent<UILabel>().text);
+
+        // The ranking opens on the match's tab, listing the others, and goes back to the match.
+        Click(m_scene.screen.gameObject, "BtnRanking");
+        CRanking ranking = (CRanking)m_scene.screen;
+        Transform grid = ranking.transform.Find("Window/Scroll View/Grid");
+        Assert.True(TestEngine.RunUntil(() => grid.childCount == 1, 3000, 1));
+        Assert.Equal("rival", grid.GetChild(0).Find("UserNick").GetComponent<UILabel>().text);
+        Assert.Equal(1, ranking.transform.Find("Window/MyRankPanel").GetComponent<RankData>().rankNum);
+        ranking.OnClickBtnClose();
+        Assert.Equal(CMission_Match.TAB.OPEN, ((CMission_Match)m_scene.screen).tab);
+    }
+
+    [Fact]
     public void GameModeOpensOnlyTheModesThePlayersLevelReachesAndAPickGoesToTheLoadout()
     {
         TestEngine.Start();

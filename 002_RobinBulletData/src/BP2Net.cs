@@ -665,6 +665,49 @@ public class BP2Net : MonoBehaviour
     }
 
     /// <summary>
+    /// Enters the player in the open special match matchIdx for one ticket (once; a play of the match
+    /// needs it); the reply gives the player and specialMatchInfo again, whose history then names it.
+    /// </summary>
+    public void JoinSpecialMatch(int matchIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("matchIdx", matchIdx);
+        Buy("joinSpecialMatch", form, (retCode, reply) =>
+        {
+            if (retCode == 1)
+            {
+                specialMatchInfo = reply["specialMatch"];
+            }
+            if (handler.joinSpecialMatchComplete != null)
+            {
+                handler.joinSpecialMatchComplete(retCode);
+            }
+            if (callback != null)
+            {
+                callback(retCode);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Buys the special match ticket, the static_tbl_store row storeIdx, at its price.
+    /// </summary>
+    public void BuySpecialMatchTicket(int storeIdx, int buyType, int buyValue, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        BuyGood(0, storeIdx, buyType, buyValue, (retCode, reply) =>
+        {
+            if (handler.buySpecialMatchTicketComplete != null)
+            {
+                handler.buySpecialMatchTicketComplete(retCode);
+            }
+            if (callback != null)
+            {
+                callback(retCode);
+            }
+        });
+    }
+
+    /// <summary>
     /// Claims last week's world ranking medal for the grade the ranking service gave.
     /// </summary>
     public void rewardPrizeWorldRanking(int rank, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonNode callback)

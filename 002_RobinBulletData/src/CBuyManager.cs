@@ -107,7 +107,7 @@ public class CBuyManager
 	/// </summary>
 	public void BuySpecialMatchTicket(int storeIdx, int buyType, int buyValue)
 	{
-		BP2Net.Instance.BuyGood(0, storeIdx, buyType, buyValue, (retCode, reply) =>
+		BP2Net.Instance.BuySpecialMatchTicket(storeIdx, buyType, buyValue, retCode =>
 		{
 			if (retCode == 1)
 			{

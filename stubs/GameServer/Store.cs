@@ -57,6 +57,8 @@ namespace RobinGameServer
         public int GoldKey;
         public int SilverKey;
         public int SpecialMatchTicket;
+        /// <summary>The special match of the play started, 0 for a single play (SpecialMatchApi).</summary>
+        public int PlayingMatch;
         public int Win;
         public int Lose;
         public int[] Medals = new int[3];
@@ -171,12 +173,20 @@ namespace RobinGameServer
         /// </summary>
         public readonly JsonArray Scores = new JsonArray();
         public readonly JsonObject BaseData;
+        /// <summary>
+        /// The special matches of static_tbl_specialmatch, each open from the server's start for its days.
+        /// </summary>
+        public readonly List<SpecialMatch> SpecialMatches = new List<SpecialMatch>();
         private ulong m_nextUserIdx = 1;
         private ulong m_nextIdx = 1;
 
         public Store(JsonObject baseData)
         {
             BaseData = baseData;
+            foreach (JsonNode row in baseData["static_tbl_specialmatch"].AsArray())
+            {
+                SpecialMatches.Add(new SpecialMatch { Row = row, Start = DateTime.UtcNow, End = DateTime.UtcNow.AddDays((int)row["days"]) });
+            }
         }
 
         public ulong NextIdx()

@@ -17,12 +17,12 @@ namespace RobinGameServer
         internal const int FAIL = -1, NOT_ENOUGH_GOLD = -2, NOT_ENOUGH_JEWEL = -3, NOT_ENOUGH_LARVA = -4, INVALID_USER = -5;
         internal const int LOCKED_MINIPET_SLOT = -13, NOT_OWNED_MINIPET = -21, MOUNTED_MINIPET = -48;
         private const int FRIEND_REQUEST_RECEIVED = -51, NICKNAME_EXISTS = -64, COUPON_USED = -80, COUPON_INVALID = -81;
-        private const int SPECIAL_RANKING_NO_JOIN = -90;
 
         private readonly Store m_store;
         private readonly LiveServer m_live;
         private readonly ShopApi m_shop;
         private readonly Packages m_packages;
+        private readonly SpecialMatchApi m_specialMatch;
 
         public WebApi(Store store, LiveServer live, Packages packages)
         {
@@ -30,6 +30,7 @@ namespace RobinGameServer
             m_live = live;
             m_packages = packages;
             m_shop = new ShopApi(store);
+            m_specialMatch = new SpecialMatchApi(store);
         }
 
         internal static JsonObject Ret(int retCode)
@@ -162,10 +163,9 @@ namespace RobinGameServer
                 case "endPlay":
                     return EndPlay(user, Int(form, "score"), Int(form, "round"), (form["amber"] ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Sum(int.Parse));
                 case "specialMatchList":
-                    JsonObject info = new JsonObject { ["openState"] = 0, ["latestListIdx"] = 0, ["history"] = new JsonArray() };
-                    return new JsonObject { ["retCode"] = 1, ["specialMatch"] = info };
+                case "joinSpecialMatch":
                 case "specialMatchRanking":
-                    return Ret(SPECIAL_RANKING_NO_JOIN);
+                    return m_specialMatch.Answer(form, user);
                 case "rewardPrize":
                     return RewardPrize(user, Int(form, "rank"));
                 case "rewardEvent":
@@ -316,7 +316,7 @@ namespace RobinGameServer
 
         /// <summary>
         /// The score is the experience the play earns and each amber gathered one gold; the score goes to
-        /// the world leaderboard. Experience past the level's static_tbl_level nextScore goes up a level
+        /// the world leaderboard (and to the special match the play was of). Experience past the level's static_tbl_level nextScore goes up a level
         /// (and counts from 0 again); the last row is the top level.
         /// </summary>
         private JsonObject EndPlay(User user, int score, int round, int amber)
@@ -327,6 +327,7 @@ namespace RobinGameServer
             user.CurrentBestScore = Math.Max(user.CurrentBestScore, score);
             user.SingleMaxRound = Math.Max(user.SingleMaxRound, round);
             m_store.TakeScore(user, score);
+            m_specialMatch.TakeScore(user, score);
             JsonArray levels = m_store.BaseData["static_tbl_level"].AsArray();
             while (user.Level < levels.Count && user.Exp >= (ulong)levels[user.Level - 1]["nextScore"])
             {
@@ -339,8 +340,8 @@ namespace RobinGameServer
         }
 
         /// <summary>
-        /// mode > 0 is a special match, else the single play difficulty -mode - 1 (0 original, 1
-        /// maniac, 2 god); each costs its static_larva larva. The boost items in the slots are used.
+        /// mode > 0 is a special match (open, and joined), else the single play difficulty -mode - 1 (0
+        /// original, 1 maniac, 2 god); each costs its static_larva larva. The boost items in the slots are used.
         /// </summary>
         private JsonObject StartPlay(User user, int mode)
         {
@@ -352,7 +353,7 @@ namespace RobinGameServer
             {
                 return Ret(NOT_ENOUGH_LARVA);
             }
-            if (user.ItemSlot.Any(item => user.ItemCount(item) <= 0))
+            if (user.ItemSlot.Any(item => user.ItemCount(item) <= 0) || (mode > 0 && !m_specialMatch.CanPlay(user, mode)))
             {
                 return Ret(FAIL);
             }
@@ -362,6 +363,7 @@ namespace RobinGameServer
             }
             user.Larva -= cost;
             user.PlayCount++;
+            user.PlayingMatch = Math.Max(0, mode);
             return WithUser(user);
         }
 
