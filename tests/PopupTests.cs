@@ -311,13 +311,7 @@ public class PopupTests
             GameObject camera = new GameObject("Camera");
             camera.AddComponent<Camera>();
             camera.AddComponent<AudioSource>();
-            GameObject boxPos = new GameObject("BoxPos");
-            boxPos.SetActive(false);
-            CBoxPos box = boxPos.AddComponent<CBoxPos>();
-            box.Gold_Particle = new GameObject("Gold_Particle");
-            box.Silver_Particle = new GameObject("Silver_Particle");
-            box.Pull_New = new GameObject("Pull_New");
-            boxPos.SetActive(true);
+            TestEngine.BoxPos();
             scene = TestEngine.MainScene();
         };
         Intro().OnTouchScreen();

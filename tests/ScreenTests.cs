@@ -81,6 +81,7 @@ public class ScreenTests : IDisposable
         GameObject camera = new GameObject("Camera");
         camera.AddComponent<Camera>();
         camera.AddComponent<AudioSource>();
+        TestEngine.BoxPos();
 
         CSceneManager scene = TestEngine.MainScene();
         EngineHost.RunFrame();
@@ -398,22 +399,80 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void ShopIsCurrentWhileOpenAndShowsTheKeysTheDrawsTake()
+    public void ShopFromTheMainMenuSellsCardsAndLarvaAndDrawsWithAKey()
     {
         TestEngine.Start();
-        BP2NetUser.Instance.silverKey = 2;
-        BP2NetUser.Instance.goldKey = 1;
-        CShop shop = new CShop(null);
+        Login("me");
+        lock (m_server.store)
+        {
+            Me.Gold = 150;
+            Me.Jewel = 5;
+            Me.SilverKey = 1;
+            Me.GoldKey = 2;
+        }
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, code => done(code))));
+        CMainMenu menu = (CMainMenu)m_scene.screen;
         Assert.Null(CShop.current);
-        shop.Show();
-        Assert.Same(shop, CShop.current);
-        Assert.Equal("2", shop.m_goWindow.transform.Find("SilverKey/Count").GetComponent<UILabel>().text);
+        Click(menu.gameObject, "BtnShop");
+        CShop shop = CShop.current;
+        Func<string, string> text = path => shop.m_goWindow.transform.Find(path).GetComponent<UILabel>().text;
+        Func<Transform> top = () => CPopupManager.Instance.transform.GetChild(CPopupManager.Instance.transform.childCount - 1);
+        Assert.Equal("1", text("SilverKey/Count"));
+        Assert.Equal("2", text("GoldKey/Count"));
 
-        BP2NetUser.Instance.goldKey = 3;
-        CShop.current.UpdateTicketCount();
-        Assert.Equal("3", shop.m_goWindow.transform.Find("GoldKey/Count").GetComponent<UILabel>().text);
-        shop.Hide();
+        // The lucky offer, RECO's card, takes RECO to its last level for 100 gold; the main menu shows the level.
+        Click(shop.m_goWindow, "BtnBuyLucky");
+        Transform offers = top();
+        offers.Find("Scroll View/Grid").GetChild(0).GetComponent<UIButton>().OnClick();
+        Click(top().gameObject, "BtnOKIcon");
+        Assert.True(TestEngine.RunUntil(() => menu.CharLevel.GetComponent<UILabel>().text == "2", 3000, 1));
+        Assert.Equal(2, Me.Characters[0]);
+        Assert.Equal(50, Me.Gold);
+        Assert.Equal(50, BP2NetUser.Instance.gold);
+        Click(top().gameObject, "BtnOK");
+        Click(offers.gameObject, "BGPanel/Title/BtnClose");
+
+        // At its last level the card is not for sale.
+        Click(shop.m_goWindow, "BtnBuyLucky");
+        offers = top();
+        offers.Find("Scroll View/Grid").GetChild(0).GetComponent<UIButton>().OnClick();
+        Assert.Equal("LBL_NOT_BUY_REASON_MAXLEVEL", top().Find("LblMessage").GetComponent<UILabel>().text);
+        Click(top().gameObject, "BtnOK");
+        Click(offers.gameObject, "BGPanel/Title/BtnClose");
+
+        // The store's larva for jewels.
+        Click(shop.m_goWindow, "BtnStore");
+        Transform store = top();
+        Transform larva = store.Find("LarvaScroll/Grid");
+        Assert.True(TestEngine.RunUntil(() => larva.childCount == 2, 3000, 1));
+        Click(larva.GetChild(0).gameObject, "Btn_Buy");
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.larva == 10, 3000, 1));
+        Assert.Equal(10, Me.Larva);
+        Assert.Equal(0, Me.Jewel);
+        Click(top().gameObject, "BtnOK");
+        Click(store.gameObject, "AnchorTop/BGPanel/Title/BtnClose");
+
+        // The normal board (of gold only here, so the draw does not give the key back) takes the silver key; once
+        // it is closed the shop shows what is left.
+        lock (m_server.store)
+        {
+            string[] cells = { "1^0^100^0^0", "1^0^100^0^0", "1^0^100^0^0", "1^0^100^0^0" };
+            Me.Boards["N"] = new LotteryBoard { Cells = cells, Drawn = new bool[4], End = DateTime.UtcNow.AddHours(1) };
+        }
+        Click(shop.m_goWindow, "BtnNormalLucky");
+        CLucky_Pannel lucky = CLucky_Pannel.current;
+        Assert.True(TestEngine.RunUntil(() => lucky.restCount > 0, 3000, 1));
+        Click(lucky.m_goWindow, "Btn_Lucky");
+        Click(top().gameObject, "BtnOKIcon");
+        Assert.True(TestEngine.RunUntil(() => lucky.lotteryTimes == 1 && !lucky.Lucky, 3000, 1));
+        Click(lucky.m_goWindow, "BGPanel/Title/BtnClose");
+        Assert.Equal("0", text("SilverKey/Count"));
+        Assert.Equal(0, Me.SilverKey);
+        Assert.Equal(150, Me.Gold);
+
+        Click(shop.m_goWindow, "BGPanel/Title/BtnClose");
         Assert.Null(CShop.current);
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
     }
 
     [Fact]

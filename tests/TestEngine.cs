@@ -156,6 +156,20 @@ static class TestEngine
     }
 
     /// <summary>
+    /// The main scene's place where the lucky draws' boxes open, with its particles, as the scene holds it.
+    /// </summary>
+    public static void BoxPos()
+    {
+        GameObject boxPos = new GameObject("BoxPos");
+        boxPos.SetActive(false);
+        CBoxPos box = boxPos.AddComponent<CBoxPos>();
+        box.Gold_Particle = new GameObject("Gold_Particle");
+        box.Silver_Particle = new GameObject("Silver_Particle");
+        box.Pull_New = new GameObject("Pull_New");
+        boxPos.SetActive(true);
+    }
+
+    /// <summary>
     /// The main scene's start object, the scene manager.
     /// </summary>
     public static CSceneManager MainScene()

@@ -2,8 +2,8 @@ using UnityEngine;
 using SimpleJSON;
 
 /// <summary>
-/// A lucky offer of the store (a row of static_tbl_store st_7) on its list item: store index, currency type
-/// and price, and the item's name as the object's name.
+/// A lucky offer of the store (a row of static_tbl_store st_7: a card of a character or a pet) on its list
+/// item: store index, currency type and price, and the item's name as the object's name.
 /// </summary>
 public class BuyLuckyData : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class BuyLuckyData : MonoBehaviour
 	public int BuyType;
 	public int BuyValue;
 
-	/// <summary>The store rows set no purchase limit, so an offer can always be bought.</summary>
+	/// <summary>False for a card of a character or pet the player holds at the last level of its row.</summary>
 	public bool purchaseEnabled;
 
 	/// <summary>
@@ -22,7 +22,11 @@ public class BuyLuckyData : MonoBehaviour
 		StoreIdx = storeNode["idx"].AsInt;
 		BuyType = storeNode["buyType"].AsInt;
 		BuyValue = storeNode["buyValue"].AsInt;
-		purchaseEnabled = true;
+		int itemType = storeNode["itemType"].AsInt;
+		JSONArray found = itemType == Definesure.ITEM_TYPE_CARD ? BP2Net.FindCharacter(storeNode["itemIdx"].AsInt)
+			: itemType == Definesure.ITEM_TYPE_CARD_PET ? BP2Net.FindPet(storeNode["itemIdx"].AsInt) : null;
+		int level = found == null || found.Count == 0 ? 0 : found[1]["level"].AsInt;
+		purchaseEnabled = level == 0 || level != found[0]["data"].AsArray.Count;
 		name = storeNode["name" + BP2NetUser.Instance.LanguagePostfix];
 
 		transform.Find("Item_Img").GetComponent<UISprite>().spriteName = storeNode["imageIndex"];

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The shop popup. m_Parent, the object that opened it (none from the main menu), is told what a
-/// lucky draw made in the shop gave.
+/// The shop popup: the keys and the two lucky draws they open, the lucky offers of character and
+/// pet cards, and the store of larva, gold and jewels. m_Parent, the object that opened it (none
+/// from the main menu), is told what a lucky draw made in the shop gave.
 /// </summary>
 public class CShop : CPopupManager.CPopupBase
 {
@@ -24,6 +25,11 @@ public class CShop : CPopupManager.CPopupBase
 		m_lblSilverKey = FindObject("SilverKey/Count").GetComponent<UILabel>();
 		m_lblGoldKey = FindObject("GoldKey/Count").GetComponent<UILabel>();
 		FindObject("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
+		FindObject("BtnNormalLucky").GetComponent<UIButton>().AddOnClick(onClickNormalLucky);
+		FindObject("BtnPremiumLucky").GetComponent<UIButton>().AddOnClick(onClickPremiumLucky);
+		FindObject("BtnBuyLucky").GetComponent<UIButton>().AddOnClick(onClickBuyLucky);
+		FindObject("BtnBuyLuckyPet").GetComponent<UIButton>().AddOnClick(onClickBuyLuckyPet);
+		FindObject("BtnStore").GetComponent<UIButton>().AddOnClick(onClickStore);
 		base.onInit();
 	}
 
@@ -47,5 +53,34 @@ public class CShop : CPopupManager.CPopupBase
 	{
 		m_lblSilverKey.text = BP2NetUser.Instance.silverKey.ToString();
 		m_lblGoldKey.text = BP2NetUser.Instance.goldKey.ToString();
+	}
+
+	private void onClickNormalLucky()
+	{
+		new CLucky_Pannel().Show(CLucky_Pannel.TAB.NORMAL);
+	}
+
+	private void onClickPremiumLucky()
+	{
+		new CLucky_Pannel().Show(CLucky_Pannel.TAB.PREMIUM);
+	}
+
+	/// <summary>
+	/// The lucky offers tell the main menu, whatever opened the shop, to show the levels a card
+	/// raised.
+	/// </summary>
+	private void onClickBuyLucky()
+	{
+		new CPopBuyLucky(CMainMenu.instance.gameObject, 0).Show();
+	}
+
+	private void onClickBuyLuckyPet()
+	{
+		new CPopBuyLucky(CMainMenu.instance.gameObject, 1).Show();
+	}
+
+	private void onClickStore()
+	{
+		new CBuy_pop().Show(CBuy_pop.TAB_TYPE.LARBA);
 	}
 }
