@@ -66,7 +66,7 @@ public class ScreenTests : IDisposable
         return MainScene();
     }
 
-    private static CSceneManager MainScene()
+    internal static CSceneManager MainScene()
     {
         GameObject indicator = new GameObject("ConnectingIndicator");
         indicator.SetActive(false);

@@ -779,6 +779,73 @@ public class BP2Net : MonoBehaviour
         FriendRequest("acceptFriend", friendIdx, () => handler.requestAcceptRegisterFriendComplete, callback);
     }
 
+    /// <summary>
+    /// Takes back this player's request to the player with this userIdx.
+    /// </summary>
+    public void requestCancelRegisterFriend(string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        FriendRequest("cancelFriend", friendIdx, () => handler.requestCancelRegisterFriendComplete, callback);
+    }
+
+    /// <summary>
+    /// Turns down the request of the player with this userIdx.
+    /// </summary>
+    public void requestRejectRegisterFriend(string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        FriendRequest("rejectFriend", friendIdx, () => handler.requestRejectRegisterFriendComplete, callback);
+    }
+
+    /// <summary>
+    /// Ends the friendship with the player with this userIdx, on both sides.
+    /// </summary>
+    public void requestDeleteFriend(string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        FriendRequest("deleteFriend", friendIdx, () => handler.requestDeleteFriendComplete, callback);
+    }
+
+    /// <summary>
+    /// Sends the friend with this userIdx a present from this player.
+    /// </summary>
+    public void SendPresent(string friendIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        FriendRequest("sendPresent", friendIdx, () => handler.sendPresentComplete, callback);
+    }
+
+    /// <summary>
+    /// The other players whose nickname holds nickName, as profiles that BP2NetFriends.Friend.Parse reads.
+    /// </summary>
+    public void findFriendByNickName(string nickName, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonArray callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("nickName", nickName);
+        PlayerList("findFriend", form, () => handler.findFriendByNickNameComplete, callback);
+    }
+
+    /// <summary>
+    /// Players the server suggests asking: none is a friend or has a request either way.
+    /// </summary>
+    public void recommandFriends(BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonArray callback)
+    {
+        PlayerList("recommendFriends", new WWWForm(), () => handler.recommandFriendsComplete, callback);
+    }
+
+    private void PlayerList(string cmd, WWWForm form, Func<BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonArray> slot, BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonArray callback)
+    {
+        Request(cmd, form, (retCode, reply) =>
+        {
+            JSONArray players = retCode == 1 ? reply["players"].AsArray : null;
+            BP2NetResponseHandler.delegateCompleteWithReturnCodeAndJsonArray complete = slot();
+            if (complete != null)
+            {
+                complete(retCode, players);
+            }
+            if (callback != null)
+            {
+                callback(retCode, players);
+            }
+        });
+    }
+
     private void FriendRequest(string cmd, string friendIdx, Func<BP2NetResponseHandler.delegateCompleteWithReturnCode> slot, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
     {
         WWWForm form = new WWWForm();

@@ -1,3 +1,4 @@
+using System;
 using UniPlug;
 using UnityEngine;
 
@@ -18,6 +19,13 @@ public class CSceneManager : CBaseSceneManager
     /// </summary>
     public string m_firstScreen;
 
+    /// <summary>
+    /// The friend's battle request that the invite popup shows.
+    /// </summary>
+    private BP2NetClient.RequestBattle m_battleRequest;
+    private CInvite_pop m_invite;
+    private BP2NetPacket m_packets;
+
     private void Awake()
     {
         m_screenPackageName = SCREEN_PACKAGE;
@@ -31,6 +39,49 @@ public class CSceneManager : CBaseSceneManager
         DoNextScreen(m_firstScreen);
         // The versus loss reads the play's result in Show.
         m_screen.Show();
+        m_packets = BP2NetClient.Instance.pktManager;
+        m_packets.onNTBattleRequest += OnBattleRequest;
+    }
+
+    protected override void OnDestroy()
+    {
+        if (m_packets != null)
+        {
+            m_packets.onNTBattleRequest -= OnBattleRequest;
+        }
+        base.OnDestroy();
+    }
+
+    /// <summary>
+    /// A friend's battle request shows the invite over any screen, unless one is open already or the
+    /// versus screen cannot pause for it: those are refused at once.
+    /// </summary>
+    private void OnBattleRequest(BP2NetClient.RequestBattle request)
+    {
+        if (m_battleRequest != null || (m_screen is CDouble_Play && !((CDouble_Play)m_screen).PauseByInvite()))
+        {
+            BP2NetClient.Instance.ResBattle(request, 0);
+            return;
+        }
+        m_battleRequest = request;
+        m_invite = new CInvite_pop(request);
+        m_invite.OnHide += OnHideInvite;
+        m_invite.Show();
+    }
+
+    /// <summary>
+    /// The popup answered the request as it closed; an accepted one goes on to the loadout of the invited.
+    /// </summary>
+    private void OnHideInvite(CPopupManager.CPopupBase popup)
+    {
+        popup.OnHide -= OnHideInvite;
+        if (BP2NetClient.Instance.m_allowdFriendBattleInfo == m_battleRequest)
+        {
+            ((CMount_Item)GetScreen("Mount_Item")).SetMode(CMount_Item.MODE.INVITED_START);
+            DoNextScreen("Mount_Item");
+        }
+        m_battleRequest = null;
+        m_invite = null;
     }
 
     /// <summary>
@@ -62,9 +113,24 @@ public class CSceneManager : CBaseSceneManager
         }
     }
 
+    /// <summary>
+    /// The invite counts down to the request's close time and refuses it then.
+    /// </summary>
     private void Update()
     {
         onUpdate();
+        if (m_battleRequest != null)
+        {
+            TimeSpan rest = m_battleRequest.closeTime - DateTime.UtcNow;
+            if (rest > TimeSpan.Zero)
+            {
+                m_invite.UpdateRestTime(rest);
+            }
+            else
+            {
+                m_invite.Hide();
+            }
+        }
     }
 
     private void OnApplicationFocus(bool focused)

@@ -20,6 +20,8 @@ namespace RobinGameServer
     public class Present
     {
         public ulong Idx;
+        /// <summary>The player who sent it; 0 for the game's own.</summary>
+        public ulong FriendIdx;
         public int GoodIdx;
         public int[] ItemTypes;
         public int[] ItemIdxs;

@@ -18,6 +18,7 @@ namespace RobinGameServer
         internal const int LOCKED_MINIPET_SLOT = -13, NOT_OWNED_MINIPET = -21, MOUNTED_MINIPET = -48;
         private const int FRIEND_REQUEST_RECEIVED = -51, NICKNAME_EXISTS = -64, COUPON_USED = -80, COUPON_INVALID = -81;
         private const int SPECIAL_RANKING_NO_JOIN = -90;
+        private const int RECOMMEND_COUNT = 10;
 
         private readonly Store m_store;
         private readonly LiveServer m_live;
@@ -194,6 +195,27 @@ namespace RobinGameServer
                     user.Friends.Add(asking.Idx);
                     asking.Friends.Add(user.Idx);
                     return Ret(1);
+                case "cancelFriend":
+                    User cancelled = m_store.Find(ulong.Parse(form["friendIdx"]));
+                    return Ret(cancelled != null && user.Asked.Remove(cancelled.Idx) ? 1 : FAIL);
+                case "rejectFriend":
+                    User rejected = m_store.Find(ulong.Parse(form["friendIdx"]));
+                    return Ret(rejected != null && rejected.Asked.Remove(user.Idx) ? 1 : FAIL);
+                case "deleteFriend":
+                    User deleted = m_store.Find(ulong.Parse(form["friendIdx"]));
+                    if (deleted == null || !user.Friends.Remove(deleted.Idx))
+                    {
+                        return Ret(FAIL);
+                    }
+                    deleted.Friends.Remove(user.Idx);
+                    return Ret(1);
+                case "findFriend":
+                    string nickName = form["nickName"];
+                    return string.IsNullOrEmpty(nickName) ? Ret(FAIL) : Players(m_store.Users.Values.Where(u => u != user && u.NickName.Contains(nickName)));
+                case "recommendFriends":
+                    return RecommendFriends(user);
+                case "sendPresent":
+                    return SendPresent(user, m_store.Find(ulong.Parse(form["friendIdx"])));
                 case "presentList":
                     return new JsonObject { ["retCode"] = 1, ["presents"] = new JsonArray(user.Presents.Select(p => (JsonNode)PresentJson(p)).ToArray()) };
                 case "openPresent":
@@ -401,13 +423,42 @@ namespace RobinGameServer
             };
         }
 
+        private static JsonObject Players(IEnumerable<User> users)
+        {
+            return new JsonObject { ["retCode"] = 1, ["players"] = new JsonArray(users.Select(u => (JsonNode)u.Profile()).ToArray()) };
+        }
+
+        /// <summary>
+        /// Up to RECOMMEND_COUNT named players with no friendship or request either way with the player,
+        /// the nearest in level first.
+        /// </summary>
+        private JsonObject RecommendFriends(User user)
+        {
+            IEnumerable<User> strangers = m_store.Users.Values.Where(u => u != user && !string.IsNullOrEmpty(u.NickName)
+                && !user.Friends.Contains(u.Idx) && !user.Asked.Contains(u.Idx) && !u.Asked.Contains(user.Idx));
+            return Players(strangers.OrderBy(u => Math.Abs(u.Level - user.Level)).Take(RECOMMEND_COUNT));
+        }
+
+        /// <summary>
+        /// A friend gets a present of one larva from the player.
+        /// </summary>
+        private JsonObject SendPresent(User user, User friend)
+        {
+            if (friend == null || !user.Friends.Contains(friend.Idx))
+            {
+                return Ret(FAIL);
+            }
+            friend.Presents.Add(new Present { Idx = m_store.NextIdx(), FriendIdx = user.Idx, ItemTypes = new[] { 3 }, ItemIdxs = new[] { 0 }, Amounts = new[] { 1 } });
+            return Ret(1);
+        }
+
         private static JsonObject PresentJson(Present present)
         {
             return new JsonObject
             {
                 ["retCode"] = 1,
                 ["presentIdx"] = present.Idx,
-                ["friendIdx"] = "0",
+                ["friendIdx"] = present.FriendIdx.ToString(),
                 ["goodIdx"] = present.GoodIdx,
                 ["actionType"] = 0,
                 ["itemTypeList"] = string.Join(",", present.ItemTypes),
