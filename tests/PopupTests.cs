@@ -399,6 +399,9 @@ public class PopupTests
         lock (server.store)
         {
             Me.SilverKey = 1;
+            // A board of gold only, so that the draw does not give the key back.
+            string[] cells = { "1^0^100^0^0", "1^0^100^0^0", "1^0^100^0^0", "1^0^100^0^0" };
+            Me.Boards["N"] = new LotteryBoard { Cells = cells, Drawn = new bool[4], End = DateTime.UtcNow.AddHours(1) };
         }
         Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, code => done(code))));
         CLucky_Pannel lucky = new CLucky_Pannel();
