@@ -66,7 +66,7 @@ public class ScreenTests : IDisposable
         return MainScene();
     }
 
-    private static CSceneManager MainScene()
+    internal static CSceneManager MainScene()
     {
         GameObject indicator = new GameObject("ConnectingIndicator");
         indicator.SetActive(false);
@@ -238,40 +238,6 @@ public class ScreenTests : IDisposable
         Click(screen, "5");
         Assert.False(hidden.Menu.activeSelf);
         Assert.True(intro.m_TouchScreen.activeSelf);
-    }
-
-    [Fact]
-    public void ManagementOpensTheTabAskedForAndKeepsItsFighterHiddenWhileADrawRepeats()
-    {
-        TestEngine.Start();
-        Login("tester");
-        CSceneManager scene = m_scene;
-
-        Assert.Null(CManagement.current);
-        Click(scene.screen.gameObject, "BtnPet");
-        CManagement management = CManagement.current;
-        Assert.Same(scene.screen, management);
-        EngineHost.RunFrame();
-        Assert.True(management.PetTab.GetComponent<UIToggle>().value);
-        Assert.False(management.CharacterTab.GetComponent<UIToggle>().value);
-        management.Show(CManagement.TAB.MPET);
-        Assert.False(management.PetTab.GetComponent<UIToggle>().value);
-
-        management.again = true;
-        management.HideFighter();
-        management.ShowFighter();
-        Assert.False(management.Fighter.activeSelf);
-        management.again = false;
-        management.ShowFighter();
-        Assert.True(management.Fighter.activeSelf);
-
-        BP2NetUser.Instance.minipetslotunlock = new List<bool> { true, false, false, false };
-        management.refreshMiniPetSlot();
-        Assert.False(management.MiniPetSlotLocks[0].activeSelf);
-        Assert.True(management.MiniPetSlotLocks[1].activeSelf);
-
-        scene.DoNextScreen("MainMenu");
-        Assert.Null(CManagement.current);
     }
 
     /// <summary>

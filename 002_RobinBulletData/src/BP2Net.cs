@@ -569,6 +569,56 @@ public class BP2Net : MonoBehaviour
     }
 
     /// <summary>
+    /// Chooses the owned character chIdx to fly; once the server has taken it, it is
+    /// BP2NetUser.currentCharacter, which the next play reads.
+    /// </summary>
+    public void ChangeCharacterSlot(int chIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("chIdx", chIdx);
+        Request("changeCharacterSlot", form, (retCode, reply) =>
+        {
+            if (retCode == 1)
+            {
+                BP2NetUser.Instance.currentCharacter = chIdx;
+            }
+            if (handler.changeCharacterSlotComplete != null)
+            {
+                handler.changeCharacterSlotComplete(retCode);
+            }
+            if (callback != null)
+            {
+                callback(retCode);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Chooses the owned pet petIdx to fly with the character (BP2NetUser.currentPet once the server
+    /// has taken it).
+    /// </summary>
+    public void ChangePetSlot(int petIdx, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("petIdx", petIdx);
+        Request("changePetSlot", form, (retCode, reply) =>
+        {
+            if (retCode == 1)
+            {
+                BP2NetUser.Instance.currentPet = petIdx;
+            }
+            if (handler.changePetSlotComplete != null)
+            {
+                handler.changePetSlotComplete(retCode);
+            }
+            if (callback != null)
+            {
+                callback(retCode);
+            }
+        });
+    }
+
+    /// <summary>
     /// mode is the special match index when positive, else the negated single play difficulty
     /// plus one (-1 original, -2 maniac, -3 god). The server takes the larva the mode costs.
     /// </summary>

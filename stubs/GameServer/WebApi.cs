@@ -157,6 +157,23 @@ namespace RobinGameServer
                     return Ret(1);
                 case "changeMiniPetSlot":
                     return ChangeMiniPetSlot(user, ULongs(form["slots"]));
+                case "changeCharacterSlot":
+                    // Only an owned character or pet can fly.
+                    int chIdx = Int(form, "chIdx");
+                    if (!user.Characters.ContainsKey(chIdx))
+                    {
+                        return Ret(FAIL);
+                    }
+                    user.ChSlot = chIdx;
+                    return Ret(1);
+                case "changePetSlot":
+                    int petIdx = Int(form, "petIdx");
+                    if (!user.Pets.ContainsKey(petIdx))
+                    {
+                        return Ret(FAIL);
+                    }
+                    user.PetSlot = petIdx;
+                    return Ret(1);
                 case "startPlay":
                     return StartPlay(user, Int(form, "mode"));
                 case "endPlay":
