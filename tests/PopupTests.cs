@@ -405,6 +405,8 @@ public class PopupTests
         lock (server.store)
         {
             Me.SilverKey = 1;
+            // A board without the silver key's cell, which would give the key back.
+            server.store.BaseData["static_tbl_lottery_config"][0]["item_list"] = "1^0^100^0^0,1^0^300^0^0,8^1^1^0^0,8^1^1^0^0";
         }
         Assert.Equal(1, Call<int>(done => BP2Net.Instance.RefreshUserData(-1, code => done(code))));
         CLucky_Pannel lucky = new CLucky_Pannel();
