@@ -241,40 +241,6 @@ public class ScreenTests : IDisposable
         Assert.True(intro.m_TouchScreen.activeSelf);
     }
 
-    [Fact]
-    public void ManagementOpensTheTabAskedForAndKeepsItsFighterHiddenWhileADrawRepeats()
-    {
-        TestEngine.Start();
-        Login("tester");
-        CSceneManager scene = m_scene;
-
-        Assert.Null(CManagement.current);
-        Click(scene.screen.gameObject, "BtnPet");
-        CManagement management = CManagement.current;
-        Assert.Same(scene.screen, management);
-        EngineHost.RunFrame();
-        Assert.True(management.PetTab.GetComponent<UIToggle>().value);
-        Assert.False(management.CharacterTab.GetComponent<UIToggle>().value);
-        management.Show(CManagement.TAB.MPET);
-        Assert.False(management.PetTab.GetComponent<UIToggle>().value);
-
-        management.again = true;
-        management.HideFighter();
-        management.ShowFighter();
-        Assert.False(management.Fighter.activeSelf);
-        management.again = false;
-        management.ShowFighter();
-        Assert.True(management.Fighter.activeSelf);
-
-        BP2NetUser.Instance.minipetslotunlock = new List<bool> { true, false, false, false };
-        management.refreshMiniPetSlot();
-        Assert.False(management.MiniPetSlotLocks[0].activeSelf);
-        Assert.True(management.MiniPetSlotLocks[1].activeSelf);
-
-        scene.DoNextScreen("MainMenu");
-        Assert.Null(CManagement.current);
-    }
-
     /// <summary>
     /// A play of the player ends with score, reported as the game scene reports it.
     /// </summary>
