@@ -25,43 +25,6 @@ public class EnemyTests
         return game;
     }
 
-    internal static T Prefab<T>(int nHealth, int nShooters = 0) where T : CEnemyBase
-    {
-        GameObject prefabs = new GameObject("EnemyPrefabs");
-        prefabs.SetActive(false);
-        GameObject root = new GameObject(typeof(T).Name);
-        root.transform.parent = prefabs.transform;
-        root.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
-        for (int i = 0; i < nShooters; i++)
-        {
-            root.AddComponent<CEnemyShooter>();
-        }
-        T enemy = root.AddComponent<T>();
-        enemy.m_EnemyInfoList = new CEnemyInfo[3];
-        for (int i = 0; i < enemy.m_EnemyInfoList.Length; i++)
-        {
-            GameObject part = new GameObject(typeof(T).Name + "_P00" + i);
-            part.transform.parent = root.transform;
-            enemy.m_EnemyInfoList[i] = new CEnemyInfo { m_Sprite = part.AddComponent<tk2dSprite>() };
-        }
-        enemy.m_nHealthStep = new int[] { nHealth, 0, 0 };
-        enemy.m_AudioClipDie = new AudioClip[0];
-        GameObject explosion = new GameObject("Explosion");
-        explosion.transform.parent = prefabs.transform;
-        explosion.AddComponent<tk2dSpriteAnimator>();
-        explosion.AddComponent<CExplosionCtrl>();
-        enemy.m_Explosion = new GameObject[] { explosion, explosion, explosion };
-        return enemy;
-    }
-
-    internal static T Place<T>(CGameSystem game, T prefab, Vector3 vecPos, uint[] moveTable) where T : CEnemyBase
-    {
-        T enemy = (T)Object.Instantiate(prefab, vecPos, Quaternion.identity);
-        enemy.transform.parent = game.m_Ground.m_CurrentGroundData[0].m_Layer.transform;
-        enemy.SetDefaultData(moveTable, 10, false, 0);
-        return enemy;
-    }
-
     private static uint Move(uint nFunc, uint nDir, uint nInfo)
     {
         return (nFunc << 25) | (nDir << 16) | nInfo;
@@ -73,7 +36,7 @@ public class EnemyTests
         CGameSystem game = Scene();
         // Speed 40 is 0.1 a tick; direction 128 of 512 is to the right; 20 is halved to 10 ticks.
         uint[] table = { 0, Move(4, 0, 40), Move(3, 128, 20), 0xFFFFFFFF };
-        enemy_st1_zakoBG enemy = Place(game, Prefab<enemy_st1_zakoBG>(10), new Vector3(-1f, 2f, 0f), table);
+        enemy_st1_zakoBG enemy = GameScene.Place(game, GameScene.EnemyPrefab<enemy_st1_zakoBG>(10), new Vector3(-1f, 2f, 0f), table);
 
         Vector3 vecStart = enemy.transform.localPosition;
         EngineHost.RunFrame(Tick);
@@ -95,7 +58,7 @@ public class EnemyTests
     public void ShooterFiresItsSequencesAndABulletHurtsTheFighter()
     {
         CGameSystem game = Scene();
-        enemy_st1_zakoBG prefab = Prefab<enemy_st1_zakoBG>(1000, 3);
+        enemy_st1_zakoBG prefab = GameScene.EnemyPrefab<enemy_st1_zakoBG>(1000, 3);
         CEnemyShooter shooter = prefab.GetComponent<CEnemyShooter>();
         shooter.m_EnemyBullet = new CEnemyBullet[] { new CEnemyBullet { m_fSpeed = 100f, m_nBulletCount = 1, m_nAlgleCount = 1 },
                                                      new CEnemyBullet { m_fSpeed = 100f, m_nBulletCount = 2, m_fDelayTime = 0.2f, m_nAlgleCount = 3 } };
@@ -104,7 +67,7 @@ public class EnemyTests
             new CBulletSequence { m_nBulletDamage = 1, m_nPositionIndex = 1, m_nWaitSequenceIndex = 0, m_fSequenceDelay = 2f,
                                   m_ShootPatternIndex = CBulletSequence.SHOOT_PATTERN.NWAY, m_fShootPatternParameter = new float[] { 30f } },
             new CBulletSequence { m_nWaitSequenceIndex = -2 } };
-        Place(game, prefab, new Vector3(0f, 4f, 0f), null);
+        GameScene.Place(game, prefab, new Vector3(0f, 4f, 0f), null);
         CFighter fighter = game.m_Fighter1P;
 
         Assert.True(TestEngine.RunUntil(() => GameObject.FindGameObjectsWithTag("enemyBullet").Length == 1, 30));
@@ -121,12 +84,12 @@ public class EnemyTests
     public void PetBulletDamageKillsTheEnemyWithItsScoreAndAmber()
     {
         CGameSystem game = Scene();
-        enemy_st1_zakoBG prefab = Prefab<enemy_st1_zakoBG>(10);
+        enemy_st1_zakoBG prefab = GameScene.EnemyPrefab<enemy_st1_zakoBG>(10);
         prefab.m_nScore = 100;
         prefab.m_nAmberSkySmall = 2;
         prefab.m_nAmberGroundSmall = 3;
         prefab.m_nAmberVariable = new int[] { 1, 0, 0 };
-        enemy_st1_zakoBG enemy = Place(game, prefab, new Vector3(1f, 2f, 0f), null);
+        enemy_st1_zakoBG enemy = GameScene.Place(game, prefab, new Vector3(1f, 2f, 0f), null);
         EngineHost.RunFrame();
         CGameData.CPlayerData data = Singleton<CGameData>.Instance.m_1P;
 
@@ -150,11 +113,11 @@ public class EnemyTests
     public void BossDeathEndsBossModeAndClearsTheStage()
     {
         CGameSystem game = Scene();
-        St5_Boss prefab = Prefab<St5_Boss>(100);
+        St5_Boss prefab = GameScene.EnemyPrefab<St5_Boss>(100);
         prefab.m_nHealthStep = new int[] { 100, 100, 100 };
         prefab.m_nScore = 1000;
         prefab.animat = prefab.gameObject.AddComponent<tk2dSpriteAnimation>();
-        St5_Boss boss = Place(game, prefab, new Vector3(0f, 5f, 0f), null);
+        St5_Boss boss = GameScene.Place(game, prefab, new Vector3(0f, 5f, 0f), null);
         EngineHost.RunFrame();
         Assert.True(game.IsBoss);
         Assert.True(boss.IsBoss);
@@ -174,9 +137,9 @@ public class EnemyTests
     public void EnemyTakesItsStatsFromTheTableRowOfItsName()
     {
         CGameSystem game = PetTests.Scene();
-        enemy_st1_zakoBG prefab = Prefab<enemy_st1_zakoBG>(1000);
+        enemy_st1_zakoBG prefab = GameScene.EnemyPrefab<enemy_st1_zakoBG>(1000);
         prefab.m_nScore = 5;
-        enemy_st1_zakoBG enemy = Place(game, prefab, new Vector3(1f, 2f, 0f), null);
+        enemy_st1_zakoBG enemy = GameScene.Place(game, prefab, new Vector3(1f, 2f, 0f), null);
         EngineHost.RunFrame();
         Assert.Equal(10, enemy.m_nHealth);
 
@@ -189,7 +152,7 @@ public class EnemyTests
     public void Stage2BossJoinsAsTheBossAndItsDeathClearsTheStage()
     {
         CGameSystem game = Scene();
-        enemy_st2_Boss boss = Place(game, Prefab<enemy_st2_Boss>(100), new Vector3(0f, 5f, 0f), null);
+        enemy_st2_Boss boss = GameScene.Place(game, GameScene.EnemyPrefab<enemy_st2_Boss>(100), new Vector3(0f, 5f, 0f), null);
         EngineHost.RunFrame();
         Assert.Contains(boss, CEnemyBase.enemyList);
         Assert.True(game.IsBoss);
@@ -209,7 +172,7 @@ public class EnemyTests
     public void Stage3BossAttacksAfterItsEntranceAndAgainEvery36Seconds()
     {
         CGameSystem game = Scene();
-        enemy_st3_Boss prefab = Prefab<enemy_st3_Boss>(100);
+        enemy_st3_Boss prefab = GameScene.EnemyPrefab<enemy_st3_Boss>(100);
         prefab.animat = prefab.gameObject.AddComponent<tk2dSpriteAnimation>();
         prefab.obj = new GameObject[3];
         for (int i = 0; i < prefab.obj.Length; i++)
@@ -223,7 +186,7 @@ public class EnemyTests
         }
         // The stage keeps its boss in view (its move table is stage content): here the ground stands still.
         game.m_Ground.m_CurrentGroundData[0].m_Layer.m_fSpeed = 0f;
-        Place(game, prefab, new Vector3(0f, 5f, 0f), null);
+        GameScene.Place(game, prefab, new Vector3(0f, 5f, 0f), null);
 
         Assert.True(TestEngine.RunUntil(() => EnemyBullets() == 1, 400));
         float fFirst = Time.time;
@@ -236,10 +199,10 @@ public class EnemyTests
     public void LeviImagesTrailTheEnemyAndGoWithIt()
     {
         CGameSystem game = Scene();
-        enemy_st1_zakoAS prefab = Prefab<enemy_st1_zakoAS>(10);
+        enemy_st1_zakoAS prefab = GameScene.EnemyPrefab<enemy_st1_zakoAS>(10);
         prefab.m_Speed = 3f;
         prefab.m_Angle = 1f;
-        enemy_st1_zakoAS enemy = Place(game, prefab, new Vector3(2f, 3f, 0f), new uint[] { 0, 0xFFFFFFFF });
+        enemy_st1_zakoAS enemy = GameScene.Place(game, prefab, new Vector3(2f, 3f, 0f), new uint[] { 0, 0xFFFFFFFF });
         EngineHost.RunFrame(Tick);
         EngineHost.RunFrame(Tick);
         tk2dSprite[] levi = { GameObject.Find("enemy_st1_zakoAS(Clone)_levi0").GetComponent<tk2dSprite>(),

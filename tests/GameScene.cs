@@ -6,7 +6,8 @@ using UnityEngine;
 /// The host's part for the game scene: its objects as the scene asset lays them out (the start object
 /// CGameSystem with the camera, the ground, the HUD, the enemy bullets and the prefabs it instantiates). Sprites,
 /// clips and sounds are blank placeholders; the character prefabs differ only in their ids. The pets the fighter
-/// carries come from the content packages that the login downloads (none before a login).
+/// carries come from the content packages that the login downloads (none before a login). It also places enemies
+/// as a stage scene would and feeds the player's touches.
 /// </summary>
 static class GameScene
 {
@@ -32,7 +33,9 @@ static class GameScene
         game.m_TutorialSystem.m_TutorialSequence = new CTutorialSequence[6];
         for (int i = 0; i < game.m_TutorialSystem.m_TutorialSequence.Length; i++)
         {
-            game.m_TutorialSystem.m_TutorialSequence[i] = new CTutorialSequence { m_strText = new string[] { string.Empty }, m_bWaitAction = i == 3 };
+            // The first step points at the laser button (arrow 2) and waits for it; the fourth waits for the skill.
+            game.m_TutorialSystem.m_TutorialSequence[i] = new CTutorialSequence { m_strText = new string[] { string.Empty }, m_bArrow = i == 0,
+                m_nArrowIndex = i == 0 ? 2 : 0, m_bWaitAction = i == 0 || i == 3 };
         }
         game.m_AudioBGM = new AudioClip[] { Clip("stage1"), Clip("stage2"), Clip("stage3"), Clip("stage4"), Clip("stage5") };
         game.m_AudioStageClear = Clip("stageclear");
@@ -40,6 +43,7 @@ static class GameScene
         CCloud cloud = Child<CCloud>(system, "Cloud");
         cloud.m_Cloud = new Transform[] { Child(cloud.gameObject, "Cloud0").transform, Child(cloud.gameObject, "Cloud1").transform };
         game.m_FighterPrefab = Fighter(prefabs);
+        game.m_ItemPrefab = Item(prefabs);
         game.m_CharacterPrefab = new CPlayerCharacter[10];
         for (int i = 0; i < game.m_CharacterPrefab.Length; i++)
         {
@@ -111,6 +115,30 @@ static class GameScene
             result.m_MiniPetSlot[i].localPosition = new Vector3(i - 1.5f, -0.5f, 0f);
         }
         return result;
+    }
+
+    /// <summary>
+    /// The power item that enemies leave: its sprite, whose clip of each type (bomb, laser, shot, max) lasts a second,
+    /// its glow, the change effect and the pick-up banner.
+    /// </summary>
+    private static item_power Item(GameObject prefabs)
+    {
+        GameObject root = Child(prefabs, "item_power");
+        root.AddComponent<BoxCollider2D>().isTrigger = true;
+        item_power item = root.AddComponent<item_power>();
+        item.m_ItemObject = Child<tk2dSpriteAnimator>(root, "Item");
+        item.m_ItemObject.Library = item.m_ItemObject.gameObject.AddComponent<tk2dSpriteAnimation>();
+        item.m_ItemObject.Library.clips = Array.ConvertAll(new[] { "Bomb", "Laser", "Shot", "Max" }, clip => new tk2dSpriteAnimationClip
+        {
+            name = clip, frames = new tk2dSpriteAnimationFrame[30], wrapMode = tk2dSpriteAnimationClip.WrapMode.Once
+        });
+        item.m_Effect = Child<Renderer>(root, "Glow");
+        item.m_EffectTexture = new Texture2D[4];
+        item.m_Change = Child<tk2dSpriteAnimator>(root, "Change", false);
+        item.m_EffectObject = Child(root, "Banner", false);
+        item.m_Plate = Child<tk2dSpriteAnimator>(item.m_EffectObject, "Plate");
+        item.m_Text = Child<tk2dSpriteAnimator>(item.m_EffectObject, "Text");
+        return item;
     }
 
     /// <summary>
@@ -243,6 +271,100 @@ static class GameScene
         text.m_TextBoxTop = Child(text.gameObject, "TextBoxTop").transform;
         text.m_TextBoxBottom = Child(text.gameObject, "TextBoxBottom").transform;
         ui.m_TutorialText = text;
+    }
+
+    /// <summary>
+    /// An enemy's prefab as a stage scene holds it (its sprites, collider, shooters and explosion; the inspector's
+    /// health, used in development mode), named as its row of the enemy table.
+    /// </summary>
+    public static T EnemyPrefab<T>(int nHealth, int nShooters = 0) where T : CEnemyBase
+    {
+        GameObject prefabs = new GameObject("EnemyPrefabs");
+        prefabs.SetActive(false);
+        GameObject root = new GameObject(typeof(T).Name);
+        root.transform.parent = prefabs.transform;
+        root.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        for (int i = 0; i < nShooters; i++)
+        {
+            root.AddComponent<CEnemyShooter>();
+        }
+        T enemy = root.AddComponent<T>();
+        enemy.m_EnemyInfoList = new CEnemyInfo[3];
+        for (int i = 0; i < enemy.m_EnemyInfoList.Length; i++)
+        {
+            GameObject part = new GameObject(typeof(T).Name + "_P00" + i);
+            part.transform.parent = root.transform;
+            enemy.m_EnemyInfoList[i] = new CEnemyInfo { m_Sprite = part.AddComponent<tk2dSprite>() };
+        }
+        enemy.m_nHealthStep = new int[] { nHealth, 0, 0 };
+        enemy.m_AudioClipDie = new AudioClip[0];
+        GameObject explosion = new GameObject("Explosion");
+        explosion.transform.parent = prefabs.transform;
+        explosion.AddComponent<tk2dSpriteAnimator>();
+        explosion.AddComponent<CExplosionCtrl>();
+        enemy.m_Explosion = new GameObject[] { explosion, explosion, explosion };
+        return enemy;
+    }
+
+    /// <summary>
+    /// Places an enemy as the stage does: a copy of its prefab under a ground layer, with its move table.
+    /// </summary>
+    public static T Place<T>(CGameSystem game, T prefab, Vector3 vecPos, uint[] moveTable) where T : CEnemyBase
+    {
+        T enemy = (T)UnityEngine.Object.Instantiate(prefab, vecPos, Quaternion.identity);
+        enemy.transform.parent = game.m_Ground.m_CurrentGroundData[0].m_Layer.transform;
+        enemy.SetDefaultData(moveTable, 10, false, 0);
+        return enemy;
+    }
+
+    /// <summary>
+    /// Stage 5's boss, with which the tutorial's stage ends: the parts its phases show and hide, and its clips.
+    /// </summary>
+    public static St5_Boss St5Boss()
+    {
+        St5_Boss boss = EnemyPrefab<St5_Boss>(100);
+        GameObject root = boss.gameObject;
+        boss.m_AudioClipStep1 = boss.m_AudioClipStep2 = new AudioClip[0];
+        boss.animat = root.AddComponent<tk2dSpriteAnimation>();
+        boss.animat.clips = new tk2dSpriteAnimationClip[15];
+        boss._animator = new tk2dSpriteAnimator[5];
+        for (int i = 0; i < boss.animat.clips.Length; i++)
+        {
+            boss.animat.clips[i] = new tk2dSpriteAnimationClip { name = "st5_boss_" + i };
+        }
+        for (int i = 0; i < boss._animator.Length; i++)
+        {
+            boss._animator[i] = Child<tk2dSpriteAnimator>(root, "Animator" + i);
+        }
+        boss.Boss_1 = Child(root, "Boss_1");
+        boss.Boss_2 = Child(root, "Boss_2", false);
+        boss.Boss_3 = Child(root, "Boss_3", false);
+        boss.Boss_Arm = Child(root, "Boss_Arm", false);
+        boss.Boss_Head_guard = Child(root, "Boss_Head_guard");
+        boss.Arm_R = Child(root, "Arm_R");
+        boss.Rasa = Child(root, "Rasa");
+        return boss;
+    }
+
+    /// <summary>
+    /// A tap: a frame with the finger on the screen at position, then one with it lifted.
+    /// </summary>
+    public static void Tap(Vector2 position)
+    {
+        EngineHost.Touch(position, true);
+        EngineHost.RunFrame();
+        EngineHost.Touch(position, false);
+        EngineHost.RunFrame();
+    }
+
+    public static void Drag(Vector2 from, Vector2 to)
+    {
+        EngineHost.Touch(from, true);
+        EngineHost.RunFrame();
+        EngineHost.Touch(to, true);
+        EngineHost.RunFrame();
+        EngineHost.Touch(to, false);
+        EngineHost.RunFrame();
     }
 
     /// <summary>

@@ -192,27 +192,6 @@ public class GameTests
         Assert.Equal(1, game.m_Ground.m_nStage);
     }
 
-    /// <summary>
-    /// A tap: a frame with the finger on the screen at position, then one with it lifted.
-    /// </summary>
-    private static void Tap(Vector2 position)
-    {
-        EngineHost.Touch(position, true);
-        EngineHost.RunFrame();
-        EngineHost.Touch(position, false);
-        EngineHost.RunFrame();
-    }
-
-    private static void Drag(Vector2 from, Vector2 to)
-    {
-        EngineHost.Touch(from, true);
-        EngineHost.RunFrame();
-        EngineHost.Touch(to, true);
-        EngineHost.RunFrame();
-        EngineHost.Touch(to, false);
-        EngineHost.RunFrame();
-    }
-
     [Fact]
     public void DragMovesTheFighterWithinTheScreenADoubleTapRunsAFullSkillAndTheButtonsSwitchTheAttackAndBomb()
     {
@@ -223,19 +202,19 @@ public class GameTests
         Vector3 start = fighter.m_Transform.position;
 
         // The camera shows 12.8 units over the screen's 1280 pixels.
-        Drag(new Vector2(360f, 300f), new Vector2(460f, 250f));
+        GameScene.Drag(new Vector2(360f, 300f), new Vector2(460f, 250f));
         Assert.Equal(start.x + 1f, fighter.m_Transform.position.x, 3);
         Assert.Equal(start.y - 0.5f, fighter.m_Transform.position.y, 3);
-        Drag(new Vector2(360f, 300f), new Vector2(5000f, -5000f));
+        GameScene.Drag(new Vector2(360f, 300f), new Vector2(5000f, -5000f));
         Assert.Equal(-6.4f, fighter.m_Transform.position.y, 3);
         Assert.InRange(fighter.m_Transform.position.x, start.x + 3.6f, game.m_MainCamera.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x);
 
-        Tap(Vector2.zero);
-        Tap(Vector2.zero);
+        GameScene.Tap(Vector2.zero);
+        GameScene.Tap(Vector2.zero);
         Assert.False(fighter.m_Character.m_bSkillRun);
         Assert.True(TestEngine.RunUntil(() => fighter.m_Character.IsAvailableSkill(), 120));
-        Tap(Vector2.zero);
-        Tap(Vector2.zero);
+        GameScene.Tap(Vector2.zero);
+        GameScene.Tap(Vector2.zero);
         Assert.True(fighter.m_Character.m_bSkillRun);
 
         UIButton laser = CGameUI.Instance.m_LaserButton.GetComponent<UIButton>();
@@ -265,9 +244,6 @@ public class GameTests
         CGameSystem game = GameScene.Create();
         // The first step points at the laser button and waits for it.
         CTutorialSequence first = game.m_TutorialSystem.m_TutorialSequence[0];
-        first.m_bArrow = true;
-        first.m_nArrowIndex = 2;
-        first.m_bWaitAction = true;
         CInGameTutorialTextControl text = CGameUI.Instance.m_TutorialText;
         UIButton laser = CGameUI.Instance.m_LaserButton.GetComponent<UIButton>();
         EngineHost.RunFrame();
@@ -288,8 +264,8 @@ public class GameTests
 
         Assert.True(TestEngine.RunUntil(() => text.gameObject.activeSelf, 120));
         Assert.Same(game.m_TutorialSystem.m_TutorialSequence[3], text.m_Sequence);
-        Tap(Vector2.zero);
-        Tap(Vector2.zero);
+        GameScene.Tap(Vector2.zero);
+        GameScene.Tap(Vector2.zero);
         Assert.True(game.m_Fighter1P.m_Character.m_bSkillRun);
         Assert.False(text.gameObject.activeSelf);
         Assert.True(CGameUI.Instance.m_SkillActivate.activeSelf);

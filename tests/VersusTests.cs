@@ -90,10 +90,10 @@ public class VersusTests
         // The boss starts at the battle's health (its second phase 500 below); damage from either side comes
         // off the server's count.
         Singleton<CGameData>.Instance.m_nBossHP1 = 500;
-        St5_Boss prefab = EnemyTests.Prefab<St5_Boss>(100);
+        St5_Boss prefab = GameScene.EnemyPrefab<St5_Boss>(100);
         prefab.m_nScore = 1000;
         prefab.animat = prefab.gameObject.AddComponent<tk2dSpriteAnimation>();
-        St5_Boss boss = EnemyTests.Place(game, prefab, new Vector3(0f, 5f, 0f), null);
+        St5_Boss boss = GameScene.Place(game, prefab, new Vector3(0f, 5f, 0f), null);
         EngineHost.RunFrame();
         Assert.Equal(1000, boss.m_nHealth);
         int rivalSees = 0;
