@@ -26,26 +26,8 @@ public static class Example
         server.Start(port, RobinGameServer.Program.Port("ROBIN_LIVE_PORT", GameServer.DEFAULT_LIVE_PORT));
         Console.WriteLine("game server stand-in on 127.0.0.1:" + port);
 
-        // The intro scene as it is saved: the scene manager, its screen, the touch screen and the hidden menu's buttons.
-        GameObject root = new GameObject("IntroSceneManager");
-        root.SetActive(false);
-        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "example";
-        GameObject screen = new GameObject("IntroScreen");
-        screen.transform.parent = root.transform;
-        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
-        intro.m_TouchScreen = new GameObject("TouchScreen");
-        intro.m_TouchScreen.transform.parent = screen.transform;
-        CHiddenMenu hidden = screen.AddComponent<CHiddenMenu>();
-        hidden.Menu = new GameObject("Menu");
-        hidden.Menu.transform.parent = screen.transform;
-        hidden.Menu.SetActive(false);
-        for (int i = 1; i <= 5; i++)
-        {
-            GameObject button = new GameObject(i.ToString());
-            button.transform.parent = screen.transform;
-            EventDelegate.Add(button.AddComponent<UIButton>().onClick, hidden.OnHiddenButton);
-        }
-        root.SetActive(true);
+        // The intro scene as it is saved.
+        CIntroScreen intro = Scenes.Intro("example");
 
         CSceneManager main = null;
         CGameSystem game = null;
@@ -57,7 +39,7 @@ public static class Example
                 game = GameScene.Create();
                 return;
             }
-            main = MainScene();
+            main = Scenes.Main("example");
         };
 
         intro.OnTouchScreen();
@@ -85,32 +67,6 @@ public static class Example
         server.Stop();
         Directory.Delete(temp, true);
         return result;
-    }
-
-    /// <summary>
-    /// The main scene's objects as the scene holds them: the connecting indicator, the music, the camera and the
-    /// scene manager, whose start shows the first screen.
-    /// </summary>
-    private static CSceneManager MainScene()
-    {
-        GameObject indicator = new GameObject("ConnectingIndicator");
-        indicator.SetActive(false);
-        CConnectingIndicator connecting = indicator.AddComponent<CConnectingIndicator>();
-        connecting.Anchor_Centor = new GameObject("Anchor_Center");
-        connecting.Anchor_Centor.transform.parent = indicator.transform;
-        new GameObject("Background").AddComponent<UISprite>().transform.parent = connecting.Anchor_Centor.transform;
-        connecting.Indicator = new GameObject("Indicator");
-        indicator.SetActive(true);
-        new GameObject("BGM").AddComponent<AudioSource>();
-        GameObject camera = new GameObject("Camera");
-        camera.AddComponent<Camera>();
-        camera.AddComponent<AudioSource>();
-        GameObject root = new GameObject("SceneManager");
-        root.SetActive(false);
-        CSceneManager scene = root.AddComponent<CSceneManager>();
-        scene.m_cryptionKey = "example";
-        root.SetActive(true);
-        return scene;
     }
 
     /// <summary>

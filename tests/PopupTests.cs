@@ -299,19 +299,6 @@ public class PopupTests
         CSceneManager scene = null;
         EngineHost.levelLoader = level =>
         {
-            GameObject indicator = new GameObject("ConnectingIndicator");
-            indicator.SetActive(false);
-            CConnectingIndicator connecting = indicator.AddComponent<CConnectingIndicator>();
-            connecting.Anchor_Centor = new GameObject("Anchor_Center");
-            connecting.Anchor_Centor.transform.parent = indicator.transform;
-            new GameObject("Background").AddComponent<UISprite>().transform.parent = connecting.Anchor_Centor.transform;
-            connecting.Indicator = new GameObject("Indicator");
-            indicator.SetActive(true);
-            new GameObject("BGM").AddComponent<AudioSource>();
-            GameObject camera = new GameObject("Camera");
-            camera.AddComponent<Camera>();
-            camera.AddComponent<AudioSource>();
-            TestEngine.BoxPos();
             scene = TestEngine.MainScene();
         };
         Intro().OnTouchScreen();

@@ -127,59 +127,14 @@ static class TestEngine
         return result;
     }
 
-    /// <summary>
-    /// The intro scene's start objects as the scene holds them: the touch screen, and the hidden menu with its
-    /// five buttons; returns the intro screen.
-    /// </summary>
     public static CIntroScreen Intro()
     {
-        GameObject root = new GameObject("IntroSceneManager");
-        root.SetActive(false);
-        root.AddComponent<CIntroSceneManager>().m_cryptionKey = "test key";
-        GameObject screen = new GameObject("IntroScreen");
-        screen.transform.parent = root.transform;
-        CIntroScreen intro = screen.AddComponent<CIntroScreen>();
-        intro.m_TouchScreen = new GameObject("TouchScreen");
-        intro.m_TouchScreen.transform.parent = screen.transform;
-        CHiddenMenu hidden = screen.AddComponent<CHiddenMenu>();
-        hidden.Menu = new GameObject("Menu");
-        hidden.Menu.transform.parent = screen.transform;
-        hidden.Menu.SetActive(false);
-        for (int i = 1; i <= 5; i++)
-        {
-            GameObject button = new GameObject(i.ToString());
-            button.transform.parent = screen.transform;
-            EventDelegate.Add(button.AddComponent<UIButton>().onClick, hidden.OnHiddenButton);
-        }
-        root.SetActive(true);
-        return intro;
+        return Scenes.Intro("test key");
     }
 
-    /// <summary>
-    /// The main scene's place where the lucky draws' boxes open, with its particles, as the scene holds it.
-    /// </summary>
-    public static void BoxPos()
-    {
-        GameObject boxPos = new GameObject("BoxPos");
-        boxPos.SetActive(false);
-        CBoxPos box = boxPos.AddComponent<CBoxPos>();
-        box.Gold_Particle = new GameObject("Gold_Particle");
-        box.Silver_Particle = new GameObject("Silver_Particle");
-        box.Pull_New = new GameObject("Pull_New");
-        boxPos.SetActive(true);
-    }
-
-    /// <summary>
-    /// The main scene's start object, the scene manager.
-    /// </summary>
     public static CSceneManager MainScene()
     {
-        GameObject root = new GameObject("SceneManager");
-        root.SetActive(false);
-        CSceneManager scene = root.AddComponent<CSceneManager>();
-        scene.m_cryptionKey = "test key";
-        root.SetActive(true);
-        return scene;
+        return Scenes.Main("test key");
     }
 
     /// <summary>
