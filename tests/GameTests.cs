@@ -309,22 +309,7 @@ public class GameTests
     [Fact]
     public void PlayRunsFromTheLoadoutToItsReportAndBackToTheMainScene()
     {
-        TestEngine.Start();
-        StartServer();
-        CGameSystem game = null;
-        string lastLevel = null;
-        EngineHost.levelLoader = level =>
-        {
-            lastLevel = level;
-            if (level == "loading")
-            {
-                game = GameScene.Create();
-                return;
-            }
-            MainScene();
-        };
-        Intro().OnTouchScreen();
-        Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+        LoadedScenes scenes = LogIn();
         int goldBefore = BP2NetUser.Instance.gold;
 
         BP2Net.Instance.StartPlay(-1, retCode =>
@@ -332,26 +317,26 @@ public class GameTests
             CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
             Application.LoadLevel("loading");
         });
-        Assert.True(TestEngine.RunUntil(() => game != null, 3000, 1));
+        Assert.True(TestEngine.RunUntil(() => scenes.game != null, 3000, 1));
         EngineHost.RunFrame();
-        Assert.True(game.IsSetServerData);
-        Assert.Equal(3f, game.m_Fighter1P.m_Character.m_fSkillTime, 3);
+        Assert.True(scenes.game.IsSetServerData);
+        Assert.Equal(3f, scenes.game.m_Fighter1P.m_Character.m_fSkillTime, 3);
 
         CEnemyBase enemy = Enemy(Vector3.zero, 50);
         enemy.m_nScore = 300;
         enemy.m_nAmberSkySmall = 2;
-        game.m_Fighter1P.m_nBombCount = 1;
-        game.m_Fighter1P.Bomb();
+        scenes.game.m_Fighter1P.m_nBombCount = 1;
+        scenes.game.m_Fighter1P.Bomb();
         Assert.True(TestEngine.RunUntil(() => enemy == null, 10));
         Assert.Equal(300, CGameUI.Instance.m_PlayerUIData[0].m_Score.GetScore());
 
-        game.m_Ground.WaitNext(0f);
-        Assert.True(TestEngine.RunUntil(() => game.m_Ground.m_nRound == 1 && !game.m_Ground.m_StageClear.activeSelf, 600));
+        scenes.game.m_Ground.WaitNext(0f);
+        Assert.True(TestEngine.RunUntil(() => scenes.game.m_Ground.m_nRound == 1 && !scenes.game.m_Ground.m_StageClear.activeSelf, 600));
         Assert.Equal("2", CGameUI.Instance.m_Round.m_Num.text);
 
-        GameScene.EnemyBullet(game.m_Fighter1P.m_Transform.position);
-        Assert.True(TestEngine.RunUntil(() => !game.m_Fighter1P.m_bAlive, 10));
-        Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+        GameScene.EnemyBullet(scenes.game.m_Fighter1P.m_Transform.position);
+        Assert.True(TestEngine.RunUntil(() => !scenes.game.m_Fighter1P.m_bAlive, 10));
+        Assert.True(TestEngine.RunUntil(() => scenes.lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
 
         CCarrier.Result result = CCarrier.Instance.playResult;
         Assert.Equal(CCarrier.STATE.UI_RESULT_SINGLE_PLAY, CCarrier.Instance.State());

@@ -127,6 +127,36 @@ static class TestEngine
         return result;
     }
 
+    /// <summary>What the level loads of a logged-in program left: the last level and the game scene of a play.</summary>
+    public class LoadedScenes
+    {
+        public string lastLevel;
+        public CGameSystem game;
+    }
+
+    /// <summary>
+    /// Starts the server stand-in and logs in from the intro's touch up to the main scene; a play loads the game scene.
+    /// </summary>
+    public static LoadedScenes LogIn()
+    {
+        Start();
+        StartServer();
+        LoadedScenes scenes = new LoadedScenes();
+        EngineHost.levelLoader = level =>
+        {
+            scenes.lastLevel = level;
+            if (level == "loading")
+            {
+                scenes.game = GameScene.Create();
+                return;
+            }
+            MainScene();
+        };
+        Intro().OnTouchScreen();
+        Assert.True(RunUntil(() => scenes.lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+        return scenes;
+    }
+
     public static CIntroScreen Intro()
     {
         return Scenes.Intro("test key");

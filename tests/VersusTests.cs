@@ -43,22 +43,7 @@ public class VersusTests
     [Fact]
     public void MatchSharesTheBossAndEndsWithAWinnerAndALoser()
     {
-        TestEngine.Start();
-        StartServer();
-        CGameSystem game = null;
-        string lastLevel = null;
-        EngineHost.levelLoader = level =>
-        {
-            lastLevel = level;
-            if (level == "loading")
-            {
-                game = GameScene.Create();
-                return;
-            }
-            MainScene();
-        };
-        Intro().OnTouchScreen();
-        Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME, 3000, 1));
+        LoadedScenes scenes = LogIn();
 
         User rival = OtherPlayer("rival");
         BP2NetClient second = SecondClient(rival);
@@ -82,10 +67,10 @@ public class VersusTests
             Application.LoadLevel("loading");
         });
         second.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => { });
-        Assert.True(TestEngine.RunUntil(() => game != null, 3000, 1));
+        Assert.True(TestEngine.RunUntil(() => scenes.game != null, 3000, 1));
         EngineHost.RunFrame();
-        Assert.Equal(CFighter.PLAYER_TYPE.PLAYER_2P, game.m_Fighter2P.m_PlayerType);
-        Assert.Same(CGameUI.Instance.m_PlayerUIData[1], game.m_Fighter2P.m_PlayerUIData);
+        Assert.Equal(CFighter.PLAYER_TYPE.PLAYER_2P, scenes.game.m_Fighter2P.m_PlayerType);
+        Assert.Same(CGameUI.Instance.m_PlayerUIData[1], scenes.game.m_Fighter2P.m_PlayerUIData);
 
         // The boss starts at the battle's health (its second phase 500 below); damage from either side comes
         // off the server's count.
@@ -93,7 +78,7 @@ public class VersusTests
         St5_Boss prefab = GameScene.EnemyPrefab<St5_Boss>(100);
         prefab.m_nScore = 1000;
         prefab.animat = prefab.gameObject.AddComponent<tk2dSpriteAnimation>();
-        St5_Boss boss = GameScene.Place(game, prefab, new Vector3(0f, 5f, 0f), null);
+        St5_Boss boss = GameScene.Place(scenes.game, prefab, new Vector3(0f, 5f, 0f), null);
         EngineHost.RunFrame();
         Assert.Equal(1000, boss.m_nHealth);
         int rivalSees = 0;
@@ -104,7 +89,7 @@ public class VersusTests
         Assert.True(TestEngine.RunUntil(() => rivalSees == 700 && boss.m_nHealth == 700, 3000, 1));
         second.BossHPDecrease(701, 0);
         Assert.True(TestEngine.RunUntil(() => !boss, 3000, 1));
-        Assert.True(TestEngine.RunUntil(() => game.m_bStageEndRS, 3000, 1));
+        Assert.True(TestEngine.RunUntil(() => scenes.game.m_bStageEndRS, 3000, 1));
         Assert.True(Singleton<CGameData>.Instance.m_nBossHP > CCarrier.Instance.firstRoundMBossHP);
         int myScore = Singleton<CGameData>.Instance.m_1P.m_nScore;
         Assert.True(myScore > 100);
@@ -118,8 +103,8 @@ public class VersusTests
             rivalSawScore = otherScore;
         };
         second.PlayEnd(100, 1, 3, new int[] { 1, 2, 3, 4 });
-        game.m_Fighter1P.Die();
-        Assert.True(TestEngine.RunUntil(() => lastLevel == CSceneManager.SCENE_NAME && rivalWon != null, 3000, 1));
+        scenes.game.m_Fighter1P.Die();
+        Assert.True(TestEngine.RunUntil(() => scenes.lastLevel == CSceneManager.SCENE_NAME && rivalWon != null, 3000, 1));
 
         CCarrier.Result result = CCarrier.Instance.playResult;
         Assert.Equal(CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN, CCarrier.Instance.State());
