@@ -185,6 +185,34 @@ public class FriendTests
     }
 
     [Fact]
+    public void TheFriendsBattleListPutsAFriendOnlineFirstOnceTheServerTellsWho()
+    {
+        Login();
+        User away = OtherPlayer("away");
+        User online = OtherPlayer("online");
+        lock (m_server.store)
+        {
+            away.CurrentBestScore = 900;
+            online.CurrentBestScore = 100;
+            foreach (User friend in new[] { away, online })
+            {
+                friend.Friends.Add(Me.Idx);
+                Me.Friends.Add(friend.Idx);
+            }
+        }
+        SecondClient(online);
+
+        // A friend battle opens the list of friends to challenge.
+        ((CDouble_Play)m_scene.GetScreen("Double_Play")).SetMode(CDouble_Play.MODE.FRIEND_HOST);
+        m_scene.DoNextScreen("Double_Play");
+        Transform grid = CPopupManager.Instance.transform.Find("With_Friends(Clone)/ScrollBox/Scroll/Grid");
+        Func<int, string> nick = row => grid.GetChild(row).Find("Nickname").GetComponent<UILabel>().text;
+        Assert.True(TestEngine.RunUntil(() => grid.childCount == 2 && nick(0) == "online", 3000, 1));
+        Assert.Equal("icon_fr_on", grid.GetChild(0).Find("1_StateBox/State_IMG").GetComponent<UISprite>().spriteName);
+        Assert.Equal("away", nick(1));
+    }
+
+    [Fact]
     public void AnInviteLeftUnansweredIsRefusedWhenItsTimeIsUpAndAnotherMeanwhileAtOnce()
     {
         Login();

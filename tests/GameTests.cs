@@ -312,7 +312,7 @@ public class GameTests
         LoadedScenes scenes = LogIn();
         int goldBefore = BP2NetUser.Instance.gold;
 
-        BP2Net.Instance.StartPlay(-1, retCode =>
+        BP2Net.Instance.StartPlay(0, retCode =>
         {
             CCarrier.Instance.SetState(CCarrier.STATE.INGAME_SINGLE_PLAY);
             Application.LoadLevel("loading");

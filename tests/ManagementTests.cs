@@ -137,6 +137,14 @@ public class ManagementTests
         Assert.Null(CManagement.current);
         CMainMenu menu = (CMainMenu)m_scene.screen;
         Assert.Equal("2", menu.PetLevel.GetComponent<UILabel>().text);
+        Assert.Equal("PET1", menu.PetName.text);
+
+        // Opened again by a mini-pet slot, it shows that tab's page alone.
+        Click(menu.gameObject, "MiniPetBG/Btn_MiniPet_Slot1");
+        Assert.True(management.MPetPage.activeSelf);
+        Assert.False(management.CharacterPage.activeSelf);
+        Assert.False(management.PetPage.activeSelf);
+        Click(management.gameObject, "BtnBack");
         CSaveData.data["GameModeOverlayHelp"].AsBool = true;
         Click(menu.gameObject, "BtnChallengeMode");
         Click(m_scene.screen.gameObject, "01_Single/Mode_Original");

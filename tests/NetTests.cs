@@ -213,17 +213,17 @@ public class NetTests : IDisposable
     public void StartPlayTakesTheLarvaItCostsAndNeedsEnough()
     {
         Login();
-        Assert.Equal(1, Call<int>(done => BP2Net.Instance.StartPlay(-3, retCode => done(retCode))));
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.StartPlay(-2, retCode => done(retCode))));
         Assert.Equal(2, BP2NetUser.Instance.larva);
         Assert.Equal(1, BP2NetUser.Instance.getTotalPlayCount());
-        Assert.Equal((int)BP2Net.ERRORCODE.NOT_ENOUGH_LARVA, Call<int>(done => BP2Net.Instance.StartPlay(-3, retCode => done(retCode))));
+        Assert.Equal((int)BP2Net.ERRORCODE.NOT_ENOUGH_LARVA, Call<int>(done => BP2Net.Instance.StartPlay(-2, retCode => done(retCode))));
         Assert.Equal(2, Me.Larva);
-        Assert.Equal(1, Call<int>(done => BP2Net.Instance.StartPlay(-2, retCode => done(retCode))));
+        Assert.Equal(1, Call<int>(done => BP2Net.Instance.StartPlay(-1, retCode => done(retCode))));
         Assert.Equal(0, BP2NetUser.Instance.larva);
     }
 
     [Fact]
-    public void SpecialMatchIsJoinedOnceForATicketAndPlayedOnlyWhileOpen()
+    public void SpecialMatchIsJoinedOnceHoldingATicketAndPlayedOnlyWhileOpen()
     {
         Login();
         Assert.Equal(1, Call<int>(done => BP2Net.Instance.SpecialMatchList(retCode => done(retCode))));
@@ -241,8 +241,9 @@ public class NetTests : IDisposable
         Assert.Equal(1, join());
         Assert.Equal(match, BP2Net.Instance.specialMatchInfo["history"][0]["missionMatchIdx"].AsInt);
         Assert.Equal(1, join());
-        Assert.Equal(1, BP2NetUser.Instance.specialMatchTicket);
+        Assert.Equal(2, BP2NetUser.Instance.specialMatchTicket);
         Assert.Equal(1, play());
+        Assert.Equal(1, Me.SpecialMatchTicket);
 
         // Once over, the match takes no play.
         lock (m_server.store)

@@ -22,6 +22,7 @@ public class ScreenTests : IDisposable
     {
         // The player outlives a test as it outlives a scene: the next test starts as the app does.
         BP2NetUser.Instance.level = 1;
+        BP2NetUser.Instance.Language = "en";
     }
 
     /// <summary>
@@ -264,7 +265,7 @@ public class ScreenTests : IDisposable
         Assert.Equal(2, mine.GetComponent<RankData>().rankNum);
         Assert.Equal("400", mine.Find("UserExp").GetComponent<UILabel>().text);
 
-        ranking.OnClickBtnClose();
+        Click(ranking.gameObject, "BtnClose");
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
 
         // The special match screen opens on the tab of the match's open state.
@@ -441,10 +442,10 @@ public class ScreenTests : IDisposable
         Assert.Equal("1", info.m_lblLevel.text);
         Assert.Equal(0.25f, info.m_Progress.value, 3);
         Assert.Equal("2", info.m_lblWRMy1stCnt.text);
+        Assert.Equal("KINIRO", info.m_lblPetName.text);
         Assert.True(TestEngine.RunUntil(() => info.m_lblSCurRank.text == "LBL_MATCH_NODATA", 3000, 1));
 
-        EngineHost.PressKey(KeyCode.Escape);
-        EngineHost.RunFrame();
+        Click(info.gameObject, "Btn_Back");
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
     }
 
@@ -487,7 +488,8 @@ public class ScreenTests : IDisposable
         TestEngine.Start();
         Login("me");
         int larva = BP2NetUser.Instance.larva;
-        CCarrier.Instance.mapDifficulty = 0;
+        // The god mode.
+        CCarrier.Instance.mapDifficulty = 2;
         CMount_Item mount = (CMount_Item)m_scene.GetScreen("Mount_Item");
         mount.SetMode(CMount_Item.MODE.SINGLE_START);
         m_scene.DoNextScreen("Mount_Item");
@@ -509,8 +511,8 @@ public class ScreenTests : IDisposable
         Assert.True(TestEngine.RunUntil(() => loaded != null, 3000, 1));
         Assert.Equal("loading", loaded);
         Assert.Equal(CCarrier.STATE.INGAME_SINGLE_PLAY, CCarrier.Instance.State());
-        Assert.Equal(larva - 1, Me.Larva);
-        Assert.Equal(larva - 1, BP2NetUser.Instance.larva);
+        Assert.Equal(larva - 3, Me.Larva);
+        Assert.Equal(larva - 3, BP2NetUser.Instance.larva);
     }
 
     [Fact]
@@ -570,7 +572,19 @@ public class ScreenTests : IDisposable
         CDouble_Play play = (CDouble_Play)m_scene.screen;
         Assert.Equal("DP_LBL_VS_2P", play.Message.GetComponent<UILabel>().text);
         Assert.False(play.Btn_GameStart.isEnabled);
+
+        // Cancelled (the server's answer to a later request tells it has the cancel), the player is matched with no one.
+        Click(play.gameObject, "Matching/Cancel");
+        bool answered = false;
+        BP2NetClient.Instance.pktManager.onParsed += id => answered |= id == CPacketIDs.AN_FRIEND_STATE;
+        BP2NetClient.Instance.FriendState();
+        Assert.True(TestEngine.RunUntil(() => answered, 3000, 1));
         second.QuickMatching(0);
+        TestEngine.RunUntil(() => false, 30, 1);
+        Assert.False(play._2Player.activeSelf);
+
+        // Matching again, the player meets the one waiting.
+        play.OnClick_Matching();
         Assert.True(TestEngine.RunUntil(() => play._2Player.activeSelf, 3000, 1));
         Assert.Equal("rival", play._2P_UserNick.text);
         Assert.True(play.Btn_GameStart.isEnabled);
@@ -655,7 +669,31 @@ public class ScreenTests : IDisposable
     }
 
     [Fact]
-    public void SpecialMatchTakesABoughtTicketToJoinThenItsPlayFromTheLoadoutIsRankedInItsResult()
+    public void AfterAWonVersusTheRivalsScoreDrainsOneStepATickOnceThePopupsClose()
+    {
+        TestEngine.Start();
+        Login("me");
+        CCarrier carrier = CCarrier.Instance;
+        carrier.playResult.score = 12000;
+        carrier.playResult.otherScore = 10000;
+        carrier.SetState(CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN);
+        m_scene = null;
+        Application.LoadLevel(CSceneManager.SCENE_NAME);
+        Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null));
+        C2P_ResultWin result = (C2P_ResultWin)m_scene.screen;
+        Assert.Equal("10,000", result.Score_Main_2P.text);
+        TestEngine.RunUntil(() => false, 120);
+        Assert.Equal("10,000", result.Score_Main_2P.text);
+
+        Click(CPopupManager.Instance.transform.Find("VS_2P_Present(Clone)").gameObject, "Anchor_Center/Btn_Get");
+        Assert.Equal(0, CPopupManager.Instance.popupCount());
+        Assert.True(TestEngine.RunUntil(() => result.Score_Main_2P.text != "10,000", 120));
+        TestEngine.RunUntil(() => false, 3);
+        Assert.Equal("9,900", result.Score_Main_2P.text);
+    }
+
+    [Fact]
+    public void SpecialMatchIsJoinedWithABoughtTicketThatItsPlayTakesAndThePlayIsRankedInItsResult()
     {
         TestEngine.Start();
         Login("me");
@@ -695,13 +733,14 @@ public class ScreenTests : IDisposable
         Assert.Equal("1", match.LblTicket.text);
         CPopupManager.Instance.RemoveAll();
 
-        // The ticket enters the player in the match, and the loadout starts its play.
+        // Holding the ticket, the player joins the match, and the loadout starts its play for the ticket.
         Click(match.gameObject, "Btn_Start");
         Assert.True(TestEngine.RunUntil(() => m_scene.screen is CMount_Item, 3000, 1));
-        Assert.Equal(0, Me.SpecialMatchTicket);
-        Assert.Equal("0", match.LblTicket.text);
+        Assert.Equal(1, Me.SpecialMatchTicket);
+        Assert.Equal("1", match.LblTicket.text);
         Click(m_scene.screen.gameObject, "Btn_Start");
         Assert.True(TestEngine.RunUntil(() => m_game != null, 3000, 1));
+        Assert.Equal(0, Me.SpecialMatchTicket);
         Assert.Equal(CCarrier.STATE.INGAME_SPECIAL_MATCH, CCarrier.Instance.State());
         Assert.Equal(1, CCarrier.Instance.specialMatchIdx);
 
@@ -729,8 +768,18 @@ public class ScreenTests : IDisposable
         Assert.True(TestEngine.RunUntil(() => grid.childCount == 1, 3000, 1));
         Assert.Equal("rival", grid.GetChild(0).Find("UserNick").GetComponent<UILabel>().text);
         Assert.Equal(1, ranking.transform.Find("Window/MyRankPanel").GetComponent<RankData>().rankNum);
-        ranking.OnClickBtnClose();
-        Assert.Equal(CMission_Match.TAB.OPEN, ((CMission_Match)m_scene.screen).tab);
+        Click(ranking.gameObject, "BtnClose");
+        match = (CMission_Match)m_scene.screen;
+        Assert.Equal(CMission_Match.TAB.OPEN, match.tab);
+
+        // With no ticket left, the loadout's start of a second play is refused.
+        Click(match.gameObject, "Btn_Start");
+        Assert.True(TestEngine.RunUntil(() => m_scene.screen is CMount_Item, 3000, 1));
+        m_game = null;
+        Click(m_scene.screen.gameObject, "Btn_Start");
+        Assert.True(TestEngine.RunUntil(() => CPopupManager.Instance.popupCount() > 0, 3000, 1));
+        Assert.Null(m_game);
+        Assert.Equal(0, Me.SpecialMatchTicket);
     }
 
     [Fact]

@@ -59,6 +59,16 @@ public class VersusTests
         Assert.True(TestEngine.RunUntil(() => opponent != null && matched == 1, 3000, 1));
         BP2NetUser.Instance.other = opponent;
         Assert.Equal(rival.Idx, opponent.useridx);
+
+        // A player without the versus larva is refused (the error the versus screen tells as too little larva);
+        // each player who starts pays it.
+        uint refused = 0;
+        second.pktManager.onError += errorno => refused = errorno;
+        rival.Larva = 0;
+        second.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => { });
+        Assert.True(TestEngine.RunUntil(() => refused == (uint)CPacketIDs.ERROR.ERR_NOT_ENOUGH_ITEM, 3000, 1));
+        rival.Larva = 1;
+        int larva = Me.Larva;
         BP2NetClient.Instance.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) =>
         {
             CCarrier.Instance.SetState(CCarrier.STATE.INGAME_MULTI_PLAY);
@@ -68,6 +78,8 @@ public class VersusTests
         });
         second.PlayStart((bomb, hp, map, pos, difficulty, flip, bossHP, items) => { });
         Assert.True(TestEngine.RunUntil(() => scenes.game != null, 3000, 1));
+        Assert.Equal(larva - 1, Me.Larva);
+        Assert.Equal(0, rival.Larva);
         EngineHost.RunFrame();
         Assert.Equal(CFighter.PLAYER_TYPE.PLAYER_2P, scenes.game.m_Fighter2P.m_PlayerType);
         Assert.Same(CGameUI.Instance.m_PlayerUIData[1], scenes.game.m_Fighter2P.m_PlayerUIData);

@@ -620,7 +620,7 @@ public class BP2Net : MonoBehaviour
 
     /// <summary>
     /// mode is the special match index when positive, else the negated single play difficulty
-    /// plus one (-1 original, -2 maniac, -3 god). The server takes the larva the mode costs.
+    /// (0 original, -1 maniac, -2 god). The server takes the larva the mode costs.
     /// </summary>
     public void StartPlay(int mode, BP2NetResponseHandler.delegateCompleteWithReturnCode callback)
     {

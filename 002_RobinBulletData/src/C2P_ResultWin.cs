@@ -130,10 +130,10 @@ public class C2P_ResultWin : CBaseScreen
 	IEnumerator Effect_Lose()
 	{
 		Title.SetActive(true);
-		yield return new WaitForSeconds(1f);
-		// Setting the count above zero stops Update from starting this coroutine again once the
-		// animation has begun.
+		// Setting the count above zero stops Update from starting this coroutine again while it
+		// runs.
 		PopUpCount = 1;
+		yield return new WaitForSeconds(1f);
 		Lose_Effect.SetActive(true);
 
 		while(true)

@@ -62,8 +62,13 @@ public class CManagement : CBaseScreen
 		}
 	}
 
+	/// <summary>
+	/// Called while the screen is still hidden: it is shown first, since the tab toggles of a group turn each
+	/// other off only while active.
+	/// </summary>
 	public void Show(TAB tab)
 	{
+		gameObject.SetActive(true);
 		GameObject[] tabs = { CharacterTab, PetTab, MPetTab };
 		for (int i = 0; i < tabs.Length; i++)
 		{

@@ -108,8 +108,8 @@ public class CMission_Match : CBaseScreen
 	}
 
 	/// <summary>
-	/// A player in the match goes on to the loadout; one who is not spends a ticket to join first,
-	/// and one without a ticket gets the store, which sells it.
+	/// A player in the match goes on to the loadout; one who is not joins first while holding a
+	/// ticket, and one without a ticket gets the store, which sells it.
 	/// </summary>
 	public void OnClickStart()
 	{

@@ -45,7 +45,7 @@ public class CPacketIDs
     public const ushort QP_FRIEND_CANCEL = 0x0508;
     public const ushort NT_FRIEND_INVITE_CANCEL = 0x0509;
     public const ushort QP_FRIEND_STATE = 0x0510;
-    public const ushort AN_FRIEND_STATE = 0x0511;
+    public const ushort AN_FRIEND_STATE = 0x064D;
     public const ushort QP_PLAY_START = 0x0601;
     public const ushort NT_LOADING_DATA = 0x0602;
     public const ushort QP_BOSS_HP = 0x0603;

@@ -1,3 +1,4 @@
+using BP2Net;
 using SimpleJSON;
 using UnityEngine;
 using UniPlug;

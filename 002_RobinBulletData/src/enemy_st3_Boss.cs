@@ -37,7 +37,7 @@ public class enemy_st3_Boss : CEnemyBase
             nCheckHP2 = (int)Singleton<CGameData>.Instance.m_nBossHP2;
         }
 
-        InitEnemy();
+        InitEnemy(false, 0, 0);
 
         // Score is split across the three phases. For m_nScore 1000 this gives 280, 330 and 390.
         // The last share takes the remainder, so truncation never loses points.

@@ -10,7 +10,8 @@ public class enemy_st3_hanmyou01 : CEnemyBase
 	// Use this for initialization
 	void Start ()
 	{
-        InitEnemy(); m_nAmberVariable[0] += 5;
+        InitEnemy();
+        m_nAmberVariable[0] += 5;
 
 		_Play();
 

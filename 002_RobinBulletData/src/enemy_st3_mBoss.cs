@@ -22,7 +22,8 @@ public class enemy_st3_mBoss : CEnemyBase
         }
 
         // Unlike the stage boss, there are no phase thresholds, so the UI gets -1 for both.
-        InitEnemy(); m_nAmberVariable[0] += 100;
+        InitEnemy();
+        m_nAmberVariable[0] += 100;
 
         CGameUI.Instance.BossMode(this, -1, -1);
 

@@ -21,7 +21,7 @@ namespace RobinGameServer
         private const ushort QP_LOGIN = 0x0101, AN_LOGIN = 0x0102, QP_PLAY_STATE = 0x0103, NT_ERROR = 0x0104;
         private const ushort QP_BATTLE_REQ = 0x0501, NT_BATTLE_REQ = 0x0502, QP_BATTLE_RES = 0x0503, NT_BATTLE_OK = 0x0504;
         private const ushort QP_BATTLE_CANCEL = 0x0505, NT_FRIEND_BATTLE_READY = 0x0506, QP_FRIEND_ENTER = 0x0507;
-        private const ushort QP_FRIEND_CANCEL = 0x0508, NT_FRIEND_INVITE_CANCEL = 0x0509, QP_FRIEND_STATE = 0x0510, AN_FRIEND_STATE = 0x0511;
+        private const ushort QP_FRIEND_CANCEL = 0x0508, NT_FRIEND_INVITE_CANCEL = 0x0509, QP_FRIEND_STATE = 0x0510, AN_FRIEND_STATE = 0x064D;
         private const ushort QP_PLAY_START = 0x0601, NT_LOADING_DATA = 0x0602, QP_BOSS_HP = 0x0603, NT_BOSS_HP = 0x0604;
         private const ushort QP_SKILL_END = 0x0605, NT_SKILL_END = 0x0606, NT_LEAVE = 0x061A, NT_BATTLE_CANCEL = 0x0623;
         private const ushort QP_STAGE_END = 0x0607, NT_STAGE_END = 0x0608, QP_PLAY_END = 0x0609, NT_PLAY_RESULT = 0x060A;
@@ -455,13 +455,16 @@ namespace RobinGameServer
         }
 
         /// <summary>
-        /// Each player uses one of each boost item in the slots; the battle loads once both are
-        /// ready (at once against a stored player).
+        /// Each player pays the versus larva (static_larva) and uses one of each boost item in the slots,
+        /// or is refused with the error the client tells as too little larva; the battle loads once both
+        /// are ready (at once against a stored player).
         /// </summary>
         private void PlayStart(Session session)
         {
             User user = session.user;
-            if (user.ItemSlot.Any(item => user.ItemCount(item) <= 0))
+            m_store.RegainLarva(user);
+            int cost = (int)m_store.BaseData["static_larva"][0]["versus"];
+            if (user.Larva < cost || user.ItemSlot.Any(item => user.ItemCount(item) <= 0))
             {
                 Error(session, ERR_NOT_ENOUGH_ITEM);
                 return;
@@ -470,6 +473,7 @@ namespace RobinGameServer
             {
                 user.Items[item]--;
             }
+            user.Larva -= cost;
             session.ready = true;
             ushort map = (ushort)(Random.Shared.Next(MAP_COUNT) + 1);
             byte flip = (byte)Random.Shared.Next(2);

@@ -8,8 +8,8 @@ using System.Text.Json.Nodes;
 namespace RobinGameServer
 {
     /// <summary>
-    /// A special match of static_tbl_specialmatch, open from Start to End. A player enters it once for a
-    /// ticket and is ranked by the best score of the plays made in it.
+    /// A special match of static_tbl_specialmatch, open from Start to End. A player holding a ticket enters
+    /// it once, each play in it takes a ticket, and the player is ranked by the best score of those plays.
     /// </summary>
     public class SpecialMatch
     {
@@ -95,7 +95,7 @@ namespace RobinGameServer
         }
 
         /// <summary>
-        /// An open match takes one ticket to enter, once; the reply gives the player and the list again.
+        /// An open match is entered once, by a player holding a ticket; the reply gives the player and the list again.
         /// </summary>
         private JsonObject Join(User user, int matchIdx)
         {
@@ -110,7 +110,6 @@ namespace RobinGameServer
                 {
                     return WebApi.Ret(WebApi.FAIL);
                 }
-                user.SpecialMatchTicket--;
                 match.Scores[user.Idx] = 0;
             }
             JsonObject reply = WebApi.WithUser(user);

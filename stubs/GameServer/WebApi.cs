@@ -379,26 +379,30 @@ namespace RobinGameServer
         }
 
         /// <summary>
-        /// mode > 0 is a special match (open, and joined), else the single play difficulty -mode - 1 (0
-        /// original, 1 maniac, 2 god); each costs its static_larva larva. The boost items in the slots are used.
+        /// mode > 0 is a special match (open, and joined), which takes a ticket, else the single play difficulty
+        /// -mode (0 original, 1 maniac, 2 god); each costs its static_larva larva. The boost items in the slots are used.
         /// </summary>
         private JsonObject StartPlay(User user, int mode)
         {
             m_store.RegainLarva(user);
             string[] difficulties = { "original", "maniac", "god" };
-            string column = mode > 0 ? "special" : difficulties[Math.Min(2, Math.Max(0, -mode - 1))];
+            string column = mode > 0 ? "special" : difficulties[Math.Min(2, Math.Max(0, -mode))];
             int cost = (int)m_store.BaseData["static_larva"][0][column];
             if (user.Larva < cost)
             {
                 return Ret(NOT_ENOUGH_LARVA);
             }
-            if (user.ItemSlot.Any(item => user.ItemCount(item) <= 0) || (mode > 0 && !m_specialMatch.CanPlay(user, mode)))
+            if (user.ItemSlot.Any(item => user.ItemCount(item) <= 0) || (mode > 0 && (!m_specialMatch.CanPlay(user, mode) || user.SpecialMatchTicket <= 0)))
             {
                 return Ret(FAIL);
             }
             foreach (int item in user.ItemSlot)
             {
                 user.Items[item]--;
+            }
+            if (mode > 0)
+            {
+                user.SpecialMatchTicket--;
             }
             user.Larva -= cost;
             user.PlayCount++;
