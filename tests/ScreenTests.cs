@@ -445,7 +445,11 @@ public class ScreenTests : IDisposable
         Assert.Equal("KINIRO", info.m_lblPetName.text);
         Assert.True(TestEngine.RunUntil(() => info.m_lblSCurRank.text == "LBL_MATCH_NODATA", 3000, 1));
 
-        Click(info.gameObject, "Btn_Back");
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrame();
+        Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
+        Click(m_scene.screen.gameObject, "BtnMyInfo");
+        Click(m_scene.screen.gameObject, "Btn_Back");
         Assert.Equal("MainMenu(Clone)", m_scene.screen.name);
     }
 
