@@ -201,7 +201,12 @@ namespace UniPlug
 			} else if (m_prevScreen == screen){
 				m_prevScreen = null;
 			}
-			// Only the GameObject is destroyed here; the cache keeps its entry.
+			// The GameObject is destroyed here and its cache entry is dropped.
+			string key = null;
+			foreach (KeyValuePair<string, CBaseScreen> pair in m_dic) {
+				if (pair.Value == screen) { key = pair.Key; break; }
+			}
+			if (key != null) { m_dic.Remove (key); }
 			Destroy (screen.gameObject);
 			screen = null;
 		}
