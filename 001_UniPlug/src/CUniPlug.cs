@@ -314,19 +314,28 @@ namespace UniPlug
         private UniPlug.CUniPlug.ResponseHandler.onAlert onAlert;
 
         /// <summary>
-        /// Values are pasted into the JSON text as they are. A quote or backslash in title, message
-        /// or ok breaks the text that request parses.
+        /// Quotes and backslashes in title, message and ok are escaped before they are put into
+        /// the JSON text that request parses.
         /// </summary>
         public void alert(string title, string message, string ok, UniPlug.CUniPlug.ResponseHandler.onAlert handler)
         {
             onAlert = handler;
 
             String data = string.Empty;
-            data += "{\"title\":\"" + title + "\",";
-            data += "\"message\":\"" + message + "\",";
-            data += "\"ok\":\"" + ok + "\"}";
+            data += "{\"title\":\"" + EscapeJsonText(title) + "\",";
+            data += "\"message\":\"" + EscapeJsonText(message) + "\",";
+            data += "\"ok\":\"" + EscapeJsonText(ok) + "\"}";
 
             request(CUniPlug.Action.alert, data);
+        }
+
+        private static string EscapeJsonText(string s)
+        {
+            if (s == null)
+            {
+                return string.Empty;
+            }
+            return s.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         #endregion
