@@ -37,6 +37,7 @@ namespace UniPlug
         private bool threadWebRun = false;
         public bool requestTimeOut = false;
         private Queue<WebElement> queue;
+        private Coroutine webCoroutine;
 
         public CWeb()
         {
@@ -52,7 +53,11 @@ namespace UniPlug
                 {
                     queue = new Queue<WebElement>();
                 }
-                CUniPlug.Instance.StartCoroutine(WebThread());
+                // A coroutine still finishing after Suspend goes on; no second one is started.
+                if(webCoroutine == null)
+                {
+                    webCoroutine = CUniPlug.Instance.StartCoroutine(WebThread());
+                }
                 CUniPlug.DebugLog("Resumed");
             }
         }
@@ -62,7 +67,6 @@ namespace UniPlug
             if(threadWebRun == true)
             {
                 threadWebRun = false;
-                CUniPlug.Instance.StopCoroutine(WebThread());                
                 CUniPlug.DebugLog("Suspended");
             }
         }
@@ -187,6 +191,7 @@ namespace UniPlug
                 // Waits a frame between checks while the queue is empty.
                 yield return null;
             }
+            webCoroutine = null;
             CUniPlug.DebugLog("CWeb::WebThread() Finished");
         }
 
