@@ -141,7 +141,7 @@ public class C2P_ResultWin : CBaseScreen
 			// Each tick removes 1% of the starting score, so a full drain takes about 100 ticks of
 			// 0.1 s. Gold drains 20% per tick and is clamped to "0" for display once it goes
 			// negative.
-			Score_Main_2P.text = String.Format("{0:#,###0}", LoseNum = (LoseNum - (int)(Lose * 0.01f)));
+			Score_Main_2P.text = String.Format("{0:#,###0}", LoseNum = (LoseNum - Math.Max(1, (int)(Lose * 0.01f))));
 			GoldBonus_2p.text = String.Format("{0:#,###0}", Gold_2P = (Gold_2P - (int)(LoseGold * 0.2f) ));
 			
 			UniPlug.CUniPlug.DebugLog("333333 Gold_2P === " + Gold_2P);
@@ -182,7 +182,7 @@ public class C2P_ResultWin : CBaseScreen
 			// The loop ends only when the count-up reaches the full score. The final label shows
 			// the exact total, so rounding in the 1% steps never leaves it short.
 			if(TotalNum > WinNum)
-				Score_Main_1P.text = String.Format("{0:#,###0}", WinNum = (WinNum + (int)(Win * 0.01f)));
+				Score_Main_1P.text = String.Format("{0:#,###0}", WinNum = (WinNum + Math.Max(1, (int)(Win * 0.01f))));
 			else
 			{
 				Score_Main_1P.text = String.Format("{0:#,###0}", TotalNum);
