@@ -217,9 +217,9 @@ public abstract class CCharacter : MonoBehaviour
 				}
 			}
 				
-			// Waiting one frame's delta approximates one frame per pass, so deltaTime accumulation
+			// Waiting exactly one frame per pass, so deltaTime accumulation
 			// stays close to real time.
-			yield return new WaitForSeconds(Time.deltaTime);
+			yield return null;
 		}
 	}
 	
