@@ -205,6 +205,7 @@ public class CDouble_Play : UniPlug.CBaseScreen
         if (BP2NetClient.Instance.pktManager != null)
         {
             BP2NetClient.Instance.pktManager.onQuickMatched += onQuickMatched;
+            BP2NetClient.Instance.pktManager.onNTMoveServerQuickMatching -= onMoveServerQuickMatching;
             BP2NetClient.Instance.pktManager.onNTMoveServerQuickMatching += onMoveServerQuickMatching;
             //	서버에게 QP_MATCHING_TREG를 보냄
             BP2NetClient.Instance.QuickMatching(0);
