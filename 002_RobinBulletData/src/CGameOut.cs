@@ -41,8 +41,8 @@ public class CGameOut : CPopupManager.CPopupBase
 	}
 
 	/// <summary>
-	/// Each call adds another click handler to Btn_LogOut, so reopening the popup makes one click
-	/// call every handler added so far.
+	/// Each call sets the click handler of Btn_LogOut for the chosen tab and removes the handler
+	/// of the other tab.
 	/// </summary>
 	public new void Show(CGameOut.TAB t)
 	{
@@ -53,14 +53,16 @@ public class CGameOut : CPopupManager.CPopupBase
 			// stretched.
 			this.Title.GetComponent<UISprite>().MakePixelPerfect();
 			this.Desc.GetComponent<UILabel>().text = Localization.Get("GO_LBL_DELETE_ACCOUNT");
-			this.Btn_LogOut.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.Game_LogOut)));
+			EventDelegate.Remove(this.Btn_LogOut.GetComponent<UIButton>().onClick, new EventDelegate.Callback(this.Kakao_LogOut));
+			EventDelegate.Add(this.Btn_LogOut.GetComponent<UIButton>().onClick, new EventDelegate.Callback(this.Game_LogOut));
 		}
 		else
 		{
 			this.Title.GetComponent<UISprite>().spriteName = "btn_logout_01";
 			this.Title.GetComponent<UISprite>().MakePixelPerfect();
 			this.Desc.GetComponent<UILabel>().text = Localization.Get("GO_LBL_LOGOUT");
-			this.Btn_LogOut.GetComponent<UIButton>().onClick.Add(new EventDelegate(new EventDelegate.Callback(this.Kakao_LogOut)));
+			EventDelegate.Remove(this.Btn_LogOut.GetComponent<UIButton>().onClick, new EventDelegate.Callback(this.Game_LogOut));
+			EventDelegate.Add(this.Btn_LogOut.GetComponent<UIButton>().onClick, new EventDelegate.Callback(this.Kakao_LogOut));
 		}
 		base.Show();
 	}

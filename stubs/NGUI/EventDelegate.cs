@@ -101,4 +101,18 @@ public class EventDelegate
 		list.Add(added);
 		return added;
 	}
+
+	/// <summary>Removes the entry that calls this callback; false if there is none.</summary>
+	public static bool Remove(List<EventDelegate> list, Callback callback)
+	{
+		for (int i = 0; i < list.Count; i++)
+		{
+			if (list[i] != null && list[i].m_callback == callback)
+			{
+				list.RemoveAt(i);
+				return true;
+			}
+		}
+		return false;
+	}
 }
