@@ -116,8 +116,8 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
 
         v.y = vDir.y * vDistance.y;
 
-        m_vv[1] = vStart + m_vv[0] + v / 3 * 1;
-        m_vv[2] = vStart + m_vv[0] + v / 3 * 2;
+        m_vv[1] = vStart + v / 3 * 1;
+        m_vv[2] = vStart + v / 3 * 2;
         m_vv[3] = vStart + v;
 
     }
