@@ -133,11 +133,12 @@ public class CInvite_Friends : CPopupManager.CPopupBase
     private void onClick_All()
     {
         // 체크박스 갯수확인
+        checkNum = 0;
         for (int i = 0; i < Count; i++)
         {
             if (f_Box[i].root.GetComponent<UIToggle>().value)
             {
-                // checkNum is never reset, so a second press counts earlier ticks again.
+                // checkNum starts at zero on each press, so only the current ticks are counted.
                 checkNum++;
             }
         }
