@@ -176,9 +176,9 @@ public class CLast_ResultRank : CPopupManager.CPopupBase
             {
                 UniPlug.CUniPlug.DebugLog("****** Request Ranking ====SUCCESS ");
                 UniPlug.CUniPlug.DebugLog("success " + result.GetCode() + " : " + result.GetDetail() + " ");
-                // This log reads myScore before the null check below.
-                UniPlug.CUniPlug.DebugLog("my rnak : " + myScore.GetGrade() + " : " + myScore.GetScore());
-                UniPlug.CUniPlug.DebugLog("scores : " + scores.Count);
+                // This log also handles a null myScore; the check below guards the update.
+                UniPlug.CUniPlug.DebugLog("my rnak : " + (myScore != null ? myScore.GetGrade() + " : " + myScore.GetScore() : "null"));
+                UniPlug.CUniPlug.DebugLog("scores : " + (scores != null ? scores.Count.ToString() : "null"));
 
                 if (myScore != null)
                 {
@@ -196,7 +196,7 @@ public class CLast_ResultRank : CPopupManager.CPopupBase
                         {
                             // The player's own entry is skipped because the MyRankPanel already
                             // shows it.
-                            if (scores[index].GetMemberNo() == myScore.GetMemberNo())
+                            if (myScore != null && scores[index].GetMemberNo() == myScore.GetMemberNo())
                             {
                                 continue;
                             }
