@@ -31,6 +31,7 @@ public class CLevelUp : CBaseScreen
     public UISprite M_BG = null;
 
     private JSONArray rewardTable = null;
+    private Vector3? keyPackPos = null;
 
     public override void Init(bool hasBackKey)
     {
@@ -227,6 +228,9 @@ public class CLevelUp : CBaseScreen
         string[] amounts = ((string)node["amount"]).Split(toknenizer);
 
         int cnt = items.Length;
+        if (keyPackPos == null) keyPackPos = objItem.transform.FindChild("KeyPack").localPosition;
+        objItem.transform.FindChild("ItemPack").gameObject.SetActive(true);
+        objItem.transform.FindChild("KeyPack").localPosition = keyPackPos.Value;
         // With a single entry the item pack is hidden and the key pack is centered horizontally,
         // keeping its height and depth.
         if (cnt == 1)
