@@ -410,10 +410,11 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 
 		// cnt_max sets restCount, the number of draws left.
 		restCount 	= data["cnt_max"].AsInt;
-        // rand2 is sized only on first use, from the first board's cell count.
-        if (rand2 == null)
+        // rand2 is sized to the board's cell count, and resized when that count changes.
+        if (rand2 == null || rand2.Length != count)
         {
             rand2 = new int[count];
+            aaa = 0;
         }
 
         for (n = 0; n < count; ++n)
