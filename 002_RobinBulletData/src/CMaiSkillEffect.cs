@@ -61,7 +61,7 @@ public class CMaiSkillEffect : MonoBehaviour
 	{
 		m_Sprite = GetComponent<tk2dSpriteAnimator>();
 
-		EyeColor = new Color( 1.0f, 1.0f, 0.0f, 1.0f );
+		EyeColor.a = 1.0f;
 		
 		m_Sprite.Sprite.color = EyeColor;
 	}
