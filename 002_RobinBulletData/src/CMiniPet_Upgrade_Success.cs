@@ -99,11 +99,11 @@ public class CMiniPet_Upgrade_Success : CPopupManager.CPopupBase
 
 		UniPlug.CUniPlug.DebugLog ("currentlevelpoint : " + minipet.point + " nextlevelpoint: " + nextLevelPoint);
 
-		// If no threshold is above the points, both bounds stay 0 and this divides zero by zero,
-		// giving NaN rather than an exception.
-		int percent = (int)((minipet.point - currentLevelPoint) / (nextLevelPoint - currentLevelPoint) * 100f);
+		// If no threshold is above the points, both bounds stay 0 and the bar is shown as full.
+		float ratio = (nextLevelPoint > currentLevelPoint) ? (minipet.point - currentLevelPoint) / (nextLevelPoint - currentLevelPoint) : 1f;
+		int percent = (int)(ratio * 100f);
 		Per_Num.GetComponent<UILabel>().text = percent.ToString();
-		Progress.GetComponent<UIProgressBar> ().value = (minipet.point - currentLevelPoint) / (nextLevelPoint - currentLevelPoint);
+		Progress.GetComponent<UIProgressBar> ().value = ratio;
 
 		Show ();
 	}
