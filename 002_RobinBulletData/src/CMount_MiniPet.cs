@@ -546,6 +546,7 @@ public class CMount_MiniPet : CPopupManager.CPopupBase
         }
         else if (retCode == -48)
         {
+            BP2NetUser.Instance.currentMiniPet[slotNo] = prevMiniPet;
             mount(-1);
             CPopupManager.Instance.ShowAlert("장착 불가", Localization.Get("MM_LBL_DONT_MOUNT_MPET"));
         }
