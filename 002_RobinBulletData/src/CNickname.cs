@@ -72,8 +72,8 @@ public class CNickname : UniPlug.CBaseScreen
 			UniPlug.CUniPlug.DebugLog("===== Not Allow Character");
 			// Truncates back to the last accepted length, dropping the newly typed text; if an
 			// earlier accepted prefix was edited, the result may differ from what was accepted
-			// before.
-			string rejexCharacter = m_inputNick.value.Substring(0, m_nCharLength);
+			// before. A value shorter than that length loses its bad characters.
+			string rejexCharacter = m_inputNick.value.Length < m_nCharLength ? rx.Replace(m_inputNick.value, "") : m_inputNick.value.Substring(0, m_nCharLength);
 			m_inputNick.value = rejexCharacter;
 		}
 
@@ -82,7 +82,7 @@ public class CNickname : UniPlug.CBaseScreen
 		Regex rxe = new Regex(pattern2);
 		if( rxe.IsMatch (m_inputNick.value) )
 		{
-			string rejexCharacter = m_inputNick.value.Substring(0, m_nCharLength);
+			string rejexCharacter = m_inputNick.value.Length < m_nCharLength ? rxe.Replace(m_inputNick.value, "") : m_inputNick.value.Substring(0, m_nCharLength);
 			m_inputNick.value = rejexCharacter;
 		}
 
