@@ -233,7 +233,7 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 	}
 
   	/// <summary>
-  	/// Each show instantiates new rows and adds them to the grid without removing earlier ones.
+  	/// Each show removes the rows of the previous show, then instantiates new rows into the grid.
   	/// </summary>
   	protected override void onShow()
   	{
@@ -247,6 +247,13 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 		OS = "AOS";
 
 		JSONArray arrItemList = BP2Net.Instance.baseData["static_tbl_store"][ "package" ][1][OS].AsArray;
+
+		for (int c = m_Grid.transform.childCount - 1; c >= 0; c--)
+		{
+			Transform oldRow = m_Grid.transform.GetChild(c);
+			oldRow.parent = null;
+			UnityEngine.Object.Destroy(oldRow.gameObject);
+		}
 
 		// Walked from the end, so the last table entry is added to the grid first.
 		for (int i = arrItemList.Count - 1; i >= 0; i--)
