@@ -213,7 +213,7 @@ public class CPopNationSelect : CPopupManager.CPopupBase
 		items.Add(new Nations("FI", Localization.Get("NATION_FI"), 246));
 		items.Add(new Nations("FR", Localization.Get("NATION_FR"), 250));
 		items.Add(new Nations("GM", Localization.Get("NATION_GM"), 270));
-		items.Add(new Nations("DE", Localization.Get("NATION_DE"), 726));
+		items.Add(new Nations("DE", Localization.Get("NATION_DE"), 276));
 		items.Add(new Nations("GH", Localization.Get("NATION_GH"), 288));
 		items.Add(new Nations("GR", Localization.Get("NATION_GR"), 300));
 		items.Add(new Nations("GD", Localization.Get("NATION_GD"), 308));
