@@ -142,8 +142,8 @@ public class CPopNickChange : CPopupManager.CPopupBase
 			// The input is cut back to its previous accepted length, keeping only the first
 			// m_nCharLength characters. For example, "abc" followed by typing "!" becomes "abc"
 			// again. If the bad character was inserted in the middle, the text after it is dropped
-			// instead.
-			string _text = m_inputNick.value.Substring(0, m_nCharLength);
+			// instead. A value shorter than that length loses its bad characters.
+			string _text = m_inputNick.value.Length < m_nCharLength ? Regex.Replace(m_inputNick.value, msgPattern11, "") : m_inputNick.value.Substring(0, m_nCharLength);
 			m_inputNick.value = _text;
 		}
 
@@ -178,7 +178,7 @@ public class CPopNickChange : CPopupManager.CPopupBase
 			@"]";
 
 		if (Regex.IsMatch(m_inputNick.value, msgPattern12)) {
-			string _text = m_inputNick.value.Substring(0, m_nCharLength);
+			string _text = m_inputNick.value.Length < m_nCharLength ? Regex.Replace(m_inputNick.value, msgPattern12, "") : m_inputNick.value.Substring(0, m_nCharLength);
 			m_inputNick.value = _text;
 		}
 
