@@ -81,7 +81,7 @@ public class CRanking : CBaseScreen {
 			{
 				CUniPlug.DebugLog("****** Request Ranking" + "====SUCCESS ");
 				CUniPlug.DebugLog("OnScoresReceive success " + result.GetCode() + " : " + result.GetDetail() + " ");
-                CUniPlug.DebugLog("my rnak : " + myScore.GetGrade() + " : " + myScore.GetScore());
+                CUniPlug.DebugLog("my rnak : " + (myScore != null ? myScore.GetGrade() + " : " + myScore.GetScore() : "null"));
                 
 				CUniPlug.DebugLog("scores : " + (scores != null ? scores.Count : 0));
 				
@@ -99,7 +99,7 @@ public class CRanking : CBaseScreen {
                     if (scores.Count > 0) {
                         for(int i = 0; i < scores.Count; i++) {
                             // The player's own entry is left out of the list, as in the match tab.
-                            if (scores[i].GetMemberNo() == myScore.GetMemberNo()) {
+                            if (myScore != null && scores[i].GetMemberNo() == myScore.GetMemberNo()) {
                                 continue;
                             }
                             CUniPlug.DebugLog(scores[i].GetGrade() + " : " + scores[i].GetScore());
@@ -129,7 +129,7 @@ public class CRanking : CBaseScreen {
                     BP2Net.Instance.getOtherUserData(membersNo, _instance.OnReceiveProfiles);
                 } else {
 					CConnectingIndicator.Instance.Hide();
-                    if(myScore.GetScore() > 0) {
+                    if(myScore != null && myScore.GetScore() > 0) {
 						_instance.NoDataControl(Localization.Get("RK_LBL_NO_RANKING_DATA"), true);
                     } else {
 						_instance.NoDataControl(Localization.Get("RK_LBL_NO_RECORD"), true);
