@@ -360,7 +360,7 @@ public class CSpecial_Reward : CPopupManager.CPopupBase {
 		// For the latest match, live values are read by using latestListIdx as a position in the
 		// list. openState 0 counts down to the start, 1 counts down to the end, and any other
 		// state leaves the label unchanged.
-		if( matchInfo["idx"].AsInt == BP2Net.Instance.specialMatchInfo["latestListIdx"].AsInt )
+		if( matchInfo["idx"].AsInt == BP2Net.Instance.specialMatchInfo["list"][BP2Net.Instance.specialMatchInfo["latestListIdx"].AsInt]["idx"].AsInt )
 		{
 			if(BP2Net.Instance.specialMatchInfo["openState"].AsInt == 0)
 			{
