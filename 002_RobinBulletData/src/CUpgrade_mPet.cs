@@ -542,6 +542,12 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 		
 		float deltaPoint = BP2NetUser.Instance.miniPetInventory[PetList[idx].inventoryIdx].point;
 
+		if (BP2NetUser.Instance.miniPetInventory[PetList[idx].inventoryIdx].type !=
+			BP2NetUser.Instance.miniPetInventory[PetList[upgradeTargetMiniPetIdx].inventoryIdx].type) {
+			// A material of a different type than the target added only the whole part of its points.
+			deltaPoint = (int)deltaPoint;
+		}
+
 		int deletedElementIdx = -1;
 
 		foreach (Pet pet in SlotList) {
@@ -622,12 +628,14 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 	
 	private void		Top_mPetClear() {
 		Close_Img.gameObject.SetActive(false);
+		int targetIdx = upgradeTargetMiniPetIdx;
 
 		upgradeTargetMiniPetIdx = -1;
 		
-		// PetIdx is the last clicked pet, so this clears the check mark of whichever pet was
-		// clicked last.
-		PetList[PetIdx].CheckMark.SetActive(false);
+		// This clears the check mark of the selected target, if there is one.
+		if (targetIdx >= 0) {
+			PetList[targetIdx].CheckMark.SetActive(false);
+		}
 		Glow.SetActive(false);
 		
 		Upgrade_Img.SetActive(false);
@@ -1065,6 +1073,10 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 	
 	protected override void onHide()
 	{
+		// The selection is reset while the items still exist, so the next show starts empty.
+		if (PetList.Count > 0) {
+			Top_mPetClear();
+		}
 		updateMiniPetList.Clear();
 		
 		// Items are destroyed on hide. RefreshMinipetList on the next show creates them again.
