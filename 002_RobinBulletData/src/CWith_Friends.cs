@@ -28,7 +28,7 @@ public class CWith_Friends : CPopupManager.CPopupBase {
         m_lblNoData = m_goWindow.transform.Find("LblNoData").gameObject;
         m_lblNoData.SetActive(false);
 
-        // The handler is added only when pktManager exists, yet onHide removes it unconditionally.
+        // The handler is added only when pktManager exists, and onHide removes it under the same check.
         if(BP2NetClient.Instance.pktManager != null)
             BP2NetClient.Instance.pktManager.onParsed += OnParsed;
         
@@ -86,7 +86,8 @@ public class CWith_Friends : CPopupManager.CPopupBase {
     }
 
     protected override void onHide() {
-        BP2NetClient.Instance.pktManager.onParsed -= OnParsed;
+        if(BP2NetClient.Instance.pktManager != null)
+            BP2NetClient.Instance.pktManager.onParsed -= OnParsed;
 
         base.onHide();
     }
