@@ -124,6 +124,10 @@ public class CYuriBulletObject : CObject
 	/// </summary>
 	void OnTriggerEnter2D( Collider2D other )
 	{
+		if( m_bTrigger == true )
+		{
+			return;
+		}
 		if( other.CompareTag( g_strEnemyTag ) || 
 		    other.CompareTag( g_strEnemyFlyTag ) )
 		{
