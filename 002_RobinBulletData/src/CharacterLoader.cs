@@ -96,7 +96,7 @@ public class CharacterLoader : MonoBehaviour
 		objKyou5 = (GameObject)Instantiate(Resources.Load("3DTest/Prefabs/Kyou"));
 
 		// ビーストに取り付けるポイントのオブジェクトからさらにTransformを取り出す
-		trsKiniro = objKiniro.transform.Find("Fighter_TypeA/Beast_Rot/TypeA_BeastModel");
+		trsKiniro = objKiniro.transform.Find("Fighter_TypeA/Beast_Rot/TypeA_BeastModel/reco_dummy");
 		trsHirow = objHirow.transform.Find("All_Rot/Dummy01/TypeB_BeastParts/parm_dummy");
 		trsRoki = objRoki.transform.Find("All_Rot/TypeB_BeastParts/reco_dummy");
 		trsBurusi = objBurusi.transform.Find("All_Rot/TypeB_BeastParts/reco_dummy");
