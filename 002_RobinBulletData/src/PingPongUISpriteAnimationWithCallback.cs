@@ -63,6 +63,7 @@ public class PingPongUISpriteAnimationWithCallback : UnityEngine.MonoBehaviour
             {
                 mPrefix = value;
                 RebuildSpriteList();
+                mIndex = Mathf.Max(0, Mathf.Min(mIndex, mSpriteNames.Count - 1));
             }
         }
     }
