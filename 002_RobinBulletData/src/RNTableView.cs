@@ -199,8 +199,8 @@ public class RNTableView : MonoBehaviour {
 		
 		// 그런데 지웠을 때 visibleIndex와 visibleStartIndex가 같은 경우가 발생할 수 있으므로
 		// 일정하게 당겨진 값을 줘줌.
-		List<Transform> cells = visibleCells();
-		Transform firstCell = cells[0];
+		List<Transform> cells = visibleCells() ?? new List<Transform>();
+		Transform firstCell = cells.Count > 0 ? cells[0] : null;
 		if (firstCell != null) {
 			visibleStartIndex = firstCell.GetComponent<RNTableViewCell>().row;
 		}
@@ -486,6 +486,7 @@ public class RNTableView : MonoBehaviour {
 	
 	private int getVisibleStartIndex() {
 		int startIndex = 0;
+		bool found = false;
 		
 		UniPlug.CUniPlug.DebugLog("dataTracker.Keys : " + dataTracker.Keys.Count);
 
@@ -493,8 +494,11 @@ public class RNTableView : MonoBehaviour {
 			int num = (int)dataTracker[key];
 			
 			if (itemsPool[num].GetComponent<BoxCollider>().enabled) {
-				startIndex = itemsPool[num].GetComponent<RNTableViewCell>().row;
-				break;
+				int row = itemsPool[num].GetComponent<RNTableViewCell>().row;
+				if (!found || row < startIndex) {
+					startIndex = row;
+					found = true;
+				}
 			}
 		}
 		
@@ -509,6 +513,9 @@ public class RNTableView : MonoBehaviour {
 		
 		if (startIndex > dataSource.Count - 1 - result) {
 			startIndex = dataSource.Count - 1 - result;
+		}
+		if (startIndex < 0) {
+			startIndex = 0;
 		}
 
 		return startIndex;
