@@ -168,10 +168,10 @@ public class St5_Boss : CEnemyBase
 			}
 
 			Fire();
-			// n gates the stages. At 0, stage 2 runs only if a check finds health inside
-			// (nCheckHP2, nCheckHP1]. At 1, stage 3 runs. After stage 3, n is -1, so neither
+			// n gates the stages. At 0, stage 2 runs once a check finds health at or below
+			// nCheckHP1. At 1, stage 3 runs. After stage 3, n is -1, so neither
 			// branch repeats.
-			if (m_nHealth > nCheckHP2 && m_nHealth <= nCheckHP1 && n == 0)
+			if (m_nHealth <= nCheckHP1 && n == 0)
 			{
 				if(CGameSystem.Instance.m_Fighter1P.m_bAlive)
 				{
