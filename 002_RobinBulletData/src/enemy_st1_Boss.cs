@@ -398,6 +398,11 @@ public class enemy_st1_Boss : CEnemyBase {
                 // Stops the phase 1 arm cycle and its shooter before starting phase 2, so both
                 // patterns never overlap.
                 StopCoroutine("BulletImpl");
+                StopCoroutine("ArmBullet1");
+                StopCoroutine("ArmBullet2");
+                StopCoroutine("LeftArmBullet2");
+                StopCoroutine("RightArmBullet2");
+                StopCoroutine("ArmBullet3");
                 m_ShooterList[m_nLevel].StopAllCoroutines();
                 StartCoroutine("StartPhase2");
 
