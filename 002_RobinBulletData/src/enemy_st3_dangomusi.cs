@@ -13,8 +13,8 @@ public class enemy_st3_dangomusi : CEnemyBase
     void Start()
     {
         InitEnemy(0, g_Count);
-        // Looks the shell up by object name in the scene. If that object is missing this throws.
-        m_ShellSprite = GameObject.Find("st03_ene_dang02_P000").GetComponent<tk2dSprite>();
+        // Looks the shell up by object name in this enemy's hierarchy. If that object is missing this throws.
+        m_ShellSprite = UniPlug.CUniPlug.Find("st03_ene_dang02_P000", gameObject).GetComponent<tk2dSprite>();
         m_ShellSprite.gameObject.SetActive(false);
   
         g_Count ++;
