@@ -26,6 +26,7 @@ public class enemy_st4_batta : CEnemyBase
         if (m_Func == 3 && m_MoveCnt >= 0)
         {
             m_nDirection = nDirection;
+            m_SpriteVec %= m_nMaxFramePerDir;
             // Directions 256, 320 and 384 pick sprite rows 0, 1 and 2; any other direction uses
             // row 0.
             if (m_nDirection == 256)
