@@ -8,6 +8,7 @@ public class object_st2_turara : CEnemyBase
   /// Shared by all icicles: incremented once the delay ends, decremented in OnDestroy.
   /// </summary>
   private static int g_Count = 0;
+  private bool m_bCounted = false;
   private Vector3 startPos = new Vector3(0, 5.0f, 0);
   private Vector3 endPos = new Vector3(0, 3.25f, 0);
 
@@ -32,6 +33,7 @@ public class object_st2_turara : CEnemyBase
     // 144.
     this.InitEnemy(150 - g_Count * 3, 0);
     ++g_Count;
+    m_bCounted = true;
     if (this.m_OpeningEffect != null)
     {
       for (int counter = 0; counter < this.m_OpeningEffect.Length; counter++)
@@ -50,7 +52,10 @@ public class object_st2_turara : CEnemyBase
 
   void OnDestroy()
   {
-    --g_Count;
+    if (m_bCounted)
+    {
+      --g_Count;
+    }
   }
 
   public override void OnDamaged(int nDamage, CFighter.PLAYER_TYPE playerType)
