@@ -25,7 +25,7 @@ public class st_Boss_shooter : MonoBehaviour {
             }
 
             // With several shooters, stage level picks one: 0 the first, 1 the second, anything
-            // else the third, so three shooters are needed here.
+            // else the third, or the last one when there are fewer.
             if (m_Shooters.Length > 1)
             {
                 if (CGameSystem.Instance.m_nStageLevel == 0)
@@ -33,7 +33,7 @@ public class st_Boss_shooter : MonoBehaviour {
                 else if (CGameSystem.Instance.m_nStageLevel == 1)
                     m_Shooter = m_Shooters[1];
                 else
-                    m_Shooter = m_Shooters[2];
+                    m_Shooter = m_Shooters[Mathf.Min(2, m_Shooters.Length - 1)];
                 m_Shooter.enabled = true;
                 m_Shooter.StartAttack();
             }
