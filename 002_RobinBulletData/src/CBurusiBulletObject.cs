@@ -78,6 +78,9 @@ public class CBurusiBulletObject : CObject
 
 	void OnTriggerEnter2D (Collider2D other)
 	{
+		if (m_bTrigger) {
+			return;
+		}
 		if (other.CompareTag (g_strEnemyTag) || other.CompareTag (g_strEnemyFlyTag)) {
 			CGameSystem.Instance.m_Fighter1P.PlayDamagedAudio (0);
 			CUtil.SendDamage (other, m_nDamage, m_Fighter.m_PlayerType);

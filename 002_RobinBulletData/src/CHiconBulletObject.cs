@@ -243,8 +243,8 @@ public class CHiconBulletObject : CObject
     void OnTriggerEnter2D(Collider2D other)
         {
             // Only colliders tagged as ground or flying enemies count as hits; anything else is
-            // ignored.
-            if (other.CompareTag(g_strEnemyTag) || other.CompareTag(g_strEnemyFlyTag))
+            // ignored, and so is every trigger after the first hit.
+            if (!m_bTrigger && (other.CompareTag(g_strEnemyTag) || other.CompareTag(g_strEnemyFlyTag)))
             {
                 m_Fighter.PlayDamagedAudio(0);
                 // 데미지 전달

@@ -57,7 +57,7 @@ public class CHirowBulletObject : CObject
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		if(!other.CompareTag(g_strEnemyTag) && !other.CompareTag(g_strEnemyFlyTag))
+		if(m_bTrigger || !other.CompareTag(g_strEnemyTag) && !other.CompareTag(g_strEnemyFlyTag))
 		{
 			return;
 		}

@@ -56,7 +56,7 @@ public class CKiniroBulletObject : CObject
 
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		if(!other.CompareTag(g_strEnemyTag) && !other.CompareTag(g_strEnemyFlyTag))
+		if(m_bTrigger || !other.CompareTag(g_strEnemyTag) && !other.CompareTag(g_strEnemyFlyTag))
 		{
 			return;
 		}
