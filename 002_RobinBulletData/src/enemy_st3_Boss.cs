@@ -207,10 +207,9 @@ public class enemy_st3_Boss : CEnemyBase
         for (; ; )
         {
             mouse_fire();
-            // The upper bound excludes damage large enough to skip straight past nCheckHP2. In
-            // that case num stays 0 and the phase three branch, which needs num 1, is never
-            // reached.
-            if (m_nHealth > nCheckHP2 && m_nHealth <= nCheckHP1 && num == 0)
+            // Damage large enough to skip straight past nCheckHP2 runs phase two first, then phase
+            // three on a later check.
+            if (m_nHealth <= nCheckHP1 && num == 0)
             {
 
                 CGameSystem.Instance.DestroyAllBullet(true);
