@@ -154,6 +154,11 @@ public class ScreenTests : IDisposable
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.RunFrame();
         Assert.Equal(6, s_calls.Count);
+
+        // Asked for again, a removed screen is loaded anew.
+        Assert.True(scene.DoNextScreen("MainMenu"));
+        Assert.True(scene.screen);
+        Assert.NotSame(menu, scene.screen);
     }
 
     [Theory]
@@ -291,6 +296,14 @@ public class ScreenTests : IDisposable
         input.value = "rob";
         input.value = "rob!";
         Assert.Equal("rob", input.value);
+        // A value shorter than the kept one loses its bad characters, here and in the nickname change.
+        input.value = "!";
+        Assert.Equal(string.Empty, input.value);
+        CPopNickChange change = new CPopNickChange();
+        change.Show();
+        change.m_inputNick.value = "rob";
+        change.m_inputNick.value = "!";
+        Assert.Equal(string.Empty, change.m_inputNick.value);
     }
 
     [Fact]
@@ -694,6 +707,20 @@ public class ScreenTests : IDisposable
         Assert.True(TestEngine.RunUntil(() => result.Score_Main_2P.text != "10,000", 120));
         TestEngine.RunUntil(() => false, 3);
         Assert.Equal("9,900", result.Score_Main_2P.text);
+
+        // A rival's score under a hundred drains to zero, and a lead under a hundred counts up to the score.
+        carrier.playResult.score = 120;
+        carrier.playResult.otherScore = 50;
+        carrier.SetState(CCarrier.STATE.UI_RESULT_MULTI_PLAY_WIN);
+        m_scene = null;
+        Application.LoadLevel(CSceneManager.SCENE_NAME);
+        Assert.True(TestEngine.RunUntil(() => m_scene != null && m_scene.screen != null));
+        result = (C2P_ResultWin)m_scene.screen;
+        Click(CPopupManager.Instance.transform.Find("VS_2P_Present(Clone)").gameObject, "Anchor_Center/Btn_Get");
+        Assert.True(TestEngine.RunUntil(() => result.Score_Main_2P.text == "0", 600));
+        Assert.True(TestEngine.RunUntil(() => result.Win_Effect.activeSelf, 600));
+        Assert.True(TestEngine.RunUntil(() => !result.Win_Effect.activeSelf, 600));
+        Assert.Equal("120", result.Score_Main_1P.text);
     }
 
     [Fact]

@@ -145,6 +145,17 @@ public class UniPlugTests
             Assert.False(slow);
             Assert.StartsWith("request time out", slowText);
             Assert.Equal(2, slowRequests);
+
+            // Suspended and resumed while a request is out, the queue goes on in order and loses no answer.
+            CUniPlug.Instance.web.Resume();
+            string order = string.Empty;
+            CUniPlug.Instance.web.enq(url + "/slow", null, (s, t) => order += "slow ", 0, 1);
+            CUniPlug.Instance.web.enq(url + "/ok", null, (s, t) => order += "ok ");
+            EngineHost.RunFrame();
+            CUniPlug.Instance.web.Suspend();
+            CUniPlug.Instance.web.Resume();
+            Assert.True(TestEngine.RunUntil(() => order.Length >= "ok slow ".Length, 2000, 5));
+            Assert.Equal("slow ok ", order);
         }
         finally
         {
@@ -174,6 +185,17 @@ public class UniPlugTests
         Assert.False(string.IsNullOrEmpty(language));
         Assert.Equal(0, diskCode);
         Assert.True(disk > 0);
+
+        // Quotes and backslashes reach the device as they were written.
+        StringWriter console = new StringWriter();
+        TextWriter stdout = System.Console.Out;
+        System.Console.SetOut(console);
+        alerted = false;
+        plug.alert("say \"hi\"", "C:\\files", "ok", () => alerted = true);
+        bool answered = TestEngine.RunUntil(() => alerted, 10);
+        System.Console.SetOut(stdout);
+        Assert.True(answered);
+        Assert.Contains("[Alert] say \"hi\": C:\\files [ok]", console.ToString());
     }
 
     [Fact]
