@@ -15,6 +15,6 @@ public class enemy_item_carrier : CEnemyBase {
     {
         // The item spawns after the base death handling, at the carrier's last position.
         base.EnemyDie(playerType);
-        GameObject tempObj = Instantiate(m_ItemPrefab, m_Transform.position, m_ItemPrefab.transform.rotation) as GameObject;
+        Instantiate(m_ItemPrefab, m_Transform.position, m_ItemPrefab.transform.rotation);
     }
 }

@@ -9,8 +9,8 @@ public class object_st1_ukishima_1 : CEnemyBase {
 
 		InitEnemy();
 
-		uint value1 = ( uint )m_MoveTable[1];
-		uint value2 = ( uint )m_MoveTable[2];
+		uint value1 = m_MoveTable[1];
+		uint value2 = m_MoveTable[2];
 		// Move-table words hold a command in the top 7 bits and a count in the low 16.
 		uint move1  = value1 >> 25;
 		uint count1 = value1 & 65535U;

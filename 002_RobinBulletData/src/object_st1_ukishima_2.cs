@@ -7,8 +7,8 @@ public class object_st1_ukishima_2 : CEnemyBase {
 
 		InitEnemy( 110, 0 );
 	
-		uint value1 = ( uint )m_MoveTable[1];
-		uint value2 = ( uint )m_MoveTable[2];
+		uint value1 = m_MoveTable[1];
+		uint value2 = m_MoveTable[2];
 		uint move1  = value1 >> 25;
 		uint count1 = value1 & 65535U;
 		uint move2  = value2 >> 25;

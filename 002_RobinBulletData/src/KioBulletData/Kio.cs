@@ -58,7 +58,7 @@ namespace KioBulletData
 				// indexes every table in CBulletPrefabsPath, so it must stay below their length of
 				// 10.
 				m_LaserBlock[i] = (GameObject.Instantiate(
-						(GameObject)UniPlug.CUniPlug.Instance.assetBundleManager.LoadObject<GameObject>(CBulletPrefabsPath.g_kio_laser[m_LaserType])
+						UniPlug.CUniPlug.Instance.assetBundleManager.LoadObject<GameObject>(CBulletPrefabsPath.g_kio_laser[m_LaserType])
 						) as GameObject).GetComponent<CKioLaserObject>();
 
 				m_LaserBlock[i].m_spriteTag = CBulletPrefabsPath.g_kio_laser_tag[m_LaserType];
@@ -86,8 +86,8 @@ namespace KioBulletData
 		{
 			m_FireEffectType = (int)fireEffectType;
 			m_FireEffect = GameObject.Instantiate(
-			((GameObject)UniPlug.CUniPlug.Instance.assetBundleManager.LoadObject<GameObject>(
-					CBulletPrefabsPath.g_kio_laser_fire_effect[m_FireEffectType]))) as GameObject;
+			UniPlug.CUniPlug.Instance.assetBundleManager.LoadObject<GameObject>(
+					CBulletPrefabsPath.g_kio_laser_fire_effect[m_FireEffectType])) as GameObject;
 		}
 	}
 
@@ -100,8 +100,8 @@ namespace KioBulletData
 		{
 			m_CollisionEffectType = (int)collisionEffectType;
 			m_CollisionEffect = GameObject.Instantiate(
-					((GameObject)UniPlug.CUniPlug.Instance.assetBundleManager.LoadObject<GameObject>(
-							CBulletPrefabsPath.g_kio_laser_collision_effect[m_CollisionEffectType]))) as GameObject;
+					UniPlug.CUniPlug.Instance.assetBundleManager.LoadObject<GameObject>(
+							CBulletPrefabsPath.g_kio_laser_collision_effect[m_CollisionEffectType])) as GameObject;
 		}
 	}
 
