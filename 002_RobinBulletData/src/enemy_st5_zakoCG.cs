@@ -41,7 +41,7 @@ public class enemy_st5_zakoCG : CEnemyBase
 			vecFighterDir = m_Player.position - m_AnimatorList[0].transform.position;
 			// Atan of y over x gives minus to plus 90 degrees. When x is equal, both branches give
 			// the middle frame 6, e.g. (int)90/10 = 9, so 6 ± 0.
-			angle = Mathf.Atan(vecFighterDir.y / vecFighterDir.x) * 57.29578f;
+			angle = Mathf.Atan(vecFighterDir.y / vecFighterDir.x) * Mathf.Rad2Deg;
 			int dir = 0;
 			if(m_Player.position.x > m_AnimatorList[0].transform.position.x)
 			{

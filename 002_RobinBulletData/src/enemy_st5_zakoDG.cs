@@ -46,7 +46,7 @@ public class enemy_st5_zakoDG : CEnemyBase
 			vecFighterDir = m_Player.position - m_AnimatorList[0].transform.position;
 			// Atan of y over x gives minus to plus 90 degrees. When x is equal, both branches give
 			// frame 6. Frames run 0 to 12.
-			angle = Mathf.Atan(vecFighterDir.y / vecFighterDir.x) * 57.29578f;
+			angle = Mathf.Atan(vecFighterDir.y / vecFighterDir.x) * Mathf.Rad2Deg;
 			int dir = 0;
 			if(m_Player.position.x > m_AnimatorList[0].transform.position.x)
 			{

@@ -28,7 +28,7 @@ namespace SpecialBulletData
 
 			// Laser types 0 to 3 use 32 blocks and types 4 to 7 use 30. The nLaserBlockSize
 			// argument is not used.
-			if((int)laserType < 4)
+			if(laserType < SPECIAL_LASER.SPECIAL_TYPE_2_01)
 			{
 				m_nLaserBlockSize		= 32;
 			}
