@@ -91,9 +91,9 @@ public class RNTableView : MonoBehaviour {
 		if(scrollBar.gameObject.activeSelf) {
 			Bounds bounds = draggablePanel.bounds;
 			Vector2 min = bounds.min;
-			Vector2 vector2 = bounds.max;
+			Vector2 max = bounds.max;
 			
-			if (vector2.y > min.y) {
+			if (max.y > min.y) {
 				Vector4 clip = draggablePanel.panel.finalClipRegion;
 				int viewSize = Mathf.RoundToInt(clip.w);
 				// Forces the view height to be even so half of it is a whole number. For example,
@@ -111,8 +111,8 @@ public class RNTableView : MonoBehaviour {
 				// Scrollable length is the content height minus the view height, less any
 				// soft-clip edges. For example, 50 rows × 100 - 800 = 4200.
 				float scrollableSize = dataSource.Count * this.grid.cellHeight;
-				float r = halfViewSize * 2f;
-				scrollableSize -= r;
+				float viewHeight = halfViewSize * 2f;
+				scrollableSize -= viewHeight;
 				
 				// The direction is chosen once per scroll and cleared when momentum stops.
 				if(scrollDirection == 0) {
@@ -124,7 +124,7 @@ public class RNTableView : MonoBehaviour {
 					}
 				}
 				
-				this.UpdateScrollBar(clip.y - initialClipOffsetY, r, scrollableSize, scrollDirection);
+				this.UpdateScrollBar(clip.y - initialClipOffsetY, viewHeight, scrollableSize, scrollDirection);
 			}
 		}
 	}
@@ -224,8 +224,8 @@ public class RNTableView : MonoBehaviour {
 		Transform result = null;
 		
 		// This compares the pool slot, not the row, with index.
-		foreach (int keys in dataTracker.Keys) {
-			int poolIndex = (int)dataTracker[keys];
+		foreach (int row in dataTracker.Keys) {
+			int poolIndex = (int)dataTracker[row];
 			if (poolIndex == index) {
 				result = itemsPool[poolIndex];
 				break;
@@ -241,9 +241,9 @@ public class RNTableView : MonoBehaviour {
 	public List<Transform> visibleCells() {
 		List<Transform> list = new List<Transform>();
 		foreach (int key in dataTracker.Keys) {
-			int num = (int)dataTracker[key];
-			if (itemsPool[num].GetComponent<RNTableViewCell>().verifyVisibility()) {
-				list.Add(itemsPool[num]);
+			int poolIndex = (int)dataTracker[key];
+			if (itemsPool[poolIndex].GetComponent<RNTableViewCell>().verifyVisibility()) {
+				list.Add(itemsPool[poolIndex]);
 			}
 		}
 
@@ -491,10 +491,10 @@ public class RNTableView : MonoBehaviour {
 		UniPlug.CUniPlug.DebugLog("dataTracker.Keys : " + dataTracker.Keys.Count);
 
 		foreach (int key in dataTracker.Keys) {
-			int num = (int)dataTracker[key];
+			int poolIndex = (int)dataTracker[key];
 			
-			if (itemsPool[num].GetComponent<BoxCollider>().enabled) {
-				int row = itemsPool[num].GetComponent<RNTableViewCell>().row;
+			if (itemsPool[poolIndex].GetComponent<BoxCollider>().enabled) {
+				int row = itemsPool[poolIndex].GetComponent<RNTableViewCell>().row;
 				if (!found || row < startIndex) {
 					startIndex = row;
 					found = true;
@@ -505,14 +505,14 @@ public class RNTableView : MonoBehaviour {
 		
 		// The number of rows in the view, rounded up: 800 / 100 gives 8 and 850 / 100 gives 9. The
 		// start is then limited so that many rows still follow it.
-		int result = (int)(draggablePanel.panel.baseClipRegion.w / grid.cellHeight);
+		int rowsInView = (int)(draggablePanel.panel.baseClipRegion.w / grid.cellHeight);
 		
 		if ((draggablePanel.panel.baseClipRegion.w % grid.cellHeight) > 0) {
-			result++;
+			rowsInView++;
 		}
 		
-		if (startIndex > dataSource.Count - 1 - result) {
-			startIndex = dataSource.Count - 1 - result;
+		if (startIndex > dataSource.Count - 1 - rowsInView) {
+			startIndex = dataSource.Count - 1 - rowsInView;
 		}
 		if (startIndex < 0) {
 			startIndex = 0;

@@ -53,9 +53,9 @@ public class RNTableViewCell : MonoBehaviour {
 	/// that turns hidden asks the table to recycle its pool slot.
 	/// </summary>
 	private void CheckVisibilty () {
-		bool flag = panel.IsVisible(this.backgroundSprite);
-		if (flag != this.isVisible) {
-			this.isVisible = flag;
+		bool visible = panel.IsVisible(this.backgroundSprite);
+		if (visible != this.isVisible) {
+			this.isVisible = visible;
 			boxCollider.enabled = (this.isVisible);
 
 			if ( this.isVisible == false ) {

@@ -27,7 +27,7 @@ public class St5_Boss : CEnemyBase
 	
 	int nCheckHP1 = 0;
 	int nCheckHP2 = 0;
-	int num1 = 0;
+	int m_nClipToggle = 0;
 
 
 	void Start ()
@@ -87,16 +87,16 @@ public class St5_Boss : CEnemyBase
 	}
 	void Fire()
 	{
-		// num1 flips between 0 and -1, so each change of _action plays its clip once rather than
+		// m_nClipToggle flips between 0 and -1, so each change of _action plays its clip once rather than
 		// on every tick.
-		if (_action == 1 && num1 == 0)
+		if (_action == 1 && m_nClipToggle == 0)
 		{
-			num1 = -1;
+			m_nClipToggle = -1;
 			_animator[0].Play();
 		}
-		else if (_action == 2 && num1 == -1)
+		else if (_action == 2 && m_nClipToggle == -1)
 		{
-			num1 = 0;
+			m_nClipToggle = 0;
 			_animator[0].Play(anim[1]);
 		}
 	}

@@ -23,7 +23,7 @@ public class enemy_st1_Boss : CEnemyBase {
     public int _action;
     public bool Stop;
 
-    int Num;
+    int m_nClipToggle;
     CEnemyShooter[] m_ShooterList;
     int m_nLevel;
 
@@ -237,35 +237,35 @@ public class enemy_st1_Boss : CEnemyBase {
     }
 
     /// <summary>
-    /// Num toggles between 0 and -1 so each arm and turn clip pair plays once per _action change
+    /// m_nClipToggle toggles between 0 and -1 so each arm and turn clip pair plays once per _action change
     /// and is not restarted every frame.
     /// </summary>
     void Fire()
     {
 
-        if (_action == 1 && Num == 0) // Normal
+        if (_action == 1 && m_nClipToggle == 0) // Normal
         {
-            Num = -1;
+            m_nClipToggle = -1;
             _animator[0].Play(animat.clips[0]);
             _animator[1].Play(animat.clips[0]);
         }
-        else if (_action == 2 && Num == -1)
+        else if (_action == 2 && m_nClipToggle == -1)
         {
-            Num = 0;
+            m_nClipToggle = 0;
             _animator[0].Play(animat.clips[1]);
             _animator[1].Play(animat.clips[1]);
         }
 
 
-        if (_action == 3 && Num == 0) // Turn
+        if (_action == 3 && m_nClipToggle == 0) // Turn
         {
-            Num = -1;
+            m_nClipToggle = -1;
             _animator[4].Play(animat.clips[2]);
             _animator[5].Play(animat.clips[2]);
         }
-        else if (_action == 4 && Num == -1)
+        else if (_action == 4 && m_nClipToggle == -1)
         {
-            Num = 0;
+            m_nClipToggle = 0;
             _animator[4].Play(animat.clips[3]);
             _animator[5].Play(animat.clips[3]);
         }
@@ -328,7 +328,7 @@ public class enemy_st1_Boss : CEnemyBase {
 
     IEnumerator EnemyAnimation(float frameRate)
     {
-        int num = 0;
+        int nPhaseGuard = 0;
 
         while (true)
         {
@@ -369,8 +369,8 @@ public class enemy_st1_Boss : CEnemyBase {
                 _animator[11].Play(animat.clips[8]);
             }
 
-            // num blocks a second phase change; this runs once when health crosses the threshold.
-            if (m_nHealth <= nCheckHP1 && num == 0)
+            // nPhaseGuard blocks a second phase change; this runs once when health crosses the threshold.
+            if (m_nHealth <= nCheckHP1 && nPhaseGuard == 0)
             {
                 Instantiate(m_Explosion[0], m_ExplosionTransform.position, m_Explosion[0].transform.rotation);
                 if (CGameSystem.Instance.m_Fighter1P.CheckAmber())
@@ -406,7 +406,7 @@ public class enemy_st1_Boss : CEnemyBase {
                 m_ShooterList[m_nLevel].StopAllCoroutines();
                 StartCoroutine("StartPhase2");
 
-                num = -1;
+                nPhaseGuard = -1;
                 Head_Default.SetActive(false);
                 Head_Damage.SetActive(true);
                 Arm_Front.SetActive(false);

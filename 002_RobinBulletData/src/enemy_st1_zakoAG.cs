@@ -20,11 +20,11 @@ public class enemy_st1_zakoAG : CEnemyBase
         if (m_Func == 3 && m_MoveCnt >= 0)
         {
             // Integer division by 16 maps a direction value to its sprite index, e.g. 35 gives 2.
-            int temp = nDirection / m_nMaxDir;
+            int direction = nDirection / m_nMaxDir;
 
-            m_EnemyInfoList[0].m_Sprite.SetSprite(m_EnemyInfoList[0].m_SpriteID + temp * m_nMaxFramePerDir + m_SpriteVec);
-            m_EnemyInfoList[1].m_Sprite.SetSprite(m_EnemyInfoList[1].m_SpriteID + temp);
-            m_EnemyInfoList[2].m_Sprite.SetSprite(m_EnemyInfoList[2].m_SpriteID + temp);
+            m_EnemyInfoList[0].m_Sprite.SetSprite(m_EnemyInfoList[0].m_SpriteID + direction * m_nMaxFramePerDir + m_SpriteVec);
+            m_EnemyInfoList[1].m_Sprite.SetSprite(m_EnemyInfoList[1].m_SpriteID + direction);
+            m_EnemyInfoList[2].m_Sprite.SetSprite(m_EnemyInfoList[2].m_SpriteID + direction);
 
             m_SpriteVec++;
             m_SpriteVec %= m_nMaxFramePerDir;

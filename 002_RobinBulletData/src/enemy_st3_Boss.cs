@@ -10,7 +10,7 @@ public class enemy_st3_Boss : CEnemyBase
     public tk2dSpriteAnimator[] _animator;
     public int _action;
     public GameObject[] obj;
-    int num = 0;
+    int m_nPhaseGuard = 0;
     bool trans;
     tk2dSpriteAnimationClip[] anim;
     int[] spriteList;
@@ -199,7 +199,7 @@ public class enemy_st3_Boss : CEnemyBase
     }
 
     /// <summary>
-    /// Polls the health thresholds every frameRate seconds. num is the phase guard: 0 for phase
+    /// Polls the health thresholds every frameRate seconds. m_nPhaseGuard is the phase guard: 0 for phase
     /// one, 1 for phase two, and -1 while a transition runs, so each transition fires only once.
     /// </summary>
     IEnumerator EnemyAnimation(float frameRate)
@@ -209,7 +209,7 @@ public class enemy_st3_Boss : CEnemyBase
             mouse_fire();
             // Damage large enough to skip straight past nCheckHP2 runs phase two first, then phase
             // three on a later check.
-            if (m_nHealth <= nCheckHP1 && num == 0)
+            if (m_nHealth <= nCheckHP1 && m_nPhaseGuard == 0)
             {
 
                 CGameSystem.Instance.DestroyAllBullet(true);
@@ -233,7 +233,7 @@ public class enemy_st3_Boss : CEnemyBase
                     CGameSystem.Instance.PlayAudio(m_AudioClipStep1[i], 0.7f);
                 }
 
-                num = -1;
+                m_nPhaseGuard = -1;
                 obj[0].SetActive(false);
                 _animator[0].Play(anim[4]);
                 _animator[1].Play(anim[5]);
@@ -273,16 +273,16 @@ public class enemy_st3_Boss : CEnemyBase
                 }
 
                 // Phase two is armed only after the new shooter has been set up.
-                num = 1;
+                m_nPhaseGuard = 1;
             }
-            else if (m_nHealth <= nCheckHP2 && num == 1)
+            else if (m_nHealth <= nCheckHP2 && m_nPhaseGuard == 1)
             {
                 CGameSystem.Instance.DestroyAllBullet(true);
                 if (CGameSystem.Instance.m_Fighter1P.m_bAlive)
                 {
                     CGameSystem.Instance.m_Fighter1P.m_PlayerUIData.AddScore(m_nScoreStep[1]);
                 }
-                num = -1;
+                m_nPhaseGuard = -1;
                 obj[1].SetActive(false);
                 obj[2].SetActive(true);
 

@@ -307,12 +307,12 @@ public class enemy_st5_enpalm : CEnemyBase
 	{
 		float fAngle = CUtil.Angle(m_vecDir);
 		// There are 32 heading sprites. The clamp keeps an angle of 360 on sprite 31.
-		int m_nSpriteDir = (int)((32.0f / 360.0f) * fAngle);
-		m_nSpriteDir = Mathf.Clamp(m_nSpriteDir, 0, 31);
+		int nSpriteDir = (int)((32.0f / 360.0f) * fAngle);
+		nSpriteDir = Mathf.Clamp(nSpriteDir, 0, 31);
 		// m_SpriteVec steps 5 per update and wraps at 80, so the frame (/10) runs 0..7 and changes
 		// every 2 updates.
-		m_EnemyInfoList[0].m_Sprite.SetSprite(m_EnemyInfoList[0].m_SpriteID + m_nSpriteDir * m_nMaxFramePerDir + (m_SpriteVec / 10));
-		m_EnemyInfoList[1].m_Sprite.SetSprite(m_EnemyInfoList[1].m_SpriteID + m_nSpriteDir);
+		m_EnemyInfoList[0].m_Sprite.SetSprite(m_EnemyInfoList[0].m_SpriteID + nSpriteDir * m_nMaxFramePerDir + (m_SpriteVec / 10));
+		m_EnemyInfoList[1].m_Sprite.SetSprite(m_EnemyInfoList[1].m_SpriteID + nSpriteDir);
 		m_SpriteVec += 5;
 		m_SpriteVec %= (m_nMaxFramePerDir * 10);
 	}
