@@ -68,9 +68,9 @@ public class CUIStretchReposForNGUI : MonoBehaviour {
 		screenRatio = (float)Screen.height/(float)Screen.width;
 		// Both ratios are floored to two decimals before comparing, so 1080x1920 and 720x1280 both
 		// give 1.77 and count as matching.
-		screenRatio = (Mathf.Floor((float)screenRatio/0.01f))*0.01f;
+		screenRatio = (Mathf.Floor(screenRatio/0.01f))*0.01f;
 		nativeRatio = nativeSize.y/nativeSize.x;
-		nativeRatio = (Mathf.Floor((float)nativeRatio/0.01f))*0.01f;
+		nativeRatio = (Mathf.Floor(nativeRatio/0.01f))*0.01f;
 
 		if( screenRatio != nativeRatio )
 		{

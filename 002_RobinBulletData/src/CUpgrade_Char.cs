@@ -24,16 +24,16 @@ public class CUpgrade_Char : CPopupManager.CPopupBase {
 		idx = num;
 
 		Transform Trans = m_goWindow.transform.Find("01_Char");
-		Char_Img = Trans.Find("Desc").gameObject.GetComponent<UISprite>() as UISprite;
+		Char_Img = Trans.Find("Desc").gameObject.GetComponent<UISprite>();
 
 		Trans = m_goWindow.transform.Find("02_LevelBox");
-		Char_Name = Trans.Find("Name").gameObject.GetComponent<UILabel>() as UILabel;
-		Level_C = Trans.Find("Level_C").gameObject.GetComponent<UILabel>() as UILabel;
-		Level_N = Trans.Find("Level_N").gameObject.GetComponent<UILabel>() as UILabel;
+		Char_Name = Trans.Find("Name").gameObject.GetComponent<UILabel>();
+		Level_C = Trans.Find("Level_C").gameObject.GetComponent<UILabel>();
+		Level_N = Trans.Find("Level_N").gameObject.GetComponent<UILabel>();
 
-		Btn_Upgrade = m_goWindow.transform.Find("03_Btn_Upgrade").gameObject.GetComponent<UIButton>() as UIButton;
+		Btn_Upgrade = m_goWindow.transform.Find("03_Btn_Upgrade").gameObject.GetComponent<UIButton>();
 		Btn_Upgrade.onClick.Add(new EventDelegate(OnClick_Upgrade));
-		Price = Btn_Upgrade.transform.Find("Price").gameObject.GetComponent<UILabel>() as UILabel;
+		Price = Btn_Upgrade.transform.Find("Price").gameObject.GetComponent<UILabel>();
 		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 	}
 

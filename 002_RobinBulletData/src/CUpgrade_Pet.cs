@@ -23,27 +23,27 @@ public class CUpgrade_Pet : CPopupManager.CPopupBase {
 		idx = num;
 
 		Transform Trans = m_goWindow.transform.Find("01_Desc");
-		Desc_01 = Trans.Find("Desc").gameObject.GetComponent<UILabel>() as UILabel;
+		Desc_01 = Trans.Find("Desc").gameObject.GetComponent<UILabel>();
 
 		Trans = m_goWindow.transform.Find("02_PetBox");
 
 		//스크류샷 버튼
-		Btn_Shot = Trans.Find("Btn_Shot").gameObject.GetComponent<UIButton>() as UIButton;
+		Btn_Shot = Trans.Find("Btn_Shot").gameObject.GetComponent<UIButton>();
 		Btn_Shot.onClick.Add(new EventDelegate(OnClick_Shot));
 		
 		//레이저 버튼
-		Btn_Laser = Trans.Find("Btn_Laser").gameObject.GetComponent<UIButton>() as UIButton;
+		Btn_Laser = Trans.Find("Btn_Laser").gameObject.GetComponent<UIButton>();
 		Btn_Laser.onClick.Add(new EventDelegate(OnClick_Laser));
 
 		Transform Trans_Shot = Btn_Shot.transform;
-		Shot_PetImg = Trans_Shot.Find("Pet_Img").gameObject.GetComponent<UISprite>() as UISprite;
-		Shot_Level = Trans_Shot.Find("Level").gameObject.GetComponent<UILabel>() as UILabel;
-		Shot_Price = Trans_Shot.Find("Price").gameObject.GetComponent<UILabel>() as UILabel;
+		Shot_PetImg = Trans_Shot.Find("Pet_Img").gameObject.GetComponent<UISprite>();
+		Shot_Level = Trans_Shot.Find("Level").gameObject.GetComponent<UILabel>();
+		Shot_Price = Trans_Shot.Find("Price").gameObject.GetComponent<UILabel>();
 
 		Transform Trans_Laser = Btn_Laser.transform;
-		Laser_PetImg = Trans_Laser.Find("Pet_Img").gameObject.GetComponent<UISprite>() as UISprite;
-		Laser_Level = Trans_Laser.Find("Level").gameObject.GetComponent<UILabel>() as UILabel;
-		Laser_Price = Trans_Laser.Find("Price").gameObject.GetComponent<UILabel>() as UILabel;
+		Laser_PetImg = Trans_Laser.Find("Pet_Img").gameObject.GetComponent<UISprite>();
+		Laser_Level = Trans_Laser.Find("Level").gameObject.GetComponent<UILabel>();
+		Laser_Price = Trans_Laser.Find("Price").gameObject.GetComponent<UILabel>();
 		m_goWindow.transform.Find("BGPanel/Title/BtnClose").GetComponent<UIButton>().AddOnClick(onClickBtnClose);
 	}
 

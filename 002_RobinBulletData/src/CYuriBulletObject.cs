@@ -136,7 +136,7 @@ public class CYuriBulletObject : CObject
 			CUtil.SendDamage( other, m_nDamage, m_Fighter.m_PlayerType );
 			m_bTrigger = true;
 			
-			CObject obj = m_CollisionObjectPool.Pop() as CObject;
+			CObject obj = m_CollisionObjectPool.Pop();
 			// The effect pool may run out; in that case the hit still counts and simply shows no
 			// effect.
 			if( obj != null )
@@ -157,7 +157,7 @@ public class CYuriBulletObject : CObject
 				other.GetComponent<CBulletCollision>().m_Parent.DestroyBullet( false );
 				CGameSystem.Instance.m_Fighter1P.PlayDamagedAudio( 0 );
 				m_bTrigger = true;
-				CObject obj = m_CollisionObjectPool.Pop() as CObject;
+				CObject obj = m_CollisionObjectPool.Pop();
 				if( obj != null )
 				{
 					obj.m_Transform.position = m_Transform.position;
