@@ -202,7 +202,7 @@ public class CWith_Friends : CPopupManager.CPopupBase {
 
     public void OnParsed(uint MPID) {
         // Only message 1613 refreshes the list; other parsed messages are ignored.
-        if(MPID == 1613u) {
+        if(MPID == CPacketIDs.AN_FRIEND_STATE) {
             sorted.Sort((x, y) =>
             {
                 if(!x.denyMultiPlayInvite && !y.denyMultiPlayInvite) {
