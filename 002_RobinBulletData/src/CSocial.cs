@@ -392,31 +392,31 @@ public class CSocial : CPopupManager.CPopupBase
         {
             CUniPlug.DebugLog("node info : " + node.ToString());
 
-            CPopSelectAccount m_popSelectAccount = new CPopSelectAccount(m_requestMapType);
-            m_popSelectAccount.m_AccountOldInfo = new CPopSelectAccount.AccountInfo();
+            CPopSelectAccount popSelectAccount = new CPopSelectAccount(m_requestMapType);
+            popSelectAccount.m_AccountOldInfo = new CPopSelectAccount.AccountInfo();
             // Only the first userBase entry is read. The old account is expected to have exactly
             // one.
-            m_popSelectAccount.m_AccountOldInfo.userIdx = node["userBase"][0]["userIdx"];
-            m_popSelectAccount.m_AccountOldInfo.sno = node["userBase"][0]["hanoId"];
-            m_popSelectAccount.m_AccountOldInfo.chrIdx = node["userBase"][0]["chSlot"].AsInt;
-            m_popSelectAccount.m_AccountOldInfo.countryCode = node["userBase"][0]["countryCode"];
-            m_popSelectAccount.m_AccountOldInfo.userLevel = node["userBase"][0]["level"].AsInt;
-            m_popSelectAccount.m_AccountOldInfo.nickname = node["userBase"][0]["nickName"];
+            popSelectAccount.m_AccountOldInfo.userIdx = node["userBase"][0]["userIdx"];
+            popSelectAccount.m_AccountOldInfo.sno = node["userBase"][0]["hanoId"];
+            popSelectAccount.m_AccountOldInfo.chrIdx = node["userBase"][0]["chSlot"].AsInt;
+            popSelectAccount.m_AccountOldInfo.countryCode = node["userBase"][0]["countryCode"];
+            popSelectAccount.m_AccountOldInfo.userLevel = node["userBase"][0]["level"].AsInt;
+            popSelectAccount.m_AccountOldInfo.nickname = node["userBase"][0]["nickName"];
 
-            m_popSelectAccount.m_AccountCurInfo = new CPopSelectAccount.AccountInfo();
-            m_popSelectAccount.m_AccountCurInfo.userIdx = BP2NetUser.Instance.userIdxString;
-            m_popSelectAccount.m_AccountCurInfo.sno = BP2NetUser.Instance.userId;
-            m_popSelectAccount.m_AccountCurInfo.chrIdx = BP2NetUser.Instance.currentCharacter;
-            m_popSelectAccount.m_AccountCurInfo.countryCode = BP2NetUser.Instance.Country;
-            m_popSelectAccount.m_AccountCurInfo.userLevel = BP2NetUser.Instance.level;
-            m_popSelectAccount.m_AccountCurInfo.nickname = BP2NetUser.Instance.nickName;
+            popSelectAccount.m_AccountCurInfo = new CPopSelectAccount.AccountInfo();
+            popSelectAccount.m_AccountCurInfo.userIdx = BP2NetUser.Instance.userIdxString;
+            popSelectAccount.m_AccountCurInfo.sno = BP2NetUser.Instance.userId;
+            popSelectAccount.m_AccountCurInfo.chrIdx = BP2NetUser.Instance.currentCharacter;
+            popSelectAccount.m_AccountCurInfo.countryCode = BP2NetUser.Instance.Country;
+            popSelectAccount.m_AccountCurInfo.userLevel = BP2NetUser.Instance.level;
+            popSelectAccount.m_AccountCurInfo.nickname = BP2NetUser.Instance.nickName;
             
             // OnSelectAccount decides between logging in as the old account and overwriting it
             // with this one.
-            m_popSelectAccount.cbComfirm = OnSelectAccount;
+            popSelectAccount.cbComfirm = OnSelectAccount;
 
-            m_popSelectAccount.Show();
-            m_popSelectAccount = null;
+            popSelectAccount.Show();
+            popSelectAccount = null;
         }
         else 
         {

@@ -36,21 +36,21 @@ public class CSpecial_Reward : CPopupManager.CPopupBase {
 		CUniPlug.FindObject("BGPanel:Title:BtnClose", m_goWindow).GetComponent<UIButton>().AddOnClickOneshot( new EventDelegate.Callback(onClickBtnClose) );
 
 
-		GameObject tempO = CUniPlug.FindObject("1_TimerLayer", m_goWindow);
-		m_lblTimer = CUniPlug.FindObject("LblTimer", tempO).GetComponent<UILabel>();
+		GameObject timerLayer = CUniPlug.FindObject("1_TimerLayer", m_goWindow);
+		m_lblTimer = CUniPlug.FindObject("LblTimer", timerLayer).GetComponent<UILabel>();
 
 		GameObject rankO = CUniPlug.FindObject("2_RankLayer", m_goWindow);
 		m_lblRankPercent = CUniPlug.FindObject("LblPercent", rankO).GetComponent<UILabel>();
 		m_lblRankReward = CUniPlug.FindObject("LblReward", rankO).GetComponent<UILabel>();
 		m_imgLine = CUniPlug.FindObject("Line", rankO);
 
-		GameObject pracO = CUniPlug.FindObject("3_ScrollLayer", m_goWindow);
-		m_ScrollView = CUniPlug.FindObject("Scroll View", pracO).GetComponent<UIScrollView>();
+		GameObject scrollLayer = CUniPlug.FindObject("3_ScrollLayer", m_goWindow);
+		m_ScrollView = CUniPlug.FindObject("Scroll View", scrollLayer).GetComponent<UIScrollView>();
 
 		base.onInit();
 	}
 
-	int num = 0;
+	int m_nUpdateCount = 0;
 	public void Show(int specialMatchIdx)
 	{
 		// The ranking request goes out before the tables are built, and its callback fills only
@@ -227,11 +227,11 @@ public class CSpecial_Reward : CPopupManager.CPopupBase {
 
 	public override void OnUpdate()
 	{
-		num++;
-		// num is reset at 29, so the countdown refreshes once every 30 update calls rather than
+		m_nUpdateCount++;
+		// m_nUpdateCount is reset at 29, so the countdown refreshes once every 30 update calls rather than
 		// every frame.
-		if ( num % 30 == 29 ) {
-			num = 0;
+		if ( m_nUpdateCount % 30 == 29 ) {
+			m_nUpdateCount = 0;
 			if(m_lblTimer.gameObject.activeSelf){
 				TimeCheck();
 			}
@@ -259,12 +259,12 @@ public class CSpecial_Reward : CPopupManager.CPopupBase {
 				{
 					JSONNode objJsonNode = BP2Net.Instance.baseData["static_tbl_settable"][i];
 					
-					string[] s = ((string)objJsonNode["itemTypeList"]).Split(delimiterComma);
-					string[] ss = ((string)objJsonNode["itemIdxList"]).Split(delimiterComma);
-					string[] sss = ((string)objJsonNode["itemListAmount"]).Split(delimiterComma);
-					for(int j = 0; j < s.Length; j++){
-						CUniPlug.DebugLog(s[j]+" "+ss[j]+" "+sss[j]);
-						Dictionary<string, object> dic = getItemInfo( Convert.ToInt32(s[j]), Convert.ToInt32(ss[j]), Convert.ToInt32(sss[j]) );
+					string[] itemTypes = ((string)objJsonNode["itemTypeList"]).Split(delimiterComma);
+					string[] itemIdxs = ((string)objJsonNode["itemIdxList"]).Split(delimiterComma);
+					string[] itemAmounts = ((string)objJsonNode["itemListAmount"]).Split(delimiterComma);
+					for(int j = 0; j < itemTypes.Length; j++){
+						CUniPlug.DebugLog(itemTypes[j]+" "+itemIdxs[j]+" "+itemAmounts[j]);
+						Dictionary<string, object> dic = getItemInfo( Convert.ToInt32(itemTypes[j]), Convert.ToInt32(itemIdxs[j]), Convert.ToInt32(itemAmounts[j]) );
 						priceList.Add(dic);
 					}
 					

@@ -17,9 +17,9 @@ public class CUIResizeHeightForNGUI : MonoBehaviour {
 			// differs from the design aspect.
 			if( CUIStretchReposForNGUI.screenRatio != CUIStretchReposForNGUI.nativeRatio )
 			{
-				Vector3 tempPos = this.gameObject.transform.localScale;
-				tempPos.y = tempPos.y * CUIStretchReposForNGUI.heightRatio;
-				this.gameObject.transform.localScale = tempPos;
+				Vector3 tempScale = this.gameObject.transform.localScale;
+				tempScale.y = tempScale.y * CUIStretchReposForNGUI.heightRatio;
+				this.gameObject.transform.localScale = tempScale;
 				resizey = false;
 			}
 		}

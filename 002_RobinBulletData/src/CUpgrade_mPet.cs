@@ -61,7 +61,7 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 	bool ani = false;
 	private ulong updatedMiniPetDBIdx;
 	bool keep = false;
-	private int _num;
+	private int m_nFrameCount;
 	private int PerCent;
 
 	private List<Pet> PetList			= new List<Pet>();
@@ -907,8 +907,8 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 			if(upgradeTargetMiniPetLevel == int.Parse(cLevel))
 				Next = AddPoint;
 			else {
-				int temp = upgradeTargetMiniPetLevel - int.Parse(cLevel);
-				Next = AddPoint + temp * 1f + 0.0001f;
+				int levelsGained = upgradeTargetMiniPetLevel - int.Parse(cLevel);
+				Next = AddPoint + levelsGained * 1f + 0.0001f;
 			}
 			_base = basePoint;
 			ani = true;
@@ -926,7 +926,7 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 			Btn_Close.GetComponent<UIButton>().enabled = true;
 			Particle_1.SetActive(false);
 			Particle_2.SetActive(false);
-			_num = 0;
+			m_nFrameCount = 0;
 			ani = false;
 		}
 	}
@@ -992,7 +992,7 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 			keep =true;
 			goGrid.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 		}
-		_num ++;
+		m_nFrameCount ++;
 		
 		if (ani == true)
 		{
@@ -1038,7 +1038,7 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 			else {
 				// Once the bar reaches Next, the popup waits until the frame counter hits 89 mod
 				// 90. This gives a pause of up to 90 frames after the animation ends.
-				if (_num % 90 == 89) {
+				if (m_nFrameCount % 90 == 89) {
 
 		            CMiniPet_Upgrade_Success popup = new CMiniPet_Upgrade_Success();
 					popup.OnHide += OnHideUpdateMiniPet;
@@ -1055,7 +1055,7 @@ public class CUpgrade_mPet : CPopupManager.CPopupBase {
 					Btn_Close.GetComponent<UIButton>().enabled = true;
 					Particle_1.SetActive(false);
 					Particle_2.SetActive(false);
-					_num = 0;
+					m_nFrameCount = 0;
 					ani = false;
 					CBoxPos.current.Pull_New_Start();
 				}

@@ -31,7 +31,7 @@ public class CVS_Friends : CPopupManager.CPopupBase
 		Btn_Close.GetComponent<UIButton>().onClick.Add(new EventDelegate(onClickBtnCancel));
 		m_goWindow.transform.Find("BtnOK").GetComponent<UIButton>().onClick.Add(new EventDelegate(onClickBtnOk));
 
-		float nScale = Grid.GetComponent<UIGrid>().cellHeight;
+		float cellHeight = Grid.GetComponent<UIGrid>().cellHeight;
 		Vector3 t;
 
 		GameObject goPrefab = (GameObject)Resources.Load("BP2UI/Prefabs/VS_Friends_Prefab");
@@ -49,7 +49,7 @@ public class CVS_Friends : CPopupManager.CPopupBase
 			f.root.transform.parent = Grid.transform;
 			f.root.transform.Find("Window").Find("UserExp").gameObject.GetComponent<UILabel>().text = "123,456";
 			t.x = 0;
-			t.y = nScale * (i+1);
+			t.y = cellHeight * (i+1);
 			t.z = 0;
 			f.root.transform.localPosition = t;
 			f.root.transform.localScale = Vector3.one;
@@ -72,7 +72,7 @@ public class CVS_Friends : CPopupManager.CPopupBase
 
 				f.root.transform.parent = Grid.transform;
 				t.x = 0;
-				t.y = nScale * (i+1);
+				t.y = cellHeight * (i+1);
 				t.z = 0;
 				f.root.transform.localPosition = t;
 				f.root.transform.localScale = Vector3.one;

@@ -42,19 +42,19 @@ public class CmPet_Guide: CPopupManager.CPopupBase
 			mPet.transform.Find("Desc").gameObject.GetComponent<UILabel>().text = (string)BP2Net.Instance.baseData["static_tbl_minipet"][num][Desc];
 			mPet.transform.Find("Name").gameObject.GetComponent<UILabel>().text = (string)BP2Net.Instance.baseData["static_tbl_minipet"][num][name];
 
-            var n = (string)BP2Net.Instance.baseData["static_tbl_minipet"][num]["ename"];
+            var ename = (string)BP2Net.Instance.baseData["static_tbl_minipet"][num]["ename"];
             // Substring checks run in order, so a name containing two keys gets the first key's
             // slot; other names keep the prefab slot.
-            if(n.IndexOf("HICON") >= 0) {
+            if(ename.IndexOf("HICON") >= 0) {
                 mPet.transform.Find("Slot").gameObject.GetComponent<UISprite>().spriteName = "slot_HICON";
             }
-            else if(n.IndexOf("KIO") >= 0) {
+            else if(ename.IndexOf("KIO") >= 0) {
                 mPet.transform.Find("Slot").gameObject.GetComponent<UISprite>().spriteName = "slot_KIO";
             }
-            else if(n.IndexOf("ROBIN") >= 0) {
+            else if(ename.IndexOf("ROBIN") >= 0) {
                 mPet.transform.Find("Slot").gameObject.GetComponent<UISprite>().spriteName = "slot_ROBIN";
             }
-            else if(n.IndexOf("BURI") >= 0) {
+            else if(ename.IndexOf("BURI") >= 0) {
                 mPet.transform.Find("Slot").gameObject.GetComponent<UISprite>().spriteName = "slot_BURI";
             }
 
