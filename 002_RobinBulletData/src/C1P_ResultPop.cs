@@ -64,15 +64,15 @@ public class C1P_ResultPop : CBaseScreen
 					
 					_instance.CurrentRank.text = string.Format(rank, myScore.GetGrade());
 					
-					int rank_variance = myScore.GetGrade();
+					int newRank = myScore.GetGrade();
 					
 					int gapRank = 0;
 					
 					// Positive gap means the grade number dropped, so the player moved up:
 					// lastRank 120, new grade 95 gives gapRank 25 and an up arrow showing 25.
-					gapRank = BP2NetUser.Instance.lastRank - rank_variance;
+					gapRank = BP2NetUser.Instance.lastRank - newRank;
 					
-					CUniPlug.DebugLog("aaaaa BP2NetUser.Instance.lastRank = " + BP2NetUser.Instance.lastRank + ",rank = " + rank_variance);
+					CUniPlug.DebugLog("aaaaa BP2NetUser.Instance.lastRank = " + BP2NetUser.Instance.lastRank + ",rank = " + newRank);
 				
 					// A lastRank of zero means no earlier rank is known this session, so no
 					// movement is shown even though gapRank is computed.
@@ -110,7 +110,7 @@ public class C1P_ResultPop : CBaseScreen
 					
 						// Stored after the arrow is drawn so the next result screen compares
 						// against this round's grade, not an older one.
-						BP2NetUser.Instance.lastRank = rank_variance;
+						BP2NetUser.Instance.lastRank = newRank;
 			}
 			else
 			{

@@ -114,7 +114,7 @@ public class CBuy_Extension : CPopupManager.CPopupBase
 	{
 		int price;
 		int buyType;
-		int uid;
+		int storeIdx;
 
 		// Steps must be bought in order; the second is offered only when the size equals the first
 		// step's amount exactly.
@@ -122,12 +122,12 @@ public class CBuy_Extension : CPopupManager.CPopupBase
 		{
 			price = BP2Net.Instance.baseData["static_tbl_minipetstore"][1]["cost"].AsInt;
 			buyType = BP2Net.Instance.baseData["static_tbl_minipetstore"][1]["buyType"].AsInt;
-			uid = BP2Net.Instance.baseData["static_tbl_minipetstore"][1]["idx"].AsInt;
+			storeIdx = BP2Net.Instance.baseData["static_tbl_minipetstore"][1]["idx"].AsInt;
 
 			// With too little currency nothing is sent and the popup stays open.
 			if(CBuyManager.Instance.checkEnoughAsset((CBuyManager.BUYTYPE)buyType, price))
 			{
-				CBuyManager.Instance.ExpandMiniPetInventory(uid, OnExpandMiniPetInventory);
+				CBuyManager.Instance.ExpandMiniPetInventory(storeIdx, OnExpandMiniPetInventory);
 			}
 		}
 		else if(BP2NetUser.Instance.miniPetInventoryCount == BP2Net.Instance.baseData["static_tbl_minipetstore"][1]["amount"].AsInt
@@ -135,11 +135,11 @@ public class CBuy_Extension : CPopupManager.CPopupBase
 		{
 			price = BP2Net.Instance.baseData["static_tbl_minipetstore"][2]["cost"].AsInt;
 			buyType = BP2Net.Instance.baseData["static_tbl_minipetstore"][2]["buyType"].AsInt;
-			uid = BP2Net.Instance.baseData["static_tbl_minipetstore"][2]["idx"].AsInt;
+			storeIdx = BP2Net.Instance.baseData["static_tbl_minipetstore"][2]["idx"].AsInt;
 
 			if(CBuyManager.Instance.checkEnoughAsset((CBuyManager.BUYTYPE)buyType, price))
 			{
-				CBuyManager.Instance.ExpandMiniPetInventory(uid, OnExpandMiniPetInventory);
+				CBuyManager.Instance.ExpandMiniPetInventory(storeIdx, OnExpandMiniPetInventory);
 			}
 		}
 		else

@@ -62,88 +62,88 @@ public class CCongratulation : CPopupManager.CPopupBase
 	public void Show(int rank, JSONNode node)
 	{
 		this.Rank.text = rank.ToString();
-		string[] array = null;
-		string[] array2 = null;
-		array = ((string)node["itemType"]).Split(new char[]
+		string[] itemTypes = null;
+		string[] amounts = null;
+		itemTypes = ((string)node["itemType"]).Split(new char[]
 		{
 			','
 		});
-		array2 = ((string)node["amount"]).Split(new char[]
+		amounts = ((string)node["amount"]).Split(new char[]
 		{
 			','
 		});
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < itemTypes.Length; i++)
 		{
-			int num = int.Parse(array[i]);
-			int num2 = int.Parse(array2[i]);
+			int itemType = int.Parse(itemTypes[i]);
+			int amount = int.Parse(amounts[i]);
 			// One itemIdx serves every entry, so the spirit, boost and set lookups all use the
 			// same index.
-			int asInt = node["itemIdx"].AsInt;
-			string text = string.Empty;
-			string text2 = string.Empty;
-			switch (num)
+			int itemIdx = node["itemIdx"].AsInt;
+			string spriteName = string.Empty;
+			string itemName = string.Empty;
+			switch (itemType)
 			{
 			case 1:
-				text = "gift_1";
-				text2 = Localization.Get("LBL_GOLD") + " ";
+				spriteName = "gift_1";
+				itemName = Localization.Get("LBL_GOLD") + " ";
 				break;
 			case 2:
-				text = "gift_2";
-				text2 = Localization.Get("LBL_JEWEL") + " ";
+				spriteName = "gift_2";
+				itemName = Localization.Get("LBL_JEWEL") + " ";
 				break;
 			case 3:
-				text = "item_Larva03";
-				text2 = Localization.Get("LR_LBL_LARVA") + " ";
+				spriteName = "item_Larva03";
+				itemName = Localization.Get("LR_LBL_LARVA") + " ";
 				break;
 			case 7:
-				text = "icon_jungsu_on";
-				text2 = string.Format(Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][asInt]["name" + BP2NetUser.Instance.LanguagePostfix]);
+				spriteName = "icon_jungsu_on";
+				itemName = string.Format(Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][itemIdx]["name" + BP2NetUser.Instance.LanguagePostfix]);
 				break;
 			case 8:
-				text = "Boost_" + asInt;
+				spriteName = "Boost_" + itemIdx;
 				// The item table is indexed from zero while itemIdx starts at one, so itemIdx 3
 				// reads row 2.
-				text2 = BP2Net.Instance.baseData["static_tbl_item"][asInt - 1]["name" + BP2NetUser.Instance.LanguagePostfix];
+				itemName = BP2Net.Instance.baseData["static_tbl_item"][itemIdx - 1]["name" + BP2NetUser.Instance.LanguagePostfix];
 				break;
 			case 13:
-				text = "pullout_key_gold";
-				text2 = Localization.Get("LR_LBL_GOLDKEY") + " ";
+				spriteName = "pullout_key_gold";
+				itemName = Localization.Get("LR_LBL_GOLDKEY") + " ";
 				break;
 			case 14:
-				text = "pullout_key_silver";
-				text2 = Localization.Get("LR_LBL_SILVERKEY") + " ";
+				spriteName = "pullout_key_silver";
+				itemName = Localization.Get("LR_LBL_SILVERKEY") + " ";
 				break;
 			case 15:
-				text = "gift_special";
-				text2 = Localization.Get("STORE_LBL_SPECIALMATCH") + " ";
+				spriteName = "gift_special";
+				itemName = Localization.Get("STORE_LBL_SPECIALMATCH") + " ";
 				break;
 			// Unknown types leave the slot blank, except 99, which searches the set table by idx.
 			default:
-				if (num != 99)
+				if (itemType != 99)
 				{
-					text = string.Empty;
-					text2 = string.Empty;
+					spriteName = string.Empty;
+					itemName = string.Empty;
 				}
 				else
 				{
-					text = "gift_6";
+					spriteName = "gift_6";
 					for (int j = 0; j < BP2Net.Instance.baseData["static_tbl_settable"].Count; j++)
 					{
-						if (BP2Net.Instance.baseData["static_tbl_settable"][j]["idx"].AsInt == asInt)
+						if (BP2Net.Instance.baseData["static_tbl_settable"][j]["idx"].AsInt == itemIdx)
 						{
-							text2 = BP2Net.Instance.baseData["static_tbl_settable"][j]["name" + BP2NetUser.Instance.LanguagePostfix];
+							itemName = BP2Net.Instance.baseData["static_tbl_settable"][j]["name" + BP2NetUser.Instance.LanguagePostfix];
 							break;
 						}
 					}
 				}
 				break;
 			}
-			this.Count[i].text = num2.ToString();
-			this.Name[i].text = text2;
-			this.Img[i].spriteName = text;
+			this.Count[i].text = amount.ToString();
+			this.Name[i].text = itemName;
+			this.Img[i].spriteName = spriteName;
 			// With a single reward the second slot is hidden and the first is moved down to centre
 			// it; nothing shows it again for a later two-reward call.
-			if (array.Length == 1)
+			if (itemTypes.Length == 1)
 			{
 				this.Reward_Item2.SetActive(false);
 				this.Reward_Item1.transform.localPosition = new Vector3(0f, -100f, 0f);

@@ -12,8 +12,6 @@ public class CDayCheck : CPopupManager.CPopupBase
 
 	private UIButton Btn_Confirm;
 
-	private string aa;
-
 	public int closeReason;
 
 	private GameObject[] Mark = new GameObject[7];
@@ -42,7 +40,7 @@ public class CDayCheck : CPopupManager.CPopupBase
 		{
 			','
 		};
-		string[] array = null;
+		string[] goodIdxs = null;
 		for (int j = 0; j < 7; j++)
 		{
 			this.Mark[j] = transform.Find("Mark_" + (j + 1).ToString()).gameObject;
@@ -51,14 +49,14 @@ public class CDayCheck : CPopupManager.CPopupBase
 			this.Mark[j].transform.Find("Desc2").gameObject.SetActive(false);
 			// goodIdx is a comma list; the first good fills Desc1 and Item_Img, and any further
 			// goods fill Desc2.
-			array = ((string)BP2Net.Instance.baseData["static_tbl_attendance_reward"][j]["goodIdx"]).Split(separator);
-			for (int k = 0; k < array.Length; k++)
+			goodIdxs = ((string)BP2Net.Instance.baseData["static_tbl_attendance_reward"][j]["goodIdx"]).Split(separator);
+			for (int k = 0; k < goodIdxs.Length; k++)
 			{
-				JSONNode jsonnode = this.findNodeByIdx(int.Parse(array[k]), arr);
+				JSONNode good = this.findNodeByIdx(int.Parse(goodIdxs[k]), arr);
 				if (k == 0)
 				{
-					this.Mark[j].transform.Find("Desc1").gameObject.GetComponent<UILabel>().text = (string)jsonnode["name" + BP2NetUser.Instance.LanguagePostfix];
-					switch (jsonnode["itemTypeList"].AsInt)
+					this.Mark[j].transform.Find("Desc1").gameObject.GetComponent<UILabel>().text = (string)good["name" + BP2NetUser.Instance.LanguagePostfix];
+					switch (good["itemTypeList"].AsInt)
 					{
 					case 1:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_gold";
@@ -86,14 +84,14 @@ public class CDayCheck : CPopupManager.CPopupBase
 				else
 				{
 					this.Mark[j].transform.Find("Desc2").gameObject.SetActive(true);
-					this.Mark[j].transform.Find("Desc2").gameObject.GetComponent<UILabel>().text = (string)jsonnode["name" + BP2NetUser.Instance.LanguagePostfix];
+					this.Mark[j].transform.Find("Desc2").gameObject.GetComponent<UILabel>().text = (string)good["name" + BP2NetUser.Instance.LanguagePostfix];
 					// Only day 7 shows the Plus sign and a second icon; other days show a second
 					// good as text only.
 					if (j == 6)
 					{
 						this.Mark[j].transform.Find("Plus").gameObject.SetActive(true);
 						UniPlug.CUniPlug.DebugLog("7일차");
-						switch (jsonnode["itemTypeList"].AsInt)
+						switch (good["itemTypeList"].AsInt)
 						{
 						case 1:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_gold";
