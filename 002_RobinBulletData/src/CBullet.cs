@@ -146,7 +146,7 @@ public class CBullet : CObject {
 		base.Init (pool);
 		
 		// Cached once per pooled instance so FixedUpdate does not fetch the body every step.
-		m_Rigidbody = (Rigidbody2D)rigidbody2D;
+		m_Rigidbody = rigidbody2D;
 	}
 	
 	/// <summary>

@@ -23,13 +23,13 @@ public class CBurusiShotAttack : CBurusiAttack{
 		if (m_LevelData.m_ShotA != null) {
 			// Coroutines run on the player's own temporary object so that stopping one player's
 			// attack does not stop the other's.
-			CGameSystem.Instance.m_TemporaryObject [((int)m_Parent.m_Fighter.m_PlayerType == (int)CFighter.PLAYER_TYPE.P1 ? 0 : 1)].StartCoroutine (Attack (m_LevelData.m_ShotA, true));
+			CGameSystem.Instance.m_TemporaryObject [(m_Parent.m_Fighter.m_PlayerType == CFighter.PLAYER_TYPE.P1 ? 0 : 1)].StartCoroutine (Attack (m_LevelData.m_ShotA, true));
 		} 
 		
 		if (m_LevelData.m_ShotB != null) {
 			// Pattern B passes false so the shot sound plays only once per volley when both
 			// patterns fire.
-			CGameSystem.Instance.m_TemporaryObject [((int)m_Parent.m_Fighter.m_PlayerType == (int)CFighter.PLAYER_TYPE.P1 ? 0 : 1)].StartCoroutine (Attack (m_LevelData.m_ShotB, false));
+			CGameSystem.Instance.m_TemporaryObject [(m_Parent.m_Fighter.m_PlayerType == CFighter.PLAYER_TYPE.P1 ? 0 : 1)].StartCoroutine (Attack (m_LevelData.m_ShotB, false));
 		}
 	}
 	
@@ -38,7 +38,7 @@ public class CBurusiShotAttack : CBurusiAttack{
 		
 		// This stops every coroutine on that player's temporary object, not just the ones started
 		// here.
-		CGameSystem.Instance.m_TemporaryObject [((int)m_Parent.m_Fighter.m_PlayerType == (int)CFighter.PLAYER_TYPE.P1 ? 0 : 1)].StopAllCoroutines ();
+		CGameSystem.Instance.m_TemporaryObject [(m_Parent.m_Fighter.m_PlayerType == CFighter.PLAYER_TYPE.P1 ? 0 : 1)].StopAllCoroutines ();
 
 		if (m_LevelData.m_ShotA != null) {
 			// The muzzle effects are hidden here because stopping the coroutine skips its own

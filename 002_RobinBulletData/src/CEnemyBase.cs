@@ -774,7 +774,7 @@ public class CEnemyBase : MonoBehaviour
             // Example: speed 400 gives 0.001 * 400 / 16 / 25 = 0.001 units per tick along the unit
             // direction.
             m_DestPosition = lDirection * m_Spd / 16 / 25;
-            m_Transform.position += (Vector3)(m_DestPosition);
+            m_Transform.position += m_DestPosition;
         }
     }
 

@@ -364,7 +364,7 @@ public class CGameSetting : CBaseScreen {
 		BP2NetUser.Instance.Country = codeNation;
 		
 		// nRankFactor is stored under Country_Code_Num alongside the country code.
-		CSaveData.data["Country_Code_Num"].AsInt = (int)nRankFactor;
+		CSaveData.data["Country_Code_Num"].AsInt = nRankFactor;
 		BP2NetUser.Instance.saveCountry();
 		m_spriteFlag.GetComponent<UISprite>().spriteName = codeNation;
 	}
