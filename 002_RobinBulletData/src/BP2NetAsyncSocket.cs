@@ -130,7 +130,7 @@ public class BP2NetAsyncSocket
                 }
                 // The start index advances only after the copy has succeeded, so a failed read
                 // consumes nothing.
-                _startIndex += (Int32)size;
+                _startIndex += size;
             }
             else
             {
@@ -222,7 +222,7 @@ public class BP2NetAsyncSocket
 
         public int BufferSize
         {
-            get { return (int)BUFFER_SIZE; }
+            get { return BUFFER_SIZE; }
         }
     }
 
@@ -626,8 +626,8 @@ public class BP2NetAsyncSocket
                     // an error, not through OnClose, and no further read is posted.
                     CUniPlug.DebugLog("fail bytesRead => " + bytesRead + " will disconnect");
                     SocketException socket_e = new SocketException(11004);
-                    AsyncSocketErrorEventArgs socket_eE = new AsyncSocketErrorEventArgs(socket_e);
-                    ErrorOccured(socket_eE);
+                    AsyncSocketErrorEventArgs closedArgs = new AsyncSocketErrorEventArgs(socket_e);
+                    ErrorOccured(closedArgs);
                     return;
                 }
             }

@@ -79,9 +79,8 @@ public abstract class CCharacter : MonoBehaviour
 		{
 			if( CGameSystem.Instance.IsSetServerData )
 			{
-				// skillGauge sets how many seconds of accumulated time fill the gauge; the cast
-				// through long drops nothing since AsInt is already whole.
-				m_fSkillWaitTime = (long)(BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "skillGauge" ].AsInt);
+				// skillGauge sets how many seconds of accumulated time fill the gauge.
+				m_fSkillWaitTime = BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "skillGauge" ].AsInt;
 
 				// abilityValue holds three comma-separated numbers: shot damage, shot count and
 				// shot delay in tenths of a second. Fewer than three entries throws on indexing.
@@ -95,12 +94,12 @@ public abstract class CCharacter : MonoBehaviour
 				int.TryParse( stArrSrc[0], out m_nShotDamage );
 				int.TryParse( stArrSrc[1], out m_nShotCount );
 				
-				int nTemp = 0;
-				int.TryParse( stArrSrc[2], out nTemp );
+				int nShotDelayTenths = 0;
+				int.TryParse( stArrSrc[2], out nShotDelayTenths );
 				
 				// Delay is stored in tenths, so 3 becomes 0.3 seconds; with 10 shots the skill
 				// then lasts 10 * 0.3 = 3 seconds.
-				m_fShotDelay = (float)nTemp * 0.1f;
+				m_fShotDelay = (float)nShotDelayTenths * 0.1f;
 				
 				m_fSkillTime = m_nShotCount * m_fShotDelay;
 			}
@@ -110,7 +109,7 @@ public abstract class CCharacter : MonoBehaviour
 		{
 			if( CGameSystem.Instance.IsSetServerData )
 			{
-				m_fSkillWaitTime = (long)(BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "skillGauge" ].AsInt);
+				m_fSkillWaitTime = BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "skillGauge" ].AsInt;
                 string strParsing = (string)BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "abilityValue" ];
 				
 				string[] stArrSrc = null;
@@ -137,7 +136,7 @@ public abstract class CCharacter : MonoBehaviour
 		{
 			if( CGameSystem.Instance.IsSetServerData )
 			{
-                m_fSkillWaitTime = (long)(BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "skillGauge" ].AsInt) ;
+                m_fSkillWaitTime = BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "skillGauge" ].AsInt ;
                 // Here abilityValue is a single number in tenths of a second, so 25 gives a 2.5
                 // second skill.
                 m_fSkillTime = (BP2Net.Instance.baseData[ "static_tbl_character" ][ m_nCharacterIndex ][ "data" ][ m_nCharacterLevel][ "abilityValue" ].AsInt) / 10f;
