@@ -205,7 +205,7 @@ public class C2P_ResultLose : CBaseScreen
         // winner's count-up ends. Example: lose 1,000 and win 3,000 makes the winner's label count
         // from 3,000 up to 4,000.
         LoseNum = (int)CCarrier.Instance.playResult.score;
-        WinNum = (int)Singleton<CGameData>.Instance.m_2P.m_nScore;
+        WinNum = Singleton<CGameData>.Instance.m_2P.m_nScore;
         TotalNum = WinNum + LoseNum;
 
         CUniPlug.DebugLog("======== Num total = " + TotalNum + ", LoseNum = " + LoseNum + ", WinNum = " + WinNum);
@@ -371,7 +371,7 @@ public class C2P_ResultLose : CBaseScreen
             };
             popup.Show(Localization.Get("TITLE_NOTIFICATION"), string.Format(Localization.Get("LBL_REQUEST_FRIEND"), Nick_2p.text), true);
         }
-        else if (retCode == -51)
+        else if (retCode == (int)BP2Net.ERRORCODE.FRIEND_REQUEST_RECEIVED)
         {
             BP2Net.Instance.requestAcceptRegisterFriend(BP2NetUser.Instance.other.useridx.ToString(), onRequestAcceptRegisterFriend);
         }

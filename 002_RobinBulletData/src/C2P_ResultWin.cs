@@ -415,7 +415,7 @@ public class C2P_ResultWin : CBaseScreen
 			a = null;
 
 		}
-		else if(retCode == -51)
+		else if(retCode == (int)BP2Net.ERRORCODE.FRIEND_REQUEST_RECEIVED)
 		{
 			BP2Net.Instance.requestAcceptRegisterFriend(BP2NetUser.Instance.other.useridx.ToString(), new BP2NetResponseHandler.delegateCompleteWithReturnCode(this.onRequestAcceptRegisterFriend));
 		}

@@ -77,7 +77,7 @@ public class CBuy_pop : CPopupManager.CPopupBase
                 buyCost = node["buyValue"].AsInt;
                 lblBuyCost.text = string.Format("{0:#,###0}", buyCost);
             }
-            else if (buyType == 20)
+            else if (buyType == (int) CBuyManager.BUYTYPE.CREDIT)
             {
                 spriteBuyType.gameObject.SetActive(false);
                 lblBuyCost.text = string.Format("{0:#,##0.##}", node["buyValue"].AsFloat);
@@ -151,7 +151,7 @@ public class CBuy_pop : CPopupManager.CPopupBase
                 if(eventNode["eventAmount"] != null) {
                     makePlusEvent(eventNode);
                 }
-            } else if (buyType == 20) {
+            } else if (buyType == (int) CBuyManager.BUYTYPE.CREDIT) {
                 // 카카오: 카카오
                 if(eventNode["eventAmount"] != null) {
                     makePlusEvent(eventNode);
@@ -701,14 +701,14 @@ public class CBuy_pop : CPopupManager.CPopupBase
 
             t_strMsg = string.Format(Localization.Get("STORE_LBL_PURCHASE"), t_strUnit, specialMatchNode["name" + BP2NetUser.Instance.LanguagePostfix]);
 
-            CAlert alertBYO = new CAlert();
-            alertBYO.SetButtonType(CAlert.BTN_TYPE.BTN_TYPE_BUY, t_strIcon, t_nBuyValue);
-            alertBYO.setExtra("storeIdx", t_nIdx);
-            alertBYO.setExtra("buyType", t_nBuyType);
-            alertBYO.setExtra("itemCost", t_nBuyValue);
-            alertBYO.OnSuccess += OnCBPurchase;
-            alertBYO.Show(Localization.Get("TITLE_LBL_STORE"), t_strMsg);
-            alertBYO = null;
+            CAlert alert = new CAlert();
+            alert.SetButtonType(CAlert.BTN_TYPE.BTN_TYPE_BUY, t_strIcon, t_nBuyValue);
+            alert.setExtra("storeIdx", t_nIdx);
+            alert.setExtra("buyType", t_nBuyType);
+            alert.setExtra("itemCost", t_nBuyValue);
+            alert.OnSuccess += OnCBPurchase;
+            alert.Show(Localization.Get("TITLE_LBL_STORE"), t_strMsg);
+            alert = null;
         }
     }
 

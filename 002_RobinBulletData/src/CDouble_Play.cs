@@ -62,7 +62,7 @@ public class CDouble_Play : UniPlug.CBaseScreen
 	// 2P GameStart Common
 	public UILabel Title_GameStart;
 
-	private float ratio = 0.0f;
+	private float m_fLoadingAngle = 0.0f;
     private int quickMatchingTimeout;
     private int requestChallengeTimeout;
     private int startTimeout;
@@ -173,13 +173,13 @@ public class CDouble_Play : UniPlug.CBaseScreen
 
 	//Loadingem 애니 
 	IEnumerator LoadingAni(){
-		float wait_ScoreTime = 0.033333333333333f;
+		float frameDelay = 0.033333333333333f;
 
 
 		while(true){
-			ratio += 30; 
-			Loading.transform.rotation = Quaternion.Euler(0, 0, -ratio);
-			yield return new WaitForSeconds(wait_ScoreTime);
+			m_fLoadingAngle += 30; 
+			Loading.transform.rotation = Quaternion.Euler(0, 0, -m_fLoadingAngle);
+			yield return new WaitForSeconds(frameDelay);
 		}
 	}
 
@@ -1059,7 +1059,7 @@ public class CDouble_Play : UniPlug.CBaseScreen
 	public void OnError(uint errorno)
 	{
         // These two codes mean the opponent ended or cancelled the duel.
-        if (errorno == 262149u || errorno == 262152u)//262149-대전이 종료되었습니다. / 262152-대전을 취소했습니다.
+        if (errorno == (uint)CPacketIDs.ERROR.ERR_BATTLE_END || errorno == (uint)CPacketIDs.ERROR.ERR_BATTLE_CANCEL)//262149-대전이 종료되었습니다. / 262152-대전을 취소했습니다.
         {
 			startTimeout = quickMatchingTimeout = requestChallengeTimeout = 0;
             StopAllCoroutines();
@@ -1086,7 +1086,7 @@ public class CDouble_Play : UniPlug.CBaseScreen
             }
             UniPlug.CUniPlug.DebugLog("상대방이 연결을 종료하여 게임을 시작할 수 없습니다.==1");
         }
-        else if (errorno == 262162u) //boost item이 모자라는 경우
+        else if (errorno == (uint)CPacketIDs.ERROR.ERR_NOT_ENOUGH_ITEM) //boost item이 모자라는 경우
         {
 			startTimeout = quickMatchingTimeout = requestChallengeTimeout = 0;
             StopAllCoroutines();
