@@ -205,7 +205,7 @@ public class CGiftCase : CPopupManager.CPopupBase
 
 			// Keeps the server's own message so it can be restored when the action type has no
 			// entry in the description table.
-			string deleteMsg = gift.message;
+			string serverMessage = gift.message;
 			int actionType = gift.node["actionType"].AsInt;
 			// DB 스트링 변경 시 새로운 static 값 추가
 			for (int j = 0; j < BP2Net.Instance.baseData["static_tbl_actiontype_desc"].AsArray.Count; j++)
@@ -222,7 +222,7 @@ public class CGiftCase : CPopupManager.CPopupBase
 			// 서버에 없는 것은 직접 출력
 			if (gift.message == null)
 			{
-				gift.message = deleteMsg;
+				gift.message = serverMessage;
 			}
 
 			if (gift.message != null)

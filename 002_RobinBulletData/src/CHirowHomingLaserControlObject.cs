@@ -17,7 +17,7 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
     public Collider2D m_CollisionOther;
 
     Vector2[] m_PosTrace = new Vector2[cFOPT_TR_SHOT_MAX];
-    Vector2[] m_vv = new Vector2[4];
+    Vector2[] m_ControlPoints = new Vector2[4];
     Vector2 m_vecTemp;
     Vector2 m_vecTemp2;
     public float m_fBaseAngle;
@@ -102,7 +102,7 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
         // about -11.25 to +10.5 degrees.
         float nUnitLaserDistance = 90f / 128f;
 
-        m_vv[0] = m_Transform.position;
+        m_ControlPoints[0] = m_Transform.position;
         int factorX = Random.Range(0, 32) - 16;
         float fAngle = factorX * nUnitLaserDistance + m_fBaseAngle;
         Vector2 vDir;
@@ -116,9 +116,9 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
 
         v.y = vDir.y * vDistance.y;
 
-        m_vv[1] = vStart + v / 3 * 1;
-        m_vv[2] = vStart + v / 3 * 2;
-        m_vv[3] = vStart + v;
+        m_ControlPoints[1] = vStart + v / 3 * 1;
+        m_ControlPoints[2] = vStart + v / 3 * 2;
+        m_ControlPoints[3] = vStart + v;
 
     }
     /// <summary>
@@ -149,7 +149,7 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
         Vector2 v;
         
         start = m_Transform.position;
-        m_vv[0] = start;
+        m_ControlPoints[0] = start;
         end = m_BaseTopPos;
         dir = end - start;
 
@@ -157,33 +157,33 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
         // Index 15 is the position from 15 frames ago and anchors the first third of the curve.
         // Index 31 is used the same way for the second third. Each point moves only 0.05 per frame
         // toward its anchor.
-        Vector2 vDiff2 = m_vv[1] - (m_PosTrace[15] + unitDir);
+        Vector2 vDiff2 = m_ControlPoints[1] - (m_PosTrace[15] + unitDir);
         Vector2 n1 = vDiff2.normalized;
-        m_vv[1] -= n1 * 0.05f;
+        m_ControlPoints[1] -= n1 * 0.05f;
 
         unitDir = dir.normalized * (m_LaserLengthMax / 3 *2);
-        vDiff2 = m_vv[2] - (m_PosTrace[31] + unitDir);
+        vDiff2 = m_ControlPoints[2] - (m_PosTrace[31] + unitDir);
         n1 = vDiff2.normalized;
-        m_vv[2] -= n1  * 0.05f;
+        m_ControlPoints[2] -= n1  * 0.05f;
     
         if( m_Target != null )
         {
             Vector2 currentTargetPos = m_Target.position;
-            float dist = Vector2.Distance(m_vv[3], currentTargetPos);
+            float dist = Vector2.Distance(m_ControlPoints[3], currentTargetPos);
 
-            Vector2 vDiff = m_vv[3] - currentTargetPos;
+            Vector2 vDiff = m_ControlPoints[3] - currentTargetPos;
             Vector2 n = vDiff.normalized;
             // Subtracting the normalized difference times the full distance puts the end point
             // exactly on the target.
-            m_vv[3] -= n * dist;
+            m_ControlPoints[3] -= n * dist;
         }
         else
         {
-            float dist = Vector2.Distance(m_vv[3], m_BaseTopPos);
+            float dist = Vector2.Distance(m_ControlPoints[3], m_BaseTopPos);
 
-            Vector2 vDiff = m_vv[3] - m_BaseTopPos;
+            Vector2 vDiff = m_ControlPoints[3] - m_BaseTopPos;
             Vector2 n = vDiff.normalized;
-            m_vv[3] -= n * dist;
+            m_ControlPoints[3] -= n * dist;
         }
         //---------------------------------------------------------
 
@@ -193,7 +193,7 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
         // last block placed here sits at t = (Length-2)/Length.
         for (int j = 0; j < m_LaserData.m_LaserBlock.Length - 1; ++j)
         {
-            v = Bezer3D(t, m_vv[0], m_vv[1], m_vv[2], m_vv[3]);
+            v = Bezer3D(t, m_ControlPoints[0], m_ControlPoints[1], m_ControlPoints[2], m_ControlPoints[3]);
             m_LaserData.m_LaserBlock[j].m_Transform.position = v;
             t += fSegment;
         }
@@ -316,16 +316,16 @@ public class CHirowHomingLaserControlObject : MonoBehaviour
     {
         float fAngle = Mathf.Atan(direction.y / direction.x) * Mathf.Rad2Deg;
 
-        float Angle = Mathf.Abs(fAngle);
+        float absAngle = Mathf.Abs(fAngle);
         if (direction.x > 0)
         {
             if (direction.y > 0) fAngle = 90 - fAngle;
-            else fAngle = 90 + Angle;
+            else fAngle = 90 + absAngle;
         }
         else
         {
-            if (direction.y > 0) fAngle = 270 + Angle;
-            else fAngle = 180 + (90 - Angle);
+            if (direction.y > 0) fAngle = 270 + absAngle;
+            else fAngle = 180 + (90 - absAngle);
         }
         return fAngle;
     }

@@ -49,7 +49,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 	public static CLucky_Pannel current;
 
 	private JSONNode m_resultData;
-	private JSONArray m_resultdata;
+	private JSONArray m_resultArray;
 
     public CLucky_Pannel()
 	{
@@ -107,7 +107,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 
 	float mDelta = 0.0f;
 	int frame = 0;
-	int frame2 = 0;
+	int idleFrame = 0;
 	int count = 0;
 
 	/// <summary>
@@ -188,9 +188,9 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
             // Idle mode. Every tenth frame all sweep animations are hidden and Rnd_Ani moves the
             // roaming highlight one cell along.
             count = 0;
-            frame2++;
-			if(frame2 % 10 == 9){
-                frame2 = 0;
+            idleFrame++;
+			if(idleFrame % 10 == 9){
+                idleFrame = 0;
                 foreach (ItemProduct i in ItemList)
                 {
                     i.ani.gameObject.SetActive(false);
@@ -202,11 +202,11 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		base.OnUpdate ();
 	}
 
-	int[] rand2 = null;
-	int aaa = 0;
+	int[] m_shuffledCells = null;
+	int m_nHighlightPos = 0;
 	/// <summary>
-	/// Moves the Check2 highlight to the next undrawn cell in the shuffled rand2 order, wrapping to
-	/// the front. aaa holds the current position in rand2.
+	/// Moves the Check2 highlight to the next undrawn cell in the shuffled m_shuffledCells order, wrapping to
+	/// the front. m_nHighlightPos holds the current position in m_shuffledCells.
 	/// </summary>
 	IEnumerator Rnd_Ani()
 	{
@@ -216,32 +216,32 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		{
 			yield break;
 		}
-		if (ItemList [rand2[aaa]].Check2.activeSelf) {
-			ItemList [rand2[aaa]].Check2.SetActive (false);
+		if (ItemList [m_shuffledCells[m_nHighlightPos]].Check2.activeSelf) {
+			ItemList [m_shuffledCells[m_nHighlightPos]].Check2.SetActive (false);
 		}
 
 		bool found = false;
 		// The start index is taken modulo restCount + lotteryTimes. With cnt_max 16 and no draws,
 		// position 15 wraps to 0.
-		for(int i = (aaa + 1)%(restCount + lotteryTimes); i < rand2.Length; ++i)
+		for(int i = (m_nHighlightPos + 1)%(restCount + lotteryTimes); i < m_shuffledCells.Length; ++i)
 		{
-			if(ItemList[rand2[i]].Check.activeSelf == false)
+			if(ItemList[m_shuffledCells[i]].Check.activeSelf == false)
 			{
-				aaa = i;
+				m_nHighlightPos = i;
 				found = true;
 				break;
 			}
 		}
 
-		// Second pass. It searches the positions before aaa. If every cell is drawn, aaa stays the
+		// Second pass. It searches the positions before m_nHighlightPos. If every cell is drawn, m_nHighlightPos stays the
 		// same and the check below shows nothing.
 		if(found == false)
 		{
-			for(int i = 0; i < aaa; ++i)
+			for(int i = 0; i < m_nHighlightPos; ++i)
 			{
-				if(ItemList[rand2[i]].Check.activeSelf == false)
+				if(ItemList[m_shuffledCells[i]].Check.activeSelf == false)
 				{
-					aaa = i;
+					m_nHighlightPos = i;
 					break;
 				}
 			}
@@ -250,9 +250,9 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		{
 			yield return new WaitForSeconds(0.1f);
 		}
-		if(ItemList[rand2[aaa]].Check.activeSelf == false)
+		if(ItemList[m_shuffledCells[m_nHighlightPos]].Check.activeSelf == false)
 		{
-			ItemList[rand2[aaa]].Check2.SetActive(true);
+			ItemList[m_shuffledCells[m_nHighlightPos]].Check2.SetActive(true);
 		}
     }
 
@@ -302,7 +302,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
         Box = null;
         Lucky = false;
 
-        aaa = 0;
+        m_nHighlightPos = 0;
 
         foreach (ItemProduct i in ItemList)
         {
@@ -410,27 +410,27 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 
 		// cnt_max sets restCount, the number of draws left.
 		restCount 	= data["cnt_max"].AsInt;
-        // rand2 is sized to the board's cell count, and resized when that count changes.
-        if (rand2 == null || rand2.Length != count)
+        // m_shuffledCells is sized to the board's cell count, and resized when that count changes.
+        if (m_shuffledCells == null || m_shuffledCells.Length != count)
         {
-            rand2 = new int[count];
-            aaa = 0;
+            m_shuffledCells = new int[count];
+            m_nHighlightPos = 0;
         }
 
         for (n = 0; n < count; ++n)
         {
-            rand2[n] = -1;
+            m_shuffledCells[n] = -1;
         }
 
         // Builds a random permutation of 0..count-1 by rejection. A duplicate value retries the
         // same slot through n--, so each index appears exactly once.
         for (n = 0; n < count; ++n)
         {
-            rand2[n] = UnityEngine.Random.Range(0, count);
+            m_shuffledCells[n] = UnityEngine.Random.Range(0, count);
             sum = 0;
             for (i = 0; i < n; ++i)
             {
-                if (rand2[i] == rand2[n])
+                if (m_shuffledCells[i] == m_shuffledCells[n])
                 {
                     sum = 1;
                     break;
@@ -451,10 +451,10 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 	void setCell(int x, int y, int m, string[] tokens)
 	{
         int n = 0;
-		int		count, rounds, amount;
+		int		itemType, itemIdx, amount;
 
-		count = int.Parse(tokens[0]);
-		rounds = int.Parse(tokens[1]);
+		itemType = int.Parse(tokens[0]);
+		itemIdx = int.Parse(tokens[1]);
 		amount = int.Parse(tokens[2]);
 
 		n = int.Parse(tokens[4]);
@@ -484,22 +484,22 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		}
 		
 		// A character already at max level is shown as the tab's replacement reward instead. In
-		// that case rounds becomes -1 and the amount comes from the lottery config.
-		if(count == 4 || count == 11)
+		// that case itemIdx becomes -1 and the amount comes from the lottery config.
+		if(itemType == 4 || itemType == 11)
 		{
-			rcd = BP2Net.FindCharacter(rounds);
+			rcd = BP2Net.FindCharacter(itemIdx);
 			BP2NetUser.Character ch = BP2NetUser.Instance.FindCharacterInInventory(rcd[0]["chIdx"].AsInt);
 			if (ch != null && ch.level == rcd[0]["data"].AsArray.Count)
 			{
                 // 최대 레벨, 환불
-				count = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyType"].AsInt;
-				rounds = -1;
+				itemType = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyType"].AsInt;
+				itemIdx = -1;
 				amount = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyValue"].AsInt;
 			}
 		}
-		else if(count == 5 || count == 12)
+		else if(itemType == 5 || itemType == 12)
 		{
-			rcd = BP2Net.FindPet(rounds);
+			rcd = BP2Net.FindPet(itemIdx);
 			BP2NetUser.Pet pt = BP2NetUser.Instance.FindPetInInventory(rcd[0]["petIdx"].AsInt);
 			if(pt != null)
             {
@@ -507,22 +507,22 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
                 // 5. The check applies only to the weapon this cell grants.
                 if (n == 0 && pt.shotLevel == (rcd[0]["data"].AsArray.Count - 1) / 2)
                 {
-                    count = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyType"].AsInt;
-                    rounds = -1;
+                    itemType = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyType"].AsInt;
+                    itemIdx = -1;
                     amount = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyValue"].AsInt;
                 }
                 else if (n == 1 && pt.laserLevel == (rcd[0]["data"].AsArray.Count - 1) / 2)
                 {
-                    count = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyType"].AsInt;
-                    rounds = -1;
+                    itemType = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyType"].AsInt;
+                    itemIdx = -1;
                     amount = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyValue"].AsInt;
                 }
             }
 		}
 
-		// This uses count after any replacement above. If the replacement type is 4, 5, 11 or 12,
+		// This uses itemType after any replacement above. If the replacement type is 4, 5, 11 or 12,
 		// rcd would still point to the original record.
-		switch(count)
+		switch(itemType)
 		{
 		case 4:
 		case 11:	// 캐릭터
@@ -551,7 +551,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			CUniPlug.DebugLog ("CLucky_Pannel::setCell() - pet name = "+nameText+", weaponType = "+n);
 			break;
 		case 6:		// 미니펫
-			rcd = BP2Net.FindMiniPet(rounds);
+			rcd = BP2Net.FindMiniPet(itemIdx);
 			sprit = "H_" + (string)rcd[0]["ename"];
 			nameText = (string)rcd[0]["name"+BP2NetUser.Instance.LanguagePostfix];
 			ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_Pet_1");
@@ -603,16 +603,16 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			break;
 		case 7:		// 펫 정수
 			sprit = "icon_jungsu_on";
-			// rounds here is used directly as an index into static_tbl_pet.
-			nameText = string.Format(Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][rounds]["name"+BP2NetUser.Instance.LanguagePostfix]);
+			// itemIdx here is used directly as an index into static_tbl_pet.
+			nameText = string.Format(Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][itemIdx]["name"+BP2NetUser.Instance.LanguagePostfix]);
 			ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_1");
 			width = 84;
 			height = 109;
 			break;
         case 8:        // 부스터
-            sprit = "Boost_" + rounds;
-            // Booster ids start at 1, so the item table is indexed with rounds - 1.
-            nameText = (string)BP2Net.Instance.baseData["static_tbl_item"][rounds-1]["name" + BP2NetUser.Instance.LanguagePostfix];
+            sprit = "Boost_" + itemIdx;
+            // Booster ids start at 1, so the item table is indexed with itemIdx - 1.
+            nameText = (string)BP2Net.Instance.baseData["static_tbl_item"][itemIdx-1]["name" + BP2NetUser.Instance.LanguagePostfix];
             ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_1");
             width = 107;
             height = 109;
@@ -662,7 +662,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			// Searches by idx rather than by position. If no row matches, the name stays empty.
 			for(int i = 0; i < st_rcd.Count; ++i)
 			{
-				if(st_rcd[i]["idx"].AsInt == rounds)
+				if(st_rcd[i]["idx"].AsInt == itemIdx)
 				{
 					nameText = (string)st_rcd[i]["name"+BP2NetUser.Instance.LanguagePostfix];
 					break;
@@ -1110,8 +1110,8 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
     }
 
     /// <summary>
-    /// The order here matters. PlayAnimation fills m_resultdata from m_resultData, and the itemType
-    /// check below reads m_resultdata, so it must run after PlayAnimation.
+    /// The order here matters. PlayAnimation fills m_resultArray from m_resultData, and the itemType
+    /// check below reads m_resultArray, so it must run after PlayAnimation.
     /// </summary>
     void onRefreshUserData(int retCode)
     {
@@ -1120,7 +1120,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			PlayAnimation(tab == TAB.PREMIUM, m_resultData);
 			// Only itemType 4, 5 and 6 results are forwarded to the shop's parent, and only when
 			// that shop and its parent exist.
-			if (m_resultdata [0] ["itemType"].AsInt == 4 || m_resultdata [0] ["itemType"].AsInt == 5 || m_resultdata [0] ["itemType"].AsInt == 6)
+			if (m_resultArray [0] ["itemType"].AsInt == 4 || m_resultArray [0] ["itemType"].AsInt == 5 || m_resultArray [0] ["itemType"].AsInt == 6)
 			{
 				if (CShop.current != null && CShop.current.m_Parent != null)
 				{
@@ -1133,14 +1133,14 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 
 	private void sendMessageData () {
 		Dictionary<string, int> map = new Dictionary<string, int> ();
-		map.Add ("itemType", m_resultdata [0] ["itemType"].AsInt);
-		map.Add ("itemIdx", m_resultdata [0] ["itemIdx"].AsInt);
-		map.Add ("isNew", m_resultdata [0] ["isNew"].AsInt);
-		map.Add ("beLevel", m_resultdata [0] ["beLevel"].AsInt);
-		map.Add ("afLevel", m_resultdata [0] ["afLevel"].AsInt);
-		map.Add ("weaponType", m_resultdata [0] ["weaponType"].AsInt);
-		map.Add ("beWeaponLevel", m_resultdata [0] ["beWeaponLevel"].AsInt);
-		map.Add ("afWeaponLevel", m_resultdata [0] ["afWeaponLevel"].AsInt);
+		map.Add ("itemType", m_resultArray [0] ["itemType"].AsInt);
+		map.Add ("itemIdx", m_resultArray [0] ["itemIdx"].AsInt);
+		map.Add ("isNew", m_resultArray [0] ["isNew"].AsInt);
+		map.Add ("beLevel", m_resultArray [0] ["beLevel"].AsInt);
+		map.Add ("afLevel", m_resultArray [0] ["afLevel"].AsInt);
+		map.Add ("weaponType", m_resultArray [0] ["weaponType"].AsInt);
+		map.Add ("beWeaponLevel", m_resultArray [0] ["beWeaponLevel"].AsInt);
+		map.Add ("afWeaponLevel", m_resultArray [0] ["afWeaponLevel"].AsInt);
 		CShop.current.m_Parent.SendMessage ("UpdateManager", map);
 	}
 
@@ -1174,7 +1174,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		UniPlug.CUniPlug.DebugLog ((string)data);
 		// This keeps only the resultData array. sendMessageData and onRefreshUserData always read
 		// element 0 of it.
-		m_resultdata = data ["resultData"].AsArray;
+		m_resultArray = data ["resultData"].AsArray;
 
 		if((int)tab == (int)CLucky_Pannel.TAB.NORMAL)
 		{

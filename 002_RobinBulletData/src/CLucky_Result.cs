@@ -381,7 +381,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 		// overload assigns a manager afterwards.
 		m_pManagement				= null;
 
-		int 											now;
+		int 											gainedAmount;
 
 		// itemType picks the panel: 4 or 11 for a character, 5 or 12 for a pet, 6 for a mini pet,
 		// 1, 2, 3, 13 and 14 for amounts, and 99 for a set item. Any other value shows the window
@@ -770,10 +770,10 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			etc.SetActive(true);
 			// The gained amount is the difference between the server's before and after totals.
 			// For example, beAmount 1000 and afAmount 1500 give 500.
-			now 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
-			etc_Num.text 							= now.ToString();
+			gainedAmount 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
+			etc_Num.text 							= gainedAmount.ToString();
 			// [57E9E1]...[-] is NGUI colour markup, so only the number is tinted.
-			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_GOLD"), "[57E9E1]"+now.ToString()+"[-]");
+			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_GOLD"), "[57E9E1]"+gainedAmount.ToString()+"[-]");
 			etc_Desc.text							= Localization.Get("LBL_GOLD") + etc_Num.text + etc_mLb.text;
 			etc_Img.spriteName						= "pullout_gold";
 			// MakePixelPerfect resizes the sprite to its atlas size, because the reward sprites
@@ -784,15 +784,15 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			Title.text								= Localization.Get("LR_TITLE_JEWEL");
 			etc.SetActive(true);
 			
-			now 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
-			etc_Num.text 							= now.ToString();
-			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LBL_JEWEL"),"[57E9E1]"+now.ToString()+"[-]");
+			gainedAmount 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
+			etc_Num.text 							= gainedAmount.ToString();
+			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LBL_JEWEL"),"[57E9E1]"+gainedAmount.ToString()+"[-]");
 			etc_Desc.text							= etc_mLb.text;
 			// The jewel art grows with the amount: 1–2 uses jewel01, 3–9 jewel02, and 10 or more
 			// jewel03. Zero or negative amounts also get jewel01.
-			if(now < 3) {
+			if(gainedAmount < 3) {
 				etc_Img.spriteName = "pullout_jewel01";
-			} else if(now >= 3 && now < 10) {
+			} else if(gainedAmount >= 3 && gainedAmount < 10) {
 				etc_Img.spriteName = "pullout_jewel02";
 			} else {
 				etc_Img.spriteName = "pullout_jewel03";
@@ -803,9 +803,9 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			Title.text								= Localization.Get("LR_TITLE_LARVA");
 			etc.SetActive(true);
 			
-			now 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
-			etc_Num.text 							= now.ToString();
-			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LR_LBL_LARVA"), "[57E9E1]"+now.ToString()+"[-]");
+			gainedAmount 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
+			etc_Num.text 							= gainedAmount.ToString();
+			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LR_LBL_LARVA"), "[57E9E1]"+gainedAmount.ToString()+"[-]");
 			etc_Desc.text							= etc_mLb.text;
 			etc_Img.spriteName						= "pullout_Larva";
 			etc_Img.MakePixelPerfect();
@@ -814,8 +814,8 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			Title.text								= Localization.Get("LR_TITLE_GOLDKEY");
 			etc.SetActive(true);
 			
-			now 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
-			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LR_LBL_GOLDKEY"), "[57E9E1]"+now.ToString()+"[-]");
+			gainedAmount 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
+			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LR_LBL_GOLDKEY"), "[57E9E1]"+gainedAmount.ToString()+"[-]");
 			etc_Desc.text							= etc_mLb.text;
 			etc_Img.spriteName						= "gift_key_gold";
 			etc_Img.MakePixelPerfect();
@@ -824,9 +824,9 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			Title.text								= Localization.Get("LR_TITLE_SILVERKEY");
 			etc.SetActive(true);
 			
-			now 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
-			etc_Num.text 							= now.ToString();
-			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LR_LBL_SILVERKEY"), "[57E9E1]"+now.ToString()+"[-]");
+			gainedAmount 									= result["afAmount"].AsInt - result["beAmount"].AsInt;
+			etc_Num.text 							= gainedAmount.ToString();
+			etc_mLb.text							= string.Format(Localization.Get("LR_LBL_GET_IT_NEW"), Localization.Get("LR_LBL_SILVERKEY"), "[57E9E1]"+gainedAmount.ToString()+"[-]");
 			etc_Desc.text							= etc_mLb.text;
 			etc_Img.spriteName						= "gift_key_silver";
 			etc_Img.MakePixelPerfect();

@@ -432,13 +432,13 @@ public class CMount_Item : UniPlug.CBaseScreen {
             if (nextscreen.name.StartsWith ("Mission_Match")) {
                 ((CMission_Match)nextscreen).Show ((CMission_Match.TAB)BP2Net.Instance.specialMatchInfo ["openState"].AsInt);
                 ((CMission_Match)nextscreen).nextPageReady = false;
-                CGameMode item = (CGameMode)UniPlug.CUniPlug.Instance.sceneManager.GetScreen ("GameMode");
-                item.nextPageReady = false;
-                item.Dual = false;
+                CGameMode gameMode = (CGameMode)UniPlug.CUniPlug.Instance.sceneManager.GetScreen ("GameMode");
+                gameMode.nextPageReady = false;
+                gameMode.Dual = false;
             }else if(nextscreen.name.StartsWith("GameMode")) {
-            	CGameMode item = (CGameMode)nextscreen;
-				item.nextPageReady = false;
-				item.Dual = false;
+            	CGameMode gameMode = (CGameMode)nextscreen;
+				gameMode.nextPageReady = false;
+				gameMode.Dual = false;
 
             }
         }
@@ -641,16 +641,16 @@ public class CMount_Item : UniPlug.CBaseScreen {
 				}
             }
 
-            CDouble_Play item = (CDouble_Play)UniPlug.CUniPlug.Instance.sceneManager.GetScreen ("Double_Play");
+            CDouble_Play doublePlay = (CDouble_Play)UniPlug.CUniPlug.Instance.sceneManager.GetScreen ("Double_Play");
             if (m_Mode == MODE.INVITED_START) {
                 BP2NetClient.Instance.removeOnNTFriendInviteCancel ();
-                item.SetMode (CDouble_Play.MODE.FRIEND_GUEST);
+                doublePlay.SetMode (CDouble_Play.MODE.FRIEND_GUEST);
             }
             else if (m_ButtonClicked == BTNCLICK.QUCIK_MATCHING) {
-                item.SetMode (CDouble_Play.MODE.QUICK_MATCHING);
+                doublePlay.SetMode (CDouble_Play.MODE.QUICK_MATCHING);
             }
             else if (m_ButtonClicked == BTNCLICK.INVITE_FRIEND) {
-                item.SetMode (CDouble_Play.MODE.FRIEND_HOST);
+                doublePlay.SetMode (CDouble_Play.MODE.FRIEND_HOST);
             }
 
             ((CSceneManager)UniPlug.CUniPlug.Instance.sceneManager).DoNextScreen ("Double_Play");

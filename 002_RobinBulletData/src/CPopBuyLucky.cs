@@ -14,11 +14,11 @@ public class CPopBuyLucky : CPopupManager.CPopupBase
     GameObject _caller;
     int nType;
 
-    public CPopBuyLucky(GameObject dad, int type)
+    public CPopBuyLucky(GameObject caller, int type)
     {
         CUniPlug.DebugLog("생성자 ======");
         Init("BP2UI/Prefabs/PopBuyLucky");
-        _caller = dad;
+        _caller = caller;
         nType = type;
         string msg = nType == 0 ? Localization.Get("TITLE_LBL_BUYLUCKY") : Localization.Get("TITLE_LBL_BUYLUCKY_PET");
         popup.transform.Find("BGPanel/Title/Label").GetComponent<UILabel>().text = msg;
@@ -71,26 +71,26 @@ public class CPopBuyLucky : CPopupManager.CPopupBase
         {
             // The integer Random.Range excludes its upper bound, so the index always lies inside
             // the list.
-            int n1 = Random.Range(0, l1.Count);
-            randomList.Add(l1[n1]);
+            int randomIndex = Random.Range(0, l1.Count);
+            randomList.Add(l1[randomIndex]);
         }
 
         if(l2.Count > 0)
         {
-            int n1 = Random.Range(0, l2.Count);
-            randomList.Add(l2[n1]);
+            int randomIndex = Random.Range(0, l2.Count);
+            randomList.Add(l2[randomIndex]);
         }
 
         if(l3.Count > 0)
         {
-            int n1 = Random.Range(0, l3.Count);
-            randomList.Add(l3[n1]);
+            int randomIndex = Random.Range(0, l3.Count);
+            randomList.Add(l3[randomIndex]);
         }
 
         if(l4.Count > 0)
         {
-            int n1 = Random.Range(0, l4.Count);
-            randomList.Add(l4[n1]);
+            int randomIndex = Random.Range(0, l4.Count);
+            randomList.Add(l4[randomIndex]);
         }
 
         if ( randomList.Count > 0 )

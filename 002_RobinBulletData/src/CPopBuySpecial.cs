@@ -56,32 +56,32 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 
 		// 해당 상품의 상세정보 중
 		JSONArray settable = BP2Net.Instance.baseData["static_tbl_settable"].AsArray;
-		JSONNode orzItem = null;
+		JSONNode setItem = null;
 
 		foreach(JSONNode item in settable)
 		{
 			if(item["idx"].AsInt == nItemIdx)
 			{
-				orzItem = item;
+				setItem = item;
 				break;
 			}
 		}
 			
 		// The three lists are comma separated and read by the same position, so each must have at
 		// least as many entries as itemTypeList or the loop throws on index.
-		if(orzItem != null)
+		if(setItem != null)
 		{
 			// 구매 타입(Array)
 			char[] targetChar = {','};
 			
 			// 구매 타입(arrItemType[i])이  1.골드  2.다이아  3.라바  4.캐릭터  5.펫  6.펫 변신  7.펫 뽑기  8.캐릭터 뽑기 11.캐릭터 강화 팩 12.펫 강화 팩 13.말벌키 14.노린재 키
-			string[] arrItemType = ((string)orzItem["itemTypeList"]).Split(targetChar);
+			string[] arrItemType = ((string)setItem["itemTypeList"]).Split(targetChar);
 			
 			// 해당 아이템의 Idx
-			string[] arrItemIdx = ((string)orzItem["itemIdxList"]).Split(targetChar);
+			string[] arrItemIdx = ((string)setItem["itemIdxList"]).Split(targetChar);
 			
 			// 해당 아이템의 수량
-			string[] arrItemCnt = ((string)orzItem["itemListAmount"]).Split(targetChar);
+			string[] arrItemCnt = ((string)setItem["itemListAmount"]).Split(targetChar);
 			
 			nItemCnt = arrItemType.Length;
 			
@@ -131,9 +131,9 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
                     // that name.
                     makeCharSprite( objItem.transform.Find("ItemPack/ItemImg").GetComponent<UISprite>() );
 
-					string strItemName01 = (string)character["name" + BP2NetUser.Instance.LanguagePostfix];
+					string characterName = (string)character["name" + BP2NetUser.Instance.LanguagePostfix];
 				 
-					objItem.transform.Find("ItemPack/LblItem").GetComponent<UILabel>().text = string.Format("{0} [{1}]{2}Lv[-]", strItemName01, "FFF000", charInfo["level"].AsInt);
+					objItem.transform.Find("ItemPack/LblItem").GetComponent<UILabel>().text = string.Format("{0} [{1}]{2}Lv[-]", characterName, "FFF000", charInfo["level"].AsInt);
 				}
 				// NewAtlas_Pet_1
 				else if(nItemType == 5) 
@@ -146,8 +146,8 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
                     objItem.transform.Find("ItemPack/ItemImg").gameObject.GetComponent<UISprite>().spriteName = "L_"+(string)pet["ename"];
                     makePetSprite( objItem.transform.Find("ItemPack/ItemImg").GetComponent<UISprite>() );
 
-					string strItemName02 = (string)pet["name"+BP2NetUser.Instance.LanguagePostfix];
-					objItem.transform.Find("ItemPack/LblItem").GetComponent<UILabel>().text = string.Format("{0} [{1}]{2}Lv[-]", strItemName02, "FFF000", petInfo["level"].AsInt);
+					string petName = (string)pet["name"+BP2NetUser.Instance.LanguagePostfix];
+					objItem.transform.Find("ItemPack/LblItem").GetComponent<UILabel>().text = string.Format("{0} [{1}]{2}Lv[-]", petName, "FFF000", petInfo["level"].AsInt);
 				}
 				// imageIndex의 값이랑 atlas 이름이랑 일치해서 그대로 갖다씀...
 				else if(nItemType == 2) 

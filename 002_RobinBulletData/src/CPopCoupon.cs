@@ -267,17 +267,17 @@ public class CPopCoupon : CPopupManager.CPopupBase
             {
                 if(BP2Net.Instance.baseData["static_tbl_settable"][i]["idx"].AsInt == itemIdx)
                 {
-                    JSONNode oIdx = BP2Net.Instance.baseData["static_tbl_settable"][i];
+                    JSONNode setRow = BP2Net.Instance.baseData["static_tbl_settable"][i];
                     
                     char[] targetChar = new char[1];
 
                     targetChar[0] = ',';
 
-                    string[] arrItemType = ((string)oIdx["itemTypeList"]).Split(targetChar);
+                    string[] arrItemType = ((string)setRow["itemTypeList"]).Split(targetChar);
                     
-                    string[] arrItemIdx = ((string)oIdx["itemIdxList"]).Split(targetChar);
+                    string[] arrItemIdx = ((string)setRow["itemIdxList"]).Split(targetChar);
 
-                    string[] arrItemVal = ((string)oIdx["itemListAmount"]).Split(targetChar);
+                    string[] arrItemVal = ((string)setRow["itemListAmount"]).Split(targetChar);
 
                     for(int j=0;j<arrItemType.Length;j++)
                     {
@@ -316,7 +316,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
     {
         Dictionary<string, object> dic = null;
 
-        string temp = null;
+        string name = null;
 
         string atlas = null;
 
@@ -331,7 +331,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
 
                 if(charList != null)
                 {
-                    temp = (string)charList[0]["name" + BP2NetUser.Instance.LanguagePostfix];
+                    name = (string)charList[0]["name" + BP2NetUser.Instance.LanguagePostfix];
                     // Coupons use the small "S_" art, while the store list uses "L_".
                     icon = "S_" + (string)charList[0]["ename"];
                     atlas = "NewAtlas_Char_1";
@@ -346,7 +346,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
 
                 if(petList != null)
                 {
-                    temp = (string)petList[0]["name" + BP2NetUser.Instance.LanguagePostfix];
+                    name = (string)petList[0]["name" + BP2NetUser.Instance.LanguagePostfix];
                     icon = "S_" + (string)petList[0]["ename"];
                     atlas = "NewAtlas_Pet_1";
                 }
@@ -359,7 +359,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
 
                 if(miniPetList != null)
                 {
-                    temp = (string)miniPetList[0]["name" + BP2NetUser.Instance.LanguagePostfix];
+                    name = (string)miniPetList[0]["name" + BP2NetUser.Instance.LanguagePostfix];
                     // Mini pets use ename as is, with no size prefix.
                     icon = (string)miniPetList[0]["ename"];
                     atlas = "NewAtlas_Pet_1";
@@ -368,18 +368,18 @@ public class CPopCoupon : CPopupManager.CPopupBase
                 break;
             }
         case 1:
-                temp = string.Format(Localization.Get("STORE_LBL_GOLD"), nCount);
+                name = string.Format(Localization.Get("STORE_LBL_GOLD"), nCount);
                 icon = "gift_1";
                 atlas = "NewAtlas_UI_1";
                 break;
         case 2:
-                temp = string.Format(Localization.Get("STORE_LBL_JEWEL"), nCount);
+                name = string.Format(Localization.Get("STORE_LBL_JEWEL"), nCount);
                 icon = "gift_2";
                 atlas = "NewAtlas_UI_1";
                 break;
         case 3:
-                string cash = Localization.Get("LR_LBL_LARVA") + Localization.Get("STORE_LBL_LARVA");
-                temp = string.Format(cash, nCount);
+                string larvaFormat = Localization.Get("LR_LBL_LARVA") + Localization.Get("STORE_LBL_LARVA");
+                name = string.Format(larvaFormat, nCount);
                 icon = "gift_3";
                 atlas = "NewAtlas_UI_1";
                 break;
@@ -391,13 +391,13 @@ public class CPopCoupon : CPopupManager.CPopupBase
         case 13:
                 atlas = "NewAtlas_UI_2";
                 string goldkey = Localization.Get("LR_LBL_GOLDKEY") + Localization.Get("STORE_LBL_LARVA");
-                temp = string.Format(goldkey, nCount);
+                name = string.Format(goldkey, nCount);
                 icon = "pullout_key_gold";
                 break;
         case 14:
                 atlas = "NewAtlas_UI_2";
                 string silverkey = Localization.Get("LR_LBL_SILVERKEY") + Localization.Get("STORE_LBL_LARVA");
-                temp = string.Format(silverkey, nCount);
+                name = string.Format(silverkey, nCount);
                 icon = "pullout_key_silver";
                 break;
         default:
@@ -406,7 +406,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
 
         dic = new Dictionary<string, object>();
 
-        dic.Add("name", temp);
+        dic.Add("name", name);
 
         if(icon != null)
         {

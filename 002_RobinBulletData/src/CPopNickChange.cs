@@ -120,7 +120,7 @@ public class CPopNickChange : CPopupManager.CPopupBase
 		CUniPlug.DebugLog ("input char length : " + m_inputNick.value.Length);
 		// The pattern matches any character outside the listed ranges, so a single disallowed
 		// character anywhere triggers the revert.
-		const string msgPattern11 = @"[^\u0021-\u007F" + //아스키코드
+		const string disallowedCharPattern = @"[^\u0021-\u007F" + //아스키코드
 			@"\u0080-\u00FF" + // Latin-1 Supplement
 			@"\u1100-\u11FF" + // Hangul Jamo
 			@"\u3130-\u318F" + // Hangul Compatibility Jamo
@@ -137,18 +137,18 @@ public class CPopNickChange : CPopupManager.CPopupBase
 			@"\uFE30-\uFE4F" + //CJK Compatibility Forms
 			@"]";
 
-		if (Regex.IsMatch(m_inputNick.value, msgPattern11)) {
+		if (Regex.IsMatch(m_inputNick.value, disallowedCharPattern)) {
 			CUniPlug.DebugLog("===== Not Allow Character");
 			// The input is cut back to its previous accepted length, keeping only the first
 			// m_nCharLength characters. For example, "abc" followed by typing "!" becomes "abc"
 			// again. If the bad character was inserted in the middle, the text after it is dropped
 			// instead. A value shorter than that length loses its bad characters.
-			string _text = m_inputNick.value.Length < m_nCharLength ? Regex.Replace(m_inputNick.value, msgPattern11, "") : m_inputNick.value.Substring(0, m_nCharLength);
+			string _text = m_inputNick.value.Length < m_nCharLength ? Regex.Replace(m_inputNick.value, disallowedCharPattern, "") : m_inputNick.value.Substring(0, m_nCharLength);
 			m_inputNick.value = _text;
 		}
 
 		//아래 기호 제거
-		const string msgPattern12 = @"[" +
+		const string restrictedSymbolPattern = @"[" +
 			@" ," +
 			@"!," +
 			@"@," +
@@ -177,8 +177,8 @@ public class CPopNickChange : CPopupManager.CPopupBase
 			@"？" +
 			@"]";
 
-		if (Regex.IsMatch(m_inputNick.value, msgPattern12)) {
-			string _text = m_inputNick.value.Length < m_nCharLength ? Regex.Replace(m_inputNick.value, msgPattern12, "") : m_inputNick.value.Substring(0, m_nCharLength);
+		if (Regex.IsMatch(m_inputNick.value, restrictedSymbolPattern)) {
+			string _text = m_inputNick.value.Length < m_nCharLength ? Regex.Replace(m_inputNick.value, restrictedSymbolPattern, "") : m_inputNick.value.Substring(0, m_nCharLength);
 			m_inputNick.value = _text;
 		}
 
