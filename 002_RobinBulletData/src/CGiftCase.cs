@@ -617,7 +617,6 @@ public class CGiftCase : CPopupManager.CPopupBase
 					autoclose = true,
 					delayTime = 0.5f,
 				}. Show ( Localization.Get("TITLE_NOTIFICATION"), Localization.Get("GC_LBL_GAVE_ME_PRESENT"), true );
-				CAlert alert = null;
 			}
 			else
 			{
@@ -747,7 +746,6 @@ public class CGiftCase : CPopupManager.CPopupBase
 			autoclose = true,
 			delayTime = 0.5f,
 		}. Show ( Localization.Get("TITLE_NOTIFICATION"), Localization.Get("GC_LBL_GAVE_ME_PRESENT"), true );
-		CAlert alert = null;
 		
 		this.UpdateGiftList(m_Grid.GetChildList().size);
 	}

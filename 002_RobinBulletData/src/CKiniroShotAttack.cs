@@ -36,12 +36,12 @@ public class CKiniroShotAttack : CKiniroAttack
 		{
 			// Type_A uses slot 0 and every other player type uses slot 1; StopAttack must resolve
 			// the same slot.
-			CGameSystem.Instance.m_TemporaryObject[(int)(m_Parent.m_Fighter.m_PlayerType == Definition.PlayerType.Type_A ? 0 : 1)].StartCoroutine(Attack(m_LevelData.m_ShotA, true));
+			CGameSystem.Instance.m_TemporaryObject[(m_Parent.m_Fighter.m_PlayerType == Definition.PlayerType.Type_A ? 0 : 1)].StartCoroutine(Attack(m_LevelData.m_ShotA, true));
 		}
 
 		if(m_LevelData.m_ShotB != null)
 		{
-			CGameSystem.Instance.m_TemporaryObject[(int)(m_Parent.m_Fighter.m_PlayerType == Definition.PlayerType.Type_A ? 0 : 1)].StartCoroutine(Attack(m_LevelData.m_ShotB, false));
+			CGameSystem.Instance.m_TemporaryObject[(m_Parent.m_Fighter.m_PlayerType == Definition.PlayerType.Type_A ? 0 : 1)].StartCoroutine(Attack(m_LevelData.m_ShotB, false));
 		}
 	}
 
@@ -51,7 +51,7 @@ public class CKiniroShotAttack : CKiniroAttack
 
 		// StopAllCoroutines stops every coroutine on the shared slot object, not only these two,
 		// and a stopped coroutine never reaches its own cleanup loop.
-		CGameSystem.Instance.m_TemporaryObject[(int)(m_Parent.m_Fighter.m_PlayerType == Definition.PlayerType.Type_A ? 0 : 1)].StopAllCoroutines();
+		CGameSystem.Instance.m_TemporaryObject[(m_Parent.m_Fighter.m_PlayerType == Definition.PlayerType.Type_A ? 0 : 1)].StopAllCoroutines();
 
 		// The flashes are hidden here because the coroutines were cut off before their own cleanup
 		// could run.

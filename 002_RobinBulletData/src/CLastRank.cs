@@ -160,8 +160,8 @@ public class CLastRank : MonoBehaviour
 			
 			// After sorting, the displayed rank is the list position plus one, not rankNum, so
 			// ties still show distinct numbers 1..7.
-			Ranker[i].root.transform.FindChild("Window").FindChild("Rank_Box").FindChild("Sprite").GetComponent<UISprite>().spriteName = "rank_" + ((int)(i + 1)).ToString();
-			Ranker[i].root.transform.FindChild("Window").FindChild("Rank_Box").FindChild("Rank").GetComponent<UILabel>().text = ((int)(i + 1)).ToString();
+			Ranker[i].root.transform.FindChild("Window").FindChild("Rank_Box").FindChild("Sprite").GetComponent<UISprite>().spriteName = "rank_" + (i + 1).ToString();
+			Ranker[i].root.transform.FindChild("Window").FindChild("Rank_Box").FindChild("Rank").GetComponent<UILabel>().text = (i + 1).ToString();
 			Vector3 vector3;
 			vector3.x = 0;
 			// Rows are laid out one cell height apart starting at one cell, then Reposition on the

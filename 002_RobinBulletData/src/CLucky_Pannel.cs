@@ -939,7 +939,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
             alert.OnHide += onHideCloseRefresh;
             alert.Show(Localization.Get("TITLE_NOTIFICATION"), Localization.Get("STR_COUNT_OVER"));
         }
-        else if ((int)tab == (int)CLucky_Pannel.TAB.NORMAL)
+        else if (tab == CLucky_Pannel.TAB.NORMAL)
         {
             CUniPlug.DebugLog("CLucky_Pannel::requestReTryLottery() ---------BP2NetUser.Instance.silverKey : " + BP2NetUser.Instance.silverKey);
             if (BP2NetUser.Instance.silverKey > 0)
@@ -1020,7 +1020,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
             yield return null;
         }
 
-        ((BoxCollider)popup.btnClose.GetComponent<BoxCollider>()).enabled = false;
+        popup.btnClose.GetComponent<BoxCollider>().enabled = false;
         popup.backToClose = false;
         Btn_Active(false);
 
@@ -1176,7 +1176,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		// element 0 of it.
 		m_resultArray = data ["resultData"].AsArray;
 
-		if((int)tab == (int)CLucky_Pannel.TAB.NORMAL)
+		if(tab == CLucky_Pannel.TAB.NORMAL)
 		{
 			m_lblKeyCount.text = BP2NetUser.Instance.silverKey.ToString();
 		}

@@ -327,7 +327,7 @@ public class CMainMenu : CBaseScreen
 			// The level table is indexed from zero, so level N reads row N-1. The bar shows exp as
 			// a fraction of nextScore. For example, 150 exp with a nextScore of 600 gives 0.25. A
 			// nextScore of 0 gives an empty bar rather than a division by zero.
-			float nexsScore = (float)BP2Net.Instance.baseData["static_tbl_level"][(int)BP2NetUser.Instance.level-1]["nextScore"].AsUInt32;
+			float nexsScore = (float)BP2Net.Instance.baseData["static_tbl_level"][BP2NetUser.Instance.level-1]["nextScore"].AsUInt32;
 			if (nexsScore == 0)
 				User_Lv_Bar.GetComponent<UISlider>().value = 0;
 			else
@@ -518,7 +518,7 @@ public class CMainMenu : CBaseScreen
 		currentNotice++;
 		while (currentNotice < noticeArray.Count)
 		{
-			if (BP2NetUser.Instance.showNotice((int)noticeArray[currentNotice]["idx"].AsInt))
+			if (BP2NetUser.Instance.showNotice(noticeArray[currentNotice]["idx"].AsInt))
 			{
 				// A new web view is created for every notice shown, and the one made for the
 				// previous notice is destroyed above, so at most one exists at a time.
@@ -551,7 +551,7 @@ public class CMainMenu : CBaseScreen
 					CNotice popup = new CNotice();
 					popup.OnHide += OnHideNotice;
 					popup.OnShow += OnShowNotice;
-					popup.Show((int)noticeArray[currentNotice]["idx"].AsInt, webViewObject);
+					popup.Show(noticeArray[currentNotice]["idx"].AsInt, webViewObject);
 				}
 				// Return here and wait: the next notice is opened only when the current one is
 				// closed, which calls this method again.
@@ -694,7 +694,7 @@ public class CMainMenu : CBaseScreen
 		webViewObject.SetVisibility(false);
 		webViewObject.LoadURL("about:blank");
 		if (m_DoNotShowToday.value == true)
-			BP2NetUser.Instance.hideNotice((int)noticeArray[currentNotice]["idx"].AsInt);
+			BP2NetUser.Instance.hideNotice(noticeArray[currentNotice]["idx"].AsInt);
 		m_goNoticeFull.SetActive(false);
 		OnHideNotice(null);
 	}

@@ -101,7 +101,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
             // result layout.
             Vector4 originalSize = bg.drawingDimensions;
             
-            float width = (float)bg.localSize.x;
+            float width = bg.localSize.x;
             
             bg.SetRect( originalSize.x, originalSize.y, width, (float)176+48 );            
             

@@ -342,7 +342,7 @@ public class CRanking : CBaseScreen {
 	}
 	
 	public void OnClickBtnClose() {
-		((CSceneManager)(object)CUniPlug.Instance.sceneManager).DoPrevScreen();
+		((CSceneManager)CUniPlug.Instance.sceneManager).DoPrevScreen();
 	}
 	
 	private void ShowMainUI(int tapIndex)
@@ -773,7 +773,7 @@ public class CRanking : CBaseScreen {
     
 	public void NoDataControl(string ment, bool bShow) {
         // 내 랭킹 no data 컨트롤
-		GameObject goNoData = (GameObject) UniPlug.CUniPlug.FindObject("NotJoinPanel", m_panelWindow);
+		GameObject goNoData = UniPlug.CUniPlug.FindObject("NotJoinPanel", m_panelWindow);
         goNoData.SetActive(bShow);
 		if(ment != null)
         	UniPlug.CUniPlug.FindObject("Label", goNoData).GetComponent<UILabel>().text = ment;
@@ -781,7 +781,7 @@ public class CRanking : CBaseScreen {
     
 	public void UpdateMyRankData(HSPScore myScore)
 	{
-        GameObject goMyRankPanel = (GameObject) UniPlug.CUniPlug.FindObject("MyRankPanel", m_panelWindow);
+        GameObject goMyRankPanel = UniPlug.CUniPlug.FindObject("MyRankPanel", m_panelWindow);
 
 		int numRank = myScore.GetGrade();
 
