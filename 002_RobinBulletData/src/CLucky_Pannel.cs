@@ -346,11 +346,11 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		{
 			updateBoard(data);
 		}
-		else if(retCode == -2)
+		else if(retCode == (int)BP2Net.ERRORCODE.NOT_ENOUGH_GOLD)
 		{
 			CBuyManager.Instance.showStorePopup(CBuyManager.BUYTYPE.GOLD);
 		}
-		else if(retCode == -3)
+		else if(retCode == (int)BP2Net.ERRORCODE.NOT_ENOUGH_JEWEL)
 		{
 			CBuyManager.Instance.showStorePopup(CBuyManager.BUYTYPE.JEWEL);
 		}
@@ -732,12 +732,12 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		n = BP2Net.Instance.baseData["static_tbl_lottery_config"][n]["rightNowRenewBuyType"].AsInt;
         string icon, msg;
         // Buy type 2 is jewels and 1 is gold. Any other type leaves the icon and message empty.
-        if (n == 2)				// Jewel
+        if (n == (int)CBuyManager.BUYTYPE.JEWEL)
         {
             icon = "icon_jewel";
             msg = string.Format(Localization.Get("STR_REFRESH_BOARD"), Localization.Get("LBL_JEWEL"), price);
         }
-        else if (n == 1)		// Gold
+        else if (n == (int)CBuyManager.BUYTYPE.GOLD)
         {
             icon = "icon_gold";
             msg = string.Format(Localization.Get("STR_REFRESH_BOARD"), Localization.Get("LBL_GOLD"), price);

@@ -766,7 +766,7 @@ public class CMount_Item : UniPlug.CBaseScreen {
 
                 Application.LoadLevel ("loading");
             }
-            else if (retCode == -4) { //	ERR_NOTENOUGH_LARVA	= -4		// 라바 인자 오류
+            else if (retCode == (int)BP2Net.ERRORCODE.NOT_ENOUGH_LARVA) { // 라바 인자 오류
                 //라바가 부족합니다.
                 CPopupManager.Instance.ShowAlert (Localization.Get ("TITLE_NOTIFICATION"), Localization.Get ("DP_LBL_NOTENOUGH_LARVA"));
             }

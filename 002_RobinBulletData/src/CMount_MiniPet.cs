@@ -532,19 +532,19 @@ public class CMount_MiniPet : CPopupManager.CPopupBase
                 CPopupManager.Instance.ShowAlert("장착 완료", Localization.Get("MM_LBL_MOUNT_MPET"));
             }
 		}
-        else if (retCode == -21)
+        else if (retCode == (int)BP2Net.ERRORCODE.NOT_OWNED_MINIPET)
         {
             BP2NetUser.Instance.currentMiniPet[slotNo] = prevMiniPet;
             mount(-1);                
             CPopupManager.Instance.ShowAlert("사용 불가", Localization.Get("MM_LBL_CANT_USE_MPET"));
         }
-        else if (retCode == -13)
+        else if (retCode == (int)BP2Net.ERRORCODE.LOCKED_MINIPET_SLOT)
         {
             BP2NetUser.Instance.currentMiniPet[slotNo] = prevMiniPet;
             mount(-1);                
             CPopupManager.Instance.ShowAlert("사용 불가", Localization.Get("MM_LBL_CANT_USE_SLOT"));
         }
-        else if (retCode == -48)
+        else if (retCode == (int)BP2Net.ERRORCODE.MOUNTED_MINIPET)
         {
             BP2NetUser.Instance.currentMiniPet[slotNo] = prevMiniPet;
             mount(-1);

@@ -112,7 +112,7 @@ public class CNickname : UniPlug.CBaseScreen
 
 			(UniPlug.CUniPlug.Instance.sceneManager as CSceneManager).DoNextScreen("Tutorial");
 		}
-		else if(retCode == -64 ) //기존에 닉네임 있음.
+		else if(retCode == (int)BP2Net.ERRORCODE.NICKNAME_EXISTS ) //기존에 닉네임 있음.
 		{
 			// On -64 the field is replaced with the name the server suggests.
 			m_inputNick.value = recommendNickName;

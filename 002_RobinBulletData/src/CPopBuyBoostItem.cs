@@ -185,10 +185,10 @@ public class CPopBuyBoostItem : CPopupManager.CPopupBase {
 
 	string getBuyTypeIcon(int buyType) {
 		string spriteName = string.Empty;
-		if(buyType == 1) {
+		if(buyType == (int)CBuyManager.BUYTYPE.GOLD) {
 			spriteName = "icon_gold";
 		}
-		else if(buyType == 2) {
+		else if(buyType == (int)CBuyManager.BUYTYPE.JEWEL) {
 			spriteName = "icon_jewel";
 		}
 		return spriteName;

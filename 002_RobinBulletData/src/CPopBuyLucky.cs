@@ -146,12 +146,12 @@ public class CPopBuyLucky : CPopupManager.CPopupBase
                 string alertContent = string.Empty;
                 // BuyType 2 means jewels and 1 means gold. Any other type leaves the icon and
                 // price text empty.
-                if (data.BuyType == 2)
+                if (data.BuyType == (int)CBuyManager.BUYTYPE.JEWEL)
                 {
                     assetName = "icon_jewel";
                     valueStr = string.Format(Localization.Get("STORE_LBL_JEWEL"), data.BuyValue);
                 }
-                else if (data.BuyType == 1)
+                else if (data.BuyType == (int)CBuyManager.BUYTYPE.GOLD)
                 {
                     assetName = "icon_gold";
                     valueStr = string.Format(Localization.Get("STORE_LBL_GOLD"), data.BuyValue);

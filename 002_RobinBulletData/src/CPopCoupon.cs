@@ -223,11 +223,11 @@ public class CPopCoupon : CPopupManager.CPopupBase
             {
                 switch(retCode)
                 {
-                case -81:
+                case (int)BP2Net.ERRORCODE.COUPON_INVALID:
                 case -79:
                     msg = Localization.Get("LBL_CP_MSG_INVALID");
                     break;
-                case -80:
+                case (int)BP2Net.ERRORCODE.COUPON_USED:
                     msg = Localization.Get("LBL_CP_MSG_ALREADY_USE");
                     break;
                 default:

@@ -58,9 +58,9 @@ public class CPopNickChange : CPopupManager.CPopupBase
 
 			// A buyType of 2 shows the jewel icon and 1 shows the gold icon. Any other value
 			// leaves the prefab's sprite unchanged.
-			if(m_buyType == 2){
+			if(m_buyType == (int)CBuyManager.BUYTYPE.JEWEL){
 				btnChange.transform.Find("Sprite").GetComponent<UISprite>().spriteName = "icon_jewel";
-			}else if (m_buyType == 1){
+			}else if (m_buyType == (int)CBuyManager.BUYTYPE.GOLD){
 				btnChange.transform.Find("Sprite").GetComponent<UISprite>().spriteName = "icon_gold";
 			}
 			
@@ -217,10 +217,10 @@ public class CPopNickChange : CPopupManager.CPopupBase
 				m_objParent.SendMessage("OnChangeNickName");
 			}
 			Hide ();
-		} else if (retCode == -64) {
+		} else if (retCode == (int)BP2Net.ERRORCODE.NICKNAME_EXISTS) {
 			m_inputNick.value = recommendNickName;
 			showToolTip(Localization.Get("NC_LBL_ALREADY_NICK"));
-		} else if (retCode == -3) {
+		} else if (retCode == (int)BP2Net.ERRORCODE.NOT_ENOUGH_JEWEL) {
 			// A code of -3 runs the jewel check again on a server reply.
 			CBuyManager.Instance.checkEnoughAsset(CBuyManager.BUYTYPE.JEWEL, m_buyValue);
 		}

@@ -560,7 +560,7 @@ public class CRanking : CBaseScreen {
 		
 		// A result of -1 is handled like "not joined": the own rank shows "-" with score 0 and the
 		// no-record panel is shown.
-		if(retCode == (int)BP2Net.ERRORCODE.SPECIAL_RANKING_NO_JOIN || retCode == -1) {
+		if(retCode == (int)BP2Net.ERRORCODE.SPECIAL_RANKING_NO_JOIN || retCode == (int)BP2Net.ERRORCODE.FAIL) {
 			CUniPlug.DebugLog("참여하지 않은 스페셜 매치 입니다.");
 			UpdateMatchMyRankData(0, 0);
 			NoDataControl(Localization.Get("RK_LBL_NO_RECORD"), true);
