@@ -83,43 +83,43 @@ public class CCongratulation : CPopupManager.CPopupBase
 			string itemName = string.Empty;
 			switch (itemType)
 			{
-			case 1:
+			case Definesure.ITEM_TYPE_GOLD:
 				spriteName = "gift_1";
 				itemName = Localization.Get("LBL_GOLD") + " ";
 				break;
-			case 2:
+			case Definesure.ITEM_TYPE_JEWEL:
 				spriteName = "gift_2";
 				itemName = Localization.Get("LBL_JEWEL") + " ";
 				break;
-			case 3:
+			case Definesure.ITEM_TYPE_LARVA:
 				spriteName = "item_Larva03";
 				itemName = Localization.Get("LR_LBL_LARVA") + " ";
 				break;
-			case 7:
+			case Definesure.ITEM_TYPE_SPIRIT:
 				spriteName = "icon_jungsu_on";
 				itemName = string.Format(Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][itemIdx]["name" + BP2NetUser.Instance.LanguagePostfix]);
 				break;
-			case 8:
+			case Definesure.ITEM_TYPE_ITEM:
 				spriteName = "Boost_" + itemIdx;
 				// The item table is indexed from zero while itemIdx starts at one, so itemIdx 3
 				// reads row 2.
 				itemName = BP2Net.Instance.baseData["static_tbl_item"][itemIdx - 1]["name" + BP2NetUser.Instance.LanguagePostfix];
 				break;
-			case 13:
+			case Definesure.ITEM_TYPE_GOLDKEY:
 				spriteName = "pullout_key_gold";
 				itemName = Localization.Get("LR_LBL_GOLDKEY") + " ";
 				break;
-			case 14:
+			case Definesure.ITEM_TYPE_SILVERKEY:
 				spriteName = "pullout_key_silver";
 				itemName = Localization.Get("LR_LBL_SILVERKEY") + " ";
 				break;
-			case 15:
+			case Definesure.ITEM_TYPE_SPECIALMATCH:
 				spriteName = "gift_special";
 				itemName = Localization.Get("STORE_LBL_SPECIALMATCH") + " ";
 				break;
 			// Unknown types leave the slot blank, except 99, which searches the set table by idx.
 			default:
-				if (itemType != 99)
+				if (itemType != Definesure.ITEM_TYPE_PACKAGE)
 				{
 					spriteName = string.Empty;
 					itemName = string.Empty;

@@ -58,25 +58,25 @@ public class CDayCheck : CPopupManager.CPopupBase
 					this.Mark[j].transform.Find("Desc1").gameObject.GetComponent<UILabel>().text = (string)good["name" + BP2NetUser.Instance.LanguagePostfix];
 					switch (good["itemTypeList"].AsInt)
 					{
-					case 1:
+					case Definesure.ITEM_TYPE_GOLD:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_gold";
 						break;
-					case 2:
+					case Definesure.ITEM_TYPE_JEWEL:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_jewel";
 						break;
-					case 3:
+					case Definesure.ITEM_TYPE_LARVA:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_larva";
 						break;
-					case 13:
+					case Definesure.ITEM_TYPE_GOLDKEY:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_key_gold";
 						break;
-					case 14:
+					case Definesure.ITEM_TYPE_SILVERKEY:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_key_silver";
 						break;
-					case 15:
+					case Definesure.ITEM_TYPE_SPECIALMATCH:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_special";
 						break;
-					case 99:
+					case Definesure.ITEM_TYPE_PACKAGE:
 						this.Mark[j].transform.Find("Item_Img").gameObject.GetComponent<UISprite>().spriteName = "gift_6";
 						break;
 					}
@@ -93,25 +93,25 @@ public class CDayCheck : CPopupManager.CPopupBase
 						UniPlug.CUniPlug.DebugLog("7일차");
 						switch (good["itemTypeList"].AsInt)
 						{
-						case 1:
+						case Definesure.ITEM_TYPE_GOLD:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_gold";
 							break;
-						case 2:
+						case Definesure.ITEM_TYPE_JEWEL:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_jewel";
 							break;
-						case 3:
+						case Definesure.ITEM_TYPE_LARVA:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_larva";
 							break;
-						case 13:
+						case Definesure.ITEM_TYPE_GOLDKEY:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_key_gold";
 							break;
-						case 14:
+						case Definesure.ITEM_TYPE_SILVERKEY:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_key_silver";
 							break;
-						case 15:
+						case Definesure.ITEM_TYPE_SPECIALMATCH:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_special";
 							break;
-						case 99:
+						case Definesure.ITEM_TYPE_PACKAGE:
 							this.Mark[j].transform.Find("Item_Img2").gameObject.GetComponent<UISprite>().spriteName = "gift_6";
 							break;
 						}

@@ -187,12 +187,12 @@ public class CGiftCase : CPopupManager.CPopupBase
 				trans.Find("Slot").Find("mPet_Img").gameObject.SetActive(false);
 				trans.Find("Slot").Find("Gift_Img").GetComponent<UISprite>().spriteName = "gift_"+gift.itemTypeList[0].ToString();
 			}
-			else if (gift.itemTypeList[0] == 3)
+			else if (gift.itemTypeList[0] == Definesure.ITEM_TYPE_LARVA)
 			{
 				trans.Find("Slot").Find("mPet_Img").gameObject.SetActive(false);
 				trans.Find("Slot").Find("Gift_Img").GetComponent<UISprite>().spriteName = "item_Larva03";
 			}
-			else if (gift.itemTypeList[0] == 8)
+			else if (gift.itemTypeList[0] == Definesure.ITEM_TYPE_ITEM)
 			{
 				trans.Find("Slot").Find("mPet_Img").gameObject.SetActive(false);
 				trans.Find("Slot").Find("Gift_Img").GetComponent<UISprite>().spriteName = "Boost_"+gift.itemIdxList[0].ToString();

@@ -62,40 +62,40 @@ public class CLastRank : MonoBehaviour
 		
 		switch( item_type )
 		{
-		case 4:
-		case 11:
+		case Definesure.ITEM_TYPE_CHARACTER:
+		case Definesure.ITEM_TYPE_CARD:
 			item_name = (string)BP2Net.Instance.baseData["static_tbl_character"][item_idx]["name" + BP2NetUser.Instance.LanguagePostfix];
 			break;
-		case 5:
-		case 12:
+		case Definesure.ITEM_TYPE_PET:
+		case Definesure.ITEM_TYPE_CARD_PET:
 			item_name = (string)BP2Net.Instance.baseData["static_tbl_pet"][item_idx]["name" + BP2NetUser.Instance.LanguagePostfix];
 			break;
-		case 6:
+		case Definesure.ITEM_TYPE_MINIPET:
 			item_name = (string)BP2Net.Instance.baseData["static_tbl_minipet"][item_idx]["name" + BP2NetUser.Instance.LanguagePostfix];
 			break;
-		case 1:
+		case Definesure.ITEM_TYPE_GOLD:
 			item_name = Localization.Get( "LBL_GOLD" );
 			break;
-		case 2:
+		case Definesure.ITEM_TYPE_JEWEL:
 			item_name = Localization.Get( "LBL_JEWEL" );
 			break;
-		case 3:
+		case Definesure.ITEM_TYPE_LARVA:
 			item_name = Localization.Get( "LR_LBL_LARVA" );
 			break;
-		case 7:
+		case Definesure.ITEM_TYPE_SPIRIT:
 			item_name = string.Format( Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][item_idx]["name" + BP2NetUser.Instance.LanguagePostfix] );
 			break;
-		case 8:
+		case Definesure.ITEM_TYPE_ITEM:
 			// This table is indexed from zero, so item_idx is shifted down by one.
 			item_name = (string)BP2Net.Instance.baseData["static_tbl_item"][item_idx - 1]["name" + BP2NetUser.Instance.LanguagePostfix];
 			break;
-		case 13:
+		case Definesure.ITEM_TYPE_GOLDKEY:
 			item_name = Localization.Get("LR_LBL_GOLDKEY");
 			break;
-		case 14:
+		case Definesure.ITEM_TYPE_SILVERKEY:
 			item_name = Localization.Get("LR_LBL_SILVERKEY");
 			break;
-		case 99:
+		case Definesure.ITEM_TYPE_PACKAGE:
 			// Set entries are found by matching their idx field rather than by position; with no
 			// match the name stays empty.
 			for( int i=0; i<BP2Net.Instance.baseData["static_tbl_settable"].Count; i++ )

@@ -105,11 +105,11 @@ public class CLevelUp : CBaseScreen
             {
                 // Item type 1 feeds the gold slot and 2 the gem slot; other types in the group are
                 // ignored, and a repeated type overwrites the earlier label.
-                if (node["itemTypeList"].AsInt == 1)
+                if (node["itemTypeList"].AsInt == Definesure.ITEM_TYPE_GOLD)
                 {
                     Desc_Item1.GetComponent<UILabel>().text = "+" + ((string)node["itemListAmount"]);
                 }
-                else if (node["itemTypeList"].AsInt == 2)
+                else if (node["itemTypeList"].AsInt == Definesure.ITEM_TYPE_JEWEL)
                 {
                     Desc_Item2.GetComponent<UILabel>().text = "+" + ((string)node["itemListAmount"]);
                 }
@@ -253,8 +253,8 @@ public class CLevelUp : CBaseScreen
 
             switch (type)
             {
-                case 4:
-                case 11://CHARACTER
+                case Definesure.ITEM_TYPE_CHARACTER:
+                case Definesure.ITEM_TYPE_CARD:
                     {
                         JSONArray characters = BP2Net.FindCharacter(idx);
                         // The lookup result holds the table info at index 0 and the owned record
@@ -268,8 +268,8 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = string.Format("{0} [FFF000]{1}Lv[-]", name, ownNode["level"].AsInt);
                         break;
                     }
-                case 5://PET
-                case 12://PET
+                case Definesure.ITEM_TYPE_PET:
+                case Definesure.ITEM_TYPE_CARD_PET:
                     {
                         JSONArray pets = BP2Net.FindPet(idx);
                         JSONNode info = pets[0];
@@ -281,7 +281,7 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = string.Format("{0} [FFF000]{1}Lv[-]", name, ownNode["level"].AsInt);
                         break;
                     }
-                case 6://MINI PET
+                case Definesure.ITEM_TYPE_MINIPET:
                     {
                         JSONArray pets = BP2Net.FindMiniPet(idx);
                         JSONNode info = pets[0];
@@ -294,7 +294,7 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = string.Format("{0} [FFF000]{1}Lv[-]", name, ownNode["level"].AsInt);
                         break;
                     }
-                case 1://GOLD
+                case Definesure.ITEM_TYPE_GOLD:
                     {
                         itemImg.spriteName = "gift_1";
                         itemImg.atlas = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_1");
@@ -303,7 +303,7 @@ public class CLevelUp : CBaseScreen
                         itemImg.transform.localPosition = new Vector3(-7, 4, 0);
                         break;
                     }
-                case 2://JEWEL
+                case Definesure.ITEM_TYPE_JEWEL:
                     {
                         itemImg.spriteName = "gift_2";
                         itemImg.atlas = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_1");
@@ -312,7 +312,7 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = Localization.Get("LBL_JEWEL") + " " + amount;
                         break;
                     }
-                case 3://LARVA
+                case Definesure.ITEM_TYPE_LARVA:
                     {
                         itemImg.spriteName = "item_Larva03";
                         itemImg.atlas = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_1");
@@ -321,7 +321,7 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = Localization.Get("LR_LBL_LARVA") + " " + amount;
                         break;
                     }
-                case 8://BOOST
+                case Definesure.ITEM_TYPE_ITEM://BOOST
                     {
                         itemImg.spriteName = "Boost_" + idx;
                         itemImg.atlas = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_1");
@@ -333,15 +333,15 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = (string)BP2Net.Instance.baseData["static_tbl_item"][idx - 1]["name" + BP2NetUser.Instance.LanguagePostfix] + " " + amount;
                         break;
                     }
-                case 13:
-                case 14: //KEY
+                case Definesure.ITEM_TYPE_GOLDKEY:
+                case Definesure.ITEM_TYPE_SILVERKEY:
                     {
                         // Key types draw up to five key sprites; 5 or more shows all five, fewer
                         // shows a centered subset.
                         int keyCount = Convert.ToInt32(amounts[i]);
                         string title = null;
                         string img = null;
-                        if (type == 13)
+                        if (type == Definesure.ITEM_TYPE_GOLDKEY)
                         {
                             title = Localization.Get("LR_LBL_GOLDKEY");
                             img = "pullout_key_gold";
@@ -394,7 +394,7 @@ public class CLevelUp : CBaseScreen
                         objItem.transform.FindChild("KeyPack/LblKey").GetComponent<UILabel>().text = string.Format("{0} {1:#,###0}", title, keyCount);
                         break;
                     }
-                case 15://SPECIAL MATCH
+                case Definesure.ITEM_TYPE_SPECIALMATCH:
                     {
                         itemImg.atlas = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_2");
                         itemImg.width = 344;
@@ -404,7 +404,7 @@ public class CLevelUp : CBaseScreen
                         itemLabel.text = Localization.Get("STORE_LBL_SPECIALMATCH") + " " + amount;
                         break;
                     }
-                case 99: //EMOTICON
+                case Definesure.ITEM_TYPE_PACKAGE:
                     {
                         itemImg.atlas = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_2");
                         itemImg.spriteName = "gift_6";

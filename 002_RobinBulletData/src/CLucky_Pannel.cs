@@ -485,7 +485,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		
 		// A character already at max level is shown as the tab's replacement reward instead. In
 		// that case itemIdx becomes -1 and the amount comes from the lottery config.
-		if(itemType == 4 || itemType == 11)
+		if(itemType == Definesure.ITEM_TYPE_CHARACTER || itemType == Definesure.ITEM_TYPE_CARD)
 		{
 			rcd = BP2Net.FindCharacter(itemIdx);
 			BP2NetUser.Character ch = BP2NetUser.Instance.FindCharacterInInventory(rcd[0]["chIdx"].AsInt);
@@ -497,7 +497,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 				amount = BP2Net.Instance.baseData["static_tbl_lottery_config"][(int)tab]["replaceBuyValue"].AsInt;
 			}
 		}
-		else if(itemType == 5 || itemType == 12)
+		else if(itemType == Definesure.ITEM_TYPE_PET || itemType == Definesure.ITEM_TYPE_CARD_PET)
 		{
 			rcd = BP2Net.FindPet(itemIdx);
 			BP2NetUser.Pet pt = BP2NetUser.Instance.FindPetInInventory(rcd[0]["petIdx"].AsInt);
@@ -524,16 +524,16 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 		// rcd would still point to the original record.
 		switch(itemType)
 		{
-		case 4:
-		case 11:	// 캐릭터
+		case Definesure.ITEM_TYPE_CHARACTER:
+		case Definesure.ITEM_TYPE_CARD:	// 캐릭터
 			sprit = "S_" + (string)rcd[0]["ename"];
 			nameText = (string)rcd[0]["name"+BP2NetUser.Instance.LanguagePostfix];
 			ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_Char_1");
 			width = 109;
 			height = 95;
 			break;
-		case 5:
-		case 12:	// 펫
+		case Definesure.ITEM_TYPE_PET:
+		case Definesure.ITEM_TYPE_CARD_PET:	// 펫
 			sprit = "S_" + (string)rcd[0]["ename"];
 			nameText = (string)rcd[0]["name"+BP2NetUser.Instance.LanguagePostfix];
 			ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_Pet_1");
@@ -550,7 +550,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			}
 			CUniPlug.DebugLog ("CLucky_Pannel::setCell() - pet name = "+nameText+", weaponType = "+n);
 			break;
-		case 6:		// 미니펫
+		case Definesure.ITEM_TYPE_MINIPET:		// 미니펫
 			rcd = BP2Net.FindMiniPet(itemIdx);
 			sprit = "H_" + (string)rcd[0]["ename"];
 			nameText = (string)rcd[0]["name"+BP2NetUser.Instance.LanguagePostfix];
@@ -558,7 +558,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 92;
 			height = 109;
 			break;
-		case 1:		// 골드
+		case Definesure.ITEM_TYPE_GOLD:		// 골드
 			sprit = "gift_1";
 			// English puts the amount first. Other languages put the label first.
 			if("EN".Equals(BP2NetUser.Instance.Language.ToUpper()))
@@ -573,7 +573,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 98;
 			height = 94;
 			break;
-		case 2:		// 젬
+		case Definesure.ITEM_TYPE_JEWEL:		// 젬
 			sprit = "gift_2";
 			if("EN".Equals(BP2NetUser.Instance.Language.ToUpper()))
 			{
@@ -587,7 +587,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 98;
 			height = 94;
 			break;
-		case 3:		// 럭키 부화기
+		case Definesure.ITEM_TYPE_LARVA:		// 럭키 부화기
 			sprit = "item_Larva03";
 			if("EN".Equals(BP2NetUser.Instance.Language.ToUpper()))
 			{
@@ -601,7 +601,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 98;
 			height = 110;
 			break;
-		case 7:		// 펫 정수
+		case Definesure.ITEM_TYPE_SPIRIT:		// 펫 정수
 			sprit = "icon_jungsu_on";
 			// itemIdx here is used directly as an index into static_tbl_pet.
 			nameText = string.Format(Localization.Get("SS_LBL_OWN_SPIRIT"), BP2Net.Instance.baseData["static_tbl_pet"][itemIdx]["name"+BP2NetUser.Instance.LanguagePostfix]);
@@ -609,7 +609,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 84;
 			height = 109;
 			break;
-        case 8:        // 부스터
+        case Definesure.ITEM_TYPE_ITEM:        // 부스터
             sprit = "Boost_" + itemIdx;
             // Booster ids start at 1, so the item table is indexed with itemIdx - 1.
             nameText = (string)BP2Net.Instance.baseData["static_tbl_item"][itemIdx-1]["name" + BP2NetUser.Instance.LanguagePostfix];
@@ -617,7 +617,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
             width = 107;
             height = 109;
             break;
-		case 13:		// 추출 열쇠 골드
+		case Definesure.ITEM_TYPE_GOLDKEY:		// 추출 열쇠 골드
 			sprit = "pullout_key_gold";
 			if("EN".Equals(BP2NetUser.Instance.Language.ToUpper()))
 			{
@@ -631,7 +631,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 109;
 			height = 100;
 			break;
-		case 14:		// 추출 열쇠 실버
+		case Definesure.ITEM_TYPE_SILVERKEY:		// 추출 열쇠 실버
 			sprit = "pullout_key_silver";
 			if("EN".Equals(BP2NetUser.Instance.Language.ToUpper()))
 			{
@@ -645,14 +645,14 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			width = 109;
 			height = 100;
 			break;
-		case 15:		// 특수전용권
+		case Definesure.ITEM_TYPE_SPECIALMATCH:		// 특수전용권
 			sprit = "gift_special";
 			nameText = Localization.Get("STORE_LBL_SPECIALMATCH")+" "+amount;
 			ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_2");
 			width = 109;
 			height = 50;
 			break;
-		case 99:
+		case Definesure.ITEM_TYPE_PACKAGE:
 			ati = CUniPlug.Instance.assetBundleManager.LoadObject<UIAtlas>("UI:Atlas/NewAtlas_UI_2");
 			sprit = "gift_6";
 			nameText = string.Empty;
@@ -1120,7 +1120,7 @@ public partial class CLucky_Pannel : CPopupManager.CPopupBase {
 			PlayAnimation(tab == TAB.PREMIUM, m_resultData);
 			// Only itemType 4, 5 and 6 results are forwarded to the shop's parent, and only when
 			// that shop and its parent exist.
-			if (m_resultArray [0] ["itemType"].AsInt == 4 || m_resultArray [0] ["itemType"].AsInt == 5 || m_resultArray [0] ["itemType"].AsInt == 6)
+			if (m_resultArray [0] ["itemType"].AsInt == Definesure.ITEM_TYPE_CHARACTER || m_resultArray [0] ["itemType"].AsInt == Definesure.ITEM_TYPE_PET || m_resultArray [0] ["itemType"].AsInt == Definesure.ITEM_TYPE_MINIPET)
 			{
 				if (CShop.current != null && CShop.current.m_Parent != null)
 				{

@@ -388,7 +388,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 		// with no panel turned on.
 		switch(result["itemType"].AsInt)
 		{
-		case 4: case 11:
+		case Definesure.ITEM_TYPE_CHARACTER: case Definesure.ITEM_TYPE_CARD:
 			// The lookup result is kept in arr, because Current_EndTween reads the after-level
 			// stats from it later.
 			arr										= BP2Net.FindCharacter(result["itemIdx"].AsInt);
@@ -613,7 +613,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			
 			break;
 
-		case 5: case 12:
+		case Definesure.ITEM_TYPE_PET: case Definesure.ITEM_TYPE_CARD_PET:
 			arr										= BP2Net.FindPet(result["itemIdx"].AsInt);
 			if(result["isNew"].AsInt == 0)
 			{
@@ -725,7 +725,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			
 			break;
 
-		case 6:
+		case Definesure.ITEM_TYPE_MINIPET:
 			arr										= BP2Net.FindMiniPet(result["itemIdx"].AsInt);
 			Btn_Close.transform.localPosition	= new Vector3(0f, -290, 0f);
 			Title.text								= Localization.Get("LR_TITLE_MINIPET");
@@ -765,7 +765,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			}
 			
 			break;
-		case 1:
+		case Definesure.ITEM_TYPE_GOLD:
 			Title.text								= Localization.Get("LR_TITLE_GOLD");
 			etc.SetActive(true);
 			// The gained amount is the difference between the server's before and after totals.
@@ -780,7 +780,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			// differ in size.
 			etc_Img.MakePixelPerfect();
 			break;
-		case 2:
+		case Definesure.ITEM_TYPE_JEWEL:
 			Title.text								= Localization.Get("LR_TITLE_JEWEL");
 			etc.SetActive(true);
 			
@@ -799,7 +799,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			}
 			etc_Img.MakePixelPerfect();
 			break;
-		case 3:
+		case Definesure.ITEM_TYPE_LARVA:
 			Title.text								= Localization.Get("LR_TITLE_LARVA");
 			etc.SetActive(true);
 			
@@ -810,7 +810,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			etc_Img.spriteName						= "pullout_Larva";
 			etc_Img.MakePixelPerfect();
 			break;
-		case 13:
+		case Definesure.ITEM_TYPE_GOLDKEY:
 			Title.text								= Localization.Get("LR_TITLE_GOLDKEY");
 			etc.SetActive(true);
 			
@@ -820,7 +820,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			etc_Img.spriteName						= "gift_key_gold";
 			etc_Img.MakePixelPerfect();
 			break;
-		case 14:
+		case Definesure.ITEM_TYPE_SILVERKEY:
 			Title.text								= Localization.Get("LR_TITLE_SILVERKEY");
 			etc.SetActive(true);
 			
@@ -831,7 +831,7 @@ public class CLucky_Result : CPopupManager.CPopupBase
 			etc_Img.spriteName						= "gift_key_silver";
 			etc_Img.MakePixelPerfect();
 			break;
-		case 99:
+		case Definesure.ITEM_TYPE_PACKAGE:
 			Title.text								= Localization.Get("LR_TITLE_SET_ITEM");
 			etc.SetActive(true);
 

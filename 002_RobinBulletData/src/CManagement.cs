@@ -298,11 +298,11 @@ public class CManagement : CBaseScreen
 		CLucky_Result.TAB tab;
 		switch (map["itemType"])
 		{
-		case 6:
+		case Definesure.ITEM_TYPE_MINIPET:
 			tab = CLucky_Result.TAB.MPET;
 			break;
-		case 5:
-		case 12:
+		case Definesure.ITEM_TYPE_PET:
+		case Definesure.ITEM_TYPE_CARD_PET:
 			tab = isNew ? CLucky_Result.TAB.PET_NEW : CLucky_Result.TAB.PET_UPGRADE;
 			break;
 		default:

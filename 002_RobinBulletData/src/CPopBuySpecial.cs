@@ -117,7 +117,7 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 	            CUniPlug.DebugLog("itemType : " + nItemType + " itemIdx : " + nTempItemIdx);
 				
 				// NewAtlas_Char_1
-				if(nItemType == 4) 
+				if(nItemType == Definesure.ITEM_TYPE_CHARACTER) 
 				{
 					// Element 0 is used as the static character row and element 1 as the level
 					// info; there is no null check here, unlike the coupon popup.
@@ -136,7 +136,7 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 					objItem.transform.Find("ItemPack/LblItem").GetComponent<UILabel>().text = string.Format("{0} [{1}]{2}Lv[-]", characterName, "FFF000", charInfo["level"].AsInt);
 				}
 				// NewAtlas_Pet_1
-				else if(nItemType == 5) 
+				else if(nItemType == Definesure.ITEM_TYPE_PET) 
 				{
 					JSONArray oItem = BP2Net.FindPet(nTempItemIdx);
                     JSONNode pet = oItem[0];
@@ -150,7 +150,7 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 					objItem.transform.Find("ItemPack/LblItem").GetComponent<UILabel>().text = string.Format("{0} [{1}]{2}Lv[-]", petName, "FFF000", petInfo["level"].AsInt);
 				}
 				// imageIndex의 값이랑 atlas 이름이랑 일치해서 그대로 갖다씀...
-				else if(nItemType == 2) 
+				else if(nItemType == Definesure.ITEM_TYPE_JEWEL) 
 				{
                     // The sprite name comes from the store node's imageIndex, not from the
                     // settable entry, and the count is shown with thousands separators, e.g. 12000
@@ -160,12 +160,12 @@ public class CPopBuySpecial : CPopupManager.CPopupBase
 					
 					objItem.transform.Find("JewelPack/LblJewel").GetComponent<UILabel>().text = string.Format("{0:#,###0}", Convert.ToInt32(arrItemCnt[i]));
 				}
-				else if(nItemType == 13 || nItemType == 14)
+				else if(nItemType == Definesure.ITEM_TYPE_GOLDKEY || nItemType == Definesure.ITEM_TYPE_SILVERKEY)
 				{
 					int KeyValue = Convert.ToInt32( arrItemCnt[i] );
 					string Labeltext = null;
 
-					if( nItemType == 13 )
+					if( nItemType == Definesure.ITEM_TYPE_GOLDKEY )
 					{
 						Labeltext = Localization.Get("LR_LBL_GOLDKEY");
 					}

@@ -261,7 +261,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
         
         switch(itemType)
         {
-        case 99: // 패키지
+        case Definesure.ITEM_TYPE_PACKAGE: // 패키지
         {
             for(int i=0;i<BP2Net.Instance.baseData["static_tbl_settable"].Count;i++)
             {
@@ -324,8 +324,8 @@ public class CPopCoupon : CPopupManager.CPopupBase
 
         switch(itemType)
         {
-        case 4:
-        case 11:
+        case Definesure.ITEM_TYPE_CHARACTER:
+        case Definesure.ITEM_TYPE_CARD:
             {
                 JSONArray charList =  BP2Net.FindCharacter(itemIdx);
 
@@ -339,8 +339,8 @@ public class CPopCoupon : CPopupManager.CPopupBase
         
                 break;
             }
-        case 5:
-        case 12:
+        case Definesure.ITEM_TYPE_PET:
+        case Definesure.ITEM_TYPE_CARD_PET:
             {
                 JSONArray petList =  BP2Net.FindPet(itemIdx);
 
@@ -353,7 +353,7 @@ public class CPopCoupon : CPopupManager.CPopupBase
                 
                 break;
             }
-        case 6:
+        case Definesure.ITEM_TYPE_MINIPET:
             {
                 JSONArray miniPetList =  BP2Net.FindMiniPet(itemIdx);
 
@@ -367,34 +367,34 @@ public class CPopCoupon : CPopupManager.CPopupBase
                 
                 break;
             }
-        case 1:
+        case Definesure.ITEM_TYPE_GOLD:
                 name = string.Format(Localization.Get("STORE_LBL_GOLD"), nCount);
                 icon = "gift_1";
                 atlas = "NewAtlas_UI_1";
                 break;
-        case 2:
+        case Definesure.ITEM_TYPE_JEWEL:
                 name = string.Format(Localization.Get("STORE_LBL_JEWEL"), nCount);
                 icon = "gift_2";
                 atlas = "NewAtlas_UI_1";
                 break;
-        case 3:
+        case Definesure.ITEM_TYPE_LARVA:
                 string larvaFormat = Localization.Get("LR_LBL_LARVA") + Localization.Get("STORE_LBL_LARVA");
                 name = string.Format(larvaFormat, nCount);
                 icon = "gift_3";
                 atlas = "NewAtlas_UI_1";
                 break;
         // These types get no name and no icon.
-        case 7:
-        case 8:
+        case Definesure.ITEM_TYPE_SPIRIT:
+        case Definesure.ITEM_TYPE_ITEM:
         case 10:
             break;
-        case 13:
+        case Definesure.ITEM_TYPE_GOLDKEY:
                 atlas = "NewAtlas_UI_2";
                 string goldkey = Localization.Get("LR_LBL_GOLDKEY") + Localization.Get("STORE_LBL_LARVA");
                 name = string.Format(goldkey, nCount);
                 icon = "pullout_key_gold";
                 break;
-        case 14:
+        case Definesure.ITEM_TYPE_SILVERKEY:
                 atlas = "NewAtlas_UI_2";
                 string silverkey = Localization.Get("LR_LBL_SILVERKEY") + Localization.Get("STORE_LBL_LARVA");
                 name = string.Format(silverkey, nCount);

@@ -251,7 +251,7 @@ public class CSpecial_Reward : CPopupManager.CPopupBase {
 		
 		switch ( itemType )
 		{
-		case 99:
+		case Definesure.ITEM_TYPE_PACKAGE:
 		{
 			for(int i = 0; i < BP2Net.Instance.baseData["static_tbl_settable"].Count; i++ )
 			{
@@ -295,52 +295,52 @@ public class CSpecial_Reward : CPopupManager.CPopupBase {
 		string iconName = null;
 
 		switch( itemType ){
-		case 4:
-		case 11:
+		case Definesure.ITEM_TYPE_CHARACTER:
+		case Definesure.ITEM_TYPE_CARD:
 		{
 			// For character, pet and minipet types, nCount is used as the row index into the
 			// static table, not as an amount.
 			strName = (string)BP2Net.Instance.baseData["static_tbl_character"][nCount]["name"+BP2NetUser.Instance.LanguagePostfix];
 			break;
 		}
-		case 5:
-		case 12:
+		case Definesure.ITEM_TYPE_PET:
+		case Definesure.ITEM_TYPE_CARD_PET:
 		{
 			strName = (string)BP2Net.Instance.baseData["static_tbl_pet"][nCount]["name"+BP2NetUser.Instance.LanguagePostfix];
 			break;
 		}
-		case 6:
+		case Definesure.ITEM_TYPE_MINIPET:
 		{
 			strName = (string)BP2Net.Instance.baseData["static_tbl_minipet"][nCount]["name"+BP2NetUser.Instance.LanguagePostfix];
 			break;
 		}
-		case 1:
+		case Definesure.ITEM_TYPE_GOLD:
 		{
 			// The amount is shown with thousands separators, for example 12345 becomes "12,345".
 			strName = string.Format("{0:#,###0}", nCount );
 			iconName = "compen_gold";
 			break;
 		}
-		case 2:
+		case Definesure.ITEM_TYPE_JEWEL:
 		{
 			strName = string.Format("{0:#,###0}", nCount );
 			iconName = "icon_jewel03";
 			break;
 		}
-		case 3:
-		case 7:
-		case 8:
+		case Definesure.ITEM_TYPE_LARVA:
+		case Definesure.ITEM_TYPE_SPIRIT:
+		case Definesure.ITEM_TYPE_ITEM:
 		case 10:
 		{
 			break;
 		}
-		case 13:
+		case Definesure.ITEM_TYPE_GOLDKEY:
 		{
 			strName = nCount.ToString();
 			iconName = "icon_key_002";
 			break;
 		}
-		case 14:
+		case Definesure.ITEM_TYPE_SILVERKEY:
 		{
 			strName = nCount.ToString();
 			iconName = "icon_key_001";
