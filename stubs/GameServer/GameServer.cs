@@ -40,13 +40,14 @@ namespace RobinGameServer
         {
             string path = Path.Combine(AppContext.BaseDirectory, "baseData.json");
             store = new Store(JsonNode.Parse(File.ReadAllText(path)).AsObject());
+            // The web port is taken first, so a live port the system picks cannot be the same.
+            m_listener = new HttpListener();
+            m_listener.Prefixes.Add("http://127.0.0.1:" + webPort + "/");
+            m_listener.Start();
             m_live = new LiveServer(store);
             m_live.Start(livePort);
             m_packages = new Packages(Path.Combine(AppContext.BaseDirectory, "Packages"), "http://127.0.0.1:" + webPort + "/");
             m_api = new WebApi(store, m_live, m_packages);
-            m_listener = new HttpListener();
-            m_listener.Prefixes.Add("http://127.0.0.1:" + webPort + "/");
-            m_listener.Start();
             Thread thread = new Thread(Serve) { IsBackground = true, Name = "GameServer web" };
             thread.Start();
         }
