@@ -304,6 +304,23 @@ public class ScreenTests : IDisposable
         change.m_inputNick.value = "rob";
         change.m_inputNick.value = "!";
         Assert.Equal(string.Empty, change.m_inputNick.value);
+
+        // A paid change priced in gold is checked against the player's gold.
+        lock (m_server.store)
+        {
+            m_server.store.BaseData["static_Change_NickName"][0]["changeType"] = 1;
+            Me.NickNameChangeCount = 2;
+            Me.Gold = 10;
+        }
+        BP2Net.Instance.baseData["static_Change_NickName"][0]["changeType"].AsInt = 1;
+        BP2NetUser.Instance.nickNameChangeCount = 2;
+        BP2NetUser.Instance.gold = 10;
+        change = new CPopNickChange();
+        change.Show();
+        change.m_inputNick.value = "robin";
+        Click(change.m_goWindow, "BtnChangeJewel");
+        Assert.True(TestEngine.RunUntil(() => BP2NetUser.Instance.nickName == "robin", 3000, 1));
+        Assert.Equal(0, Me.Gold);
     }
 
     [Fact]

@@ -44,6 +44,9 @@ public class SocketTests
         }
         tcp.CloseForTerminate();
         listener.Stop();
+
+        // A refused connection is no connection.
+        Assert.False(new BP2NetAsyncSocket.TCPManager().connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port));
     }
 
     [Fact]
@@ -90,8 +93,11 @@ public class SocketTests
         Assert.True(ring.GetData(tail, 150));
         Assert.Equal(data[150..], tail);
 
-        // What does not fit is dropped whole.
+        // What does not fit is dropped whole, as is what would fill the ring to its last byte.
         ring.PutData(new byte[length + 1], (ulong)(length + 1));
         Assert.Equal(0, ring.Count);
+        ring.PutData(data, 10);
+        ring.PutData(new byte[length - 10], (ulong)(length - 10));
+        Assert.Equal(10, ring.Count);
     }
 }

@@ -48,9 +48,10 @@ public class BP2NetAsyncSocket
             // turns negative here.
             Int32 iSize = (Int32)size;
 
-            // If the data does not fit, it is dropped in full. There is no partial write and no
-            // signal to the caller, so the lost bytes show up only as missing packets later.
-            if (Count + iSize > _buffer.Length)
+            // If the data does not fit with a byte to spare (a full ring, its end index back at its
+            // start index, would read as empty), it is dropped in full. There is no partial write
+            // and no signal to the caller, so the lost bytes show up only as missing packets later.
+            if (Count + iSize >= _buffer.Length)
             {
                 return;
             }
@@ -385,9 +386,9 @@ public class BP2NetAsyncSocket
         }
 
         /// <summary>
-        /// Blocks the caller for up to the timeout while the connection is made. ConnectCallBack
-        /// still runs on completion and raises OnConnect or OnError. A timeout closes the socket
-        /// and returns false without raising OnError.
+        /// Blocks the caller for up to the timeout while the connection is made, and returns
+        /// whether it was. ConnectCallBack still runs on completion and raises OnConnect or
+        /// OnError. A timeout closes the socket and returns false without raising OnError.
         /// </summary>
         public bool connect(IPAddress ServrIP, int port)
         {
@@ -423,7 +424,7 @@ public class BP2NetAsyncSocket
                 return false;
             }
 
-            return true;
+            return isConnected;
         }
 
         public bool isConnected

@@ -193,7 +193,7 @@ public class CPopNickChange : CPopupManager.CPopupBase
 
 	void OnClickBtnChangeWithJewel(){
 		//할당량 체크
-		if (CBuyManager.Instance.checkEnoughAsset (CBuyManager.BUYTYPE.JEWEL, m_buyValue)) {
+		if (CBuyManager.Instance.checkEnoughAsset ((CBuyManager.BUYTYPE)m_buyType, m_buyValue)) {
 			requestChangeNickName ();
 		}
 	}

@@ -109,8 +109,8 @@ namespace UniPlug
         }
         
         /// <summary>
-        /// Deletes both files of every recorded package, then drops the whole list and saves. Files
-        /// in the folder that have no record stay where they are.
+        /// Deletes both files of every recorded package, then empties the list and saves. Files in
+        /// the folder that have no record stay where they are.
         /// </summary>
         public static void clear()
         {
@@ -132,7 +132,7 @@ namespace UniPlug
                     fi = null;
                 }
             }
-            CSaveData.data["cached"] = null;
+            CSaveData.data["cached"] = new JSONArray();
             CSaveData.save(); //save
         }
 
